@@ -1,0 +1,19 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace HRWebUI.HrModules
+{
+    public class PortalSession : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, System.EventArgs e)
+        {
+            Response.Clear();
+            Response.Write("ASP.NET_SessionId=" + Session.SessionID);
+            Response.End();
+        }
+    }
+}

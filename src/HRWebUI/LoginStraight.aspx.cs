@@ -1,0 +1,54 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using Kingdee.ERP.HRMS.BusinessFacade;
+using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.WebControls;
+using Kingdee.ERP.HRMS.WebUI;
+using Kingdee.ERP.HRMS.WebUI.WebControls;
+using Kingdee.Erp.ServiceManager;
+using Kingdee.K3.PUBLIC.PassportService;
+using Kingdee.Passport.BusinessFacade.SSOSystem;
+using Kingdee.Passport.Service.Interface;
+using Kingdee.Passport.Service.Interface.Client;
+using Kingdee.Passport.Service.Objects;
+using Kingdee.Passport.Service.Objects.Client;
+
+
+namespace HRWebUI
+{
+	/// <summary>
+	/// LoginStraightDialog 的摘要说明。
+	/// </summary>
+	public class LoginStraightDialog : System.Web.UI.Page
+	{
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion	
+      
+   }
+}

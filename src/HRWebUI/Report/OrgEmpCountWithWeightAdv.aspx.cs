@@ -1,0 +1,46 @@
+using System;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using Kingdee.ERP.HRMS.WebUI;
+
+namespace HRWebUI.Report
+{
+	/// <summary>
+	/// OrgEmpCountWithWeightAdv 的摘要说明。
+	/// </summary>
+	public class OrgEmpCountWithWeightAdv : System.Web.UI.Page
+	{
+	
+		#region event
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+		}
+		#endregion
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

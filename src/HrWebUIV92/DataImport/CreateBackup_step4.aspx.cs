@@ -1,0 +1,42 @@
+using System;
+
+namespace HrWebUIV92.DataImport
+{
+    /// <summary>
+    /// CreateBackup_step4 的摘要说明。
+    /// </summary>
+    public class CreateBackup_step4 : Kingdee.HR.Base.KDBasePage
+    {
+		protected Kingdee.ERP.Web.UI.WebControls.KDErpButton btn_sure_1;
+      
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            // 在此处放置用户代码以初始化页面
+            base.PrepareResources(typeof(CreateBackup_step4));
+        }
+
+        #region Web 窗体设计器生成的代码
+        protected override void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+        
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.Load += new System.EventHandler(this.Page_Load);
+
+            //本地资源
+            this.btn_sure_1.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("确定", "009020033598");
+        }
+        #endregion
+
+    }
+}
