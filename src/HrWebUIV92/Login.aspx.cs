@@ -2,7 +2,6 @@ using System;
 
 using System.Collections;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
-using Kingdee.ERP.HRMS.Web.Utils;
 using System.Web;
 using System.Data;
 using Kingdee.K3.PUBLIC.PassportService;

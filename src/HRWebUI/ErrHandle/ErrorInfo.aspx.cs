@@ -3,10 +3,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.Common.Web;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.WebControls;
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.ERP.HRMS.BusinessFacade;
 
 using Kingdee.HR.Base;

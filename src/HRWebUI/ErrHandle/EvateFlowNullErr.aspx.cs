@@ -4,20 +4,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
-using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Utility;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.VALRINORWebControl;
-using Kingdee.ERP.HRMS.Human;
-using Kingdee.ERP.HRMS.WebUI.WebControls;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Personnel;
-using Kingdee.ERP.HRMS.BusinessFacade.TrainSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SSCustomSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.CustomService;
-using Kingdee.ERP.HRMS.BusinessFacade.SalarySystem;
 using Kingdee.HR.Base;
 namespace HRWebUI.ErrHandle
 {

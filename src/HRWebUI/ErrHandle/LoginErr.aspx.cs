@@ -3,9 +3,7 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Kingdee.ERP.HRMS.SystemFrameworks.ModuleAuthorization;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.Base;
 
 
 namespace HRWebUI.ErrHandle

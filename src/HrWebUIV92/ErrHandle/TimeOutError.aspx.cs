@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Kingdee.ERP.HRMS.BusinessFacade.CommonFacade;
 namespace HrWebUIV92.ErrHandle
 {
     public class TimeOutError : Kingdee.HR.Base.KDBasePage

@@ -1,0 +1,9 @@
+namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
+{
+    public enum EventLogEntryType
+    {
+        Error = 1,
+        Warning = 2,
+        Information = 4
+    }
+}

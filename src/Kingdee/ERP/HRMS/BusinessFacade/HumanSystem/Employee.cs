@@ -1,0 +1,57 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
+{
+    /// <summary>
+    /// 职员（表HM_Employees）
+    /// </summary>
+    [Serializable]
+    public class Employee
+    {
+        public Guid ID { get; private set; }
+
+        public string Code { get; private set; }
+
+        public string Name { get; private set; }
+
+        public string EMail { get; private set; }
+
+        public string IDCardID { get; private set; }
+
+        public string Passport { get; private set; }
+
+        /// <summary>唯一身份证件类别：1为身份证，其它为护照</summary>
+        public int UniqueCertificateClass { get; private set; }
+
+        /// <summary>职员对应的系统用户</summary>
+        public User User
+        {
+            get { return User.GetUserByEmployee(ID); }
+        }
+
+        /// <summary>按ID取职员，没有时为null</summary>
+        public static Employee GetEmployee(Guid id)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT EM_ID, Code, Name, EMail, IDCardID, Passport, UniqueCertificateClass FROM HM_Employees WHERE EM_ID = @id",
+                out dt, DbUtils.MakeGuidInParam("id", id));
+            if (dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            Employee employee = new Employee();
+            employee.ID = DbUtils.GetGuidValue(row["EM_ID"]);
+            employee.Code = DbUtils.GetStringValue(row["Code"]);
+            employee.Name = DbUtils.GetStringValue(row["Name"]);
+            employee.EMail = DbUtils.GetStringValue(row["EMail"]);
+            employee.IDCardID = DbUtils.GetStringValue(row["IDCardID"]);
+            employee.Passport = DbUtils.GetStringValue(row["Passport"]);
+            employee.UniqueCertificateClass = DbUtils.GetIntValue(row["UniqueCertificateClass"]);
+            return employee;
+        }
+    }
+}

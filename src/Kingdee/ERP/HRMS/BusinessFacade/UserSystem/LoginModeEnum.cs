@@ -1,0 +1,15 @@
+namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
+{
+    /// <summary>
+    /// 登录方式
+    /// </summary>
+    public enum LoginModeEnum
+    {
+        /// <summary>用户名和密码</summary>
+        Normal = 0,
+        /// <summary>集成账号（通行证）</summary>
+        ExternalLogin = 1,
+        /// <summary>Windows域账号</summary>
+        NTLMLogin = 2
+    }
+}

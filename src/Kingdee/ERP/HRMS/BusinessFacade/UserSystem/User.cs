@@ -1,0 +1,150 @@
+using System;
+using System.Data;
+using System.Security.Cryptography;
+using System.Text;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
+{
+    /// <summary>
+    /// 系统用户（表HRMS_Users）。密码以用户ID加盐的SHA-256保存。
+    /// </summary>
+    [Serializable]
+    public class User
+    {
+        public enum LoginMustEditPWDType
+        {
+            False = 0,
+            True = 1
+        }
+
+        private const string SelectSql = "SELECT ID, Account, Name, Password, UserType, FEmpID, K3UserID, IsStop, LoginMustEditPWD, PWDDeadStatus FROM HRMS_Users ";
+
+        private string passwordHash;
+
+        public Guid ID { get; private set; }
+
+        public string Account { get; private set; }
+
+        public string Name { get; private set; }
+
+        public UserTypeEnum UserType { get; private set; }
+
+        public int K3UserID { get; private set; }
+
+        public bool IsStop { get; private set; }
+
+        public LoginMustEditPWDType LoginMustEditPWD { get; private set; }
+
+        public PWDDeadEnum PWDDeadStatus { get; private set; }
+
+        /// <summary>对应的职员ID</summary>
+        public Guid EmployeeID { get; private set; }
+
+        /// <summary>对应的职员</summary>
+        public Employee Owner
+        {
+            get { return EmployeeID == Guid.Empty ? null : Employee.GetEmployee(EmployeeID); }
+        }
+
+        /// <summary>按账号取用户（不区分大小写），没有时为null</summary>
+        public static User GetUser(string account)
+        {
+            return Load("WHERE lower(Account) = lower(@account)", DbUtils.MakeNVarCharInParam("account", account ?? string.Empty, 80));
+        }
+
+        public static User GetUser(Guid id)
+        {
+            return Load("WHERE ID = @id", DbUtils.MakeGuidInParam("id", id));
+        }
+
+        /// <summary>职员对应的用户</summary>
+        public static User GetUserByEmployee(Guid employeeId)
+        {
+            return Load("WHERE FEmpID = @emp", DbUtils.MakeGuidInParam("emp", employeeId));
+        }
+
+        private static User Load(string where, params IDbDataParameter[] parameters)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(SelectSql + where, out dt, parameters);
+            if (dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            User user = new User();
+            user.ID = DbUtils.GetGuidValue(row["ID"]);
+            user.Account = DbUtils.GetStringValue(row["Account"]);
+            user.Name = DbUtils.GetStringValue(row["Name"]);
+            user.passwordHash = DbUtils.GetStringValue(row["Password"]);
+            user.UserType = (UserTypeEnum)DbUtils.GetIntValue(row["UserType"]);
+            user.EmployeeID = DbUtils.GetGuidValue(row["FEmpID"]);
+            user.K3UserID = DbUtils.GetIntValue(row["K3UserID"]);
+            user.IsStop = DbUtils.GetBoolValue(row["IsStop"]);
+            user.LoginMustEditPWD = (LoginMustEditPWDType)DbUtils.GetIntValue(row["LoginMustEditPWD"]);
+            user.PWDDeadStatus = (PWDDeadEnum)DbUtils.GetIntValue(row["PWDDeadStatus"]);
+            return user;
+        }
+
+        /// <summary>密码的保存形式</summary>
+        public static string HashPassword(Guid userId, string password)
+        {
+            using (SHA256 sha = SHA256.Create())
+            {
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(userId.ToString() + ":" + (password ?? string.Empty)));
+                StringBuilder sb = new StringBuilder();
+                foreach (byte b in hash)
+                {
+                    sb.Append(b.ToString("x2"));
+                }
+                return sb.ToString();
+            }
+        }
+
+        public bool CheckPassword(string password)
+        {
+            return string.Equals(passwordHash, HashPassword(ID, password), StringComparison.OrdinalIgnoreCase);
+        }
+
+        public void SetPassword(string password)
+        {
+            passwordHash = HashPassword(ID, password);
+            DbUtils.RunCommand("UPDATE HRMS_Users SET Password = @pwd WHERE ID = @id",
+                DbUtils.MakeVarCharInParam("pwd", passwordHash, 64), DbUtils.MakeGuidInParam("id", ID));
+        }
+
+        /// <summary>设置下次登录时是否必须修改密码</summary>
+        public void setLoginMustEditPWD(bool mustEdit)
+        {
+            LoginMustEditPWD = mustEdit ? LoginMustEditPWDType.True : LoginMustEditPWDType.False;
+            DbUtils.RunCommand("UPDATE HRMS_Users SET LoginMustEditPWD = @must WHERE ID = @id",
+                DbUtils.MakeIntInParam("must", (int)LoginMustEditPWD), DbUtils.MakeGuidInParam("id", ID));
+        }
+
+        /// <summary>生成指定长度的随机密码（字母和数字）</summary>
+        public static string GenerateRandomPassword(int length)
+        {
+            const string chars = "ABCDEFGHJKLMNPQRSTUVWXYZabcdefghijkmnpqrstuvwxyz23456789";
+            StringBuilder sb = new StringBuilder();
+            using (RNGCryptoServiceProvider random = new RNGCryptoServiceProvider())
+            {
+                byte[] buffer = new byte[4];
+                for (int i = 0; i < length; i++)
+                {
+                    random.GetBytes(buffer);
+                    sb.Append(chars[(int)(BitConverter.ToUInt32(buffer, 0) % (uint)chars.Length)]);
+                }
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>门户（通行证）用户名对应的系统用户账号，没有时为空串</summary>
+        public static string GetK3UserNameByPortal(string portalUserName)
+        {
+            User user = GetUser(portalUserName);
+            return user == null ? string.Empty : user.Account;
+        }
+    }
+}

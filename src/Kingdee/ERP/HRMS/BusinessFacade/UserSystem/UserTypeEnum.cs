@@ -1,0 +1,17 @@
+namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
+{
+    /// <summary>
+    /// 用户类型
+    /// </summary>
+    public enum UserTypeEnum
+    {
+        /// <summary>普通用户（对应职员）</summary>
+        Normal = 0,
+        /// <summary>系统管理员</summary>
+        Admin = 1,
+        /// <summary>职员自助用户</summary>
+        Employee = 2,
+        /// <summary>外部用户</summary>
+        External = 3
+    }
+}

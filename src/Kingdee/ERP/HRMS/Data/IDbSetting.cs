@@ -1,0 +1,10 @@
+namespace Kingdee.ERP.HRMS.Data
+{
+    /// <summary>
+    /// 数据库连接设置：DbUtils从这里取当前的连接串
+    /// </summary>
+    public interface IDbSetting
+    {
+        string ConnectionString { get; }
+    }
+}

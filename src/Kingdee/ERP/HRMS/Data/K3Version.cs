@@ -1,0 +1,11 @@
+namespace Kingdee.ERP.HRMS.Data
+{
+    /// <summary>
+    /// K3版本：标准版（站点路径含standard）或专业版
+    /// </summary>
+    public enum K3Version
+    {
+        Professional = 0,
+        STD = 1
+    }
+}

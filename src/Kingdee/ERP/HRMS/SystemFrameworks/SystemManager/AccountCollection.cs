@@ -1,0 +1,8 @@
+using System.Collections.ObjectModel;
+
+namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
+{
+    public class AccountCollection : Collection<Account>
+    {
+    }
+}
