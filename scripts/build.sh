@@ -109,4 +109,9 @@ apply_manifest "$tmp/site" "$SITE" -path ./bin -prune -o
 list_tree "$BIN" "." > "$tmp/bin"
 apply_manifest "$tmp/bin" "$SITE/bin"
 
+# Another database than hr (HR_DB, for a second copy of the site on this machine).
+if [ -n "${HR_DB:-}" ] && [ "$HR_DB" != hr ]; then
+    sed -i "s/Database=hr;/Database=$HR_DB;/" "$SITE/web.config"
+fi
+
 echo "build: site ready at $SITE"

@@ -13,7 +13,7 @@ ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 PGVER=15
 CLUSTER=main
 PGPORT=5432
-DB=hr
+DB="${HR_DB:-hr}"
 DBUSER=hr
 DBPASS=hr
 

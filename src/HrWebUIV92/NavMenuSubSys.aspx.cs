@@ -3,17 +3,14 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using Kingdee.ERP.HRMS.BusinessFacade.PowerSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.RunningSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.HR.Base;
 using System.Web.Security;
 using System.Text;
 using System.Web.Configuration;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.SystemFrameworks.SubSystemFrameworks;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.WebControls;
 
 namespace HrWebUIV92 {
     public partial class NavMenuSubSys : KDBasePage {

@@ -5,12 +5,10 @@ using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.HR.Base;
-using Kingdee.HR.Framework;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
-using Zalvolia.ERP.HRMS.SystemFrameworks;
-using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
 
 namespace HrWebUIV92
 {

@@ -13,8 +13,8 @@ namespace HrWeb.Tests
     /// </summary>
     public class Site : IDisposable
     {
-        public const string BaseUrl = "http://127.0.0.1:8080";
-        public const string ConnectionString = "Server=127.0.0.1;Port=5432;Database=hr;User ID=hr;Password=hr";
+        public static readonly string BaseUrl = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("HTTP_PORT") ?? "8080");
+        public static readonly string ConnectionString = "Server=127.0.0.1;Port=5432;Database=" + (Environment.GetEnvironmentVariable("HR_DB") ?? "hr") + ";User ID=hr;Password=hr";
 
         private readonly HttpClient client;
 
@@ -36,7 +36,24 @@ namespace HrWeb.Tests
         {
             HttpResponseMessage response = Get(path);
             Assert200(response, path);
-            return response.Content.ReadAsStringAsync().Result;
+            return Text(response);
+        }
+
+        /// <summary>
+        /// The page as text: some pages answer in GB2312 and Mono sends no charset with them, so
+        /// what is not UTF-8 is read as GB2312, as a browser given the page's meta tag does.
+        /// </summary>
+        public static string Text(HttpResponseMessage response)
+        {
+            byte[] bytes = response.Content.ReadAsByteArrayAsync().Result;
+            try
+            {
+                return new System.Text.UTF8Encoding(false, true).GetString(bytes);
+            }
+            catch (System.Text.DecoderFallbackException)
+            {
+                return System.Text.Encoding.GetEncoding("gb2312").GetString(bytes);
+            }
         }
 
         /// <summary>Posts the page's form back with its hidden fields, the given fields on top.</summary>
@@ -103,6 +120,43 @@ namespace HrWeb.Tests
                 new NpgsqlParameter("p", Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.HashPassword(id, password)),
                 new NpgsqlParameter("t", userType), new NpgsqlParameter("s", (short)(stopped ? 1 : 0)));
             return account;
+        }
+
+        /// <summary>Runs a statement with positional parameters @p0, @p1, ...</summary>
+        public static object Sql(string sql, params object[] values)
+        {
+            NpgsqlParameter[] parameters = new NpgsqlParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                parameters[i] = new NpgsqlParameter("p" + i, values[i] ?? DBNull.Value);
+            }
+            return Scalar(sql, parameters);
+        }
+
+        /// <summary>
+        /// A company (category 2) with a department (3) under it in a base framework, and a position
+        /// in the department; returns the position ID.
+        /// </summary>
+        public static Guid CreateOrg(string companyName, string positionName)
+        {
+            object fw = Sql("SELECT ID FROM ORG_Framework WHERE IsBase = 1");
+            if (fw == null)
+            {
+                fw = Guid.NewGuid();
+                Sql("INSERT INTO ORG_Framework (ID, Name, IsBase) VALUES (@p0, '基本架构', 1)", fw);
+            }
+            Guid company = Guid.NewGuid(), dept = Guid.NewGuid(), position = Guid.NewGuid();
+            string code = company.ToString("N").Substring(0, 6);
+            Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, 2)", company, fw, code, companyName);
+            Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, '人事部', 3)", dept, fw, company, code + "01");
+            Sql("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (@p0, @p1, @p2)", position, dept, positionName);
+            return position;
+        }
+
+        /// <summary>The employee of a user (created by CreateUser).</summary>
+        public static Guid EmployeeOf(string account)
+        {
+            return (Guid)Sql("SELECT FEmpID FROM HRMS_Users WHERE Account = @p0", account);
         }
 
         public void Dispose()

@@ -7,12 +7,7 @@ using Kingdee.ERP.HRMS.WebUI;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.Data.Utilities;
-using Kingdee.ERP.HRMS.Data.Security;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
-using Kingdee.ERP.HRMS.SecuritySolution;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemService;
-using Kingdee.ERP.HRMS.BusinessFacade.Contexts;
 
 namespace HrWebUIV92.Public
 {

@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.HR.Base;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem;
 

@@ -12,7 +12,6 @@ using HRMSUIV92.UserControls;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.OrganizationPublicSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.Common;
 using EventLogSystem = Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem;
@@ -181,7 +180,10 @@ namespace HrWebUIV92.Public
 
          
             System.Collections.ICollection ic = dgItemList_GetDatasource();
-            
+            foreach (MessageSystem.Message message in ic)
+            {
+                dt.Rows.Add(message.ID, message.SenderName, message.Subject, message.IsRead ? "" : "1");
+            }
             return dt;
         }
 
@@ -195,7 +197,10 @@ namespace HrWebUIV92.Public
 
 
             System.Collections.ICollection ic = dgTaskItemList_GetDatasource();
-          
+            foreach (MessageSystem.Message message in ic)
+            {
+                dt.Rows.Add(message.ID, message.SenderName, message.Subject, message.IsRead ? "" : "1");
+            }
             return dt;
         }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Threading;
+using System.Web;
+using System.Web.UI;
 using Kingdee.ERP.HRMS.Common;
 
 namespace Kingdee.HR.Base
@@ -9,6 +11,21 @@ namespace Kingdee.HR.Base
     /// </summary>
     public class KDBasePage : System.Web.UI.Page
     {
+        /// <summary>当前语言的文化名称（如zh-CHS）</summary>
+        public string CultureName
+        {
+            get { return HRResource.GetCultureInfo().Name; }
+        }
+
+        /// <summary>
+        /// 转到错误提示页，显示异常的信息
+        /// </summary>
+        public static void RedirectErrorPage(Page page, Exception exception)
+        {
+            page.Response.Redirect(page.Request.ApplicationPath.TrimEnd('/') + "/ErrHandle/ErrorInfo.aspx?ErrorText="
+                + HttpUtility.UrlEncode(HttpUtility.UrlEncode(exception.Message)), false);
+        }
+
         /// <summary>
         /// 准备页面的资源：按会话的当前语言设置线程的界面文化
         /// </summary>

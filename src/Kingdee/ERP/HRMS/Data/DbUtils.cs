@@ -75,15 +75,21 @@ namespace Kingdee.ERP.HRMS.Data
 
         private static NpgsqlCommand CreateCommand(NpgsqlConnection conn, string sql, IDbDataParameter[] parameters)
         {
-            NpgsqlCommand cmd = new NpgsqlCommand(TranslateSql(sql), conn);
+            NpgsqlCommand cmd = new NpgsqlCommand(NamePlaceholders(TranslateSql(sql)), conn);
             if (parameters != null)
             {
+                int position = 0;
                 foreach (IDbDataParameter p in parameters)
                 {
                     NpgsqlParameter np = p as NpgsqlParameter;
                     if (np == null)
                     {
                         np = new NpgsqlParameter(p.ParameterName, p.Value ?? DBNull.Value);
+                    }
+                    if (string.IsNullOrEmpty(np.ParameterName))
+                    {
+                        // 位置参数（SQL中的?）按顺序对应@p0、@p1…
+                        np.ParameterName = "p" + position++;
                     }
                     if (np.Value == null)
                     {
@@ -125,6 +131,32 @@ namespace Kingdee.ERP.HRMS.Data
                 result = m.Groups[1].Value + result.Substring(m.Length).TrimEnd().TrimEnd(';') + " LIMIT " + m.Groups[2].Value;
             }
             return result;
+        }
+
+        /// <summary>把字符串以外的位置参数?依次改为@p0、@p1…</summary>
+        private static string NamePlaceholders(string sql)
+        {
+            if (sql.IndexOf('?') < 0)
+            {
+                return sql;
+            }
+            StringBuilder sb = new StringBuilder(sql.Length + 8);
+            bool inString = false;
+            int position = 0;
+            foreach (char c in sql)
+            {
+                if (c == '\'')
+                {
+                    inString = !inString;
+                }
+                if (!inString && c == '?')
+                {
+                    sb.Append("@p").Append(position++);
+                    continue;
+                }
+                sb.Append(c);
+            }
+            return sb.ToString();
         }
         #endregion
 

@@ -17,6 +17,44 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             return dt;
         }
 
+        /// <summary>参数值，参数不存在时为defaultValue</summary>
+        private static string GetValue(string key, string defaultValue)
+        {
+            DataTable dt = GetSysParamValue(key);
+            return dt.Rows.Count == 0 ? defaultValue : DbUtils.GetStringValue(dt.Rows[0]["FValue"]);
+        }
+
+        /// <summary>当前账套是否已启用（参数DBHasBeenUsed）</summary>
+        public static bool DBHasBeenUsed()
+        {
+            return IsSystemProfileSetTrue("DBHasBeenUsed");
+        }
+
+        /// <summary>人力计划是否锁定："1"锁定，"0"未锁定</summary>
+        public static string HrPlanLockStatus
+        {
+            get { return GetValue("HrPlanLockStatus", "0"); }
+        }
+
+        /// <summary>职位规划是否启用："1"启用（规划中），"0"未启用</summary>
+        public static string GetPlanEnableStatus()
+        {
+            return GetValue("PlanEnableStatus", "0");
+        }
+
+        /// <summary>人力计划的初始数据是否已导入</summary>
+        public static bool HrPlanInfoHasImported()
+        {
+            return IsSystemProfileSetTrue("HrPlanInfoHasImported");
+        }
+
+        /// <summary>导入人力计划的初始数据：记下已导入</summary>
+        public static void ImportDataForHrPlan()
+        {
+            DbUtils.RunCommand("INSERT INTO t_SystemProfile (FCategory, FKey, FValue) VALUES ('HR', 'HrPlanInfoHasImported', '1')"
+                + " ON CONFLICT (FCategory, FKey) DO UPDATE SET FValue = '1'");
+        }
+
         /// <summary>参数是否为开（1或true）</summary>
         public static bool IsSystemProfileSetTrue(string key)
         {

@@ -32,6 +32,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             get { return User.GetUserByEmployee(ID); }
         }
 
+        /// <summary>职员（其用户）的非报表权限</summary>
+        public DataTable GetNoReportPermissions()
+        {
+            User user = User;
+            return user == null ? new DataTable() : Right.GetNoReportPermissions(user.ID);
+        }
+
         /// <summary>按ID取职员，没有时为null</summary>
         public static Employee GetEmployee(Guid id)
         {

@@ -116,6 +116,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 session["HrClientIP"] = clientIP;
                 session["HrClientName"] = request.ServerVariables["REMOTE_HOST"] ?? clientIP;
                 session["WebsiteName"] = account.Name;
+                session["Permissions"] = Right.GetUserPermissions(user.ID);
+                session["IsDemo"] = HRMSRuntime.LicenseInfo == null ? LoginVersionEnum.Demo : HRMSRuntime.LicenseInfo.Version;
                 return true;
             }
             catch (Exception ex)

@@ -3,6 +3,7 @@ using System.Data;
 using System.Security.Cryptography;
 using System.Text;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
@@ -19,7 +20,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             True = 1
         }
 
-        private const string SelectSql = "SELECT ID, Account, Name, Password, UserType, FEmpID, K3UserID, IsStop, LoginMustEditPWD, PWDDeadStatus FROM HRMS_Users ";
+        private const string SelectSql = "SELECT ID, Account, Name, Password, UserType, FEmpID, K3UserID, IsStop, LoginMustEditPWD, PWDDeadStatus, PWDExpiredDays FROM HRMS_Users ";
 
         private string passwordHash;
 
@@ -38,6 +39,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         public LoginMustEditPWDType LoginMustEditPWD { get; private set; }
 
         public PWDDeadEnum PWDDeadStatus { get; private set; }
+
+        /// <summary>密码还有几天过期（0为不过期）</summary>
+        public int PWDExpiredDays { get; private set; }
+
+        /// <summary>个人消息夹</summary>
+        public PersonalFolder PersonalFolder
+        {
+            get { return new PersonalFolder(ID); }
+        }
 
         /// <summary>对应的职员ID</summary>
         public Guid EmployeeID { get; private set; }
@@ -85,6 +95,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             user.IsStop = DbUtils.GetBoolValue(row["IsStop"]);
             user.LoginMustEditPWD = (LoginMustEditPWDType)DbUtils.GetIntValue(row["LoginMustEditPWD"]);
             user.PWDDeadStatus = (PWDDeadEnum)DbUtils.GetIntValue(row["PWDDeadStatus"]);
+            user.PWDExpiredDays = DbUtils.GetIntValue(row["PWDExpiredDays"]);
             return user;
         }
 

@@ -12,6 +12,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>职员自助用户</summary>
         Employee = 2,
         /// <summary>外部用户</summary>
-        External = 3
+        External = 3,
+        /// <summary>控制中心用户</summary>
+        CCUser = 4
     }
 }

@@ -1,7 +1,7 @@
 namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
 {
     /// <summary>
-    /// 许可信息。许可（加密狗）服务在这里不可得，此为替身：没有被许可的单位，登录页显示演示版。
+    /// 许可信息。许可（加密狗）服务在这里不可得，此为替身：没有被许可的单位，为演示版。
     /// </summary>
     public class LicenseInfo
     {
@@ -9,6 +9,12 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
         public string Company
         {
             get { return string.Empty; }
+        }
+
+        /// <summary>许可的版本：没有被许可的单位即为演示版</summary>
+        public LoginVersionEnum Version
+        {
+            get { return Company.Length == 0 ? LoginVersionEnum.Demo : LoginVersionEnum.Normal; }
         }
     }
 }

@@ -1,0 +1,13 @@
+namespace Kingdee.ERP.HRMS.BusinessFacade.PowerSystem
+{
+    /// <summary>
+    /// 角色组的类别（HRMS_RightGroups.GroupClass）
+    /// </summary>
+    public enum RightGroupClass
+    {
+        Normal = 0,
+        /// <summary>经理人</summary>
+        SalaryManager = 1,
+        CEO = 2
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
+{
+    /// <summary>
+    /// 功能权限（表HRMS_Rights，树形：ParentID、TreeLevel）。用户经所在的角色组（HRMS_UserRightGroups）得到组的权限（HRMS_RightGroupRights）。
+    /// </summary>
+    public class Right
+    {
+        /// <summary>权限表的列：ID、ParentId（文本）、treelevel、name、Name_CHT、Name_EN</summary>
+        public const string Columns = "DISTINCT r.ID::text AS ID, r.ParentID::text AS ParentId, r.TreeLevel AS treelevel, r.Name AS name, r.Name_CHT, r.Name_EN, r.SortIndex";
+
+        /// <summary>用户的全部权限（含报表权限），列RightID为权限ID的文本</summary>
+        public static DataTable GetUserPermissions(Guid userId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT DISTINCT gr.RightID::text AS RightID FROM HRMS_UserRightGroups ug JOIN HRMS_RightGroupRights gr ON gr.GroupID = ug.GroupID WHERE ug.UserID = @user",
+                out dt, DbUtils.MakeGuidInParam("user", userId));
+            return dt;
+        }
+
+        /// <summary>用户的非报表权限，按层次和顺序排列</summary>
+        public static DataTable GetNoReportPermissions(Guid userId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT " + Columns + " FROM HRMS_Rights r JOIN HRMS_RightGroupRights gr ON gr.RightID = r.ID"
+                + " JOIN HRMS_UserRightGroups ug ON ug.GroupID = gr.GroupID WHERE ug.UserID = @user AND r.IsReport = 0 ORDER BY treelevel, r.SortIndex",
+                out dt, DbUtils.MakeGuidInParam("user", userId));
+            return dt;
+        }
+
+        /// <summary>控制中心用户的非报表权限</summary>
+        public static DataTable GetCCUserNoReportPermissions(Guid userId)
+        {
+            return GetNoReportPermissions(userId);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
+{
+    /// <summary>
+    /// 系统管理用户的设置
+    /// </summary>
+    public class SysManager
+    {
+        /// <summary>管理员用户所属组织单元的编码（HRMS_Users.UnitCode），没有时为null</summary>
+        public static string GetUnitCode(string account)
+        {
+            object code = DbUtils.RunScalarCommand("SELECT UnitCode FROM HRMS_Users WHERE lower(Account) = lower(@account)",
+                DbUtils.MakeNVarCharInParam("account", account, 80));
+            return code == null || code == System.DBNull.Value || code.ToString().Length == 0 ? null : code.ToString();
+        }
+    }
+}
