@@ -147,3 +147,11 @@ CREATE TABLE MS_Message (
     , IsDeal smallint NOT NULL DEFAULT 0
     , RecDate timestamp NOT NULL DEFAULT now()
 );
+
+-- 数据范围：角色组对某功能权限可见的组织单元编码（含下级）
+CREATE TABLE HRMS_RightGroupRanges (
+    GroupID uuid NOT NULL REFERENCES HRMS_RightGroups (ID)
+    , PermissionID uuid NOT NULL
+    , UnitCode varchar(80) NOT NULL
+    , PRIMARY KEY (GroupID, PermissionID, UnitCode)
+);

@@ -1,8 +1,11 @@
 using System;
+using System.Data;
 using System.Threading;
 using System.Web;
 using System.Web.UI;
 using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.Web.UI.WebControls;
 
 namespace Kingdee.HR.Base
 {
@@ -11,6 +14,17 @@ namespace Kingdee.HR.Base
     /// </summary>
     public class KDBasePage : System.Web.UI.Page
     {
+        static KDBasePage()
+        {
+            // 表格控件按SQL取数时经DbUtils访问数据库
+            KDGrid.ExecuteSql = delegate(string sql)
+            {
+                DataTable dt;
+                DbUtils.RunSelectCommand(sql, out dt);
+                return dt;
+            };
+        }
+
         /// <summary>当前语言的文化名称（如zh-CHS）</summary>
         public string CultureName
         {

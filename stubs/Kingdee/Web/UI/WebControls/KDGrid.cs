@@ -1,0 +1,107 @@
+// Stand-in for the outside UI control library's data grid (Kingdee.Web.UI.WebControls.KDGrid):
+// ASP.NET's own DataGrid that asks its page for data through GetDataSource before it renders,
+// writes the data fields named by RegisteRequireGenerateAttribute as attributes of each row, and
+// can number its rows.
+using System;
+using System.Collections.Specialized;
+using System.Data;
+using System.Web.UI.WebControls;
+
+namespace Kingdee.Web.UI.WebControls
+{
+    public class KDGrid : DataGrid
+    {
+        private readonly NameValueCollection requireGenerateAttributes = new NameValueCollection();
+
+        public KDGrid()
+        {
+            AutoGenerateColumns = false;
+        }
+
+        /// <summary>Raised before rendering: the handler sets DataSource (and DataKeyField).</summary>
+        public event EventHandler GetDataSource;
+
+        /// <summary>Row attribute name → data field written on each row.</summary>
+        public NameValueCollection RequireGenerateAttributes
+        {
+            get { return requireGenerateAttributes; }
+        }
+
+        public bool AutoSort { get; set; }
+
+        public bool DisplayIndexColumn { get; set; }
+
+        public bool ShowKDGridFooter { get; set; }
+
+        public bool ShowSearchTextBox { get; set; }
+
+        public bool ShowMaxReturnTextBox { get; set; }
+
+        public string SearchKeyword { get; set; }
+
+        public int MaxReturn { get; set; }
+
+        /// <summary>SQL whose result is the grid's data when no GetDataSource handler sets one.</summary>
+        public string DataSourceExeSql { get; set; }
+
+        /// <summary>Runs DataSourceExeSql; set by the application that owns the database.</summary>
+        public static Func<string, DataTable> ExecuteSql { get; set; }
+
+        public void RegisteRequireGenerateAttribute(string attributeName, string dataField)
+        {
+            requireGenerateAttributes[attributeName] = dataField;
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            if (GetDataSource != null)
+            {
+                GetDataSource(this, EventArgs.Empty);
+            }
+            else if (!string.IsNullOrEmpty(DataSourceExeSql) && ExecuteSql != null)
+            {
+                DataSource = ExecuteSql(DataSourceExeSql);
+            }
+            if (DataSource != null)
+            {
+                if (AllowPaging && DataSource is DataTable)
+                {
+                    DataTable table = (DataTable)DataSource;
+                    int pages = Math.Max(1, (table.Rows.Count + PageSize - 1) / PageSize);
+                    if (CurrentPageIndex >= pages)
+                    {
+                        CurrentPageIndex = pages - 1;
+                    }
+                }
+                DataBind();
+            }
+            base.OnPreRender(e);
+        }
+
+        protected override void OnItemDataBound(DataGridItemEventArgs e)
+        {
+            if (e.Item.DataItem != null)
+            {
+                foreach (string name in requireGenerateAttributes)
+                {
+                    object value = System.Web.UI.DataBinder.Eval(e.Item.DataItem, requireGenerateAttributes[name]);
+                    e.Item.Attributes[name] = value == null ? string.Empty : value.ToString();
+                }
+            }
+            if (DisplayIndexColumn)
+            {
+                TableCell cell = new TableCell();
+                if (e.Item.ItemType == ListItemType.Header)
+                {
+                    cell.Text = "序号";
+                }
+                else if (e.Item.ItemIndex >= 0)
+                {
+                    cell.Text = (CurrentPageIndex * PageSize + e.Item.ItemIndex + 1).ToString();
+                }
+                e.Item.Cells.AddAt(0, cell);
+            }
+            base.OnItemDataBound(e);
+        }
+    }
+}
