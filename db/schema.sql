@@ -155,3 +155,17 @@ CREATE TABLE HRMS_RightGroupRanges (
     , UnitCode varchar(80) NOT NULL
     , PRIMARY KEY (GroupID, PermissionID, UnitCode)
 );
+
+-- 公司（集团登录KDLogin，LoginLib.VerifyCompany）：Password为SHA-256(公司编号 + ':' + 密码)的十六进制；
+-- 公司的账套为HR_Account中CompanyNumber为其编号的账套
+CREATE TABLE HR_Company (
+    Number varchar(50) PRIMARY KEY
+    , Password varchar(64) NOT NULL
+);
+
+-- 宿主平台（K/3）的用户（UserInfo）：FPassword为SHA-256(用户名 + ':' + 密码)的十六进制
+CREATE TABLE t_User (
+    FUserID int PRIMARY KEY
+    , FName varchar(80) NOT NULL UNIQUE
+    , FPassword varchar(64) NOT NULL DEFAULT ''
+);

@@ -1,6 +1,7 @@
 using System;
 using System.Web.Security;
 using Kingdee.ERP.HRMS.SystemFrameworks;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HRWebUI
 {

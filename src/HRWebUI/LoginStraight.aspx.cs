@@ -8,16 +8,8 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.WebUI.WebControls;
-using Kingdee.Erp.ServiceManager;
 using Kingdee.K3.PUBLIC.PassportService;
-using Kingdee.Passport.BusinessFacade.SSOSystem;
-using Kingdee.Passport.Service.Interface;
-using Kingdee.Passport.Service.Interface.Client;
-using Kingdee.Passport.Service.Objects;
-using Kingdee.Passport.Service.Objects.Client;
 
 
 namespace HRWebUI

@@ -47,5 +47,24 @@ namespace Kingdee.HR.Base
         {
             Thread.CurrentThread.CurrentUICulture = HRResource.GetCultureInfo();
         }
+
+        /// <summary>
+        /// 准备页面的资源：按给定的语言（空或不认识时按会话的当前语言）设置线程的界面文化
+        /// </summary>
+        public void PrepareResources(Type pageType, string language)
+        {
+            System.Globalization.CultureInfo culture = HRResource.GetCultureInfo();
+            if (!string.IsNullOrEmpty(language))
+            {
+                try
+                {
+                    culture = new System.Globalization.CultureInfo(language);
+                }
+                catch (ArgumentException)
+                {
+                }
+            }
+            Thread.CurrentThread.CurrentUICulture = culture;
+        }
     }
 }

@@ -85,6 +85,11 @@ namespace Kingdee.ERP.HRMS.Data
                     if (np == null)
                     {
                         np = new NpgsqlParameter(p.ParameterName, p.Value ?? DBNull.Value);
+                        if (p.Value is string)
+                        {
+                            // 如SQL Server把字符串参数隐式转换为列的类型（如uniqueidentifier）：类型由服务器按上下文推断
+                            np.NpgsqlDbType = NpgsqlDbType.Unknown;
+                        }
                     }
                     if (string.IsNullOrEmpty(np.ParameterName))
                     {

@@ -6,6 +6,8 @@ namespace Kingdee.ERP.HRMS.Data
     public enum K3Version
     {
         Professional = 0,
-        STD = 1
+        STD = 1,
+        /// <summary>标准版（STD的另一个名称）</summary>
+        Standard = STD
     }
 }

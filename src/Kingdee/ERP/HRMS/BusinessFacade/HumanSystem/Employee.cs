@@ -60,5 +60,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             employee.UniqueCertificateClass = DbUtils.GetIntValue(row["UniqueCertificateClass"]);
             return employee;
         }
+
+        /// <summary>职员是否存在</summary>
+        public static bool IsExists(Guid id)
+        {
+            return Convert.ToInt32(DbUtils.RunScalarCommand("SELECT count(*) FROM HM_Employees WHERE EM_ID = @id", DbUtils.MakeGuidInParam("id", id))) > 0;
+        }
     }
 }

@@ -57,5 +57,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             unit.CategoryID = category;
             return unit;
         }
+
+        /// <summary>组织单元是否存在</summary>
+        public static bool Exists(Guid id)
+        {
+            return Convert.ToInt32(DbUtils.RunScalarCommand("SELECT count(*) FROM ORG_Unit WHERE ID = @id", DbUtils.MakeGuidInParam("id", id))) > 0;
+        }
     }
 }

@@ -37,7 +37,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 
         public string UrlPath { get; private set; }
 
-        public bool IsRead { get; private set; }
+        private bool isRead;
+
+        /// <summary>是否已读；设置时写入数据库</summary>
+        public bool IsRead
+        {
+            get { return isRead; }
+            set
+            {
+                DbUtils.RunCommand("UPDATE MS_Message SET IsRead = @read WHERE ID = @id",
+                    DbUtils.MakeIntInParam("read", value ? 1 : 0), DbUtils.MakeGuidInParam("id", ID));
+                isRead = value;
+            }
+        }
 
         public bool IsDeal { get; private set; }
 
@@ -53,7 +65,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             m.Body = DbUtils.GetStringValue(row["Body"]);
             m.MsgType = DbUtils.GetIntValue(row["MsgType"]);
             m.UrlPath = DbUtils.GetStringValue(row["UrlPath"]);
-            m.IsRead = DbUtils.GetBoolValue(row["IsRead"]);
+            m.isRead = DbUtils.GetBoolValue(row["IsRead"]);
             m.IsDeal = DbUtils.GetBoolValue(row["IsDeal"]);
             m.RecDate = (DateTime)row["RecDate"];
             return m;
@@ -74,6 +86,32 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             m_password = NoticeSettings.SMTP_Password;
             m_authenType = NoticeSettings.SMTP_AuthenType;
             m_adminEmail = NoticeSettings.AdminEmail;
+        }
+
+        private Message()
+        {
+        }
+
+        /// <summary>按ID取消息，没有时出错</summary>
+        public Message(Guid id)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(SelectSql + "WHERE ID = @id", out dt, DbUtils.MakeGuidInParam("id", id));
+            if (dt.Rows.Count == 0)
+            {
+                throw new ArgumentException("Message " + id + " does not exist.");
+            }
+            Message m = FromRow(dt.Rows[0]);
+            ID = m.ID;
+            SenderName = m.SenderName;
+            RecieverID = m.RecieverID;
+            Subject = m.Subject;
+            Body = m.Body;
+            MsgType = m.MsgType;
+            UrlPath = m.UrlPath;
+            isRead = m.isRead;
+            IsDeal = m.IsDeal;
+            RecDate = m.RecDate;
         }
     }
 }

@@ -10,6 +10,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>集成账号（通行证）</summary>
         ExternalLogin = 1,
         /// <summary>Windows域账号</summary>
-        NTLMLogin = 2
+        NTLMLogin = 2,
+        /// <summary>单点登录（门户或通行证验证过的用户，不再验证密码）</summary>
+        Passport = 3
     }
 }

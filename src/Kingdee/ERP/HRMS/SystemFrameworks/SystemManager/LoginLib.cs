@@ -184,5 +184,28 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
             return Encoding.Unicode.GetString(bytes.ToArray());
         }
         #endregion
+
+        /// <summary>
+        /// 验证公司（集团登录）：公司编号和密码与系统库表HR_Company相符时返回空串，否则返回错误信息。
+        /// 密码以SHA-256(公司编号 + ':' + 密码)的十六进制保存。
+        /// </summary>
+        public static string VerifyCompany(string companyNumber, string companyPassword)
+        {
+            object saved = DbUtils.RunScalarCommand("SELECT Password FROM HR_Company WHERE Number = @number",
+                WebDbSetting.SystemConnectionString, DbUtils.MakeVarCharInParam("number", companyNumber ?? string.Empty, 50));
+            if (saved == null)
+            {
+                return HRResource.GetResource("公司编号不存在！", "");
+            }
+            using (System.Security.Cryptography.SHA256 sha = System.Security.Cryptography.SHA256.Create())
+            {
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(companyNumber + ":" + (companyPassword ?? string.Empty)));
+                if (!string.Equals(BitConverter.ToString(hash).Replace("-", string.Empty), saved.ToString(), StringComparison.OrdinalIgnoreCase))
+                {
+                    return HRResource.GetResource("公司密码错误！", "");
+                }
+            }
+            return string.Empty;
+        }
     }
 }
