@@ -155,3 +155,34 @@ CREATE TABLE HRMS_RightGroupRanges (
     , UnitCode varchar(80) NOT NULL
     , PRIMARY KEY (GroupID, PermissionID, UnitCode)
 );
+
+-- 历史数据（账套数据库的备份）：BaseName为备份库名，Counter为正在使用该备份的用户数
+CREATE TABLE ORG_HistoryData (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL
+    , BackupDate timestamp NOT NULL
+    , BackupPerson uuid
+    , Description varchar(1000) NOT NULL DEFAULT ''
+    , BaseName varchar(100) NOT NULL
+    , Counter int NOT NULL DEFAULT 0
+);
+
+-- 切换到历史数据（备份库）的用户
+CREATE TABLE Org_HistoryLogin (
+    UserID uuid NOT NULL
+    , BaseName varchar(100) NOT NULL
+);
+
+-- 附件：内容存在FContent中，FSourceID为所属对象，FType为类别
+CREATE TABLE HR_Pub_AttachmentFile (
+    FID uuid PRIMARY KEY
+    , FName varchar(255) NOT NULL
+    , FFileName varchar(255) NOT NULL
+    , FFileSize int NOT NULL
+    , FContent bytea
+    , FContentType varchar(200)
+    , FUploadDate timestamp NOT NULL
+    , FSourceID uuid NOT NULL
+    , FType varchar(50) NOT NULL
+    , FEM_ID uuid
+);

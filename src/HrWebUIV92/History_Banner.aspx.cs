@@ -5,8 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Text;
 using Kingdee.ERP.HRMS.BusinessFacade;
-using HRMSUIV92.Utils;
-using Kingdee.ERP.HRMS.Base;
 
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.Common;

@@ -8,8 +8,6 @@ using System.Web.UI.HtmlControls;
 
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.OrganizationPublicSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.PersonalInfoSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 
 namespace HRWebUI.Public

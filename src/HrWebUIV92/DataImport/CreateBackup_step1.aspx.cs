@@ -8,10 +8,7 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.IO;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemManage;
-using Kingdee.ERP.HRMS.BusinessFacade.CommonFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
 
 namespace HrWebUIV92.DataImport

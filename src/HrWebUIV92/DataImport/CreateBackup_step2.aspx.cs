@@ -5,9 +5,7 @@ using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using System.Web.UI.HtmlControls;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemService;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Contexts;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.DataImport

@@ -78,7 +78,7 @@ namespace HrWebUIV92.DataImport
             string description = Request.QueryString["description"];
             string connString = (string)Session.Contents["ConnectionString"];
             string UserName=System.Web.HttpContext.Current.User.Identity.Name;
-            User user = User.GetUser(UserName);
+            User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(UserName);
             try
             {
                 HistoryData.Backup(name, user.ID, description, connString);

@@ -8,11 +8,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
-using Kingdee.ERP.BusinessFacade;
 
 using Kingdee.ERP.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
-using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem.DAO;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 

@@ -4,18 +4,13 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.Web.UI.WebControls;
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemSetting;
 using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
-using Kingdee.ERP.HRMS.BusinessFacade.LogSystem;
 using Kingdee.HR.Base;
-using Kingdee.HR.Framework;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.BusinessFacade.ImportSystem;
 
 namespace HrWebUIV92.DataImport
 {
@@ -62,7 +57,7 @@ namespace HrWebUIV92.DataImport
 			this.Session.Contents["ConnectionString"] = ztConnectionString;
 
 			string userName = System.Web.HttpContext.Current.User.Identity.Name;
-			User user = User.GetUser(userName);
+			User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userName);
 
 			DataTable dtLoginInfo = HistoryData.GetHistoryLoginInfo(user.ID);
 

@@ -60,5 +60,103 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             employee.UniqueCertificateClass = DbUtils.GetIntValue(row["UniqueCertificateClass"]);
             return employee;
         }
+
+        public Employee()
+        {
+        }
+
+        /// <summary>按ID取职员（没有这个职员时只有ID）</summary>
+        public Employee(Guid id)
+        {
+            ID = id;
+            Employee employee = GetEmployee(id);
+            if (employee != null)
+            {
+                Code = employee.Code;
+                Name = employee.Name;
+                EMail = employee.EMail;
+                IDCardID = employee.IDCardID;
+                Passport = employee.Passport;
+                UniqueCertificateClass = employee.UniqueCertificateClass;
+            }
+        }
+
+        /// <summary>主职位，没有时为null</summary>
+        public Position PrimaryPosition
+        {
+            get { return Position.GetPrimaryPosition(ID); }
+        }
+
+        /// <summary>设主职位：职位不存在（或已删除）、职员已有主职位时不设，返回false</summary>
+        public bool AddPrimaryPosition(Guid positionId)
+        {
+            return DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) SELECT @emp, ID, 1 FROM ORG_Position"
+                + " WHERE ID = @pos AND IsDelete = 0 AND NOT EXISTS (SELECT 1 FROM ORG_Position_Employee WHERE EmID = @emp AND IsPrimary = 1)",
+                DbUtils.MakeGuidInParam("emp", ID), DbUtils.MakeGuidInParam("pos", positionId)) > 0;
+        }
+
+        /// <summary>没有编码的职员（如导入的职员），按姓名排列</summary>
+        public static EmployeeCollection GetNotCodeEmployees()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT EM_ID FROM HM_Employees WHERE Code = '' ORDER BY Name", out dt);
+            EmployeeCollection employees = new EmployeeCollection();
+            foreach (DataRow row in dt.Rows)
+            {
+                employees.Add(new Employee(DbUtils.GetGuidValue(row["EM_ID"])));
+            }
+            return employees;
+        }
+
+        /// <summary>
+        /// 从Excel工作簿（xls或xlsx）的工作表sheetName导入职员：第一行为列名，“姓名”列必有，
+        /// “身份证号码”“电子邮件”列可有；姓名为空的行不导入。导入的职员没有编码。
+        /// </summary>
+        public static void DataImport(string path, string sheetName)
+        {
+            System.Collections.Generic.List<string[]> rows = new System.Collections.Generic.List<string[]>();
+            using (System.IO.FileStream stream = System.IO.File.Open(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            using (ExcelDataReader.IExcelDataReader reader = ExcelDataReader.ExcelReaderFactory.CreateReader(stream))
+            {
+                while (!string.Equals(reader.Name, sheetName, StringComparison.OrdinalIgnoreCase))
+                {
+                    if (!reader.NextResult())
+                    {
+                        throw new Exception("工作簿中没有工作表“" + sheetName + "”。");
+                    }
+                }
+                int nameColumn = -1, idCardColumn = -1, emailColumn = -1;
+                if (reader.Read())
+                {
+                    for (int i = 0; i < reader.FieldCount; i++)
+                    {
+                        string header = Convert.ToString(reader.GetValue(i)).Trim();
+                        if (header == "姓名") nameColumn = i;
+                        else if (header == "身份证号码") idCardColumn = i;
+                        else if (header == "电子邮件") emailColumn = i;
+                    }
+                }
+                if (nameColumn < 0)
+                {
+                    throw new Exception("工作表“" + sheetName + "”的第一行没有“姓名”列。");
+                }
+                while (reader.Read())
+                {
+                    string name = Convert.ToString(reader.GetValue(nameColumn)).Trim();
+                    if (name.Length > 0)
+                    {
+                        rows.Add(new string[] { name,
+                            idCardColumn < 0 ? string.Empty : Convert.ToString(reader.GetValue(idCardColumn)).Trim(),
+                            emailColumn < 0 ? string.Empty : Convert.ToString(reader.GetValue(emailColumn)).Trim() });
+                    }
+                }
+            }
+            foreach (string[] row in rows)
+            {
+                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, IDCardID, EMail) VALUES (@id, '', @name, @idcard, @email)",
+                    DbUtils.MakeGuidInParam("id", Guid.NewGuid()), DbUtils.MakeNVarCharInParam("name", row[0], 100),
+                    DbUtils.MakeVarCharInParam("idcard", row[1], 50), DbUtils.MakeVarCharInParam("email", row[2], 200));
+            }
+        }
     }
 }

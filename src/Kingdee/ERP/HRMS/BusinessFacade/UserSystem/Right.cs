@@ -9,8 +9,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
     /// </summary>
     public class Right
     {
-        /// <summary>权限表的列：ID、ParentId（文本）、treelevel、name、Name_CHT、Name_EN</summary>
-        public const string Columns = "DISTINCT r.ID::text AS ID, r.ParentID::text AS ParentId, r.TreeLevel AS treelevel, r.Name AS name, r.Name_CHT, r.Name_EN, r.SortIndex";
+        /// <summary>权限表的列：ID、ParentId（文本）、treelevel、name、Name_CHT、Name_EN、Sequence（顺序号）</summary>
+        public const string Columns = "DISTINCT r.ID::text AS ID, r.ParentID::text AS ParentId, r.TreeLevel AS treelevel, r.Name AS name, r.Name_CHT, r.Name_EN, r.SortIndex, r.SortIndex AS Sequence";
 
         /// <summary>用户的全部权限（含报表权限），列RightID为权限ID的文本</summary>
         public static DataTable GetUserPermissions(Guid userId)
@@ -21,12 +21,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             return dt;
         }
 
-        /// <summary>用户的非报表权限，按层次和顺序排列</summary>
+        /// <summary>用户的非报表权限，按顺序号排列（同号的按层次）</summary>
         public static DataTable GetNoReportPermissions(Guid userId)
         {
             DataTable dt;
             DbUtils.RunSelectCommand("SELECT " + Columns + " FROM HRMS_Rights r JOIN HRMS_RightGroupRights gr ON gr.RightID = r.ID"
-                + " JOIN HRMS_UserRightGroups ug ON ug.GroupID = gr.GroupID WHERE ug.UserID = @user AND r.IsReport = 0 ORDER BY treelevel, r.SortIndex",
+                + " JOIN HRMS_UserRightGroups ug ON ug.GroupID = gr.GroupID WHERE ug.UserID = @user AND r.IsReport = 0 ORDER BY r.SortIndex, treelevel",
                 out dt, DbUtils.MakeGuidInParam("user", userId));
             return dt;
         }
