@@ -146,7 +146,7 @@ namespace HrWeb.Tests
         }
 
         [Fact]
-        public void SwitchToAnUnknownBackupEndsOnTheErrorPage()
+        public void SwitchToAnUnknownOrMissingBackupFails()
         {
             string account = Site.CreateUser("pw");
             using (Site site = new Site())
