@@ -1,1 +1,1 @@
-<%@ Page Language="C#" Inherits="HRWebUI.HrModules.PortalAccess" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="HRWebUI.HrModules.PortalAccess" %>

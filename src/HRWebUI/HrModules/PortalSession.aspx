@@ -1,1 +1,1 @@
-<%@ Page Language="C#" Inherits="HRWebUI.HrModules.PortalSession" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="HRWebUI.HrModules.PortalSession" %>

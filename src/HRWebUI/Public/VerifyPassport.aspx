@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="HRWebUI.Public.VerifyPassport" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="HRWebUI.Public.VerifyPassport" %>
 <!DOCTYPE html>
 <html>
 <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>VerifyPassport</title></head>
