@@ -168,6 +168,8 @@ CREATE TABLE t_User (
     FUserID int PRIMARY KEY
     , FName varchar(80) NOT NULL UNIQUE
     , FPassword varchar(64) NOT NULL DEFAULT ''
+);
+
 -- 历史数据（账套数据库的备份）：BaseName为备份库名，Counter为正在使用该备份的用户数
 CREATE TABLE ORG_HistoryData (
     ID uuid PRIMARY KEY
