@@ -39,6 +39,7 @@ CREATE TABLE HM_Employees (
     , IDCardID varchar(50) NOT NULL DEFAULT ''
     , Passport varchar(50) NOT NULL DEFAULT ''
     , UniqueCertificateClass int NOT NULL DEFAULT 1
+    , DisplayHelpWizard smallint NOT NULL DEFAULT 1
 );
 
 -- 用户：Password为SHA-256(用户ID + ':' + 密码)的十六进制
@@ -114,6 +115,8 @@ CREATE TABLE HRMS_Rights (
     , Name_EN varchar(200) NOT NULL DEFAULT ''
     , IsReport smallint NOT NULL DEFAULT 0
     , SortIndex int NOT NULL DEFAULT 0
+    , HelpUrl varchar(400)
+    , RelationModule varchar(50)
 );
 
 CREATE TABLE HRMS_RightGroups (
@@ -154,4 +157,58 @@ CREATE TABLE HRMS_RightGroupRanges (
     , PermissionID uuid NOT NULL
     , UnitCode varchar(80) NOT NULL
     , PRIMARY KEY (GroupID, PermissionID, UnitCode)
+);
+
+-- 模块流程图：MenuID为所属模块（菜单），子流程图没有；Content为流程图控件保存的文本；IsReleased 1已发布
+CREATE TABLE HRMS_ModuleFlowChart (
+    ID uuid PRIMARY KEY
+    , MenuID uuid
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Content text
+    , IsReleased smallint NOT NULL DEFAULT 0
+);
+
+-- 帮助：本版本新增（IsNew）与变更的功能，功能为二级功能权限
+CREATE TABLE HRMS_FunctionDescription (
+    ID uuid PRIMARY KEY
+    , PermissionID uuid NOT NULL REFERENCES HRMS_Rights (ID)
+    , FunctionName varchar(200) NOT NULL DEFAULT ''
+    , Description varchar(2000) NOT NULL DEFAULT ''
+    , IsNew boolean NOT NULL DEFAULT true
+);
+
+-- 用户参数（数据流参数等）：FUserID为K3用户
+CREATE TABLE t_UserProfile (
+    FUserID int NOT NULL
+    , FKey varchar(100) NOT NULL
+    , FValue varchar(1000)
+    , PRIMARY KEY (FUserID, FKey)
+);
+
+-- 职员合同（ContractFile为合同附件的ID）与合同附件
+CREATE TABLE HM_EM_Contracts (
+    ID uuid PRIMARY KEY
+    , ContractFile varchar(36) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HM_EM_ContractAccessory (
+    ID uuid PRIMARY KEY
+);
+
+-- 报表的过滤方案：所有者、报表类别、方案类别（0一般 1在员工自助中直接出现）
+CREATE TABLE HRMS_FilterSchema (
+    ID uuid PRIMARY KEY
+    , OwnerID uuid NOT NULL
+    , ReportName varchar(100) NOT NULL DEFAULT ''
+    , SchemeType int NOT NULL DEFAULT 0
+);
+
+-- 人力指标邮件方案的接收人
+CREATE TABLE HR_IndexMailRecipient (
+    SchemeID uuid NOT NULL
+);
+
+-- 工资类别所用的过滤方案
+CREATE TABLE HR_PaTypeScheme (
+    SchemeID uuid NOT NULL
 );

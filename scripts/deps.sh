@@ -1,10 +1,11 @@
 #!/usr/bin/env bash
 # Installs the Debian packages the application needs, when missing:
-# Mono (runtime + compilers + ASP.NET), its FastCGI host, nginx, PostgreSQL 15, curl.
+# Mono (runtime + compilers + ASP.NET), its FastCGI host, nginx, PostgreSQL 15, curl, and a
+# Chinese font (the flow-chart images draw Chinese captions).
 # Runs as root, without a terminal (CI). Does nothing when all are installed.
 set -euo pipefail
 
-PKGS=(mono-complete mono-fastcgi-server4 nginx-light postgresql curl)
+PKGS=(mono-complete mono-fastcgi-server4 nginx-light postgresql curl fonts-wqy-microhei)
 
 missing=()
 for p in "${PKGS[@]}"; do

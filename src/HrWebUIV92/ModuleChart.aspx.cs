@@ -8,7 +8,6 @@ using System.Xml;
 using MindFusion.WebChart;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
-using Kingdee.ERP.HRMS.SystemFrameworks.HumanSecurity;
 using Kingdee.ERP.HRMS.BusinessFacade.FlowChart;
 
 namespace HrWebUIV92

@@ -4,6 +4,7 @@ using System.Collections;
 using MindFusion.WebChart;
 
 using Kingdee.ERP.HRMS.SystemFrameworks;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92
 {

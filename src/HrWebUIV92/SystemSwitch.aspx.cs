@@ -5,8 +5,6 @@ namespace HrWebUIV92
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Kingdee.HR.Base;
-	using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager.ClientLibrary;
-	using Kingdee.ERP.HRMS.SystemFrameworks.ComDesktop.Function;
 	
 	public class SystemSwitch : Kingdee.HR.Base.KDBasePage
 	{

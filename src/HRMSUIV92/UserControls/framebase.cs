@@ -40,5 +40,12 @@ namespace HRMSUIV92.UserControls
         {
             writer.WriteEncodedText(text);
         }
+
+        /// <summary>横幅图片所在的目录（相对页面）</summary>
+        public string ImgPosition
+        {
+            get { return (string)ViewState["ImgPosition"] ?? string.Empty; }
+            set { ViewState["ImgPosition"] = value; }
+        }
     }
 }

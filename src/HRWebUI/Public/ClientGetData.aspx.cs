@@ -10,11 +10,13 @@ using Kingdee.ERP.HRMS.BusinessFacade.F7Search;
 using Kingdee.ERP.HRMS.BusinessFacade.FlowChart;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.Library;
+using Kingdee.ERP.HRMS.BusinessFacade.PowerSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.WebUI;
+using ReportSystem = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 
 #endregion
 

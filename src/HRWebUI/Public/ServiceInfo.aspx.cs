@@ -6,10 +6,8 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using System.Security.Cryptography;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemService;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Contexts;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HRWebUI.Public

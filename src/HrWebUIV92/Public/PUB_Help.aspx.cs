@@ -5,12 +5,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.Web.UI.WebControls;
-using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.GlobalSystem;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 

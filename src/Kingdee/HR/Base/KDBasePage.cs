@@ -47,5 +47,27 @@ namespace Kingdee.HR.Base
         {
             Thread.CurrentThread.CurrentUICulture = HRResource.GetCultureInfo();
         }
+
+        /// <summary>页面的编号资源</summary>
+        public PageResources Resources
+        {
+            get { return PageResources.Instance; }
+        }
+
+        /// <summary>当前语言的图片目录：简体中文为images，其它语言为images/文化名称</summary>
+        public string ImagePackURL
+        {
+            get
+            {
+                string culture = CultureName;
+                return culture.Equals(HRResource.DefaultCultureName, StringComparison.OrdinalIgnoreCase) ? "images" : "images/" + culture;
+            }
+        }
+
+        /// <summary>当前连接（会话）的信息</summary>
+        public ConnectionInfo ConnectionInfo
+        {
+            get { return new ConnectionInfo(); }
+        }
     }
 }

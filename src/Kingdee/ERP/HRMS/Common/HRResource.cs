@@ -41,5 +41,12 @@ namespace Kingdee.ERP.HRMS.Common
                 return new CultureInfo(DefaultCultureName);
             }
         }
+
+        /// <summary>资源文本，转义为可放入脚本字符串的形式</summary>
+        public static string GetJSResource(string text, string resourceId)
+        {
+            return GetResource(text, resourceId).Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"")
+                .Replace("\r", "\\r").Replace("\n", "\\n");
+        }
     }
 }

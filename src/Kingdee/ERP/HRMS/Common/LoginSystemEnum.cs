@@ -18,6 +18,14 @@ namespace Kingdee.ERP.HRMS.Common
         SRM = LoginSRM,
         HR = 11,
         K3Ebos = 12,
-        K3SRM = 13
+        K3SRM = 13,
+        /// <summary>
+        /// K3HR与CRMSystem/BOSSystem/SRMSystem（“关于”页的取值）同HR/K3Ebos/K3SRM，为另一版本的取值：
+        /// 取作同值的别名会使Mono的ToString不再给出LoginCRM、LoginEBOS
+        /// </summary>
+        K3HR = 14,
+        CRMSystem = 15,
+        BOSSystem = 16,
+        SRMSystem = 17
     }
 }

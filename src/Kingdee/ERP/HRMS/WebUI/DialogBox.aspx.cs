@@ -9,7 +9,6 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 
 

@@ -66,5 +66,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             string value = DbUtils.GetStringValue(dt.Rows[0]["FValue"]).Trim().ToLower();
             return value == "1" || value == "true";
         }
+
+        /// <summary>菜单（功能权限HRMS_Rights）的帮助地址，没有时为空</summary>
+        public static string GetHelpUrlByMenuId(string menuId)
+        {
+            return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT HelpUrl FROM HRMS_Rights WHERE CAST(ID AS varchar(36)) = lower(@menu)",
+                DbUtils.MakeVarCharInParam("menu", menuId, 50)));
+        }
+
+        /// <summary>各用户的数据流参数值（表t_UserProfile）：FUserID（K3用户）、FValue</summary>
+        public static DataTable GetUserDataFlowParamValue(string key)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT FUserID, FValue FROM t_UserProfile WHERE FKey = @key ORDER BY FUserID", out dt,
+                DbUtils.MakeVarCharInParam("key", key, 100));
+            return dt;
+        }
     }
 }

@@ -60,5 +60,60 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             employee.UniqueCertificateClass = DbUtils.GetIntValue(row["UniqueCertificateClass"]);
             return employee;
         }
+
+        #region 帮助：新增与变更的功能（表HRMS_FunctionDescription，功能为二级功能权限，其上级为一级模块）
+        private const string SelectFunction = "SELECT f.ID, f.FunctionName, f.Description, f.IsNew, r.Name AS PermissionName"
+            + " FROM HRMS_FunctionDescription f JOIN HRMS_Rights r ON r.ID = f.PermissionID";
+
+        /// <summary>本版本新增与变更的全部功能</summary>
+        public static DataTable GetNewFunctionList()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(SelectFunction + " ORDER BY r.SortIndex, f.FunctionName", out dt);
+            return dt;
+        }
+
+        /// <summary>某模块（level为1）或某功能权限（level为2）下新增与变更的功能</summary>
+        public static DataTable GetTheFunctionList(Guid permissionId, int level)
+        {
+            string where = level == 1 ? " WHERE r.ParentID = @id" : " WHERE r.ID = @id";
+            DataTable dt;
+            DbUtils.RunSelectCommand(SelectFunction + where + " ORDER BY r.SortIndex, f.FunctionName", out dt,
+                DbUtils.MakeGuidInParam("id", permissionId));
+            return dt;
+        }
+
+        /// <summary>
+        /// 有新增与变更功能的模块（level为1：ParentPermissionID、ParentPermissionName）
+        /// 或功能权限（level为2：另有PermissionID、PermissionName）
+        /// </summary>
+        public static DataTable GetFunctionListID(int level)
+        {
+            string sql = level == 1
+                ? "SELECT p.ID AS ParentPermissionID, p.Name AS ParentPermissionName, min(p.SortIndex) AS SortIndex"
+                    + " FROM HRMS_FunctionDescription f JOIN HRMS_Rights r ON r.ID = f.PermissionID JOIN HRMS_Rights p ON p.ID = r.ParentID"
+                    + " GROUP BY p.ID, p.Name ORDER BY 3, 2"
+                : "SELECT r.ParentID AS ParentPermissionID, r.ID AS PermissionID, r.Name AS PermissionName, min(r.SortIndex) AS SortIndex"
+                    + " FROM HRMS_FunctionDescription f JOIN HRMS_Rights r ON r.ID = f.PermissionID"
+                    + " GROUP BY r.ParentID, r.ID, r.Name ORDER BY 4, 3";
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql, out dt);
+            return dt;
+        }
+
+        /// <summary>职员是否要显示帮助向导</summary>
+        public static bool IsDisplayHelpWizard(Guid employeeId)
+        {
+            return DbUtils.GetBoolValue(DbUtils.RunScalarCommand("SELECT DisplayHelpWizard FROM HM_Employees WHERE EM_ID = @id",
+                DbUtils.MakeGuidInParam("id", employeeId)));
+        }
+
+        /// <summary>设置职员是否要显示帮助向导</summary>
+        public static void SetDisplayHelpFlag(Guid employeeId, bool display)
+        {
+            DbUtils.RunCommand("UPDATE HM_Employees SET DisplayHelpWizard = @flag WHERE EM_ID = @id",
+                DbUtils.MakeIntInParam("flag", display ? 1 : 0), DbUtils.MakeGuidInParam("id", employeeId));
+        }
+        #endregion
     }
 }

@@ -104,6 +104,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                     clientIP = request.ServerVariables["REMOTE_ADDR"] ?? string.Empty;
                 }
                 session["HrDbID"] = acctId.ToString();
+                session["loginmode"] = LoginMode;
                 session["User"] = user;
                 session["Workstation"] = WorkStation;
                 session["UserNameForK3"] = user.Account;

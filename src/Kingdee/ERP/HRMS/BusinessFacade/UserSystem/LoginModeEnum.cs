@@ -10,6 +10,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>集成账号（通行证）</summary>
         ExternalLogin = 1,
         /// <summary>Windows域账号</summary>
-        NTLMLogin = 2
+        NTLMLogin = 2,
+        /// <summary>人力资源通行证（即集成账号）</summary>
+        HrPassport = ExternalLogin
     }
 }

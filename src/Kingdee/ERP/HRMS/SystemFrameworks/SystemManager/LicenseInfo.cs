@@ -1,3 +1,6 @@
+using System.Web;
+using Kingdee.ERP.HRMS.Common;
+
 namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
 {
     /// <summary>
@@ -15,6 +18,30 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
         public LoginVersionEnum Version
         {
             get { return Company.Length == 0 ? LoginVersionEnum.Demo : LoginVersionEnum.Normal; }
+        }
+
+        /// <summary>服务截止日期：没有许可，为空</summary>
+        public string RegDate
+        {
+            get { return string.Empty; }
+        }
+
+        /// <summary>被许可的单位：无</summary>
+        public static string GetLicenseCompany()
+        {
+            return new LicenseInfo().Company;
+        }
+
+        /// <summary>检查服务版许可文件的过期时间：没有许可文件，给出没有许可的提示</summary>
+        public static string CheckLicenseFile(string language)
+        {
+            return HRResource.GetResource("没有检测到合法的许可，不能使用该功能。", "");
+        }
+
+        /// <summary>服务支持站点的地址（带客户端地址与语言）</summary>
+        public static string GetServerUrl(string clientIp, string language)
+        {
+            return "http://support-portal.example/?ip=" + HttpUtility.UrlEncode(clientIp) + "&language=" + HttpUtility.UrlEncode(language);
         }
     }
 }

@@ -1,0 +1,16 @@
+using Kingdee.ERP.HRMS.Common;
+
+namespace Kingdee.HR.Base
+{
+    /// <summary>
+    /// 当前连接（会话）的信息
+    /// </summary>
+    public class ConnectionInfo
+    {
+        /// <summary>当前语言：会话语言的文化名称（如zh-CHS）</summary>
+        public string LanguageID
+        {
+            get { return HRResource.GetCultureInfo().Name; }
+        }
+    }
+}
