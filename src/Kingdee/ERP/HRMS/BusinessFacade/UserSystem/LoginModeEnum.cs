@@ -12,6 +12,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>Windows域账号</summary>
         NTLMLogin = 2,
         /// <summary>单点登录（门户或通行证验证过的用户，不再验证密码）</summary>
-        Passport = 3
+        Passport = 3,
+        /// <summary>人力资源通行证（即集成账号）</summary>
+        HrPassport = ExternalLogin
     }
 }
