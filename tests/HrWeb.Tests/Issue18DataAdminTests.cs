@@ -33,6 +33,8 @@ namespace HrWeb.Tests
         private class TestDbSetting : IDbSetting
         {
             public string ConnectionString { get { return Site.ConnectionString; } }
+
+            public K3Version K3Version { get { return K3Version.Professional; } }
         }
 
         public Issue18BackupTests()
