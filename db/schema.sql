@@ -39,6 +39,33 @@ CREATE TABLE HM_Employees (
     , IDCardID varchar(50) NOT NULL DEFAULT ''
     , Passport varchar(50) NOT NULL DEFAULT ''
     , UniqueCertificateClass int NOT NULL DEFAULT 1
+    , PhotoName varchar(200) NOT NULL DEFAULT 'none.gif'
+    , Status int NOT NULL DEFAULT 1
+    , Birthday date
+    , Sex int NOT NULL DEFAULT 0
+    , Health varchar(36) NOT NULL DEFAULT ''
+    , MarriedStatus int NOT NULL DEFAULT 0
+    , Nationality varchar(36) NOT NULL DEFAULT ''
+    , PersonalIngredient varchar(36) NOT NULL DEFAULT ''
+    , PoliticsStatus varchar(36) NOT NULL DEFAULT ''
+    , FamilyOrigin varchar(36) NOT NULL DEFAULT ''
+    , EverName varchar(100) NOT NULL DEFAULT ''
+    , NativePlace varchar(200) NOT NULL DEFAULT ''
+    , BirthPlace varchar(200) NOT NULL DEFAULT ''
+    , Telphone varchar(50) NOT NULL DEFAULT ''
+    , Mobile varchar(50) NOT NULL DEFAULT ''
+    , Address varchar(400) NOT NULL DEFAULT ''
+    , Postalcode varchar(20) NOT NULL DEFAULT ''
+    , StartWorkTime date
+    , ContinueWorkTime int NOT NULL DEFAULT 0
+    , Height int NOT NULL DEFAULT 0
+    , SocialSecurityNum varchar(50) NOT NULL DEFAULT ''
+    , BankName varchar(200) NOT NULL DEFAULT ''
+    , BankAccountNum varchar(50) NOT NULL DEFAULT ''
+    , IDAddress varchar(400) NOT NULL DEFAULT ''
+    , IDCardAddress varchar(400) NOT NULL DEFAULT ''
+    , BloodType varchar(20) NOT NULL DEFAULT ''
+    , NowWorkSpeciality varchar(200) NOT NULL DEFAULT ''
 );
 
 -- 用户：Password为SHA-256(用户ID + ':' + 密码)的十六进制
@@ -96,6 +123,8 @@ CREATE TABLE ORG_Position (
     , Code varchar(80) NOT NULL DEFAULT ''
     , Name varchar(200) NOT NULL DEFAULT ''
     , IsDelete smallint NOT NULL DEFAULT 0
+    , ParentID uuid
+    , JobID uuid
 );
 
 CREATE TABLE ORG_Position_Employee (
@@ -155,3 +184,249 @@ CREATE TABLE HRMS_RightGroupRanges (
     , UnitCode varchar(80) NOT NULL
     , PRIMARY KEY (GroupID, PermissionID, UnitCode)
 );
+
+-- 职员档案（issue 14）------------------------------------------------------------------
+-- 部门所属公司（组织单元CategoryID 4部门）
+CREATE TABLE ORG_Department (
+    UnitID uuid PRIMARY KEY REFERENCES ORG_Unit (ID)
+    , CompanyID uuid REFERENCES ORG_Unit (ID)
+);
+
+-- 职务（职位的JobID）与职务的职等
+CREATE TABLE ORG_Job (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE ORG_JobLevel (
+    ID uuid PRIMARY KEY
+    , JobID uuid NOT NULL REFERENCES ORG_Job (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 信息表目录（Category：Human.Employee为职员信息表）与字段目录（DataType为SQL Server类型名，InputType为录入控件类型名，Category为字段分类名）
+CREATE TABLE HRMS_Tables (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , sys_table_name varchar(100) NOT NULL
+    , Category varchar(100) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HRMS_Fields (
+    ID uuid PRIMARY KEY
+    , TableID uuid NOT NULL REFERENCES HRMS_Tables (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , sys_field_name_ varchar(100) NOT NULL
+    , DataType varchar(30) NOT NULL DEFAULT 'nvarchar'
+    , RefFieldID uuid
+    , RefShowFieldID uuid
+    , InputType varchar(50) NOT NULL DEFAULT ''
+    , Category varchar(100) NOT NULL DEFAULT ''
+    , Sequence_ int NOT NULL DEFAULT 0
+);
+
+-- 角色组对信息表的访问权限（RightType 0无 1查看 2修改）
+CREATE TABLE HRMS_RightGroupTables (
+    GroupID uuid NOT NULL REFERENCES HRMS_RightGroups (ID)
+    , TableID uuid NOT NULL
+    , RightType int NOT NULL DEFAULT 0
+    , PRIMARY KEY (GroupID, TableID)
+);
+
+-- 职员的代码表
+CREATE TABLE HM_EM_Sex_Code (
+    ID int PRIMARY KEY
+    , SexType varchar(20) NOT NULL
+);
+
+CREATE TABLE HM_EM_MarriedStatus_Code (
+    ID int PRIMARY KEY
+    , MarridStatus varchar(20) NOT NULL
+);
+
+CREATE TABLE HM_EM_Health_Code (
+    ID varchar(36) PRIMARY KEY
+    , Health varchar(50) NOT NULL
+);
+
+CREATE TABLE HM_EM_Nation_Code (
+    ID varchar(36) PRIMARY KEY
+    , NationName varchar(50) NOT NULL
+);
+
+CREATE TABLE HM_EM_PersonalIngredient_Code (
+    ID varchar(36) PRIMARY KEY
+    , PersonalIngredient varchar(50) NOT NULL
+);
+
+CREATE TABLE HM_EM_PoliticsStatus_Code (
+    ID varchar(36) PRIMARY KEY
+    , PoliticsStatus varchar(50) NOT NULL
+);
+
+CREATE TABLE HM_EM_FamilyOrigin_Code (
+    ID varchar(36) PRIMARY KEY
+    , FamilyOrigin varchar(50) NOT NULL
+);
+
+CREATE TABLE HM_EM_BloodType (
+    ID varchar(36) PRIMARY KEY
+    , Name varchar(20) NOT NULL
+);
+
+CREATE TABLE HM_EM_Degree_Code (
+    ID varchar(36) PRIMARY KEY
+    , Degree varchar(50) NOT NULL
+);
+
+-- 职员的学历（IsMain 1为最高学历）
+CREATE TABLE HM_EM_Diploma (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , DegreeID varchar(36) NOT NULL REFERENCES HM_EM_Degree_Code (ID)
+    , IsMain smallint NOT NULL DEFAULT 0
+);
+
+-- 职称（类别、级别）与职员的职称
+CREATE TABLE HM_EM_Speciality_Category (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL
+);
+
+CREATE TABLE HM_EM_Speciality_Level (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL
+);
+
+CREATE TABLE HM_EM_Speciality (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL
+    , CategoryID uuid NOT NULL REFERENCES HM_EM_Speciality_Category (ID)
+    , LevelID uuid NOT NULL REFERENCES HM_EM_Speciality_Level (ID)
+);
+
+CREATE TABLE HM_EM_Speciality_Employee (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , SpecialityID uuid NOT NULL REFERENCES HM_EM_Speciality (ID)
+    , AwardDate date
+);
+
+-- 职员照片
+CREATE TABLE HM_EM_Photo (
+    EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
+    , Content bytea
+);
+
+-- 职员的技能
+CREATE TABLE HM_EM_SkillInfo (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , SkillLevel varchar(50) NOT NULL DEFAULT ''
+    , Remark varchar(400) NOT NULL DEFAULT ''
+);
+
+-- 职员类别（试用、正式、实习…）
+CREATE TABLE HM_EM_EmployeeType (
+    FieldValue varchar(20) PRIMARY KEY
+    , Text_ varchar(100) NOT NULL
+);
+
+-- 任职信息（Type_：职员类别，ProbationTerm：试用期月数）
+CREATE TABLE HM_EM_WorkInfo (
+    EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
+    , Type_ int NOT NULL DEFAULT 1
+    , ProbationTerm int NOT NULL DEFAULT 0
+    , EnterDate date
+    , InDueDate date
+    , InPositionDate date
+    , JobLevelID uuid REFERENCES ORG_JobLevel (ID)
+);
+
+-- 本公司任职历史
+CREATE TABLE HM_EM_PositionHistory (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , PositionID uuid NOT NULL REFERENCES ORG_Position (ID)
+    , StartDateTime timestamp
+    , StopDateTime timestamp
+);
+
+-- 职员的附加信息（一人一行，各列由信息表目录给出）
+CREATE TABLE HM_EmployeesAddInfo (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+);
+
+-- 职员合同
+CREATE TABLE HM_EM_Contracts (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , SignatureDate date
+    , EndDate date
+);
+
+-- 培训：活动、培训计划中的活动、活动的受训人
+CREATE TABLE TR_ActivityBase (
+    ID uuid PRIMARY KEY
+    , Subject varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE TR_TrainingPlanActivity (
+    ID uuid PRIMARY KEY
+    , ActivityBaseID uuid REFERENCES TR_ActivityBase (ID)
+    , HasContract boolean NOT NULL DEFAULT false
+    , StartTime timestamp
+    , OrganizingDept varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE TR_Attendee (
+    ID uuid PRIMARY KEY
+    , EmpID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , TrainingPlanActivityID uuid REFERENCES TR_TrainingPlanActivity (ID)
+    , Cost numeric(18, 2) NOT NULL DEFAULT 0
+);
+
+-- 应聘人（录用后EmployeeID为其职员）
+CREATE TABLE RC_Applicant (
+    ID uuid PRIMARY KEY
+    , EmployeeID uuid REFERENCES HM_Employees (EM_ID)
+    , ApplicantType int NOT NULL DEFAULT 0
+    , InterviewID uuid
+    , PositionID uuid
+);
+
+-- 台账页面设置方案（FUserID为所有人的职员ID，FURL为台账页面，FIsAll为公共方案）与各人各台账的默认方案
+CREATE TABLE HR_PageSetSchema (
+    FItemID serial PRIMARY KEY
+    , FUserID uuid NOT NULL
+    , FURL varchar(400) NOT NULL
+    , FName varchar(200) NOT NULL
+    , FXmlMain text
+    , FXmlElse text
+    , FIsAll boolean NOT NULL DEFAULT false
+);
+
+CREATE TABLE HR_LedgerSetup (
+    FUserID uuid NOT NULL
+    , FURL varchar(400) NOT NULL
+    , FSchemaID int NOT NULL
+    , FXmlElse text
+    , PRIMARY KEY (FUserID, FURL)
+);
+
+-- T-SQL的函数与运算：GETDATE()、DATEPART(部分, 日期)（DbUtils把部分名写成字符串）、字符串相加
+CREATE OR REPLACE FUNCTION getdate() RETURNS timestamp AS $$ SELECT localtimestamp $$ LANGUAGE sql STABLE;
+
+CREATE OR REPLACE FUNCTION datepart(part text, value timestamp) RETURNS int AS $$
+    SELECT CAST(date_part(CASE lower(part)
+        WHEN 'yy' THEN 'year' WHEN 'yyyy' THEN 'year' WHEN 'qq' THEN 'quarter' WHEN 'q' THEN 'quarter'
+        WHEN 'mm' THEN 'month' WHEN 'm' THEN 'month' WHEN 'dy' THEN 'doy' WHEN 'y' THEN 'doy'
+        WHEN 'dd' THEN 'day' WHEN 'd' THEN 'day' WHEN 'wk' THEN 'week' WHEN 'ww' THEN 'week'
+        WHEN 'hh' THEN 'hour' WHEN 'mi' THEN 'minute' WHEN 'n' THEN 'minute' WHEN 'ss' THEN 'second' WHEN 's' THEN 'second'
+        ELSE lower(part) END, value) AS int)
+$$ LANGUAGE sql IMMUTABLE;
+
+CREATE OR REPLACE FUNCTION tsql_concat(a text, b text) RETURNS text AS $$ SELECT a || b $$ LANGUAGE sql IMMUTABLE;
+CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);

@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 using Kingdee.ERP.HRMS.Data;
 
 namespace HrWebUIV92.HumanManage

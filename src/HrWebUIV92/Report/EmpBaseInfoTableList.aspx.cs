@@ -4,13 +4,13 @@ using System.Drawing;
 using System.Web;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
+using Table = System.Web.UI.WebControls.Table;
 
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using BFCommon = Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.VALRINORWebControls;
 
 
 namespace HrWebUIV92.Report

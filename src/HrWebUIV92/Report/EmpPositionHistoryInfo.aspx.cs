@@ -7,9 +7,8 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.Common.Structs;
-using Kingdee.ERP.HRMS.Common.Utils;
 using Kingdee.ERP.HRMS.WebControls;
+using Kingdee.Web.UI.WebControls;
 
 namespace HrWebUIV92.Report
 {

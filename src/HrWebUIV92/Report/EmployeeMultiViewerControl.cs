@@ -2,7 +2,8 @@ using System;
 using System.Web.UI;
 using System.Web;
 using System.Web.UI.WebControls;
-using Kingdee.ERP.HRMS.BusinessFacade.EmpArchives2;
+using System.ComponentModel;
+using Table = System.Web.UI.WebControls.Table;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using HrWebUIV92.Report;
 

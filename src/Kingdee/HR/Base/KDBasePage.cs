@@ -47,5 +47,21 @@ namespace Kingdee.HR.Base
         {
             Thread.CurrentThread.CurrentUICulture = HRResource.GetCultureInfo();
         }
+
+        /// <summary>当前登录用户的ID，未登录时为空串</summary>
+        public string UserID
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser;
+                return user == null ? string.Empty : user.ID.ToString();
+            }
+        }
+
+        /// <summary>页面的资源（当前语言）</summary>
+        public PageResources Resources
+        {
+            get { return new PageResources(HRResource.GetCultureInfo()); }
+        }
     }
 }

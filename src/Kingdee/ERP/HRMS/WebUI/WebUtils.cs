@@ -39,10 +39,11 @@ namespace Kingdee.ERP.HRMS.WebUI
             }
         }
 
+        /// <summary>当前用户的账号（调用处以它User.GetUser）</summary>
         public static string GetCurrentUserName()
         {
             User user = CurrentUser;
-            return user == null ? string.Empty : user.Name;
+            return user == null ? string.Empty : user.Account;
         }
 
         #region 功能权限
@@ -134,6 +135,23 @@ namespace Kingdee.ERP.HRMS.WebUI
                     return;
                 }
             }
+        }
+
+        /// <summary>当前用户对这些功能权限的数据范围（合并）的编码，以逗号连接</summary>
+        public static string GetPermissionCode(Guid[] permissionIds)
+        {
+            List<string> codes = new List<string>();
+            foreach (Guid permissionId in permissionIds)
+            {
+                foreach (string code in GetPermissionCode(permissionId))
+                {
+                    if (!codes.Contains(code))
+                    {
+                        codes.Add(code);
+                    }
+                }
+            }
+            return string.Join(",", codes.ToArray());
         }
     }
 }

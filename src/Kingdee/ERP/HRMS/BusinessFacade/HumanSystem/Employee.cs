@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Data;
@@ -59,6 +60,214 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             employee.Passport = DbUtils.GetStringValue(row["Passport"]);
             employee.UniqueCertificateClass = DbUtils.GetIntValue(row["UniqueCertificateClass"]);
             return employee;
+        }
+
+        [NonSerialized]
+        private DataRow details;
+
+        private Employee()
+        {
+        }
+
+        /// <summary>按ID取职员；没有这个职员时抛出异常</summary>
+        public Employee(Guid id)
+        {
+            Employee employee = GetEmployee(id);
+            if (employee == null)
+            {
+                throw new ArgumentException("职员不存在：" + id);
+            }
+            ID = employee.ID;
+            Code = employee.Code;
+            Name = employee.Name;
+            EMail = employee.EMail;
+            IDCardID = employee.IDCardID;
+            Passport = employee.Passport;
+            UniqueCertificateClass = employee.UniqueCertificateClass;
+        }
+
+        /// <summary>职员的全部资料（HM_Employees的一行）</summary>
+        private DataRow Details
+        {
+            get
+            {
+                if (details == null)
+                {
+                    DataTable dt;
+                    DbUtils.RunSelectCommand("SELECT * FROM HM_Employees WHERE EM_ID = @id", out dt, DbUtils.MakeGuidInParam("id", ID));
+                    details = dt.Rows[0];
+                }
+                return details;
+            }
+        }
+
+        private string Text(string column)
+        {
+            return DbUtils.GetStringValue(Details[column]);
+        }
+
+        /// <summary>日期列为yyyy-MM-dd，空时为空串</summary>
+        private string DateText(string column)
+        {
+            object value = Details[column];
+            return value == DBNull.Value ? string.Empty : Convert.ToDateTime(value).ToString("yyyy-MM-dd");
+        }
+
+        /// <summary>照片文件名（HumanManage/Photos下）</summary>
+        public string PhotoName { get { return Text("PhotoName"); } }
+
+        public Status Status { get { return (Status)DbUtils.GetIntValue(Details["Status"]); } }
+
+        /// <summary>性别（HM_EM_Sex_Code的ID）</summary>
+        public int Sex { get { return DbUtils.GetIntValue(Details["Sex"]); } }
+
+        /// <summary>婚姻状况（HM_EM_MarriedStatus_Code的ID）</summary>
+        public int MarriedStatus { get { return DbUtils.GetIntValue(Details["MarriedStatus"]); } }
+
+        /// <summary>健康状况（HM_EM_Health_Code的ID）</summary>
+        public string Health { get { return Text("Health"); } }
+
+        /// <summary>民族（HM_EM_Nation_Code的ID）</summary>
+        public string Nationality { get { return Text("Nationality"); } }
+
+        /// <summary>身份（HM_EM_PersonalIngredient_Code的ID）</summary>
+        public string PersonalIngredient { get { return Text("PersonalIngredient"); } }
+
+        /// <summary>政治面貌（HM_EM_PoliticsStatus_Code的ID）</summary>
+        public string PoliticsStatus { get { return Text("PoliticsStatus"); } }
+
+        /// <summary>家庭出身（HM_EM_FamilyOrigin_Code的ID）</summary>
+        public string FamilyOrigin { get { return Text("FamilyOrigin"); } }
+
+        /// <summary>曾用名</summary>
+        public string EverName { get { return Text("EverName"); } }
+
+        /// <summary>出生日期（yyyy-MM-dd）</summary>
+        public string Birthday { get { return DateText("Birthday"); } }
+
+        /// <summary>籍贯</summary>
+        public string NativePlace { get { return Text("NativePlace"); } }
+
+        public string BirthPlace { get { return Text("BirthPlace"); } }
+
+        public string Telphone { get { return Text("Telphone"); } }
+
+        public string Mobile { get { return Text("Mobile"); } }
+
+        public string Address { get { return Text("Address"); } }
+
+        public string Postalcode { get { return Text("Postalcode"); } }
+
+        /// <summary>参加工作时间（yyyy-MM-dd）</summary>
+        public string StartWordTime { get { return DateText("StartWorkTime"); } }
+
+        /// <summary>连续工龄（年）</summary>
+        public int ContinueWorkTime { get { return DbUtils.GetIntValue(Details["ContinueWorkTime"]); } }
+
+        /// <summary>工龄：参加工作至今的整年数（没有参加工作时间时为0）</summary>
+        public int WorkTerm
+        {
+            get
+            {
+                object start = Details["StartWorkTime"];
+                if (start == DBNull.Value)
+                {
+                    return 0;
+                }
+                DateTime from = Convert.ToDateTime(start);
+                DateTime today = DateTime.Today;
+                int years = today.Year - from.Year;
+                return today < from.AddYears(years) ? years - 1 : years;
+            }
+        }
+
+        /// <summary>身高（厘米）</summary>
+        public int Height { get { return DbUtils.GetIntValue(Details["Height"]); } }
+
+        public string SocialSecurityNum { get { return Text("SocialSecurityNum"); } }
+
+        public string BankName { get { return Text("BankName"); } }
+
+        public string BankAccountNum { get { return Text("BankAccountNum"); } }
+
+        public string IDAddress { get { return Text("IDAddress"); } }
+
+        /// <summary>身份证地址</summary>
+        public string IDCardAddress { get { return Text("IDCardAddress"); } }
+
+        /// <summary>血型（名称）</summary>
+        public string BloodType { get { return Text("BloodType"); } }
+
+        /// <summary>现从事专业</summary>
+        public string NowWorkSpeciality { get { return Text("NowWorkSpeciality"); } }
+
+        /// <summary>主职位，没有时为null</summary>
+        public Position PrimaryPosition
+        {
+            get
+            {
+                PositionCollection positions = GetPositions(true);
+                return positions.Count == 0 ? null : positions[0];
+            }
+        }
+
+        /// <summary>兼职的职位</summary>
+        public PositionCollection PartTimePositions
+        {
+            get { return GetPositions(false); }
+        }
+
+        private PositionCollection GetPositions(bool primary)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT pe.PositionID FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID"
+                + " WHERE pe.EmID = @id AND pe.IsPrimary = @primary AND p.IsDelete = 0 ORDER BY p.Code, p.Name",
+                out dt, DbUtils.MakeGuidInParam("id", ID), DbUtils.MakeIntInParam("primary", primary ? 1 : 0));
+            PositionCollection positions = new PositionCollection();
+            foreach (DataRow row in dt.Rows)
+            {
+                positions.Add(new Position(DbUtils.GetGuidValue(row["PositionID"])));
+            }
+            return positions;
+        }
+
+        /// <summary>主职位所在的部门（主职位在公司下时为null）</summary>
+        public Department Department
+        {
+            get
+            {
+                Position position = PrimaryPosition;
+                return position == null ? null : position.OrganizationalUnit as Department;
+            }
+        }
+
+        /// <summary>主职位所属的公司，没有主职位时为null</summary>
+        public Company Company
+        {
+            get
+            {
+                Position position = PrimaryPosition;
+                return position == null ? null : position.Company;
+            }
+        }
+
+        /// <summary>职员的技能（ID、Name、SkillLevel、Remark）</summary>
+        public ICollection Skills
+        {
+            get
+            {
+                DataTable dt;
+                DbUtils.RunSelectCommand("SELECT ID, Name, SkillLevel, Remark FROM HM_EM_SkillInfo WHERE EM_ID = @id ORDER BY Name", out dt, DbUtils.MakeGuidInParam("id", ID));
+                return dt.DefaultView;
+            }
+        }
+
+        /// <summary>职员类别的列表（FieldValue、Text_）</summary>
+        public static DataTable GetEmployeeTypeList()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT FieldValue, Text_ FROM HM_EM_EmployeeType ORDER BY FieldValue", out dt);
+            return dt;
         }
     }
 }

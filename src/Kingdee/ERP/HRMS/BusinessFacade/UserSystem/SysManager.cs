@@ -14,5 +14,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 DbUtils.MakeNVarCharInParam("account", account, 80));
             return code == null || code == System.DBNull.Value || code.ToString().Length == 0 ? null : code.ToString();
         }
+
+        /// <summary>用户的管理员类型：系统管理员为Administrator，其他用户（及不存在的账号）为Normal</summary>
+        public static AdminTypeEnum GetAdminType(string account)
+        {
+            User user = User.GetUser(account);
+            return user != null && user.UserType == UserTypeEnum.Admin ? AdminTypeEnum.Administrator : AdminTypeEnum.Normal;
+        }
     }
 }

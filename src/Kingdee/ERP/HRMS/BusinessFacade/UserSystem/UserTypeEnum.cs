@@ -14,6 +14,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>外部用户</summary>
         External = 3,
         /// <summary>控制中心用户</summary>
-        CCUser = 4
+        CCUser = 4,
+        /// <summary>控制中心集团查询用户（即控制中心用户）</summary>
+        CenterUser = CCUser,
+        /// <summary>兼职用户</summary>
+        PartTimeUser = 5
     }
 }

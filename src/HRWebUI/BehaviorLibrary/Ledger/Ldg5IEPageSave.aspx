@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="HRWebUI.BehaviorLibrary.Ledger.Ldg5IEPageSave" %>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" Inherits="HrWebUIV92.Report.EmployeeBaseInfo" %>
+<%@ Register TagPrefix="hr" Namespace="Kingdee.ERP.HRMS.WebControls" Assembly="HrWeb" %>
+<!DOCTYPE html>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>基本信息</title></head>
+<body>
+    <form id="form1" runat="server">
+        <hr:OrganizationalSingletonInfoControl ID="EmployeeBase" runat="server" />
+        <hr:OrganizationalSingletonInfoControl ID="SingletonInfo" runat="server" />
+    </form>
+</body>
+</html>

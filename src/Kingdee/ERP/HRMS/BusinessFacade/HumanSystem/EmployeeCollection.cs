@@ -1,0 +1,20 @@
+using System.Collections;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
+{
+    /// <summary>
+    /// 职员的集合
+    /// </summary>
+    public class EmployeeCollection : CollectionBase
+    {
+        public Employee this[int index]
+        {
+            get { return (Employee)List[index]; }
+        }
+
+        public int Add(Employee employee)
+        {
+            return List.Add(employee);
+        }
+    }
+}
