@@ -105,7 +105,7 @@ namespace HrWeb.Tests
                 }
 
                 string tables = site.GetText("/Report/EmpBaseInfoTableList.aspx?EmployeeID=" + emp);
-                Assert.Contains("HumanManage/ContractManage.aspx", tables);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(tables, "HumanManage/ContractManage.aspx"));
                 Assert.Contains("TableID=" + SkillTable.ToLower(), tables);
                 Assert.Contains("培训历史", tables);
 

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="HRWebUI.Report.EmployeeWorkHistoryInfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HRWebUI.Report.EmployeeWorkHistoryInfo" %>
 <!DOCTYPE html>
 <html>
 <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>员工工作经历信息</title></head>

@@ -1,1 +1,1 @@
-<%@ Page Language="C#" Inherits="HRWebUI.WebServices.EmployeeBirthdayXML" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HRWebUI.WebServices.EmployeeBirthdayXML" %>

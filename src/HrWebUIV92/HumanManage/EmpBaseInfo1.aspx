@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="HrWebUIV92.HumanManage.EmpBaseInfo1" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.EmpBaseInfo1" %>
 <!DOCTYPE html>
 <html>
 <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>职员基本信息</title></head>

@@ -1,10 +1,10 @@
-<%@ Page Language="C#" Inherits="HrWebUIV92.HumanManage.EmpWorkInfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.EmpWorkInfo" %>
 <!DOCTYPE html>
 <html>
 <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>任职信息</title></head>
 <body>
     <form id="form1" runat="server">
-        <p>员工：<%= EmployeeName %>　职位：<%= PositionName %></p>
+        <p>员工：<%= HttpUtility.HtmlEncode(EmployeeName) %>　职位：<%= HttpUtility.HtmlEncode(PositionName) %></p>
         <table>
             <tr><td>职位</td><td><input type="hidden" id="hdPositionID" runat="server" /><input type="hidden" id="psid" runat="server" /><asp:TextBox ID="txtpostion" runat="server" /></td>
                 <td>所在单位</td><td><asp:TextBox ID="txtCompany" runat="server" /></td></tr>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="HrWebUIV92.Report.EmpTableInfoMultiViewer" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Report.EmpTableInfoMultiViewer" %>
 <%@ Register TagPrefix="hr" Namespace="Kingdee.ERP.HRMS.WebControls" Assembly="HrWeb" %>
 <!DOCTYPE html>
 <html>

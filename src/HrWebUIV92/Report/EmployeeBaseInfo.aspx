@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="HrWebUIV92.Report.EmployeeBaseInfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Report.EmployeeBaseInfo" %>
 <%@ Register TagPrefix="hr" Namespace="Kingdee.ERP.HRMS.WebControls" Assembly="HrWeb" %>
 <!DOCTYPE html>
 <html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="HRWebUI.BehaviorLibrary.Ledger.VALRINORChart" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HRWebUI.BehaviorLibrary.Ledger.VALRINORChart" %>
 <!DOCTYPE html>
 <html>
 <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>图表</title></head>

@@ -1,1 +1,1 @@
-<%@ Page Language="C#" Inherits="HRWebUI.BehaviorLibrary.Ledger.Ldg5IEPageSave" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HRWebUI.BehaviorLibrary.Ledger.Ldg5IEPageSave" %>

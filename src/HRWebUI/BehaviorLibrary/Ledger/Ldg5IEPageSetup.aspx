@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="HRWebUI.BehaviorLibrary.Ledger.Ldg5IEPageSetup" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HRWebUI.BehaviorLibrary.Ledger.Ldg5IEPageSetup" %>
 <%@ Register TagPrefix="kd" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Stubs" %>
 <!DOCTYPE html>
 <html>

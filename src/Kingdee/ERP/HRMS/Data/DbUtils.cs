@@ -11,7 +11,7 @@ namespace Kingdee.ERP.HRMS.Data
 {
     /// <summary>
     /// 数据访问：程序访问数据库的唯一入口（PostgreSQL）。
-    /// 程序给出的SQL为T-SQL，这里只改写PostgreSQL不认的写法：[名称]、TOP n。
+    /// 程序给出的SQL为T-SQL，这里只改写PostgreSQL不认的写法：[名称]、TOP n、nvarchar、CONVERT、DATEPART、'别名' = 表达式。
     /// </summary>
     public class DbUtils
     {
@@ -109,7 +109,7 @@ namespace Kingdee.ERP.HRMS.Data
         private static readonly Regex TopRegex = new Regex(@"^(\s*select\s+(?:distinct\s+)?)top\s+(\d+)\s+", RegexOptions.IgnoreCase);
 
         /// <summary>
-        /// 把单句T-SQL中PostgreSQL不认的写法改过来：字符串以外的[名称]去掉方括号；开头的SELECT TOP n改为结尾的LIMIT n
+        /// 把单句T-SQL中PostgreSQL不认的写法改过来：字符串以外的[名称]去掉方括号；开头的SELECT TOP n改为结尾的LIMIT n；其它写法见RewriteExpressions
         /// </summary>
         public static string TranslateSql(string sql)
         {

@@ -61,9 +61,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 
         private static int SetPublic(string itemId, bool isPublic)
         {
-            IDbDataParameter all = DbUtils.MakeIntInParam("all", isPublic ? 1 : 0);
             return DbUtils.RunCommand("UPDATE HR_PageSetSchema SET FIsAll = @all <> 0 WHERE FItemID = @id",
-                all, DbUtils.MakeIntInParam("id", int.Parse(itemId))) > 0 ? 1 : 0;
+                DbUtils.MakeIntInParam("all", isPublic ? 1 : 0), DbUtils.MakeIntInParam("id", int.Parse(itemId))) > 0 ? 1 : 0;
         }
 
         /// <summary>用户在该页面可用的方案：自己的和公共的（FItemID、FName、FIsAll）</summary>
