@@ -70,7 +70,7 @@ namespace Kingdee.HR.Base
         /// <summary>页面的编号资源</summary>
         public PageResources Resources
         {
-            get { return PageResources.Instance; }
+            get { return new PageResources(HRResource.GetCultureInfo()); }
         }
 
         /// <summary>当前语言的图片目录：简体中文为images，其它语言为images/文化名称</summary>
@@ -87,6 +87,16 @@ namespace Kingdee.HR.Base
         public ConnectionInfo ConnectionInfo
         {
             get { return new ConnectionInfo(); }
+        }
+
+        /// <summary>当前登录用户的ID，未登录时为空串</summary>
+        public string UserID
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser;
+                return user == null ? string.Empty : user.ID.ToString();
+            }
         }
     }
 }
