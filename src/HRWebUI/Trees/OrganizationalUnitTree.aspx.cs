@@ -10,6 +10,7 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade;
 
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Framework = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.Web.UI.WebControls;
 

@@ -1,7 +1,6 @@
 using System;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.Web.UI.WebControls;
-using Kingdee.ERP.HRMS.BusinessFacade.AuthenSystem;
 
 namespace HRWebUI.Trees
 {

@@ -3,10 +3,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
-using Kingdee.XGReport;
 using Kingdee.HR.Base;
 namespace HRWebUI.Trees
 {

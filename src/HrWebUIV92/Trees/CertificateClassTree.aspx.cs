@@ -4,18 +4,13 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Kingdee.ERP.HRMS.DataEntity;
-using Kingdee.ERP.HRMS.WebControls;
-using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Utility;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.HR.Base;
 using Kingdee.Web.UI.WebControls;
-using Kingdee.ERP.HRMS.DAO;
 namespace HrWebUIV92.Trees
 {
 	/// <summary>

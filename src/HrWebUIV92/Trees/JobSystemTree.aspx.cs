@@ -2,19 +2,14 @@ namespace HrWebUIV92.Trees
 {
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
     using Kingdee.ERP.HRMS.Common;
-    using Kingdee.ERP.HRMS.DataAccess;
     using Kingdee.ERP.HRMS.WebUI;
     using Kingdee.ERP.Web.UI.WebControls;
-    using Kingdee.ERP.Web.UI.WebControls.Pager;
     using Kingdee.HR.Base;
-    using Kingdee.HR.Common;
     using Kingdee.Web.UI.WebControls;
     using System;
     using System.Collections;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
-    using TaxBroker;
-    using Kingdee.ERP.HRMS.WebUI.Utils;
 
     /// <summary>
     /// Picker tree of job systems, one node per system.

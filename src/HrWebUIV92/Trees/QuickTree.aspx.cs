@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.Data;
 

@@ -11,8 +11,6 @@ using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.Web.Utils;
-using Kingdee.ERP.HRMS.WebControls;
 
 namespace HrWebUIV92.Trees
 {

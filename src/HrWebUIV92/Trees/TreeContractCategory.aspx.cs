@@ -12,11 +12,8 @@ using Kingdee.ERP.Web.UI.WebControls;
 using Kingdee.ERP.HRMS;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.BaseHumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.BaseHumanSystem.Setting;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.BusinessFacade.WfSystem.Declare;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.Trees

@@ -3,14 +3,12 @@ using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Kingdee.ERP.HRMS.BusinessFacade.LabourSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.OganizationSystem;
 
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Web.Utils;
 
 namespace HrWebUIV92.Trees
 {

@@ -1,4 +1,5 @@
 using System;
+using Kingdee.ERP.HRMS.SystemFrameworks;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
@@ -20,6 +21,26 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 }
                 return (Company)unit;
             }
+        }
+
+        /// <summary>按ID取部门，不是部门时为null</summary>
+        public static Department GetDepartment(Guid id)
+        {
+            return GetOrganizationalUnit(id) as Department;
+        }
+
+        /// <summary>
+        /// 在上级组织单元下新建部门及其负责人岗位；返回部门的ID。
+        /// 部门卡片上的其它资料（other…）这里不保存，调用者都传空值。
+        /// </summary>
+        public static Guid Create(Guid parentId, string name, DateTime createDate,
+            Guid otherId1, string otherText1, string otherText2, string otherText3,
+            Guid otherId2, string otherText4, string otherText5, string otherText6,
+            string principalName, Guid otherId3,
+            DateTime beginDate, DateTime endDate, Guid parentPositionId, Guid principalJobId, string principalTypeId, int principalNumber)
+        {
+            return Create(parentId, name, OrganizationalUnitCategory.Department, createDate, Guid.Empty,
+                principalName, beginDate, endDate, parentPositionId, principalJobId, principalTypeId, principalNumber);
         }
     }
 }

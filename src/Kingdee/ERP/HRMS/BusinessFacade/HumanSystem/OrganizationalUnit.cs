@@ -1,12 +1,14 @@
 using System;
 using System.Data;
 using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.SystemFrameworks;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
     /// <summary>
-    /// 组织单元（表ORG_Unit）。CategoryID：1集团，2公司，3部门；StatusID：1在用。
-    /// 集团和公司取出为Company，其它为Department。
+    /// 组织单元（表ORG_Unit）。CategoryID：1集团，2公司，4部门（OrganizationalUnitCategory）；StatusID：1在用。
+    /// 集团取出为BusinessGroup，公司为Company，其它为Department。
+    /// Code为层次编码：下级为上级编码加“.”和4位序号。
     /// </summary>
     [Serializable]
     public class OrganizationalUnit
@@ -48,7 +50,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             DataRow row = dt.Rows[0];
             int category = DbUtils.GetIntValue(row["CategoryID"]);
-            OrganizationalUnit unit = category == 1 || category == 2 ? (OrganizationalUnit)new Company() : new Department();
+            OrganizationalUnit unit = category == 1 ? new BusinessGroup() : category == 2 ? (OrganizationalUnit)new Company() : new Department();
             unit.ID = DbUtils.GetGuidValue(row["ID"]);
             unit.FrameworkID = DbUtils.GetGuidValue(row["FrameworkID"]);
             unit.ParentID = DbUtils.GetGuidValue(row["ParentID"]);
@@ -56,6 +58,127 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             unit.Name = DbUtils.GetStringValue(row["Name"]);
             unit.CategoryID = category;
             return unit;
+        }
+
+        /// <summary>类别</summary>
+        public OrganizationalUnitCategory Category
+        {
+            get { return (OrganizationalUnitCategory)CategoryID; }
+        }
+
+        /// <summary>K3组织编码（与K3同步的编码，同为以“.”分级）</summary>
+        public string K3UnitCode
+        {
+            get { return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT K3UnitCode FROM ORG_Unit WHERE ID = @id", DbUtils.MakeGuidInParam("id", ID))); }
+        }
+
+        /// <summary>
+        /// 在用的全部下级组织单元（各层），列ID、Name、Code、CategoryId（byte），按排序码排列
+        /// </summary>
+        public DataTable SubUnitsDT
+        {
+            get
+            {
+                DataTable dt;
+                DbUtils.RunSelectCommand("SELECT ID, Name, Code, CategoryID FROM ORG_Unit WHERE FrameworkID = @fw AND Code LIKE @code AND StatusID = 1 ORDER BY OrderCode, Code",
+                    out dt, DbUtils.MakeGuidInParam("fw", FrameworkID), DbUtils.MakeNVarCharInParam("code", Code + ".%", 80));
+                DataTable result = new DataTable();
+                result.Columns.Add("ID", typeof(Guid));
+                result.Columns.Add("Name", typeof(string));
+                result.Columns.Add("Code", typeof(string));
+                result.Columns.Add("CategoryId", typeof(byte));
+                foreach (DataRow row in dt.Rows)
+                {
+                    result.Rows.Add(row["ID"], row["Name"], row["Code"], Convert.ToByte(row["CategoryID"]));
+                }
+                return result;
+            }
+        }
+
+        /// <summary>直接下级组织单元（在用）</summary>
+        public OrganizationalUnitCollection NextUnits
+        {
+            get
+            {
+                OrganizationalUnitCollection units = new OrganizationalUnitCollection();
+                DataTable dt;
+                DbUtils.RunSelectCommand("SELECT ID FROM ORG_Unit WHERE ParentID = @id AND StatusID = 1 ORDER BY OrderCode, Code", out dt, DbUtils.MakeGuidInParam("id", ID));
+                foreach (DataRow row in dt.Rows)
+                {
+                    units.Add(GetOrganizationalUnit(DbUtils.GetGuidValue(row["ID"])));
+                }
+                return units;
+            }
+        }
+
+        /// <summary>本组织单元的全部岗位（未删除），按岗位编码排列</summary>
+        public PositionCollection Positions
+        {
+            get { return Position.GetUnitPositions(ID, false); }
+        }
+
+        /// <summary>本组织单元的负责人岗位（直属组织单元的岗位）</summary>
+        public PositionCollection PrincipalPositions
+        {
+            get { return Position.GetUnitPositions(ID, true); }
+        }
+
+        /// <summary>本组织单元的（第一个）负责人岗位，没有时为null</summary>
+        public Position PrincipalPosition
+        {
+            get
+            {
+                PositionCollection positions = PrincipalPositions;
+                return positions.Count == 0 ? null : positions[0];
+            }
+        }
+
+        /// <summary>直接下级组织单元（在用）的名称，列Name</summary>
+        public static DataTable GetOrgUnitNextUnit(Guid unitId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT Name FROM ORG_Unit WHERE ParentID = @id AND StatusID = 1", out dt, DbUtils.MakeGuidInParam("id", unitId));
+            return dt;
+        }
+
+        /// <summary>K3组织编码为unitCode的直接下级中最大的K3组织编码，没有下级时为空串</summary>
+        public static string GetMaxSubLevelUnitCodeByUnitCode(string unitCode)
+        {
+            return DbUtils.GetStringValue(DbUtils.RunScalarCommand(
+                "SELECT max(K3UnitCode) FROM ORG_Unit WHERE K3UnitCode LIKE @code AND position('.' in substr(K3UnitCode, length(@parent) + 2)) = 0",
+                DbUtils.MakeNVarCharInParam("code", unitCode + ".%", 80), DbUtils.MakeNVarCharInParam("parent", unitCode, 80)));
+        }
+
+        /// <summary>保存组织单元的K3组织编码</summary>
+        public static void CreateK3UnitCode(Guid unitId, string k3UnitCode)
+        {
+            DbUtils.RunCommand("UPDATE ORG_Unit SET K3UnitCode = @code WHERE ID = @id",
+                DbUtils.MakeNVarCharInParam("code", k3UnitCode, 80), DbUtils.MakeGuidInParam("id", unitId));
+        }
+
+        /// <summary>
+        /// 在上级组织单元下新建组织单元（编码为上级编码的下一个下级编码）及其负责人岗位（上级岗位为parentPositionId）；返回新组织单元的ID
+        /// </summary>
+        internal static Guid Create(Guid parentId, string name, OrganizationalUnitCategory category, DateTime createDate, Guid positionSystemKey,
+            string principalName, DateTime beginDate, DateTime endDate, Guid parentPositionId, Guid principalJobId, string principalTypeId, int principalNumber)
+        {
+            OrganizationalUnit parent = GetOrganizationalUnit(parentId);
+            string maxCode = DbUtils.GetStringValue(DbUtils.RunScalarCommand(
+                "SELECT max(Code) FROM ORG_Unit WHERE FrameworkID = @fw AND Code LIKE @code AND length(Code) = @length",
+                DbUtils.MakeGuidInParam("fw", parent.FrameworkID), DbUtils.MakeNVarCharInParam("code", parent.Code + ".%", 80),
+                DbUtils.MakeIntInParam("length", parent.Code.Length + 5)));
+            int number = maxCode.Length == 0 ? 1 : int.Parse(maxCode.Substring(parent.Code.Length + 1)) + 1;
+            string code = parent.Code + "." + number.ToString("0000");
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID, StatusID, CreateDate, PositionSystemKey)"
+                + " VALUES (@id, @fw, @parent, @code, @code, @name, @category, 1, @date, NULLIF(@key, '00000000-0000-0000-0000-000000000000'::uuid))",
+                DbUtils.MakeGuidInParam("id", id), DbUtils.MakeGuidInParam("fw", parent.FrameworkID), DbUtils.MakeGuidInParam("parent", parentId),
+                DbUtils.MakeNVarCharInParam("code", code, 80), DbUtils.MakeNVarCharInParam("name", name, 200),
+                DbUtils.MakeIntInParam("category", (int)category), DbUtils.MakeDateTimeInParam("date", createDate),
+                DbUtils.MakeGuidInParam("key", positionSystemKey));
+            Position.CreateWithDescription(principalName, id, principalJobId, principalNumber, parentPositionId, string.Empty,
+                beginDate, endDate, 1, principalTypeId);
+            return id;
         }
     }
 }

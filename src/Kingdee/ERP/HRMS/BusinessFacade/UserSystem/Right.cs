@@ -36,5 +36,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         {
             return GetNoReportPermissions(userId);
         }
+
+        /// <summary>名称为permissionName的功能权限的ID（文本），没有时为空串</summary>
+        public static string GetPermissionID(string permissionName)
+        {
+            return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT ID::text FROM HRMS_Rights WHERE Name = @name LIMIT 1",
+                DbUtils.MakeNVarCharInParam("name", permissionName, 200)));
+        }
     }
 }

@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
+{
+    /// <summary>
+    /// 职务（表ORG_Job），属于一个职务类别
+    /// </summary>
+    [Serializable]
+    public class Job
+    {
+        private const string SelectSql = "SELECT ID, Name FROM ORG_Job ";
+
+        public Guid ID { get; private set; }
+
+        public string Name { get; private set; }
+
+        /// <summary>按ID取职务，没有时为null</summary>
+        internal static Job GetJob(Guid id)
+        {
+            ArrayList list = Load("WHERE ID = @id", DbUtils.MakeGuidInParam("id", id));
+            return list.Count == 0 ? null : (Job)list[0];
+        }
+
+        /// <summary>职务类别的职务，按名称排列</summary>
+        internal static ArrayList GetJobs(Guid jobCategoryId)
+        {
+            return Load("WHERE JobCategoryID = @category ORDER BY Name", DbUtils.MakeGuidInParam("category", jobCategoryId));
+        }
+
+        private static ArrayList Load(string where, params IDbDataParameter[] parameters)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(SelectSql + where, out dt, parameters);
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
+            {
+                Job job = new Job();
+                job.ID = DbUtils.GetGuidValue(row["ID"]);
+                job.Name = DbUtils.GetStringValue(row["Name"]);
+                list.Add(job);
+            }
+            return list;
+        }
+    }
+}

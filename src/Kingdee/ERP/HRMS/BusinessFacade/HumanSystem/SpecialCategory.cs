@@ -1,0 +1,40 @@
+using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
+{
+    /// <summary>
+    /// 职称（专业）类别（表HM_EM_Speciality_Category）
+    /// </summary>
+    [Serializable]
+    public class SpecialCategory
+    {
+        public Guid ID { get; private set; }
+
+        public string Name { get; private set; }
+
+        /// <summary>全部类别，按名称排列</summary>
+        public static ArrayList GetAllCategories()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM HM_EM_Speciality_Category ORDER BY Name", out dt);
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
+            {
+                SpecialCategory category = new SpecialCategory();
+                category.ID = DbUtils.GetGuidValue(row["ID"]);
+                category.Name = DbUtils.GetStringValue(row["Name"]);
+                list.Add(category);
+            }
+            return list;
+        }
+
+        /// <summary>本类别的职称，按名称排列</summary>
+        public ArrayList GetSpecialities()
+        {
+            return Speciality.GetSpecialities(ID);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
+{
+    /// <summary>
+    /// 职称级别（表HM_EM_Speciality_Level）
+    /// </summary>
+    [Serializable]
+    public class SpecialLevel
+    {
+        public Guid ID { get; private set; }
+
+        public string Name { get; private set; }
+
+        /// <summary>全部级别，按名称排列</summary>
+        public static ArrayList GetAllLevels()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM HM_EM_Speciality_Level ORDER BY Name", out dt);
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
+            {
+                SpecialLevel level = new SpecialLevel();
+                level.ID = DbUtils.GetGuidValue(row["ID"]);
+                level.Name = DbUtils.GetStringValue(row["Name"]);
+                list.Add(level);
+            }
+            return list;
+        }
+    }
+}

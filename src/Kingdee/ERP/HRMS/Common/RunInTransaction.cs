@@ -1,0 +1,19 @@
+using System.Transactions;
+
+namespace Kingdee.ERP.HRMS.Common
+{
+    /// <summary>
+    /// 在一个事务中执行操作：操作中的数据库命令全部提交，或在操作抛出异常时全部撤销（异常照常抛出）
+    /// </summary>
+    public class RunInTransaction
+    {
+        public void Run(RunInTransactionDelegate action)
+        {
+            using (TransactionScope scope = new TransactionScope())
+            {
+                action();
+                scope.Complete();
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the IE Web Controls tree node list.
+using System;
+using System.Collections.ObjectModel;
+
+namespace Microsoft.Web.UI.WebControls
+{
+    [Serializable]
+    public class TreeNodeCollection : Collection<TreeNode>
+    {
+    }
+}
