@@ -3,13 +3,15 @@ using System.Transactions;
 namespace Kingdee.ERP.HRMS.Common
 {
     /// <summary>
-    /// 在一个事务中执行操作：操作中的数据库命令全部提交，或在操作抛出异常时全部撤销（异常照常抛出）
+    /// 在一个事务（读已提交）中执行操作：操作中的数据库命令全部提交，或在操作抛出异常时全部撤销（异常照常抛出）
     /// </summary>
     public class RunInTransaction
     {
         public void Run(RunInTransactionDelegate action)
         {
-            using (TransactionScope scope = new TransactionScope())
+            TransactionOptions options = new TransactionOptions();
+            options.IsolationLevel = IsolationLevel.ReadCommitted;
+            using (TransactionScope scope = new TransactionScope(TransactionScopeOption.Required, options))
             {
                 action();
                 scope.Complete();

@@ -9,24 +9,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
     /// </summary>
     public class DataEngineUtils
     {
-        public static DataTable RunSelectCommand(string sql, params object[] values)
+        public static DataTable RunSelectCommand(string sql, params Guid[] values)
         {
             IDbDataParameter[] parameters = new IDbDataParameter[values.Length];
             for (int i = 0; i < values.Length; i++)
             {
-                object value = values[i];
-                if (value is Guid)
-                {
-                    parameters[i] = DbUtils.MakeGuidInParam(string.Empty, (Guid)value);
-                }
-                else if (value is int)
-                {
-                    parameters[i] = DbUtils.MakeIntInParam(string.Empty, (int)value);
-                }
-                else
-                {
-                    parameters[i] = DbUtils.MakeNVarCharInParam(string.Empty, value == null ? null : value.ToString(), 4000);
-                }
+                parameters[i] = DbUtils.MakeGuidInParam(string.Empty, values[i]);
             }
             DataTable dt;
             DbUtils.RunSelectCommand(sql, out dt, parameters);

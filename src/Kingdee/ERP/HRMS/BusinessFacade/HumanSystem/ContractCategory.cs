@@ -10,7 +10,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
     public class ContractCategory
     {
         /// <summary>合同类别在基础资料中的类别</summary>
-        public static readonly Guid ClassID = new Guid("14BA6361-D49E-48DB-9468-996922AC36CB");
+        private static readonly Guid ClassID = new Guid("14BA6361-D49E-48DB-9468-996922AC36CB");
 
         /// <summary>没有下级的合同类别，列ID、Name，按编码排列</summary>
         public static DataTable LeafageList()

@@ -7,8 +7,8 @@ namespace Kingdee.Erp.Base.Workflow.Model
     public class Activity
     {
         /// <summary>T_WF_DefActivity.FType: 1 the start, 2 the end, 0 any other activity.</summary>
-        public const int StartType = 1;
-        public const int EndType = 2;
+        internal const int StartType = 1;
+        internal const int EndType = 2;
 
         private readonly OrderedDictionary postActivities = new OrderedDictionary();
 
