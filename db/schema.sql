@@ -101,11 +101,13 @@ CREATE TABLE HR_EventLogEntry (
     , CreateTime timestamp NOT NULL DEFAULT now()
 );
 
--- 组织架构、组织单元（CategoryID 1集团 2公司 3部门；StatusID 1在用）、职位、任职
+-- 组织架构、组织单元（CategoryID 1集团 2公司 4部门；StatusID 1在用）、职位、任职
 CREATE TABLE ORG_Framework (
     ID uuid PRIMARY KEY
     , Name varchar(200) NOT NULL DEFAULT ''
     , IsBase smallint NOT NULL DEFAULT 0
+    , IsDelete smallint NOT NULL DEFAULT 0
+    , Built_In smallint NOT NULL DEFAULT 0
 );
 
 CREATE TABLE ORG_Unit (
@@ -114,8 +116,12 @@ CREATE TABLE ORG_Unit (
     , ParentID uuid
     , Code varchar(80) NOT NULL DEFAULT ''
     , Name varchar(200) NOT NULL DEFAULT ''
-    , CategoryID int NOT NULL DEFAULT 3
+    , CategoryID int NOT NULL DEFAULT 4
     , StatusID int NOT NULL DEFAULT 1
+    , OrderCode varchar(80) NOT NULL DEFAULT ''
+    , K3UnitCode varchar(80)
+    , CreateDate timestamp
+    , PositionSystemKey uuid
 );
 
 CREATE TABLE ORG_Position (
@@ -126,6 +132,15 @@ CREATE TABLE ORG_Position (
     , IsDelete smallint NOT NULL DEFAULT 0
     , ParentID uuid
     , JobID uuid
+    , IsPrincipal smallint NOT NULL DEFAULT 0
+    , Type varchar(50)
+    , Number_ int NOT NULL DEFAULT 0
+    , SelfCode varchar(80)
+    , Description varchar(4000)
+    , Duty text
+    , Requirement text
+    , BeginDate timestamp
+    , EndDate timestamp
 );
 
 CREATE TABLE ORG_Position_Employee (
@@ -297,10 +312,24 @@ CREATE TABLE ORG_Department (
     , CompanyID uuid REFERENCES ORG_Unit (ID)
 );
 
--- 职务（职位的JobID）与职务的职等
+-- 职务体系（属于集团或公司；组织单元用ORG_Unit.PositionSystemKey）、职务类别
+CREATE TABLE JobSystem (
+    JobSystemID uuid PRIMARY KEY
+    , JobSystemName varchar(200) NOT NULL DEFAULT ''
+    , UnitID uuid REFERENCES ORG_Unit (ID)
+);
+
+CREATE TABLE ORG_JobCategory (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , JobSystemID uuid NOT NULL REFERENCES JobSystem (JobSystemID)
+);
+
+-- 职务（职位的JobID，属于一个职务类别）与职务的职等
 CREATE TABLE ORG_Job (
     ID uuid PRIMARY KEY
     , Name varchar(200) NOT NULL DEFAULT ''
+    , JobCategoryID uuid REFERENCES ORG_JobCategory (ID)
 );
 
 CREATE TABLE ORG_JobLevel (
@@ -356,7 +385,7 @@ CREATE TABLE HM_EM_Health_Code (
 
 CREATE TABLE HM_EM_Nation_Code (
     ID varchar(36) PRIMARY KEY
-    , NationName varchar(50) NOT NULL
+    , NationName varchar(100) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_PersonalIngredient_Code (
@@ -374,9 +403,10 @@ CREATE TABLE HM_EM_FamilyOrigin_Code (
     , FamilyOrigin varchar(50) NOT NULL
 );
 
+-- 血型：ID为GUID文本（血型树按GUID读它）
 CREATE TABLE HM_EM_BloodType (
     ID varchar(36) PRIMARY KEY
-    , Name varchar(20) NOT NULL
+    , Name varchar(100) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_Degree_Code (
@@ -395,19 +425,19 @@ CREATE TABLE HM_EM_Diploma (
 -- 职称（类别、级别）与职员的职称
 CREATE TABLE HM_EM_Speciality_Category (
     ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL
+    , Name varchar(200) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_Speciality_Level (
     ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL
+    , Name varchar(200) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_Speciality (
     ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL
+    , Name varchar(200) NOT NULL DEFAULT ''
     , CategoryID uuid NOT NULL REFERENCES HM_EM_Speciality_Category (ID)
-    , LevelID uuid NOT NULL REFERENCES HM_EM_Speciality_Level (ID)
+    , LevelID uuid REFERENCES HM_EM_Speciality_Level (ID)
 );
 
 CREATE TABLE HM_EM_Speciality_Employee (
@@ -514,6 +544,163 @@ CREATE TABLE HR_LedgerSetup (
     , PRIMARY KEY (FUserID, FURL)
 );
 
+-- 选择器与组织树（issue 16）-------------------------------------------------------------
+-- 基础代码：证件类别、离职原因、离职类型、学历、退休类型（血型、民族见上）
+CREATE TABLE HM_EM_CertificateClass (
+    ID uuid PRIMARY KEY
+    , FName varchar(100) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HM_EM_Code_DimmissionReason (
+    Code varchar(50) PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Index_ int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE Wf_biz_DemissionType (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HM_EM_Diploma_Code (
+    ID uuid PRIMARY KEY
+    , DiplomaType varchar(100) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE Wf_biz_RetireType (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 培训代码：成绩等级、课程性质、培训类别；培训课程类别（树形）
+CREATE TABLE HR_TR_code_ScoreGrade (
+    Code varchar(50) PRIMARY KEY
+    , Description varchar(200) NOT NULL DEFAULT ''
+    , Index_ int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE HR_TR_Code_ClassType (
+    Code varchar(50) PRIMARY KEY
+    , Description varchar(200) NOT NULL DEFAULT ''
+    , _index int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE HR_TR_Code_TrainType (
+    Code varchar(50) PRIMARY KEY
+    , Description varchar(200) NOT NULL DEFAULT ''
+    , _index int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE HR_TR_TrainClassType (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , ParentID uuid
+);
+
+-- 招聘渠道类型、招聘渠道
+CREATE TABLE REC_ChannelType (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE REC_Channel (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , TypeID uuid NOT NULL REFERENCES REC_ChannelType (ID)
+);
+
+-- 素质指标符合程度、素质指标级别
+CREATE TABLE CP_CompetencyMatch (
+    FIndex int PRIMARY KEY
+    , Code varchar(50) NOT NULL DEFAULT ''
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE CP_CompetencyLevel (
+    FIndex int PRIMARY KEY
+    , Code varchar(50) NOT NULL DEFAULT ''
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 转正单（职员的任职信息见HM_EM_WorkInfo，Type_ 2试用）
+CREATE TABLE Wf_biz_EmployeeIndueInfo (
+    EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+);
+
+-- 职务体系的职等
+CREATE TABLE ORG_JobGrade (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Index_ int NOT NULL DEFAULT 0
+    , PositionSystemKey uuid REFERENCES JobSystem (JobSystemID)
+);
+
+-- 组织单元级别（Code分级）
+CREATE TABLE ORG_UnitLevel (
+    ID uuid PRIMARY KEY
+    , Code varchar(80) NOT NULL
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 基础资料项目（FClassID为类别，如合同类别；FNumber以“.”分级）、合同
+CREATE TABLE HR_Base_Item (
+    FItemID uuid PRIMARY KEY
+    , FClassID uuid NOT NULL
+    , FNumber varchar(80) NOT NULL DEFAULT ''
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FParentID uuid
+);
+
+CREATE TABLE HM_EM_ContractInfo (
+    ContractID uuid PRIMARY KEY
+    , CategoryID uuid REFERENCES HR_Base_Item (FItemID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 组织单元与岗位的历史记录
+CREATE TABLE ORG_UnitHistory (
+    UnitID uuid NOT NULL
+    , ChangeType int NOT NULL
+    , OperatorID uuid
+    , ChangeTime timestamp NOT NULL DEFAULT now()
+);
+
+CREATE TABLE ORG_UnitRecord (
+    UnitID uuid NOT NULL
+    , Code varchar(80) NOT NULL DEFAULT ''
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , ParentID uuid
+    , CategoryID int NOT NULL
+    , OperatorID uuid
+    , RecordTime timestamp NOT NULL DEFAULT now()
+);
+
+CREATE TABLE ORG_PositionRecord (
+    PositionID uuid NOT NULL
+    , UnitID uuid
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , ChangeType int NOT NULL
+    , OperatorID uuid
+    , RecordDate timestamp
+);
+
+-- 工作流引擎（替身）的流程定义：活动（FType 1开始 2结束 0其它；FStartMode 0自动 1人工）与活动间的转移
+CREATE TABLE T_WF_DefActivity (
+    FProcessID varchar(36) NOT NULL
+    , FActivityID varchar(36) NOT NULL
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FStartMode int NOT NULL DEFAULT 1
+    , FType int NOT NULL DEFAULT 0
+    , FIndex int NOT NULL DEFAULT 0
+    , PRIMARY KEY (FProcessID, FActivityID)
+);
+
+CREATE TABLE T_WF_DefTransition (
+    FProcessID varchar(36) NOT NULL
+    , FFromActivityID varchar(36) NOT NULL
+    , FToActivityID varchar(36) NOT NULL
+);
+
 -- T-SQL的函数与运算：GETDATE()、DATEPART(部分, 日期)（DbUtils把部分名写成字符串）、字符串相加
 CREATE OR REPLACE FUNCTION getdate() RETURNS timestamp AS $$ SELECT localtimestamp $$ LANGUAGE sql STABLE;
 
@@ -528,3 +715,6 @@ $$ LANGUAGE sql IMMUTABLE;
 
 CREATE OR REPLACE FUNCTION tsql_concat(a text, b text) RETURNS text AS $$ SELECT a || b $$ LANGUAGE sql IMMUTABLE;
 CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);
+
+-- T-SQL的LEN：不计尾部空格的长度
+CREATE OR REPLACE FUNCTION len(text) RETURNS integer AS $$ SELECT length(rtrim($1)) $$ LANGUAGE sql IMMUTABLE;

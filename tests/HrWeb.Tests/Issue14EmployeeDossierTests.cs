@@ -137,7 +137,7 @@ namespace HrWeb.Tests
             string account = Site.CreateUser("pw", userType: 1);
             Guid emp = CreateDossier(account, "周航");
             Site.Sql("INSERT INTO HM_EM_Degree_Code (ID, Degree) VALUES ('D1', '本科'), ('D2', '硕士') ON CONFLICT DO NOTHING");
-            Site.Sql("INSERT INTO HM_EM_BloodType (ID, Name) VALUES ('A', 'A型'), ('O', 'O型') ON CONFLICT DO NOTHING");
+            Site.Sql("INSERT INTO HM_EM_BloodType (ID, Name) VALUES ('a0a0a0a0-0000-4000-8000-00000000000a', 'A型'), ('a0a0a0a0-0000-4000-8000-00000000000f', 'O型') ON CONFLICT DO NOTHING");
             Site.Sql("INSERT INTO HM_EM_Diploma (ID, EM_ID, DegreeID, IsMain) VALUES (gen_random_uuid(), @p0, 'D1', 0), (gen_random_uuid(), @p0, 'D2', 1)", emp);
             Site.Sql("UPDATE HM_Employees SET BloodType = 'O型', Mobile = '13900001111', StartWorkTime = '2010-07-01' WHERE EM_ID = @p0", emp);
             Guid category = Guid.NewGuid(), level = Guid.NewGuid(), title = Guid.NewGuid();
@@ -161,7 +161,7 @@ namespace HrWeb.Tests
                 Assert.Contains("value=\"13900001111\"", form);
                 Assert.Contains("1990-05-12", form);
                 Assert.Matches("<option selected=\"selected\" value=\"2\">女</option>", form);
-                Assert.Matches("<option selected=\"selected\" value=\"O\">O型</option>", form);
+                Assert.Matches("<option selected=\"selected\" value=\"a0a0a0a0-0000-4000-8000-00000000000f\">O型</option>", form);
 
                 string work = site.GetText("/HumanManage/EmpWorkInfo.aspx?EmployeeID=" + emp);
                 Assert.Contains("value=\"周航的职位\"", work);

@@ -6,11 +6,13 @@ using Kingdee.ERP.HRMS.Data;
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
     /// <summary>
-    /// 职务（表ORG_Job）
+    /// 职务（表ORG_Job），属于一个职务类别
     /// </summary>
     [Serializable]
     public class Job
     {
+        private const string SelectSql = "SELECT ID, Name FROM ORG_Job ";
+
         private Job()
         {
         }
@@ -38,15 +40,29 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <summary>按ID取职务，没有时为null</summary>
         internal static Job GetJob(Guid id)
         {
-            object name = DbUtils.RunScalarCommand("SELECT Name FROM ORG_Job WHERE ID = @id", DbUtils.MakeGuidInParam("id", id));
-            if (name == null)
+            ArrayList list = Load("WHERE ID = @id", DbUtils.MakeGuidInParam("id", id));
+            return list.Count == 0 ? null : (Job)list[0];
+        }
+
+        /// <summary>职务类别的职务，按名称排列</summary>
+        internal static ArrayList GetJobs(Guid jobCategoryId)
+        {
+            return Load("WHERE JobCategoryID = @category ORDER BY Name", DbUtils.MakeGuidInParam("category", jobCategoryId));
+        }
+
+        private static ArrayList Load(string where, params IDbDataParameter[] parameters)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(SelectSql + where, out dt, parameters);
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
             {
-                return null;
+                Job job = new Job();
+                job.ID = DbUtils.GetGuidValue(row["ID"]);
+                job.Name = DbUtils.GetStringValue(row["Name"]);
+                list.Add(job);
             }
-            Job job = new Job();
-            job.ID = id;
-            job.Name = DbUtils.GetStringValue(name);
-            return job;
+            return list;
         }
     }
 }

@@ -1,20 +1,13 @@
-using System.Collections;
+using System;
+using System.Collections.ObjectModel;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
     /// <summary>
-    /// 职位的集合
+    /// 岗位的集合
     /// </summary>
-    public class PositionCollection : CollectionBase
+    [Serializable]
+    public class PositionCollection : Collection<Position>
     {
-        public Position this[int index]
-        {
-            get { return (Position)List[index]; }
-        }
-
-        public int Add(Position position)
-        {
-            return List.Add(position);
-        }
     }
 }

@@ -1,9 +1,12 @@
 using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
     /// <summary>
-    /// 职称类别（表HM_EM_Speciality_Category）
+    /// 职称（专业）类别（表HM_EM_Speciality_Category）
     /// </summary>
     [Serializable]
     public class SpecialCategory
@@ -17,5 +20,24 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public Guid ID { get; private set; }
 
         public string Name { get; private set; }
+
+        /// <summary>全部类别，按名称排列</summary>
+        public static ArrayList GetAllCategories()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM HM_EM_Speciality_Category ORDER BY Name", out dt);
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
+            {
+                list.Add(new SpecialCategory(DbUtils.GetGuidValue(row["ID"]), DbUtils.GetStringValue(row["Name"])));
+            }
+            return list;
+        }
+
+        /// <summary>本类别的职称，按名称排列</summary>
+        public ArrayList GetSpecialities()
+        {
+            return Speciality.GetSpecialities(ID);
+        }
     }
 }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
@@ -17,5 +20,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public Guid ID { get; private set; }
 
         public string Name { get; private set; }
+
+        /// <summary>全部级别，按名称排列</summary>
+        public static ArrayList GetAllLevels()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM HM_EM_Speciality_Level ORDER BY Name", out dt);
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
+            {
+                list.Add(new SpecialLevel(DbUtils.GetGuidValue(row["ID"]), DbUtils.GetStringValue(row["Name"])));
+            }
+            return list;
+        }
     }
 }

@@ -1,11 +1,12 @@
 using System;
+using System.Collections;
 using System.Data;
 using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
     /// <summary>
-    /// 职称（表HM_EM_Speciality：属于一个类别和级别）；职员的职称见HM_EM_Speciality_Employee
+    /// 职称（专业）（表HM_EM_Speciality），属于一个类别（CategoryID），有一个级别（LevelID）；职员的职称见HM_EM_Speciality_Employee
     /// </summary>
     [Serializable]
     public class Speciality
@@ -26,8 +27,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
         public string Name { get; private set; }
 
+        /// <summary>类别（只在GetEmployeeSpeciality取出的职称上有）</summary>
         public SpecialCategory Category { get; private set; }
 
+        /// <summary>级别（只在GetEmployeeSpeciality取出的职称上有）</summary>
         public SpecialLevel Level { get; private set; }
 
         /// <summary>职员的职称（有多个时为获得日期最近的），没有时为null</summary>
@@ -52,6 +55,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             speciality.Title = title;
             speciality.AwardDate = row["AwardDate"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(row["AwardDate"]);
             return speciality;
+        }
+
+        /// <summary>类别的职称，按名称排列</summary>
+        internal static ArrayList GetSpecialities(Guid categoryId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM HM_EM_Speciality WHERE CategoryID = @category ORDER BY Name",
+                out dt, DbUtils.MakeGuidInParam("category", categoryId));
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
+            {
+                Speciality speciality = new Speciality();
+                speciality.ID = DbUtils.GetGuidValue(row["ID"]);
+                speciality.Name = DbUtils.GetStringValue(row["Name"]);
+                list.Add(speciality);
+            }
+            return list;
         }
     }
 }
