@@ -148,7 +148,7 @@ namespace HrWeb.Tests
             Guid company = Guid.NewGuid(), dept = Guid.NewGuid(), position = Guid.NewGuid();
             string code = company.ToString("N").Substring(0, 6);
             Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, 2)", company, fw, code, companyName);
-            Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, '人事部', 3)", dept, fw, company, code + "01");
+            Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, '人事部', 4)", dept, fw, company, code + "01");
             Sql("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (@p0, @p1, @p2)", position, dept, positionName);
             return position;
         }
