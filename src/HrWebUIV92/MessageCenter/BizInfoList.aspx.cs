@@ -6,15 +6,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Runtime.CompilerServices;
 using System.Resources;
-using Kingdee.ERP.HRMS.Base;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.WebControls;
-using Kingdee.ERP.HRMS.Web.Utils;
-using WorkflowFD = Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.HR.Base;
-using HRMSUIV92.Utils;
 
 namespace HrWebUIV92.MessageCenter
 {

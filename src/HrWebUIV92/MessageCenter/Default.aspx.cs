@@ -4,7 +4,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
-using HR.GlobalResx;
 using System.Resources;
 namespace HrWebUIV92.MessageCenter
 {

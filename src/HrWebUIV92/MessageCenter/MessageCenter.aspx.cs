@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
@@ -16,6 +15,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.Library;
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.SystemFrameworks;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.MessageCenter
 {

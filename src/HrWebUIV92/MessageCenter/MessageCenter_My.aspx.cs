@@ -10,7 +10,6 @@ namespace HrWebUIV92.MessageCenter
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
     using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
     using Kingdee.ERP.HRMS.WebUI;
-    using Kingdee.ERP.HRMS.Web.Utils;
     using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.ERP.HRMS.Common;
     public class MessageCenter_My : KDBasePage

@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
-using Kingdee.HR.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;

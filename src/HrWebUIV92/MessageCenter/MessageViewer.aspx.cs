@@ -33,7 +33,7 @@ using Kingdee.ERP.HRMS.Common;
                 Guid id = new Guid((string)Request.Params["MessageID"]);
                 Message msg = new Message(id);
                 this.lttitle.Text = msg.Subject;
-                User user =User.GetUser(msg.SenderID);
+                User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(msg.SenderID);
                 if (user != null)
                 {
                     Employee owner = user.Owner;

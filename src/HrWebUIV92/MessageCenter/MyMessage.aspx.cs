@@ -17,6 +17,7 @@ namespace HrWebUIV92.MessageCenter
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
+    using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
     public class MyMessage : KDBasePage
     {

@@ -26,7 +26,7 @@ namespace HrWebUIV92.MessageCenter
         {
             User u;
             string username = HttpContext.Current.User.Identity.Name;
-            u = User.GetUser(username);
+            u = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(username);
             m_guid = u.PersonalFolder.ID;
         }
 

@@ -1,8 +1,6 @@
 using System;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.OrgSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.AuthenSystem;
 
 
 namespace HrWebUIV92.MessageCenter

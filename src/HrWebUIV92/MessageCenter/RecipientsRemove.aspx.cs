@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using Kingdee.ERP.HRMS.Common;
-using dbase = Kingdee.ERP.HRMS.Utils.DataBaseUtils;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 
 

@@ -7,15 +7,11 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Kingdee.ERP.HRMS.BusinessFacade.WorkflowBusiness;
-using Kingdee.ERP.HRMS.BusinessFacade.BasicDataSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.WorkflowDesignerBusiness;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
-using ADODB;
 using Kingdee.Web.UI.WebControls;
 
 namespace HrWebUIV92.MessageCenter

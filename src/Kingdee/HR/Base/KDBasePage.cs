@@ -3,8 +3,11 @@ using System.Data;
 using System.Threading;
 using System.Web;
 using System.Web.UI;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.WebUI;
+using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Web.UI.WebControls;
 
 namespace Kingdee.HR.Base
@@ -22,6 +25,11 @@ namespace Kingdee.HR.Base
                 DataTable dt;
                 DbUtils.RunSelectCommand(sql, out dt);
                 return dt;
+            };
+            // 工作流引擎的客户端按SQL取流程实例时经DbUtils访问数据库
+            WfClient.ExecuteScalar = delegate(string sql)
+            {
+                return DbUtils.RunScalarCommand(sql);
             };
         }
 
@@ -46,6 +54,24 @@ namespace Kingdee.HR.Base
         public void PrepareResources(Type pageType)
         {
             Thread.CurrentThread.CurrentUICulture = HRResource.GetCultureInfo();
+        }
+
+        /// <summary>当前连接的信息（登录的用户）</summary>
+        public KDConnectionInfo ConnectionInfo
+        {
+            get
+            {
+                User user = WebUtils.CurrentUser;
+                KDConnectionInfo info = new KDConnectionInfo();
+                info.UserID = user == null ? string.Empty : user.ID.ToString();
+                return info;
+            }
+        }
+
+        /// <summary>图片包所在的目录（相对站点根）</summary>
+        public string ImagePackURL
+        {
+            get { return "images"; }
         }
     }
 }

@@ -18,6 +18,16 @@ namespace Kingdee.ERP.HRMS.Common
         SRM = LoginSRM,
         HR = 11,
         K3Ebos = 12,
-        K3SRM = 13
+        K3SRM = 13,
+        // 消息中心所用的名称：BO_K3即K3；HRMS、Hrm为人力资源系统（计消息时各系统计的是同样的消息）；BOS、Human、SysManage、Recruit为本程序
+        // 的登录不会记下的系统。（取值经核对：如此增加后，Mono的ToString对LoginCRM、LoginEBOS仍给出Login*名称）
+        BOS = 21,
+        BO_K3 = K3,
+        HRMS = 22,
+        Hrm = HRMS,
+        All = 23,
+        Human = 24,
+        SysManage = 25,
+        Recruit = 26
     }
 }

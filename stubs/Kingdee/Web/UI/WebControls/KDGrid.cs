@@ -1,5 +1,6 @@
 // Stand-in for the outside UI control library's data grid (Kingdee.Web.UI.WebControls.KDGrid):
-// ASP.NET's own DataGrid that asks its page for data through GetDataSource before it renders,
+// ASP.NET's own DataGrid that asks its page for data through GetDataSource (or runs
+// DataSourceExeSql) before it renders, unless the page is being redirected,
 // writes the data fields named by RegisteRequireGenerateAttribute as attributes of each row, and
 // can number its rows.
 using System;
@@ -41,7 +42,7 @@ namespace Kingdee.Web.UI.WebControls
 
         public int MaxReturn { get; set; }
 
-        /// <summary>SQL whose result is the grid's data when no GetDataSource handler sets one.</summary>
+        /// <summary>SQL whose result is the grid's data when no GetDataSource handler sets DataSource.</summary>
         public string DataSourceExeSql { get; set; }
 
         /// <summary>Runs DataSourceExeSql; set by the application that owns the database.</summary>
@@ -54,11 +55,17 @@ namespace Kingdee.Web.UI.WebControls
 
         protected override void OnPreRender(EventArgs e)
         {
+            if (Page != null && !string.IsNullOrEmpty(Page.Response.RedirectLocation))
+            {
+                // The page is being sent elsewhere (e.g. its error page): nothing of the grid is shown.
+                base.OnPreRender(e);
+                return;
+            }
             if (GetDataSource != null)
             {
                 GetDataSource(this, EventArgs.Empty);
             }
-            else if (!string.IsNullOrEmpty(DataSourceExeSql) && ExecuteSql != null)
+            if (DataSource == null && !string.IsNullOrEmpty(DataSourceExeSql) && ExecuteSql != null)
             {
                 DataSource = ExecuteSql(DataSourceExeSql);
             }

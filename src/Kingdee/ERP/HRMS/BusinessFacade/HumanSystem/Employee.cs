@@ -60,5 +60,53 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             employee.UniqueCertificateClass = DbUtils.GetIntValue(row["UniqueCertificateClass"]);
             return employee;
         }
+
+        private Employee()
+        {
+        }
+
+        /// <summary>按ID取职员，没有时抛出异常</summary>
+        public Employee(Guid id)
+        {
+            Employee employee = GetEmployee(id);
+            if (employee == null)
+            {
+                throw new Exception("职员不存在：" + id);
+            }
+            ID = employee.ID;
+            Code = employee.Code;
+            Name = employee.Name;
+            EMail = employee.EMail;
+            IDCardID = employee.IDCardID;
+            Passport = employee.Passport;
+            UniqueCertificateClass = employee.UniqueCertificateClass;
+        }
+
+        /// <summary>职员对应的用户的ID，没有用户时为Guid.Empty</summary>
+        public Guid userID
+        {
+            get
+            {
+                User user = User;
+                return user == null ? Guid.Empty : user.ID;
+            }
+        }
+
+        /// <summary>手机号码</summary>
+        public string Mobile
+        {
+            get
+            {
+                return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT Mobile FROM HM_Employees WHERE EM_ID = @id", DbUtils.MakeGuidInParam("id", ID)));
+            }
+        }
+
+        /// <summary>在用的用户及其职员姓名：ID（用户ID）、Name</summary>
+        public static DataTable UserList()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT u.ID, e.Name FROM HRMS_Users u JOIN HM_Employees e ON e.EM_ID = u.FEmpID WHERE u.IsStop = 0 ORDER BY e.Name", out dt);
+            return dt;
+        }
     }
 }

@@ -24,5 +24,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 
         /// <summary>发信服务器是否要求身份验证（1为要求）</summary>
         public static string SMTP_AuthenType { get { return Get("SMTP_AuthenType"); } }
+
+        /// <summary>发消息时是否同时发邮件（1为是）</summary>
+        public static bool IsSendEmail { get { return Get("IsSendEmail") == "1"; } }
+
+        /// <summary>发消息时是否同时发短信（1为是）</summary>
+        public static bool IsSendSms { get { return Get("IsSendSms") == "1"; } }
     }
 }

@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HRWebUI.MessageCenter.MessageCenter_Proc" %>
+<%@ Register TagPrefix="uc1" Namespace="HRMSUIV92.UserControls" Assembly="HrWeb" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Stubs" %>
+<!DOCTYPE html>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>任务消息中心</title></head>
+<body>
+    <form id="form1" runat="server">
+        <uc1:framebase ID="MyBanner1" runat="server" />
+        <div class="tabs">
+            <a href="MessageCenter.aspx?task=<%= undealtask %>&amp;msg=<%= unreadmsg %>&amp;proxyTask=<%= undealProxyTask %>&amp;proc=<%= runningprocess %>">待处理任务(<span id="undealtask"><%= undealtask %></span>)</a>
+            <a href="../MessageCenter_Msg/MessageCenter_Msg.aspx?task=<%= undealtask %>&amp;proxyTask=<%= undealProxyTask %>&amp;proc=<%= runningprocess %>">未读消息(<span id="unreadmsg"><%= unreadmsg %></span>)</a>
+            <a href="MessageCenter_Proxy.aspx?task=<%= undealtask %>&amp;msg=<%= unreadmsg %>&amp;proc=<%= runningprocess %>">代理任务(<span id="undealProxyTask"><%= undealProxyTask %></span>)</a>
+            <a href="MessageCenter_Proc.aspx?task=<%= undealtask %>&amp;msg=<%= unreadmsg %>&amp;proxyTask=<%= undealProxyTask %>&amp;proc=<%= runningprocess %>">我的流程(<span id="runningprocess"><%= runningprocess %></span>)</a>
+        </div>
+        <asp:RadioButton ID="rbRuning" runat="server" GroupName="state" Checked="true" AutoPostBack="true" />
+        <asp:RadioButton ID="rbNotRuning" runat="server" GroupName="state" AutoPostBack="true" />
+        <asp:RadioButton ID="rbAll" runat="server" GroupName="state" AutoPostBack="true" />
+        <input type="checkbox" id="chkFilter" runat="server" />最近 <input type="text" id="txtFilter" runat="server" size="4" /> 条
+        <asp:LinkButton ID="lbnFilter" runat="server">查询</asp:LinkButton>
+        <input type="hidden" id="hdFilter" runat="server" />
+        <kd:KDGrid ID="dgItemList" runat="server">
+            <Columns>
+                <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkItem" value="<%# Eval("ID") %>" /></ItemTemplate></asp:TemplateColumn>
+                <asp:BoundColumn DataField="FServiceName" />
+                <asp:BoundColumn DataField="Name" />
+                <asp:BoundColumn DataField="FInitiatorName" />
+                <asp:BoundColumn DataField="CreatTime" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
+                <asp:BoundColumn DataField="ProcessName" />
+                <asp:BoundColumn DataField="FCompleteDateTime" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
+                <asp:BoundColumn DataField="LastStatus" />
+                <asp:BoundColumn DataField="FullName" />
+            </Columns>
+        </kd:KDGrid>
+    </form>
+</body>
+</html>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.MessageCenter.RecipientsRemove" %>
+<%@ Register TagPrefix="uc1" TagName="DeleteDialogBox" Src="../UserControls/DeleteDialogBox.ascx" %>
+<!DOCTYPE html>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>删除收件人</title></head>
+<body>
+    <form id="form1" runat="server">
+        <uc1:DeleteDialogBox ID="deleteDialogBox1" runat="server" />
+        <input type="hidden" id="hdPageReturnValue" runat="server" />
+    </form>
+</body>
+</html>

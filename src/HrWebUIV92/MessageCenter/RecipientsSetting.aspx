@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.MessageCenter.RecipientsSetting" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Stubs" %>
+<!DOCTYPE html>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>收件人设置</title>
+<script type="text/javascript">
+    // 把选中的行交给删除确认页
+    function f_remove() {
+        var ids = [], boxes = document.getElementsByName("chkItem");
+        for (var i = 0; i < boxes.length; i++) { if (boxes[i].checked) { ids.push(boxes[i].value); } }
+        if (ids.length == 0) { alert("请选择要删除的收件人！"); return; }
+        var f = document.getElementById("frmRemove");
+        f.hdParam.value = ids.join(",");
+        f.submit();
+    }
+</script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <input type="hidden" id="hdSolutionID" runat="server" />
+        <input type="hidden" id="hdEmIDs" runat="server" />
+        <asp:LinkButton ID="lbnInsertRecipients" runat="server">添加收件人</asp:LinkButton>
+        <a href="javascript:f_remove()">删除收件人</a>
+        <kd:KDGrid ID="dgItemList" runat="server">
+            <Columns>
+                <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkItem" value="<%# Eval("FID") %>" /></ItemTemplate></asp:TemplateColumn>
+                <asp:BoundColumn DataField="RecipientName" />
+                <asp:BoundColumn DataField="PositionName" />
+                <asp:BoundColumn DataField="EMail" />
+            </Columns>
+        </kd:KDGrid>
+    </form>
+    <form id="frmRemove" method="post" action="RecipientsRemove.aspx" target="_blank">
+        <input type="hidden" name="hdParam" />
+    </form>
+</body>
+</html>
