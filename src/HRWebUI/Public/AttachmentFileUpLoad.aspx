@@ -33,7 +33,7 @@
                     <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkItem" value="<%# Eval("FID") %>" /></ItemTemplate></asp:TemplateColumn>
                     <asp:TemplateColumn><ItemTemplate><%# ShowControl(Eval("FID")) %></ItemTemplate></asp:TemplateColumn>
                     <asp:BoundColumn DataField="FFileName" />
-                    <asp:BoundColumn DataField="FFileSize" />
+                    <asp:TemplateColumn><ItemTemplate><%# Eval("FFileSize") == DBNull.Value ? string.Empty : (Convert.ToInt32(Eval("FFileSize")) / 1024d).ToString("0.00") %></ItemTemplate></asp:TemplateColumn>
                     <asp:BoundColumn DataField="FUploadDate" />
                 </Columns>
             </kdg:KDGrid>

@@ -12,5 +12,15 @@ namespace Kingdee.HR.Base
         {
             get { return HRResource.GetCultureInfo().Name; }
         }
+
+        /// <summary>当前登录用户的ID（Guid的字符串形式），未登录时为空串</summary>
+        public string UserID
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser;
+                return user == null ? string.Empty : user.ID.ToString();
+            }
+        }
     }
 }

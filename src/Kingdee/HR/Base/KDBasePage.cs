@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.UI;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
+using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Web.UI.WebControls;
 
 namespace Kingdee.HR.Base
@@ -22,6 +23,11 @@ namespace Kingdee.HR.Base
                 DataTable dt;
                 DbUtils.RunSelectCommand(sql, out dt);
                 return dt;
+            };
+            // 工作流引擎的客户端按SQL取流程实例时经DbUtils访问数据库
+            WfClient.ExecuteScalar = delegate(string sql)
+            {
+                return DbUtils.RunScalarCommand(sql);
             };
         }
 

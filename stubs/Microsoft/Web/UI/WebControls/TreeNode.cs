@@ -17,6 +17,16 @@ namespace Microsoft.Web.UI.WebControls
 
         public bool CheckBox { get; set; }
 
+        public string NavigateUrl { get; set; }
+
+        /// <summary>Frame the link opens in.</summary>
+        public string Target { get; set; }
+
+        public string ImageUrl { get; set; }
+
+        /// <summary>Whether the node's children show.</summary>
+        public bool Expanded { get; set; }
+
         public TreeNodeCollection Nodes
         {
             get { return nodes; }

@@ -1,4 +1,4 @@
-// Stand-in for the IE Web Controls tree node list.
+// Stand-in for the IE Web Controls tree node list (Microsoft.Web.UI.WebControls.TreeNodeCollection).
 using System;
 using System.Collections.ObjectModel;
 

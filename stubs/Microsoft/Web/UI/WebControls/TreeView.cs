@@ -1,6 +1,7 @@
 // Stand-in for the IE Web Controls tree (Microsoft.Web.UI.WebControls.TreeView): renders its
-// nodes as nested lists (text, check box, the node's ID and data as attributes), expanded down
-// to ExpandLevel, and keeps them across post-backs.
+// nodes as nested lists (check box, the node's ID and data as attributes, text - as a link with
+// its image and target frame where the node has them), expanded down to ExpandLevel or where a
+// node is expanded, and keeps them across post-backs.
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -56,7 +57,7 @@ namespace Microsoft.Web.UI.WebControls
             {
                 writer.AddAttribute("nodeid", node.ID ?? string.Empty);
                 writer.AddAttribute("nodedata", node.NodeData ?? string.Empty);
-                if (node.Nodes.Count > 0 && level > ExpandLevel)
+                if (node.Nodes.Count > 0 && level > ExpandLevel && !node.Expanded)
                 {
                     writer.AddAttribute("class", "collapsed");
                 }
@@ -68,7 +69,26 @@ namespace Microsoft.Web.UI.WebControls
                     writer.RenderBeginTag(HtmlTextWriterTag.Input);
                     writer.RenderEndTag();
                 }
-                writer.RenderBeginTag(HtmlTextWriterTag.Span);
+                if (!string.IsNullOrEmpty(node.NavigateUrl))
+                {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Href, node.NavigateUrl);
+                    if (!string.IsNullOrEmpty(node.Target))
+                    {
+                        writer.AddAttribute(HtmlTextWriterAttribute.Target, node.Target);
+                    }
+                    writer.RenderBeginTag(HtmlTextWriterTag.A);
+                }
+                else
+                {
+                    writer.RenderBeginTag(HtmlTextWriterTag.Span);
+                }
+                if (!string.IsNullOrEmpty(node.ImageUrl))
+                {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Src, node.ImageUrl);
+                    writer.AddAttribute(HtmlTextWriterAttribute.Alt, string.Empty);
+                    writer.RenderBeginTag(HtmlTextWriterTag.Img);
+                    writer.RenderEndTag();
+                }
                 writer.WriteEncodedText(node.Text ?? string.Empty);
                 writer.RenderEndTag();
                 if (node.Nodes.Count > 0)

@@ -81,15 +81,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
         }
 
         /// <summary>
-        /// 来源sourceId的附件列表（FID、FFileName、FFileSize（KB）、FUploadDate）；type为ALL时不分类别
+        /// 来源sourceId的附件列表（FID、FFileName、FFileSize（字节）、FUploadDate）；type为ALL时不分类别
         /// </summary>
         public static DataTable GetListBySourceId(string type, string sourceId)
         {
             DataTable dt;
-            DbUtils.RunSelectCommand("SELECT FID, FFileName, round(FFileSize / 1024.0, 2) AS FFileSize, FUploadDate FROM HR_Pub_AttachmentFile"
-                + " WHERE FSourceID::text = @source AND (@type = 'ALL' OR FType = @type) ORDER BY FUploadDate",
+            DbUtils.RunSelectCommand("SELECT FID, FFileName, FFileSize, FUploadDate FROM HR_Pub_AttachmentFile"
+                + " WHERE lower(FSourceID::text) = @source AND (@type = 'ALL' OR FType = @type) ORDER BY FUploadDate",
                 out dt,
-                DbUtils.MakeVarCharInParam("source", (sourceId ?? string.Empty).ToLower(), 50),
+                DbUtils.MakeVarCharInParam("source", (sourceId ?? string.Empty).ToLower(), 100),
                 DbUtils.MakeVarCharInParam("type", type ?? "ALL", 50));
             return dt;
         }

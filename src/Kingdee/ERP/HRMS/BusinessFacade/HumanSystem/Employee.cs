@@ -403,5 +403,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
         #endregion
 
+        /// <summary>职员对应的用户的ID，没有用户时为Guid.Empty</summary>
+        public Guid userID
+        {
+            get
+            {
+                User user = User;
+                return user == null ? Guid.Empty : user.ID;
+            }
+        }
+
+        /// <summary>在用的用户及其职员姓名：ID（用户ID）、Name</summary>
+        public static DataTable UserList()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT u.ID, e.Name FROM HRMS_Users u JOIN HM_Employees e ON e.EM_ID = u.FEmpID WHERE u.IsStop = 0 ORDER BY e.Name", out dt);
+            return dt;
+        }
     }
 }

@@ -1,6 +1,9 @@
-// Stand-in for the host's workflow engine client: reads a process definition (its activities,
-// T_WF_DefActivity, and the transitions between them, T_WF_DefTransition) from the database of
-// the logged-in account set (session "ConnectionString", else the system connection "hr").
+// Stand-in for the host's workflow engine client (Kingdee.Erp.Base.Workflow.Client): reads a process
+// definition (its activities, T_WF_DefActivity, and the transitions between them, T_WF_DefTransition)
+// from the database of the logged-in account set (session "ConnectionString", else the system
+// connection "hr"), and counts the engine's process instances (table T_WF_RunObject, objects of
+// type WfProcess) through the query function the application sets.
+using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Web;
@@ -75,6 +78,15 @@ namespace Kingdee.Erp.Base.Workflow.Client
                 string connString = context != null && context.Session != null ? context.Session["ConnectionString"] as string : null;
                 return string.IsNullOrEmpty(connString) ? ConfigurationManager.ConnectionStrings["hr"].ConnectionString : connString;
             }
+        }
+
+        /// <summary>Runs a query and returns its first value; set by the application that owns the database.</summary>
+        public static Func<string, object> ExecuteScalar { get; set; }
+
+        /// <summary>Number of process instances that meet the filter (a condition on T_WF_RunObject's columns).</summary>
+        public int GetProcessInstancesListCountByFilter(string filter)
+        {
+            return Convert.ToInt32(ExecuteScalar("SELECT count(*) FROM T_WF_RunObject WHERE FObjectType = 'WfProcess' AND (" + filter + ")"));
         }
     }
 }
