@@ -55,6 +55,7 @@ CREATE TABLE HRMS_Users (
     , PWDDeadStatus smallint NOT NULL DEFAULT 0
     , PWDExpiredDays int NOT NULL DEFAULT 0
     , UnitCode varchar(80)
+    , FOpenPwd varchar(100)
 );
 
 -- 事件日志
@@ -154,4 +155,121 @@ CREATE TABLE HRMS_RightGroupRanges (
     , PermissionID uuid NOT NULL
     , UnitCode varchar(80) NOT NULL
     , PRIMARY KEY (GroupID, PermissionID, UnitCode)
+);
+
+-- 报表方案（查询方案）：ReportName为报表（查询）类型，OwnerID为维护者用户，
+-- SchemeType见FilterSchemeType；Content为方案内容（Schema XML），三段XML为条件编辑器的条件、排序、显示项目
+CREATE TABLE HR_RPT_Schema (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , ReportName varchar(100) NOT NULL DEFAULT ''
+    , OwnerID uuid
+    , SchemeType int NOT NULL DEFAULT 0
+    , Content text
+    , ConditionsXML text
+    , SortsXML text
+    , ProjectsXML text
+    , ParseSql text
+    , CreateTime timestamp NOT NULL DEFAULT now()
+);
+
+-- 方案类别（树，编码每级5位如0001.0001）：CategoryType 0报表统一分类 1个人收藏夹 2历史报表；OwnerID为个人类别所属的用户
+CREATE TABLE HR_RPT_SchemeType (
+    ID uuid PRIMARY KEY
+    , Code varchar(200) NOT NULL
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , CategoryType int NOT NULL DEFAULT 0
+    , OwnerID uuid
+);
+
+-- 报表统一分类的根（程序以此ID为根类别）
+INSERT INTO HR_RPT_SchemeType (ID, Code, Name, CategoryType) VALUES ('BDC25650-8BDE-1698-BA8C-169888169888', '0001', '报表统一分类', 0);
+
+-- 方案的归类（方案在某类别中，SortCode为类别内的顺序）
+CREATE TABLE HR_RPT_CategorySchemes (
+    ID uuid PRIMARY KEY
+    , CategoryID uuid NOT NULL
+    , SchemeID uuid NOT NULL
+    , SortCode int NOT NULL DEFAULT 0
+);
+
+-- 方案的拥有者（分配给谁）：OwnerType 0职员 1职位 2组织单元
+CREATE TABLE HR_RPT_SchemaOwner (
+    SchemaID uuid NOT NULL
+    , OwnerID uuid NOT NULL
+    , OwnerType int NOT NULL DEFAULT 0
+    , PRIMARY KEY (SchemaID, OwnerID)
+);
+
+-- 职员是否每次进入都显示查询向导
+CREATE TABLE HR_RPT_WizardSetting (
+    EmployeeID uuid PRIMARY KEY
+    , IsDisplay smallint NOT NULL DEFAULT 1
+);
+
+-- 方案可分配给他人的报表类型
+CREATE TABLE HR_RPT_ReportType (
+    ReportType varchar(100) PRIMARY KEY
+    , IsAllowAssign smallint NOT NULL DEFAULT 0
+);
+
+-- 历史报表（PDF）
+CREATE TABLE HR_RPT_History (
+    FRptHistoryID uuid PRIMARY KEY
+    , FHistoryCode varchar(50) NOT NULL DEFAULT ''
+    , FHistoryName varchar(200) NOT NULL DEFAULT ''
+    , RptCategory varchar(100) NOT NULL DEFAULT ''
+    , FUserID uuid
+    , FCreateDate timestamp NOT NULL DEFAULT now()
+    , FDescript varchar(400) NOT NULL DEFAULT ''
+    , FRptFile bytea
+);
+
+-- 固定统计分析报表：FContent为报表的HTML（各页以</Table>结束），FUserID为空时人人可见
+CREATE TABLE t_HR_StatAnalysisRpt (
+    FID int PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FContent bytea
+    , FUserID uuid
+);
+
+-- 统计分析报表的图片：FSheetID为所在的页（从1起）
+CREATE TABLE t_HR_StatAnalysisRptPicture (
+    FID int PRIMARY KEY
+    , FRptID int NOT NULL REFERENCES t_HR_StatAnalysisRpt (FID)
+    , FSheetID int
+    , FReportPictureBlob bytea
+);
+
+-- 集团（控制中心）站点：授予用户账号的下属账套站点
+CREATE TABLE t_HR_CCWebSite (
+    FID int PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FURL varchar(400) NOT NULL DEFAULT ''
+    , FAccountCode varchar(50) NOT NULL DEFAULT ''
+    , FRemark varchar(400) NOT NULL DEFAULT ''
+    , FUserAccount varchar(80) NOT NULL
+);
+
+-- 职员数据权限：角色组对表的权限（RightType 0无 1部分字段 2全部）与部分权限时可见的字段
+CREATE TABLE HRMS_RightGroupTables (
+    GroupID uuid NOT NULL REFERENCES HRMS_RightGroups (ID)
+    , TableName varchar(100) NOT NULL
+    , RightType int NOT NULL DEFAULT 0
+    , PRIMARY KEY (GroupID, TableName)
+);
+
+CREATE TABLE HRMS_RightGroupFields (
+    GroupID uuid NOT NULL REFERENCES HRMS_RightGroups (ID)
+    , TableName varchar(100) NOT NULL
+    , FieldName varchar(100) NOT NULL
+    , PRIMARY KEY (GroupID, TableName, FieldName)
+);
+
+-- 自定义报表：Contents为报表的格式XML
+CREATE TABLE HR_RPT_WebReport (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , ReportType int NOT NULL DEFAULT 0
+    , Contents text
 );

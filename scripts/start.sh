@@ -39,6 +39,13 @@ if [ ! -d "$SITE/bin" ]; then
 fi
 bash "$ROOT/scripts/db.sh"
 
+# The control centre the group-site list (Report/MyCCWebSiteList.aspx) calls is this site on
+# 127.0.0.1 with its first account set, unless the system parameters HRControlCenter/WebSiteAddress
+# and HRControlCenter/AccountNumber already name another.
+PGPASSWORD=hr psql -X -q -h 127.0.0.1 -p 5432 -U hr -d "${HR_DB:-hr}" -v ON_ERROR_STOP=1 -c \
+    "INSERT INTO t_SystemProfile (FCategory, FKey, FValue) VALUES ('HRControlCenter', 'WebSiteAddress', 'http://127.0.0.1:$HTTP_PORT'),
+     ('HRControlCenter', 'AccountNumber', (SELECT min(ID)::text FROM HR_Account)) ON CONFLICT (FCategory, FKey) DO NOTHING" </dev/null
+
 # Mono's registry is a folder per key (lower case) holding values.xml.
 # Writes each named string value (empty) into the key when the key lacks it.
 ensure_reg_values() { # key-path-below-LocalMachine name...

@@ -13,11 +13,9 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.OutSourceSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.DynamicReport;
-using Kingdee.ERP.HRMS.BusinessFacade.HummanSystem.HRCategory;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HRWebUI.Report
 {

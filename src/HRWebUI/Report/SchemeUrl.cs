@@ -1,9 +1,7 @@
 using System;
 using System.Xml;
 using System.Web.UI.WebControls;
-using Kingdee.ERP.HRMS.BusinessEntity.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
-using Kingdee.ERP.HRMS.Base;
 using Kingdee.ERP.HRMS;
 
 namespace HRWebUI.Report

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.IO;
 
-using Kingdee.ERP.HRMS.BusinessFacade.Report;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 

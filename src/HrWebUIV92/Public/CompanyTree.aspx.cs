@@ -48,7 +48,6 @@ namespace HrWebUIV92.Public
                     m_rangs = WebUtils.GetPermissionCode(new Guid(reportName));
                 }
 
-                Framework framework = Framework.BaseFramework;
                 Guid frameworkID = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID;
 
                 OrganizationalUnit orgunit;

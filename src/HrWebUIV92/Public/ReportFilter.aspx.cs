@@ -16,6 +16,7 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.HR.Base;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.Public
 {

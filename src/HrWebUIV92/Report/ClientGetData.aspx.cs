@@ -6,7 +6,6 @@ using System.Xml;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.Common;
-using HrWebUIV92.Form;
 
 
 namespace HrWebUIV92.Report

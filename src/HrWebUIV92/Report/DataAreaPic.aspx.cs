@@ -11,7 +11,6 @@ using Kingdee.ERP.HRMS;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
-using WebChart.NET;
 
 namespace HrWebUIV92.Report
 {

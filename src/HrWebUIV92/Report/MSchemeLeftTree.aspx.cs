@@ -8,16 +8,13 @@ using System.Web.UI.HtmlControls;
 
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.SystemFrameworks.LicenceManager;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 
 
 
-using Kingdee.ERP.HRMS.BusinessFacade.Report;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Security;
 
 namespace HrWebUIV92.Report
 {

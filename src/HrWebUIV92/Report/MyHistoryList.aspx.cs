@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.ArchivesSystem;
 using Kingdee.HR.Base;
 using System.Web.UI;
 using System.IO;
@@ -113,7 +112,7 @@ namespace HrWebUIV92.Report
                     MyFile.Close();
                 }
                 //真正显示的时候的文件名
-                string fileName = id.ToString() + ".pdf";
+                string fileName = id.ToString();
                 string gotoURL = "../Report/PDFRptView.aspx?fieName=" + fileName;
                 string otherPara ="width=800,height=600,status=no,toolbar=no,center=yes,help=no,resizable=yes,status=no,scroll=yes";
 

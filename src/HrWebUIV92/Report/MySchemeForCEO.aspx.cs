@@ -13,7 +13,6 @@ using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.Assist;
 using Kingdee.ERP.HRMS.Common;
 using HRWebUI.Report;
 

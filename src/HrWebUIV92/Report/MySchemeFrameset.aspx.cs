@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.ArchivesSystem;
 using Kingdee.HR.Base;
 #endregion
 

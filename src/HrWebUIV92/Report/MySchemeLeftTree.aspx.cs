@@ -8,13 +8,12 @@ using System.Web.UI.HtmlControls;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.K3.PUBLIC.PassportService;
-using Kingdee.ERP.HRMS.BusinessFacade.EmployeeSelf;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.Report
 {

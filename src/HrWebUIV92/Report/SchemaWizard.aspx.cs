@@ -8,10 +8,8 @@ using System.Web.UI.HtmlControls;
 
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.DynamicUI;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.HR.Base;
 using Kingdee.Web.UI.WebControls;
 

@@ -4,7 +4,6 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using System.Data;
-using Kingdee.ERP.HRMS.WebControls.TreeView;
 
 namespace HrWebUIV92.Report
 {

@@ -13,7 +13,6 @@ using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 
-using Kingdee.ERP.HRMS.Common.VALRINOR;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using HRMSUIV92.UserControls;
 

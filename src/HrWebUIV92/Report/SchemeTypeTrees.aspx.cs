@@ -7,7 +7,6 @@ using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.HR.Base;
 using Kingdee.ERP.Web.UI.WebControls;

@@ -13,7 +13,6 @@ namespace HrWebUIV92.Report
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
-    using TaxBroker;
 
     /// <summary>
     /// Dialog that files a saved report layout into a category of the current user's favourites.

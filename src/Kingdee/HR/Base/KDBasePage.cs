@@ -47,5 +47,51 @@ namespace Kingdee.HR.Base
         {
             Thread.CurrentThread.CurrentUICulture = HRResource.GetCultureInfo();
         }
+
+        /// <summary>当前登录的连接信息</summary>
+        public ConnectionInfo ConnectionInfo
+        {
+            get { return new ConnectionInfo(); }
+        }
+
+        /// <summary>当前用户的ID（字符串），未登录时为空串</summary>
+        public string UserID
+        {
+            get { return ConnectionInfo.UserID; }
+        }
+
+        /// <summary>当前职员的ID（字符串），没有时为空串</summary>
+        public string EmployeeID
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee;
+                return employee == null ? string.Empty : employee.ID.ToString();
+            }
+        }
+
+        /// <summary>是否由门户（portal）登录</summary>
+        public bool IsLoginFromPortal
+        {
+            get { return new HrWebUIV92.LoginModule().IsLoginFromPortal(); }
+        }
+
+        /// <summary>按编号取的资源文本</summary>
+        public PageResources Resources
+        {
+            get { return new PageResources(); }
+        }
+
+        /// <summary>把文本转为可放进HTML的形式</summary>
+        public string EscapeString(string text)
+        {
+            return HttpUtility.HtmlEncode(text);
+        }
+
+        /// <summary>当前用户（登录时存入会话的用户），未登录时为null</summary>
+        public new Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User User
+        {
+            get { return Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser; }
+        }
     }
 }

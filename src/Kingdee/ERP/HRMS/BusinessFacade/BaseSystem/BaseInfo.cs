@@ -66,5 +66,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             string value = DbUtils.GetStringValue(dt.Rows[0]["FValue"]).Trim().ToLower();
             return value == "1" || value == "true";
         }
+
+        /// <summary>某类参数的值，一行一列FValue（参数不存在时没有行）</summary>
+        public static DataTable GetSystemParamValue(string category, string key)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT FValue FROM t_SystemProfile WHERE FCategory = @category AND FKey = @key", out dt,
+                DbUtils.MakeVarCharInParam("category", category, 50), DbUtils.MakeVarCharInParam("key", key, 100));
+            return dt;
+        }
+
+        /// <summary>是否检查职员数据权限（参数IsNeedCheckEmployeeDataRight）</summary>
+        public static bool IsNeedCheckEmployeeDataRight
+        {
+            get { return IsSystemProfileSetTrue("IsNeedCheckEmployeeDataRight"); }
+        }
     }
 }

@@ -60,5 +60,36 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             employee.UniqueCertificateClass = DbUtils.GetIntValue(row["UniqueCertificateClass"]);
             return employee;
         }
+
+        private Employee()
+        {
+        }
+
+        /// <summary>按ID取职员；没有该职员时抛出异常</summary>
+        public Employee(Guid id)
+        {
+            Employee employee = GetEmployee(id);
+            if (employee == null)
+            {
+                throw new ArgumentException("the employee " + id + " does not exist");
+            }
+            ID = employee.ID;
+            Code = employee.Code;
+            Name = employee.Name;
+            EMail = employee.EMail;
+            IDCardID = employee.IDCardID;
+            Passport = employee.Passport;
+            UniqueCertificateClass = employee.UniqueCertificateClass;
+        }
+
+        /// <summary>职员对应的用户ID，没有用户时为Guid.Empty</summary>
+        public Guid userID
+        {
+            get
+            {
+                User user = User;
+                return user == null ? Guid.Empty : user.ID;
+            }
+        }
     }
 }

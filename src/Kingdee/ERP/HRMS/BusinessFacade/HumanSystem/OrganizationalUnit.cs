@@ -57,5 +57,49 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             unit.CategoryID = category;
             return unit;
         }
+
+        /// <summary>组织单元的类别</summary>
+        public Kingdee.ERP.HRMS.SystemFrameworks.OrganizationalUnitCategory Category
+        {
+            get { return (Kingdee.ERP.HRMS.SystemFrameworks.OrganizationalUnitCategory)CategoryID; }
+        }
+
+        /// <summary>下级（各层）在用的组织单元：ID、Name、Code、Categoryid（byte），按编码排</summary>
+        public DataTable SubUnitsDT
+        {
+            get
+            {
+                DataTable source;
+                DbUtils.RunSelectCommand("SELECT ID, Name, Code, CategoryID FROM ORG_Unit WHERE FrameworkID = @fw AND StatusID = 1 AND Code LIKE @code || '_%' ORDER BY Code",
+                    out source, DbUtils.MakeGuidInParam("fw", FrameworkID), DbUtils.MakeNVarCharInParam("code", Code, 80));
+                DataTable dt = new DataTable();
+                dt.Columns.Add("ID", typeof(Guid));
+                dt.Columns.Add("Name", typeof(string));
+                dt.Columns.Add("Code", typeof(string));
+                dt.Columns.Add("Categoryid", typeof(byte));
+                foreach (DataRow row in source.Rows)
+                {
+                    dt.Rows.Add(row["ID"], row["Name"], row["Code"], Convert.ToByte(row["CategoryID"]));
+                }
+                return dt;
+            }
+        }
+
+        /// <summary>直接下级中的公司（集团、公司）</summary>
+        public CompanyCollection NextCompanies
+        {
+            get
+            {
+                DataTable dt;
+                DbUtils.RunSelectCommand("SELECT ID FROM ORG_Unit WHERE ParentID = @id AND StatusID = 1 AND CategoryID IN (1, 2) ORDER BY Code",
+                    out dt, DbUtils.MakeGuidInParam("id", ID));
+                CompanyCollection companies = new CompanyCollection();
+                foreach (DataRow row in dt.Rows)
+                {
+                    companies.Add((Company)GetOrganizationalUnit(DbUtils.GetGuidValue(row["ID"])));
+                }
+                return companies;
+            }
+        }
     }
 }

@@ -14,5 +14,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 DbUtils.MakeNVarCharInParam("account", account, 80));
             return code == null || code == System.DBNull.Value || code.ToString().Length == 0 ? null : code.ToString();
         }
+
+        /// <summary>管理员用户的数据范围：其所属组织单元的编码，没有时为全部顶层组织单元的编码（以逗号连接）</summary>
+        public static string GetRangeCode(string account)
+        {
+            string code = GetUnitCode(account);
+            if (code != null)
+            {
+                return code;
+            }
+            System.Data.DataTable dt;
+            DbUtils.RunSelectCommand("SELECT Code FROM ORG_Unit WHERE ParentID IS NULL AND StatusID = 1 ORDER BY Code", out dt);
+            System.Collections.Generic.List<string> codes = new System.Collections.Generic.List<string>();
+            foreach (System.Data.DataRow row in dt.Rows)
+            {
+                codes.Add(row["Code"].ToString());
+            }
+            return string.Join(",", codes.ToArray());
+        }
     }
 }

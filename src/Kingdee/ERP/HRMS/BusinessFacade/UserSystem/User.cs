@@ -157,5 +157,24 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             User user = GetUser(portalUserName);
             return user == null ? string.Empty : user.Account;
         }
+
+        /// <summary>账套（连接串）的用户与其主职位：Account、Name、PositionName</summary>
+        public static DataTable GetCCUser(string connectString)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT u.Account, u.Name, coalesce(p.Name, '') AS PositionName FROM HRMS_Users u"
+                + " LEFT JOIN ORG_Position_Employee pe ON pe.EmID = u.FEmpID AND pe.IsPrimary = 1 LEFT JOIN ORG_Position p ON p.ID = pe.PositionID"
+                + " ORDER BY u.Account", connectString, out dt);
+            return dt;
+        }
+
+        /// <summary>账套（连接串）的集成用户（控制中心用户）：Account、FOpenPwd</summary>
+        public static DataTable GetIntegrationUserInfo(string connectString)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT Account, coalesce(FOpenPwd, '') AS FOpenPwd FROM HRMS_Users WHERE UserType = @type ORDER BY Account",
+                connectString, out dt, DbUtils.MakeIntInParam("type", (int)UserTypeEnum.CCUser));
+            return dt;
+        }
     }
 }

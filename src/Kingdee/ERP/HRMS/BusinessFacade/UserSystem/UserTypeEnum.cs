@@ -14,6 +14,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>外部用户</summary>
         External = 3,
         /// <summary>控制中心用户</summary>
-        CCUser = 4
+        CCUser = 4,
+        /// <summary>系统管理员（同Admin）</summary>
+        Administrator = Admin,
+        /// <summary>经理人用户（同Normal）</summary>
+        Manager = Normal
     }
 }

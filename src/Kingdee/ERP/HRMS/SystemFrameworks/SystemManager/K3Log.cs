@@ -22,5 +22,13 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
         {
             LogProxy.Info("K3LOG", 5, string.Format("end {0} {1}", logId, result));
         }
+
+        /// <summary>Web服务方法的入口日志</summary>
+        public static int LogStart(System.Web.Services.WebService service)
+        {
+            int id = Interlocked.Increment(ref serial);
+            LogProxy.Info("K3LOG", 5, string.Format("start {0} {1}", id, service.Context.Request.Path));
+            return id;
+        }
     }
 }

@@ -57,7 +57,7 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
                     return cached;
                 }
             }
-            string sql = "SELECT ID, Number, Name, DbName, IsHistory FROM HR_Account WHERE (@company = '' OR CompanyNumber = @company)"
+            string sql = "SELECT ID, Number, Name, DbName, IsHistory, CompanyNumber FROM HR_Account WHERE (@company = '' OR CompanyNumber = @company)"
                 + " AND (@type = '' OR AcctType = @type) ORDER BY Number";
             DataTable dt;
             DbUtils.RunSelectCommand(sql, WebDbSetting.SystemConnectionString, out dt,
@@ -74,6 +74,7 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
                 account.Name = DbUtils.GetStringValue(row["Name"]);
                 account.ConnectString = builder.ConnectionString;
                 account.IsHistory = DbUtils.GetBoolValue(row["IsHistory"]);
+                account.CompanyNumber = DbUtils.GetStringValue(row["CompanyNumber"]);
                 accounts.Add(account);
             }
             lock (accountCache)

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Report.SchemaOwnerAdd" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Stubs" %>
+<!DOCTYPE html>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>添加拥有者</title>
+    <script type="text/javascript">var pageReturnValue = false, schemaId = '<%= schemaId %>', ownerId = '<%= ownerId %>', rangesCode = '<%= RangesCode %>';</script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        方案：<asp:TextBox ID="txtSchemaName" runat="server" ReadOnly="true" />
+        <asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true">
+            <asp:ListItem Value="0">员工</asp:ListItem>
+            <asp:ListItem Value="1">职位</asp:ListItem>
+            <asp:ListItem Value="2">组织单元</asp:ListItem>
+        </asp:DropDownList>
+        拥有者：<asp:TextBox ID="txtOwnerName" runat="server" />
+        <input type="hidden" id="hdOwnerID" runat="server" />
+        <input type="hidden" id="hdUserID" runat="server" />
+        <asp:Label ID="lbltype" runat="server" /><asp:TextBox ID="txtFavTypeName" runat="server" />
+        <input type="hidden" id="hdTypeID" runat="server" />
+        <asp:LinkButton ID="lbSure" runat="server" />
+        <kd:KDErpButton ID="btnSure" runat="server" OnClientClick="__doPostBack('lbSure', '');return false;" />
+        <kd:KDErpButton ID="btnCancel" runat="server" OnClientClick="window.close();return false;" />
+        <script type="text/javascript"><asp:Literal ID="ltscript" runat="server" /></script>
+    </form>
+</body>
+</html>

@@ -1,0 +1,88 @@
+// Stand-in for the IE Web Controls' tree (Microsoft.Web.UI.WebControls.TreeView): renders its nodes
+// as nested lists (the node's ID, index, type and data as attributes), expanded down to
+// ExpandLevel, marks the node at SelectedNodeIndex, and keeps the nodes across post-backs.
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Microsoft.Web.UI.WebControls
+{
+    public class TreeView : WebControl
+    {
+        private TreeNodeCollection nodes = new TreeNodeCollection();
+
+        public TreeView() : base(HtmlTextWriterTag.Div)
+        {
+            CssClass = "treeview";
+        }
+
+        public TreeNodeCollection Nodes
+        {
+            get { return nodes; }
+        }
+
+        /// <summary>Levels shown expanded.</summary>
+        public int ExpandLevel { get; set; }
+
+        /// <summary>Index (see TreeNode.GetNodeIndex) of the selected node.</summary>
+        public string SelectedNodeIndex { get; set; }
+
+        protected override object SaveViewState()
+        {
+            return new Triplet(base.SaveViewState(), nodes, SelectedNodeIndex);
+        }
+
+        protected override void LoadViewState(object savedState)
+        {
+            Triplet triplet = savedState as Triplet;
+            if (triplet == null)
+            {
+                base.LoadViewState(savedState);
+                return;
+            }
+            base.LoadViewState(triplet.First);
+            if (triplet.Second is TreeNodeCollection)
+            {
+                nodes = (TreeNodeCollection)triplet.Second;
+            }
+            SelectedNodeIndex = triplet.Third as string;
+        }
+
+        protected override void RenderContents(HtmlTextWriter writer)
+        {
+            RenderNodes(writer, nodes, 1);
+        }
+
+        private void RenderNodes(HtmlTextWriter writer, TreeNodeCollection list, int level)
+        {
+            writer.RenderBeginTag(HtmlTextWriterTag.Ul);
+            foreach (TreeNode node in list)
+            {
+                string index = node.GetNodeIndex();
+                writer.AddAttribute("nodeid", node.ID ?? string.Empty);
+                writer.AddAttribute("nodeindex", index);
+                writer.AddAttribute("nodetype", node.Type ?? string.Empty);
+                writer.AddAttribute("nodedata", node.NodeData ?? string.Empty);
+                string css = node.Nodes.Count > 0 && level > ExpandLevel ? "collapsed" : string.Empty;
+                if (index == SelectedNodeIndex)
+                {
+                    css = (css + " selected").Trim();
+                }
+                if (css.Length > 0)
+                {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, css);
+                }
+                writer.RenderBeginTag(HtmlTextWriterTag.Li);
+                writer.RenderBeginTag(HtmlTextWriterTag.Span);
+                writer.WriteEncodedText(node.Text ?? string.Empty);
+                writer.RenderEndTag();
+                if (node.Nodes.Count > 0)
+                {
+                    RenderNodes(writer, node.Nodes, level + 1);
+                }
+                writer.RenderEndTag();
+            }
+            writer.RenderEndTag();
+        }
+    }
+}
