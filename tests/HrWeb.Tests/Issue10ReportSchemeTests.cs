@@ -85,6 +85,15 @@ namespace HrWeb.Tests
                 site.Login(account, "pw");
                 HttpResponseMessage refused = site.Get("/Report/MySchemeFrameset.aspx");
                 Assert.Contains("ErrHandle/ErrorInfo.aspx", refused.Headers.Location.ToString());
+                Guid user = UserOf(account);
+                Assert.Equal(0, SchemeTypeTree.GetFavSchemeTypeTreeDataTable(user).Rows.Count);
+                SchemeTypeTree.DefaultInsertData(user);
+                SchemeTypeTree.DefaultInsertHistoryData(user);
+                DataTable favourites = SchemeTypeTree.GetFavSchemeTypeTreeDataTable(user);
+                Assert.Equal(new object[] { user, "0001", user }, new[] { favourites.Rows[0]["ID"], favourites.Rows[0]["Code"], favourites.Rows[0]["OwnerID"] });
+                Assert.Equal("0001.0001", favourites.Rows[1]["Code"]);
+                Assert.Equal("历史报表", SchemeTypeTree.GetFavSchemeHistoryType(user).Rows[0]["Name"]);
+                Assert.Equal("0001", SchemeTypeTree.GetSchemeTypeTreeDataTable().Rows[0]["Code"]);
 
                 string list = site.GetText("/Report/MySchemeList.aspx?isfav=0&type=0&parentid=" + Root);
                 Assert.Contains("在职人员分布", list);
