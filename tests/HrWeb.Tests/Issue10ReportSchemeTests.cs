@@ -335,6 +335,7 @@ namespace HrWeb.Tests
                 "GetWebSites", new object[] { acct, account });
             Assert.Equal(1, sites.Tables[0].Rows.Count);
             Assert.Equal("http://sh.example/hr", sites.Tables[0].Rows[0]["FURL"]);
+            Assert.Equal("FURL", sites.Tables[0].Columns[2].ColumnName);
             Assert.ThrowsAny<Exception>(() => WebServiceUtil.InvokeWebservice(url + "/WebServices/ControlCenterService.asmx", "HrWebService",
                 "ControlCenterService", "GetWebSites", new object[] { "99", account }));
         }

@@ -162,7 +162,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         public static DataTable GetCCUser(string connectString)
         {
             DataTable dt;
-            DbUtils.RunSelectCommand("SELECT u.Account, u.Name, coalesce(p.Name, '') AS PositionName FROM HRMS_Users u"
+            DbUtils.RunSelectCommand("SELECT u.Account AS \"Account\", u.Name AS \"Name\", coalesce(p.Name, '') AS \"PositionName\" FROM HRMS_Users u"
                 + " LEFT JOIN ORG_Position_Employee pe ON pe.EmID = u.FEmpID AND pe.IsPrimary = 1 LEFT JOIN ORG_Position p ON p.ID = pe.PositionID"
                 + " ORDER BY u.Account", connectString, out dt);
             return dt;
@@ -172,7 +172,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         public static DataTable GetIntegrationUserInfo(string connectString)
         {
             DataTable dt;
-            DbUtils.RunSelectCommand("SELECT Account, coalesce(FOpenPwd, '') AS FOpenPwd FROM HRMS_Users WHERE UserType = @type ORDER BY Account",
+            DbUtils.RunSelectCommand("SELECT Account AS \"Account\", coalesce(FOpenPwd, '') AS \"FOpenPwd\" FROM HRMS_Users WHERE UserType = @type ORDER BY Account",
                 connectString, out dt, DbUtils.MakeIntInParam("type", (int)UserTypeEnum.CCUser));
             return dt;
         }
