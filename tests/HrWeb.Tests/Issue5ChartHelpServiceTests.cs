@@ -226,7 +226,7 @@ namespace HrWeb.Tests
         {
             string account = Site.CreateUser("pw"), other = Site.CreateUser("pw");
             Guid scheme = Guid.NewGuid(), contract = Guid.NewGuid(), accessory = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_FilterSchema (ID, OwnerID, ReportName) VALUES (@p0, @p1, 'EmpBaseInfoRpt')", scheme, UserId(account));
+            Site.Sql("INSERT INTO HR_RPT_Schema (ID, OwnerID, ReportName) VALUES (@p0, @p1, 'EmpBaseInfoRpt')", scheme, UserId(account));
             Site.Sql("INSERT INTO HM_EM_ContractAccessory (ID) VALUES (@p0)", accessory);
             Site.Sql("INSERT INTO HM_EM_Contracts (ID, ContractFile) VALUES (@p0, @p1)", contract, accessory.ToString());
             using (Site site = new Site())
@@ -237,7 +237,7 @@ namespace HrWeb.Tests
                 Assert.Equal("false", site.GetText(data + "schema&schemaid=" + scheme + "&userid=" + UserId(other)));
 
                 site.GetText(data + "SetStraightSchema&reportType=EmpBaseInfoRpt&userId=" + UserId(account) + "&schemaId=" + scheme + "&isCheck=true");
-                Assert.Equal(1, Site.Sql("SELECT SchemeType FROM HRMS_FilterSchema WHERE ID = @p0", scheme));
+                Assert.Equal(1, Site.Sql("SELECT SchemeType FROM HR_RPT_Schema WHERE ID = @p0", scheme));
 
                 Assert.Equal("false", site.GetText(data + "hasreciver&schemeid=" + scheme));
                 Site.Sql("INSERT INTO HR_IndexMailRecipient (SchemeID) VALUES (@p0)", scheme);

@@ -1,4 +1,4 @@
-// Stand-in for the IE Web Controls tree node list (Microsoft.Web.UI.WebControls.TreeNodeCollection).
+// Stand-in for the IE Web Controls' list of tree nodes.
 using System;
 using System.Collections.ObjectModel;
 
@@ -7,5 +7,22 @@ namespace Microsoft.Web.UI.WebControls
     [Serializable]
     public class TreeNodeCollection : Collection<TreeNode>
     {
+        public TreeNodeCollection()
+        {
+        }
+
+        internal TreeNodeCollection(TreeNode parent)
+        {
+            Parent = parent;
+        }
+
+        /// <summary>The node whose children these are (null for the tree's top level).</summary>
+        internal TreeNode Parent { get; private set; }
+
+        protected override void InsertItem(int index, TreeNode item)
+        {
+            item.Owner = this;
+            base.InsertItem(index, item);
+        }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the IE Web Controls tree (Microsoft.Web.UI.WebControls.TreeView): renders its
-// nodes as nested lists (check box, the node's ID and data as attributes, text - as a link with
-// its image and target frame where the node has them), expanded down to ExpandLevel or where a
-// node is expanded, and keeps them across post-backs.
+// nodes as nested lists (check box, the node's ID and data as attributes - with its index and
+// type where the node has a type -, text - as a link with its image and target frame where the
+// node has them), expanded down to ExpandLevel or where a node is expanded, marks the node at
+// SelectedNodeIndex, and keeps them across post-backs.
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -25,24 +26,28 @@ namespace Microsoft.Web.UI.WebControls
         /// <summary>Levels shown expanded.</summary>
         public int ExpandLevel { get; set; }
 
+        /// <summary>Index (see TreeNode.GetNodeIndex) of the selected node.</summary>
+        public string SelectedNodeIndex { get; set; }
+
         protected override object SaveViewState()
         {
-            return new Pair(base.SaveViewState(), nodes);
+            return new Triplet(base.SaveViewState(), nodes, SelectedNodeIndex);
         }
 
         protected override void LoadViewState(object savedState)
         {
-            Pair pair = savedState as Pair;
-            if (pair == null)
+            Triplet triplet = savedState as Triplet;
+            if (triplet == null)
             {
                 base.LoadViewState(savedState);
                 return;
             }
-            base.LoadViewState(pair.First);
-            if (pair.Second is TreeNodeCollection)
+            base.LoadViewState(triplet.First);
+            if (triplet.Second is TreeNodeCollection)
             {
-                nodes = (TreeNodeCollection)pair.Second;
+                nodes = (TreeNodeCollection)triplet.Second;
             }
+            SelectedNodeIndex = triplet.Third as string;
         }
 
         protected override void RenderContents(HtmlTextWriter writer)
@@ -55,11 +60,22 @@ namespace Microsoft.Web.UI.WebControls
             writer.RenderBeginTag(HtmlTextWriterTag.Ul);
             foreach (TreeNode node in list)
             {
+                string index = node.GetNodeIndex();
                 writer.AddAttribute("nodeid", node.ID ?? string.Empty);
-                writer.AddAttribute("nodedata", node.NodeData ?? string.Empty);
-                if (node.Nodes.Count > 0 && level > ExpandLevel && !node.Expanded)
+                if (node.Type != null)
                 {
-                    writer.AddAttribute("class", "collapsed");
+                    writer.AddAttribute("nodeindex", index);
+                    writer.AddAttribute("nodetype", node.Type);
+                }
+                writer.AddAttribute("nodedata", node.NodeData ?? string.Empty);
+                string css = node.Nodes.Count > 0 && level > ExpandLevel && !node.Expanded ? "collapsed" : string.Empty;
+                if (!string.IsNullOrEmpty(SelectedNodeIndex) && index == SelectedNodeIndex)
+                {
+                    css = (css + " selected").Trim();
+                }
+                if (css.Length > 0)
+                {
+                    writer.AddAttribute("class", css);
                 }
                 writer.RenderBeginTag(HtmlTextWriterTag.Li);
                 if (node.CheckBox)

@@ -186,5 +186,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 beginDate, endDate, 1, principalTypeId);
             return id;
         }
+
+        /// <summary>直接下级中的公司（集团、公司）</summary>
+        public CompanyCollection NextCompanies
+        {
+            get
+            {
+                DataTable dt;
+                DbUtils.RunSelectCommand("SELECT ID FROM ORG_Unit WHERE ParentID = @id AND StatusID = 1 AND CategoryID IN (1, 2) ORDER BY Code",
+                    out dt, DbUtils.MakeGuidInParam("id", ID));
+                CompanyCollection companies = new CompanyCollection();
+                foreach (DataRow row in dt.Rows)
+                {
+                    companies.Add((Company)GetOrganizationalUnit(DbUtils.GetGuidValue(row["ID"])));
+                }
+                return companies;
+            }
+        }
     }
 }

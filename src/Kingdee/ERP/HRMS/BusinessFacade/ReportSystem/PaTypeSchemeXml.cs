@@ -1,10 +1,13 @@
 using System;
+using System.Web;
+using System.Xml;
 using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 {
     /// <summary>
-    /// 工资类别的过滤方案（报表类别patypescheme）：工资类别按方案选定其职员（表HR_PaTypeScheme）
+    /// 薪酬（工资）类别方案（报表类型PaTypeScheme）：工资类别按方案选定其职员（表HR_PaTypeScheme）；
+    /// 保存方案时一并保存由条件解析出的SQL
     /// </summary>
     public class PaTypeSchemeXml
     {
@@ -13,6 +16,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         {
             return DbUtils.GetIntValue(DbUtils.RunScalarCommand("SELECT count(*) FROM HR_PaTypeScheme WHERE SchemeID = @id",
                 DbUtils.MakeGuidInParam("id", schemeId))) == 0;
+        }
+
+        /// <summary>由条件页提交的条件（hdWhere）解析出的SQL条件</summary>
+        public string GetSQLParsed()
+        {
+            string where = HttpUtility.UrlDecode(HttpContext.Current.Request.Form["hdWhere"] ?? string.Empty);
+            XmlDocument content = SchemaFactory.Instance.CreateSchemaContent("", "", where, "", "", "", "", "");
+            return SchemaConvert.GetSqlWhere(content);
         }
     }
 }

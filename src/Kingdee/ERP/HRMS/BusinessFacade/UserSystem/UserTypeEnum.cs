@@ -18,6 +18,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>控制中心集团查询用户（即控制中心用户）</summary>
         CenterUser = CCUser,
         /// <summary>兼职用户</summary>
-        PartTimeUser = 5
+        PartTimeUser = 5,
+        /// <summary>系统管理员（同Admin）</summary>
+        Administrator = Admin,
+        /// <summary>经理人用户（同Normal）</summary>
+        Manager = Normal
     }
 }
