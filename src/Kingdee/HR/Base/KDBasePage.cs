@@ -47,5 +47,17 @@ namespace Kingdee.HR.Base
         {
             Thread.CurrentThread.CurrentUICulture = HRResource.GetCultureInfo();
         }
+
+        /// <summary>页面的资源（按编号取的文本、当前语言）</summary>
+        public PageResources Resources
+        {
+            get { return new PageResources(); }
+        }
+
+        /// <summary>是否从门户登录（会话LoginInSource为portal）</summary>
+        public bool IsLoginFromPortal
+        {
+            get { return Session["LoginInSource"] as string == "portal"; }
+        }
     }
 }

@@ -218,5 +218,26 @@ namespace Kingdee.ERP.HRMS.Data
             return value is bool ? (bool)value : Convert.ToInt32(value) != 0;
         }
         #endregion
+
+        #region 数据范围
+        /// <summary>
+        /// 编码列在数据范围内（以某个范围编码开头）的条件，范围编码作为参数加入parameters；没有范围时条件为假
+        /// </summary>
+        public static string MakeCodeRangeCondition(string codeColumn, string[] ranges, System.Collections.Generic.List<IDbDataParameter> parameters)
+        {
+            if (ranges == null || ranges.Length == 0)
+            {
+                return "1 = 0";
+            }
+            StringBuilder sb = new StringBuilder("(");
+            for (int i = 0; i < ranges.Length; i++)
+            {
+                string name = "range" + parameters.Count;
+                parameters.Add(MakeVarCharInParam(name, ranges[i], 80));
+                sb.Append(i == 0 ? "" : " OR ").Append(codeColumn).Append(" LIKE @").Append(name).Append(" || '%'");
+            }
+            return sb.Append(")").ToString();
+        }
+        #endregion
     }
 }

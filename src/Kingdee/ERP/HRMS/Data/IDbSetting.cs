@@ -6,5 +6,8 @@ namespace Kingdee.ERP.HRMS.Data
     public interface IDbSetting
     {
         string ConnectionString { get; }
+
+        /// <summary>K3版本</summary>
+        K3Version K3Version { get; }
     }
 }

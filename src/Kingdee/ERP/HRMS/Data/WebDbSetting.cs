@@ -31,5 +31,11 @@ namespace Kingdee.ERP.HRMS.Data
                 return SystemConnectionString;
             }
         }
+
+        /// <summary>K3版本（站点启动时取得的）</summary>
+        public K3Version K3Version
+        {
+            get { return Kingdee.ERP.HRMS.Common.HRMSRuntime.K3Version; }
+        }
     }
 }

@@ -39,10 +39,11 @@ namespace Kingdee.ERP.HRMS.WebUI
             }
         }
 
+        /// <summary>当前用户的账号（调用者以它User.GetUser取用户）</summary>
         public static string GetCurrentUserName()
         {
             User user = CurrentUser;
-            return user == null ? string.Empty : user.Name;
+            return user == null ? string.Empty : user.Account;
         }
 
         #region 功能权限
