@@ -155,3 +155,29 @@ CREATE TABLE HRMS_RightGroupRanges (
     , UnitCode varchar(80) NOT NULL
     , PRIMARY KEY (GroupID, PermissionID, UnitCode)
 );
+
+-- 系统功能（树：FParentID为0的是子系统；带URL的是可用的功能，FMenuID为其功能权限）与用户的快捷方式（第FRow行第FCol列）
+CREATE TABLE HR_K3SysFunction (
+    FFunctionID int PRIMARY KEY
+    , FParentID int NOT NULL DEFAULT 0
+    , FSubSystem varchar(100) NOT NULL DEFAULT ''
+    , FName varchar(100) NOT NULL DEFAULT ''
+    , FCode varchar(50) NOT NULL DEFAULT ''
+    , FUrl varchar(500) NOT NULL DEFAULT ''
+    , FIcon varchar(100) NOT NULL DEFAULT ''
+    , FMenuID uuid
+);
+
+CREATE TABLE HR_MyK3Function (
+    FItemID uuid PRIMARY KEY
+    , FUserID uuid NOT NULL REFERENCES HRMS_Users (ID)
+    , FFunctionID int NOT NULL DEFAULT 0
+    , FSubSystem varchar(100) NOT NULL DEFAULT ''
+    , FRow int NOT NULL
+    , FCol int NOT NULL
+    , FName varchar(100) NOT NULL DEFAULT ''
+    , FCode varchar(50) NOT NULL DEFAULT ''
+    , FUrl varchar(500) NOT NULL DEFAULT ''
+    , FIcon varchar(100) NOT NULL DEFAULT ''
+    , FUserDefined int NOT NULL DEFAULT 0
+);

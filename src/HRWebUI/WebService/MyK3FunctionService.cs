@@ -110,7 +110,7 @@ namespace HRWebUI.WebService
         [WebMethod(EnableSession = true)]
         public string GetEncryptLoginInfo(string accountNum, string language, string userID, string userPassword, string actPassword)
         {
-            string sAccountNum = "ACCOUNTNUM=" + accountNum;
+            string sAccountNum = "ACCOUNT=" + accountNum;
             string sUserID = "UID=" + userID;
             string sUserPassword = "PWD=" + userPassword;
             string sLanguage = "LANGUAGE=" + language;
@@ -121,7 +121,7 @@ namespace HRWebUI.WebService
             string sActPassword = "ACTPWD=" + actPassword;
             string sPara = sAccountNum + "&" + sUserID + "&" + sUserPassword + "&" + sLanguage + "&" + sTimeStamp + "&" + sClientType + "&" + "&" + sActPassword;
             string sSalt = "SALT_PLACEHOLDER";
-            sPara = sSalt + sPara;
+            sPara = sSalt + "&" + sPara;
             byte[] b = System.Text.Encoding.Unicode.GetBytes(sPara);
             StringBuilder s = new StringBuilder();
             int iValue = 0;

@@ -3,9 +3,7 @@ using System.Web;
 using System.Data;
 
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.SystemFrameworks.HumanSecurity;
 using Kingdee.ERP.HRMS.BusinessFacade.Library;
-using Kingdee.ERP.HRMS.BusinessFacade.BasePara;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;
 

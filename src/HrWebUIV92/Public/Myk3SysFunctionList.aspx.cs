@@ -6,7 +6,6 @@ using Kingdee.Web.UI.WebControls;
 using System.Data.SqlClient;
 using Kingdee.ERP.HRMS.WebUI;
 
-using Kingdee.ERP.HRMS.Security;
 using Kingdee.HR.Base;
 
 namespace HrWebUIV92.Public

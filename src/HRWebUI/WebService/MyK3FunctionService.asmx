@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="HRWebUI.WebService.MyK3FunctionService, HrWeb" %>

@@ -1,0 +1,28 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.Library
+{
+    /// <summary>
+    /// 我的快捷功能的取数（单例）
+    /// </summary>
+    public class MyK3FunctionFactory
+    {
+        private static readonly MyK3FunctionFactory instance = new MyK3FunctionFactory();
+
+        public static MyK3FunctionFactory Instance
+        {
+            get { return instance; }
+        }
+
+        /// <summary>用户自定义的快捷功能：FName、FCode、FUrl</summary>
+        public DataTable GetUserSelfDefinedFunctionList(Guid userId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT FName, FCode, FUrl FROM HR_MyK3Function WHERE FUserID = @user AND FUserDefined = 1 ORDER BY FRow, FCol",
+                out dt, DbUtils.MakeGuidInParam("user", userId));
+            return dt;
+        }
+    }
+}
