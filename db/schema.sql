@@ -39,6 +39,9 @@ CREATE TABLE HM_Employees (
     , IDCardID varchar(50) NOT NULL DEFAULT ''
     , Passport varchar(50) NOT NULL DEFAULT ''
     , UniqueCertificateClass int NOT NULL DEFAULT 1
+    , Status int NOT NULL DEFAULT 1
+    , PhotoName varchar(200) NOT NULL DEFAULT 'none.gif'
+    , Sex varchar(10) NOT NULL DEFAULT ''
 );
 
 -- 用户：Password为SHA-256(用户ID + ':' + 密码)的十六进制
@@ -88,6 +91,9 @@ CREATE TABLE ORG_Unit (
     , Name varchar(200) NOT NULL DEFAULT ''
     , CategoryID int NOT NULL DEFAULT 3
     , StatusID int NOT NULL DEFAULT 1
+    , FullName varchar(400) NOT NULL DEFAULT ''
+    , K3UnitCode varchar(80) NOT NULL DEFAULT ''
+    , SelfCode varchar(80) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE ORG_Position (
@@ -96,6 +102,10 @@ CREATE TABLE ORG_Position (
     , Code varchar(80) NOT NULL DEFAULT ''
     , Name varchar(200) NOT NULL DEFAULT ''
     , IsDelete smallint NOT NULL DEFAULT 0
+    , ParentID uuid
+    , JobID uuid
+    , GradeID uuid
+    , Number int NOT NULL DEFAULT 0
 );
 
 CREATE TABLE ORG_Position_Employee (
@@ -156,6 +166,163 @@ CREATE TABLE HRMS_RightGroupRanges (
     , PRIMARY KEY (GroupID, PermissionID, UnitCode)
 );
 
+-- 职员照片
+CREATE TABLE HM_EM_Photo (
+    EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
+    , Content bytea NOT NULL
+);
+
+-- 职员的工作信息（员工类别Type_、入职日期、转正日期、职等、职级）与员工类别
+CREATE TABLE HM_EM_WorkType (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HM_EM_WorkInfo (
+    EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
+    , Type_ uuid
+    , EnterDate timestamp
+    , InDueDate timestamp
+    , GradeID uuid
+    , LevelID uuid
+);
+
+-- 职务体系、职务类别、职务；职等体系、职等（顺序Index_）；职级
+CREATE TABLE ORG_JobSystem (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE ORG_JobCategory (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , SystemID uuid
+);
+
+CREATE TABLE ORG_Job (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , CategoryID uuid
+    , Description varchar(400) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE ORG_GradeSystem (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE ORG_JobGrade (
+    ID uuid PRIMARY KEY
+    , Index_ int NOT NULL DEFAULT 0
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , SystemID uuid
+);
+
+CREATE TABLE ORG_JobLevel (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+);
+
+-- 职称类别、职称级别、职称
+CREATE TABLE HM_EM_Speciality_Category (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , Description varchar(400) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HM_EM_Speciality_Level (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , Description varchar(400) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HM_EM_Speciality (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , CategoryID uuid
+    , LevelID uuid
+    , Description varchar(400) NOT NULL DEFAULT ''
+);
+
+-- 业务表与字段（DataType为SQL类型名；引用字段RefFieldID与其显示字段RefShowFieldID）、字段的枚举值
+CREATE TABLE HRMS_Tables (
+    ID uuid PRIMARY KEY
+    , sys_table_name varchar(100) NOT NULL
+);
+
+CREATE TABLE HRMS_Fields (
+    ID uuid PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , sys_field_name_ varchar(100) NOT NULL
+    , DataType varchar(20) NOT NULL DEFAULT 'nvarchar'
+    , TableID uuid REFERENCES HRMS_Tables (ID)
+    , RefFieldID uuid
+    , RefShowFieldID uuid
+);
+
+CREATE TABLE HRMS_FieldEnums (
+    FieldID uuid NOT NULL REFERENCES HRMS_Fields (ID)
+    , FieldValue varchar(50) NOT NULL
+    , Text_ varchar(100) NOT NULL DEFAULT ''
+    , PRIMARY KEY (FieldID, FieldValue)
+);
+
+-- 我的团队：用户挑选的团队成员，是否在首页显示照片、显示顺序
+CREATE TABLE HR_MyTeam (
+    UserID uuid NOT NULL REFERENCES HRMS_Users (ID)
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , isShowPic int NOT NULL DEFAULT 1
+    , Sequence int NOT NULL DEFAULT 0
+    , PRIMARY KEY (UserID, EM_ID)
+);
+
+-- 工作计划（每期一条：上级下达、本人计划、完成情况、上级意见、上级评分Mark，-1为未评分）
+CREATE TABLE HR_WorkPlan (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , StartTime timestamp NOT NULL
+    , StopTime timestamp NOT NULL
+    , TaskContent text NOT NULL DEFAULT ''
+    , SelfPlanContent text NOT NULL DEFAULT ''
+    , Report text NOT NULL DEFAULT ''
+    , Remark text NOT NULL DEFAULT ''
+    , Mark int NOT NULL DEFAULT -1
+);
+
+-- HR统计指标（统计期间）、授予职员的组织单元与指标（Selected是否显示、Serial顺序号）、统计结果
+CREATE TABLE HR_ST_Target (
+    ID uuid PRIMARY KEY
+    , Code varchar(50) NOT NULL DEFAULT ''
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , Name_cht varchar(100) NOT NULL DEFAULT ''
+    , Name_en varchar(100) NOT NULL DEFAULT ''
+    , StaticStartTime timestamp NOT NULL
+    , StaticEndTime timestamp NOT NULL
+);
+
+CREATE TABLE HR_ST_EmpUnit (
+    EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , UnitID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , Selected int NOT NULL DEFAULT 1
+    , PRIMARY KEY (EM_ID, UnitID)
+);
+
+CREATE TABLE HR_ST_EmpTarget (
+    EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , TargetID uuid NOT NULL REFERENCES HR_ST_Target (ID)
+    , Selected int NOT NULL DEFAULT 1
+    , Serial int NOT NULL DEFAULT 0
+    , PRIMARY KEY (EM_ID, TargetID)
+);
+
+CREATE TABLE HR_ST_TargetValue (
+    TargetID uuid NOT NULL REFERENCES HR_ST_Target (ID)
+    , UnitID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , Value varchar(100) NOT NULL DEFAULT ''
+    , PRIMARY KEY (TargetID, UnitID)
+);
+
 -- 系统功能（树：FParentID为0的是子系统；带URL的是可用的功能，FMenuID为其功能权限）与用户的快捷方式（第FRow行第FCol列）
 CREATE TABLE HR_K3SysFunction (
     FFunctionID int PRIMARY KEY
@@ -181,3 +348,9 @@ CREATE TABLE HR_MyK3Function (
     , FIcon varchar(100) NOT NULL DEFAULT ''
     , FUserDefined int NOT NULL DEFAULT 0
 );
+
+-- T-SQL的year()、month()、day()与字符串的+（查询界面给出的日期列）
+CREATE OR REPLACE FUNCTION year(timestamp) RETURNS int AS $$ SELECT extract(year FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION month(timestamp) RETURNS int AS $$ SELECT extract(month FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION day(timestamp) RETURNS int AS $$ SELECT extract(day FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
+CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Xml;
 using System.Text;
-using HRWebUI.MyHR.RecruitSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MyHR;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
@@ -25,7 +24,7 @@ namespace HRWebUI.MyHR
 
 			string strRes ="";
 
-			CurrentUser = User.GetUser(Kingdee.ERP.HRMS.WebUI.WebUtils.GetCurrentUserName());
+			CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(Kingdee.ERP.HRMS.WebUI.WebUtils.GetCurrentUserName());
 
 			XmlDocument xmlDom = new XmlDocument();
 			xmlDom.XmlResolver = null;
@@ -152,7 +151,7 @@ namespace HRWebUI.MyHR
 		private string GetEmpCountByDark(XmlDocument xmlDom)//根据关键字查找符合条件的员工的个数
 		{
 			string strRet = "";
-			MyTeam mt = new MyTeam();
+			Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam mt = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 			string arg = "";
 			//取得访问当前HRM系统的用户所属公司的权限编码，用来限制可见的员工范围
 			string[] companyNumber = Kingdee.ERP.HRMS.WebUI.WebUtils.GetPermissionCode(new Guid("2D5ED1DD-13EC-4A99-937C-C73C0323E79C"));
@@ -181,7 +180,7 @@ namespace HRWebUI.MyHR
 		private string GetOrgUnitCountByDark(XmlDocument xmlDom)//根据关键字查找符合条件的部门的个数
 		{
 			string strRet = "";
-			MyTeam mt = new MyTeam();
+			Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam mt = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 			string arg = "";
 			//取得访问当前HRM系统的用户所属公司的权限编码，用来限制可见的员工范围
 			string[] companyNumber = Kingdee.ERP.HRMS.WebUI.WebUtils.GetPermissionCode(new Guid("2D5ED1DD-13EC-4A99-937C-C73C0323E79C"));
@@ -208,7 +207,7 @@ namespace HRWebUI.MyHR
 		{
 			string strRet = "";
 			StringBuilder arg = new StringBuilder();
-			MyTeam mt = new MyTeam();
+			Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam mt = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 
 			try
 			{
@@ -238,7 +237,7 @@ namespace HRWebUI.MyHR
         {
             string strRet = "";
             StringBuilder arg = new StringBuilder();
-            MyTeam mt = new MyTeam();
+            Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam mt = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 
             try
             {
@@ -267,7 +266,7 @@ namespace HRWebUI.MyHR
 		{
 			string strRet = "";
 			StringBuilder arg = new StringBuilder();
-			MyTeam mt = new MyTeam();
+			Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam mt = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 
 			try
 			{
@@ -297,7 +296,7 @@ namespace HRWebUI.MyHR
 		{
 			string strRet="";
 			StringBuilder arg = new StringBuilder();
-			MyTeam mt=new MyTeam();
+			Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam mt=new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 			try
 			{
 				arg.Append(xmlDom.GetElementsByTagName("IDS").Item(0).InnerText);
@@ -332,7 +331,7 @@ namespace HRWebUI.MyHR
 		{
 			string strRet = "";
 			StringBuilder arg=new StringBuilder();
-			MyHRISetting hrisSetting = new MyHRISetting();
+			Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyHRISetting hrisSetting = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyHRISetting();
 
 			try
 			{
@@ -361,7 +360,7 @@ namespace HRWebUI.MyHR
 		{
 			string strRet = "";
 			StringBuilder arg =new StringBuilder();
-			MyTeam mt=new MyTeam();
+			Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam mt=new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 			try
 			{
 				arg.Append(xmlDom.GetElementsByTagName("argStr").Item(0).InnerText);

@@ -31,8 +31,8 @@ namespace HRWebUI.MyHR
 
             InitialGrid();
 
-            long employeeID;
-            long.TryParse(Request.QueryString["EmployeeID"], out employeeID);
+            Guid employeeID;
+            Guid.TryParse(Request.QueryString["EmployeeID"], out employeeID);
             Condition = "EM_ID=" + employeeID.ToString() + "\n";
             GetMyInfo();
 
@@ -60,7 +60,7 @@ namespace HRWebUI.MyHR
 
         protected System.Data.DataTable GetDatasource(string condition)
         {
-            MyTeam myteam = new MyTeam();
+            Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam myteam = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
             DataTable juniordt = myteam.GetMyJuniorPrimary(condition);
             DataTable juniordtaPartTimePos = myteam.GetMyJuniorPartTimePos(condition);
             if (juniordt != null)
@@ -156,7 +156,7 @@ namespace HRWebUI.MyHR
         
         private string GetMyInfo()
         {
-            MyTeam myteam = new MyTeam();
+            Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam myteam = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
             DataTable mydt = myteam.GetMyInfoPrimary(Condition);
             DataTable mydtPartTimePos = myteam.GetMyInfoPartTimePos(Condition);
             string strUnit = "";

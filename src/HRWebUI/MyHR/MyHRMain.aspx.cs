@@ -41,7 +41,7 @@ namespace HRWebUI.MyHR
 			_OpenType = Request.QueryString["OpenType"];
 			MyHRMain myhrMain = new MyHRMain();
 			CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
-			MyTeam myteam =new MyTeam();
+			Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam myteam =new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 			_EMID = myteam.GetEMIDByUserID(CurrentUser.ID);	
 			myteam = null;
 			string [] ranges = WebUtils.GetPermissionCode(new Guid("2D5ED1DD-13EC-4A99-937C-C73C0323E79C"));

@@ -136,7 +136,7 @@ namespace HRWebUI.MyHR
             }
             string sTr = "\n<tr {1}>{0}</tr>\n";//列的头，每列单元格子
 
-            MyTeam myTeam = new MyTeam();
+            Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam myTeam = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
             _EMID = myTeam.GetEMIDByUserID(WebUtils.CurrentUser.ID);
             if (_EMID.Length < 30)
             {

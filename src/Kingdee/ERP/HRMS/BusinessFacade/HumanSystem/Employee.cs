@@ -60,5 +60,91 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             employee.UniqueCertificateClass = DbUtils.GetIntValue(row["UniqueCertificateClass"]);
             return employee;
         }
+
+        private Employee()
+        {
+        }
+
+        /// <summary>按ID取职员</summary>
+        public Employee(Guid id)
+        {
+            Employee employee = GetEmployee(id);
+            if (employee == null)
+            {
+                throw new ArgumentException("职员不存在：" + id);
+            }
+            ID = employee.ID;
+            Code = employee.Code;
+            Name = employee.Name;
+            EMail = employee.EMail;
+            IDCardID = employee.IDCardID;
+            Passport = employee.Passport;
+            UniqueCertificateClass = employee.UniqueCertificateClass;
+        }
+
+        /// <summary>照片文件名（HumanManage/Photos下）</summary>
+        public string PhotoName
+        {
+            get { return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT PhotoName FROM HM_Employees WHERE EM_ID = @id", DbUtils.MakeGuidInParam("id", ID))); }
+        }
+
+        /// <summary>职员状态</summary>
+        public Status Status
+        {
+            get { return (Status)DbUtils.GetIntValue(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = @id", DbUtils.MakeGuidInParam("id", ID))); }
+        }
+
+        /// <summary>主职职位，没有时为null</summary>
+        public Position PrimaryPosition
+        {
+            get
+            {
+                object positionId = DbUtils.RunScalarCommand("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = @id AND IsPrimary = 1 LIMIT 1",
+                    DbUtils.MakeGuidInParam("id", ID));
+                return positionId == null ? null : Position.GetPosition((Guid)positionId);
+            }
+        }
+
+        /// <summary>主职所在的部门，主职不在部门（或没有主职）时为null</summary>
+        public Department Department
+        {
+            get
+            {
+                Position position = PrimaryPosition;
+                return position == null ? null : position.OrganizationalUnit as Department;
+            }
+        }
+
+        /// <summary>主职所在的公司（主职在部门时为部门所属的公司），没有主职时为null</summary>
+        public Company Company
+        {
+            get
+            {
+                Position position = PrimaryPosition;
+                if (position == null)
+                {
+                    return null;
+                }
+                OrganizationalUnit unit = position.OrganizationalUnit;
+                return unit is Department ? ((Department)unit).Company : unit as Company;
+            }
+        }
+
+        /// <summary>
+        /// 在组织单元任职（主职或兼职）的职员，列同职员查询（SearchSelect.GetEmp）；
+        /// strDic为附加的[选择列, 连接, 条件]
+        /// </summary>
+        public static DataTable GetEmpByUnitID(Guid unitId, string[] strDic)
+        {
+            return SearchSelect.GetEmployees(strDic, "EXISTS (SELECT 1 FROM ORG_Position_Employee x JOIN ORG_Position y ON y.ID = x.PositionID"
+                + " WHERE x.EmID = A.EM_ID AND y.UnitID = @id)", DbUtils.MakeGuidInParam("id", unitId));
+        }
+
+        /// <summary>任该职位（主职或兼职）的职员，列同职员查询；strDic为附加的[选择列, 连接, 条件]</summary>
+        public static DataTable GetEmpByPositionID(Guid positionId, string[] strDic)
+        {
+            return SearchSelect.GetEmployees(strDic, "EXISTS (SELECT 1 FROM ORG_Position_Employee x WHERE x.EmID = A.EM_ID AND x.PositionID = @id)",
+                DbUtils.MakeGuidInParam("id", positionId));
+        }
     }
 }

@@ -57,5 +57,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             unit.CategoryID = category;
             return unit;
         }
+
+        /// <summary>状态（1在用）</summary>
+        public string StatusID
+        {
+            get { return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT StatusID FROM ORG_Unit WHERE ID = @id", DbUtils.MakeGuidInParam("id", ID))); }
+        }
+
+        /// <summary>编码以code开头的在用组织单元（数据范围内），列同组织单元查询（SearchSelect.GetOrg）</summary>
+        public static DataTable GetSearchResult(string code, string[] ranges)
+        {
+            return SearchSelect.GetOrganizationalUnits(null, "A.Code LIKE @code || '%'", ranges,
+                DbUtils.MakeVarCharInParam("code", code ?? string.Empty, 80));
+        }
     }
 }

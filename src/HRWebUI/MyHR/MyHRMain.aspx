@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HRWebUI.MyHR.MyHRMain" %>
+<!DOCTYPE html>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>我的HR</title>
+<script type="text/javascript">
+    var emid = '<%= _EMID %>';
+    var openType = '<%= _OpenType %>';
+    var permissionRange = '<%= _permissionRange %>';
+    function f_Search(type) {
+        window.open('MyHRSearchList.aspx?type=' + type + '&nodetype=search&id=A.Name&nodecode='
+            + encodeURIComponent(document.getElementById('txtKey').value) + '&CustomRootItemData=' + permissionRange + '&InParam=');
+    }
+</script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Literal ID="ltscript" runat="server" />
+        <input type="text" id="txtKey" />
+        <a href="javascript:f_Search('employee')">职员查询</a> <a href="javascript:f_Search('orgunit')">组织查询</a>
+        <a href="MyHREmpDetailList.aspx?EmployeeID=<%= _EMID %>">我的下属</a>
+        <iframe name="frmTeam" src="MyTeam.aspx" width="100%" height="300"></iframe>
+        <iframe name="frmStatistic" src="MyHRStatisticList.aspx" width="100%" height="300"></iframe>
+        <iframe name="frmFunction" src="MyHRK3FuncList.aspx" width="100%" height="200"></iframe>
+    </form>
+</body>
+</html>

@@ -1,0 +1,32 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
+{
+    /// <summary>
+    /// 业务表（表HRMS_Tables）：表名sys_table_name
+    /// </summary>
+    [Serializable]
+    public class Table
+    {
+        public Guid ID { get; private set; }
+
+        public string SysName { get; private set; }
+
+        /// <summary>按ID取表，没有时为null</summary>
+        internal static Table GetTable(Guid id)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, sys_table_name FROM HRMS_Tables WHERE ID = @id", out dt, DbUtils.MakeGuidInParam("id", id));
+            if (dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            Table table = new Table();
+            table.ID = DbUtils.GetGuidValue(dt.Rows[0]["ID"]);
+            table.SysName = DbUtils.GetStringValue(dt.Rows[0]["sys_table_name"]);
+            return table;
+        }
+    }
+}
