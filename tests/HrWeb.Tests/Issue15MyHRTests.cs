@@ -160,6 +160,10 @@ namespace HrWeb.Tests
                 Assert.Equal("true", Dispose(site, "UpdateMyTeam", "<IDS>" + team.Junior1 + "," + team.Junior2 + "</IDS><Names></Names>"
                     + "<isShowPic>0,1</isShowPic><Sequence>2,1</Sequence>"));
 
+                Assert.Contains("逐个对应", Dispose(site, "UpdateMyTeam", "<IDS>" + team.Junior1 + "," + team.Junior2 + "</IDS><Names></Names>"
+                    + "<isShowPic>1,1</isShowPic><Sequence>5</Sequence>"));
+                Assert.Equal(2, Site.Sql("SELECT Sequence FROM HR_MyTeam WHERE UserID = @p0 AND EM_ID = @p1", team.User, team.Junior1));
+
                 string setting = site.GetText("/MyHR/MyTeamSetting.aspx");
                 int second = setting.IndexOf("张一" + team.Tag), first = setting.IndexOf("李二" + team.Tag);
                 Assert.True(first > 0 && second > first);

@@ -10,21 +10,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
     [Serializable]
     public class Table
     {
-        public Guid ID { get; private set; }
-
         public string SysName { get; private set; }
 
         /// <summary>按ID取表，没有时为null</summary>
         internal static Table GetTable(Guid id)
         {
             DataTable dt;
-            DbUtils.RunSelectCommand("SELECT ID, sys_table_name FROM HRMS_Tables WHERE ID = @id", out dt, DbUtils.MakeGuidInParam("id", id));
+            DbUtils.RunSelectCommand("SELECT sys_table_name FROM HRMS_Tables WHERE ID = @id", out dt, DbUtils.MakeGuidInParam("id", id));
             if (dt.Rows.Count == 0)
             {
                 return null;
             }
             Table table = new Table();
-            table.ID = DbUtils.GetGuidValue(dt.Rows[0]["ID"]);
             table.SysName = DbUtils.GetStringValue(dt.Rows[0]["sys_table_name"]);
             return table;
         }

@@ -128,7 +128,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHR
 
         /// <summary>
         /// 更改团队成员的显示：参数为 IDS、姓名、用户名、用户ID、是否显示照片（1/0）、显示顺序 各一行，
-        /// 后两行与IDS逐个对应
+        /// 后两行与IDS逐个对应；参数有误时什么也不改
         /// </summary>
         public string UpdateMyTeam(string arg)
         {
@@ -137,11 +137,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHR
             List<Guid> ids = ParseIds(lines[0]);
             string[] show = lines[4].Split(',');
             string[] sequence = lines[5].Split(',');
+            if (show.Length != ids.Count || sequence.Length != ids.Count)
+            {
+                throw new ArgumentException("是否显示照片、显示顺序须与职员逐个对应");
+            }
+            List<IDbDataParameter[]> updates = new List<IDbDataParameter[]>();
             for (int i = 0; i < ids.Count; i++)
             {
-                DbUtils.RunCommand("UPDATE HR_MyTeam SET isShowPic = @show, Sequence = @seq WHERE UserID = @user AND EM_ID = @emp",
-                    DbUtils.MakeIntInParam("show", int.Parse(show[i].Trim())), DbUtils.MakeIntInParam("seq", int.Parse(sequence[i].Trim())),
-                    DbUtils.MakeGuidInParam("user", user), DbUtils.MakeGuidInParam("emp", ids[i]));
+                updates.Add(new IDbDataParameter[] { DbUtils.MakeIntInParam("show", int.Parse(show[i].Trim())),
+                    DbUtils.MakeIntInParam("seq", int.Parse(sequence[i].Trim())), DbUtils.MakeGuidInParam("user", user), DbUtils.MakeGuidInParam("emp", ids[i]) });
+            }
+            foreach (IDbDataParameter[] parameters in updates)
+            {
+                DbUtils.RunCommand("UPDATE HR_MyTeam SET isShowPic = @show, Sequence = @seq WHERE UserID = @user AND EM_ID = @emp", parameters);
             }
             return "true";
         }
