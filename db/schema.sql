@@ -39,9 +39,9 @@ CREATE TABLE HM_Employees (
     , IDCardID varchar(50) NOT NULL DEFAULT ''
     , Passport varchar(50) NOT NULL DEFAULT ''
     , UniqueCertificateClass int NOT NULL DEFAULT 1
-    , Status int NOT NULL DEFAULT 1
     , PhotoName varchar(200) NOT NULL DEFAULT 'none.gif'
-    , Sex varchar(10) NOT NULL DEFAULT ''
+    , Status int NOT NULL DEFAULT 1
+    , Sex int NOT NULL DEFAULT 0
 );
 
 -- 用户：Password为SHA-256(用户ID + ':' + 密码)的十六进制
@@ -91,8 +91,8 @@ CREATE TABLE ORG_Unit (
     , Name varchar(200) NOT NULL DEFAULT ''
     , CategoryID int NOT NULL DEFAULT 3
     , StatusID int NOT NULL DEFAULT 1
+    , K3UnitCode varchar(80)
     , FullName varchar(400) NOT NULL DEFAULT ''
-    , K3UnitCode varchar(80) NOT NULL DEFAULT ''
     , SelfCode varchar(80) NOT NULL DEFAULT ''
 );
 
@@ -104,8 +104,8 @@ CREATE TABLE ORG_Position (
     , IsDelete smallint NOT NULL DEFAULT 0
     , ParentID uuid
     , JobID uuid
+    , Number_ int NOT NULL DEFAULT 0
     , GradeID uuid
-    , Number int NOT NULL DEFAULT 0
 );
 
 CREATE TABLE ORG_Position_Employee (
@@ -169,82 +169,84 @@ CREATE TABLE HRMS_RightGroupRanges (
 -- 职员照片
 CREATE TABLE HM_EM_Photo (
     EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
-    , Content bytea NOT NULL
+    , Content bytea
 );
 
--- 职员的工作信息（员工类别Type_、入职日期、转正日期、职等、职级）与员工类别
-CREATE TABLE HM_EM_WorkType (
+-- 职员的代码表
+CREATE TABLE HM_EM_Sex_Code (
+    ID int PRIMARY KEY
+    , SexType varchar(20) NOT NULL
+);
+
+-- 职务体系（职务类别与职等属于职务体系）、职务类别、职务、职务的职级；职等（顺序Index_）
+CREATE TABLE JobSystem (
+    JobSystemID uuid PRIMARY KEY
+    , JobSystemName varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE ORG_JobCategory (
     ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , JobSystemID uuid NOT NULL REFERENCES JobSystem (JobSystemID)
+);
+
+CREATE TABLE ORG_Job (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , JobCategoryID uuid REFERENCES ORG_JobCategory (ID)
+    , Description varchar(400) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE ORG_JobLevel (
+    ID uuid PRIMARY KEY
+    , JobID uuid NOT NULL REFERENCES ORG_Job (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE ORG_JobGrade (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Index_ int NOT NULL DEFAULT 0
+    , PositionSystemKey uuid REFERENCES JobSystem (JobSystemID)
+);
+
+-- 员工类别（任职信息的Type_）与任职信息（入职日期、转正日期、职级、职等）
+CREATE TABLE HM_EM_WorkType (
+    ID int PRIMARY KEY
     , Name varchar(100) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_WorkInfo (
     EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
-    , Type_ uuid
-    , EnterDate timestamp
-    , InDueDate timestamp
-    , GradeID uuid
-    , LevelID uuid
+    , Type_ int NOT NULL DEFAULT 1
+    , EnterDate date
+    , InDueDate date
+    , JobLevelID uuid REFERENCES ORG_JobLevel (ID)
+    , GradeID uuid REFERENCES ORG_JobGrade (ID)
 );
 
--- 职务体系、职务类别、职务；职等体系、职等（顺序Index_）；职级
-CREATE TABLE ORG_JobSystem (
-    ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
-);
-
-CREATE TABLE ORG_JobCategory (
-    ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
-    , SystemID uuid
-);
-
-CREATE TABLE ORG_Job (
-    ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
-    , CategoryID uuid
-    , Description varchar(400) NOT NULL DEFAULT ''
-);
-
-CREATE TABLE ORG_GradeSystem (
-    ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
-);
-
-CREATE TABLE ORG_JobGrade (
-    ID uuid PRIMARY KEY
-    , Index_ int NOT NULL DEFAULT 0
-    , Name varchar(100) NOT NULL DEFAULT ''
-    , SystemID uuid
-);
-
-CREATE TABLE ORG_JobLevel (
-    ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
-);
-
--- 职称类别、职称级别、职称
+-- 职称（类别、级别）
 CREATE TABLE HM_EM_Speciality_Category (
     ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
+    , Name varchar(200) NOT NULL DEFAULT ''
     , Description varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_Speciality_Level (
     ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
+    , Name varchar(200) NOT NULL DEFAULT ''
     , Description varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_Speciality (
     ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
-    , CategoryID uuid
-    , LevelID uuid
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , CategoryID uuid NOT NULL REFERENCES HM_EM_Speciality_Category (ID)
+    , LevelID uuid REFERENCES HM_EM_Speciality_Level (ID)
     , Description varchar(400) NOT NULL DEFAULT ''
 );
 
--- 业务表与字段（DataType为SQL类型名；引用字段RefFieldID与其显示字段RefShowFieldID）、字段的枚举值
+-- 信息表目录与字段目录（DataType为SQL Server类型名；引用字段RefFieldID与其显示字段RefShowFieldID）、字段的枚举值
 CREATE TABLE HRMS_Tables (
     ID uuid PRIMARY KEY
     , sys_table_name varchar(100) NOT NULL
@@ -252,10 +254,10 @@ CREATE TABLE HRMS_Tables (
 
 CREATE TABLE HRMS_Fields (
     ID uuid PRIMARY KEY
-    , Name varchar(100) NOT NULL DEFAULT ''
+    , TableID uuid NOT NULL REFERENCES HRMS_Tables (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
     , sys_field_name_ varchar(100) NOT NULL
-    , DataType varchar(20) NOT NULL DEFAULT 'nvarchar'
-    , TableID uuid REFERENCES HRMS_Tables (ID)
+    , DataType varchar(30) NOT NULL DEFAULT 'nvarchar'
     , RefFieldID uuid
     , RefShowFieldID uuid
 );
@@ -349,8 +351,9 @@ CREATE TABLE HR_MyK3Function (
     , FUserDefined int NOT NULL DEFAULT 0
 );
 
--- T-SQL的year()、month()、day()与字符串的+（查询界面给出的日期列）
+-- T-SQL的year()、month()、day()与字符串相加（查询界面给出的日期列）
 CREATE OR REPLACE FUNCTION year(timestamp) RETURNS int AS $$ SELECT extract(year FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
 CREATE OR REPLACE FUNCTION month(timestamp) RETURNS int AS $$ SELECT extract(month FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
 CREATE OR REPLACE FUNCTION day(timestamp) RETURNS int AS $$ SELECT extract(day FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
-CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+CREATE OR REPLACE FUNCTION tsql_concat(a text, b text) RETURNS text AS $$ SELECT a || b $$ LANGUAGE sql IMMUTABLE;
+CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);

@@ -48,10 +48,10 @@ namespace Kingdee.HR.Base
             Thread.CurrentThread.CurrentUICulture = HRResource.GetCultureInfo();
         }
 
-        /// <summary>页面的资源（按编号取的文本、当前语言）</summary>
+        /// <summary>页面的编号资源</summary>
         public PageResources Resources
         {
-            get { return new PageResources(); }
+            get { return new PageResources(HRResource.GetCultureInfo()); }
         }
 
         /// <summary>是否从门户登录（会话LoginInSource为portal）</summary>

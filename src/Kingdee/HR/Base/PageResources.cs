@@ -1,22 +1,23 @@
 using System.Globalization;
-using Kingdee.ERP.HRMS.Common;
 
 namespace Kingdee.HR.Base
 {
     /// <summary>
-    /// 页面的资源：按编号取文本，及当前语言。没有资源文件，按编号取的文本即编号本身。
+    /// 页面的资源：所用的语言，和编号资源（Resources["453009"]）。编号资源的文本没有随程序提供，按编号返回编号本身。
     /// </summary>
     public class PageResources
     {
-        public string this[string key]
+        public PageResources(CultureInfo culture)
         {
-            get { return key; }
+            Culture = culture;
         }
 
-        /// <summary>当前语言</summary>
-        public CultureInfo Culture
+        /// <summary>资源的语言</summary>
+        public CultureInfo Culture { get; private set; }
+
+        public string this[string resourceId]
         {
-            get { return HRResource.GetCultureInfo(); }
+            get { return resourceId; }
         }
     }
 }

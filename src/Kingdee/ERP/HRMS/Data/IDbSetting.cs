@@ -7,7 +7,6 @@ namespace Kingdee.ERP.HRMS.Data
     {
         string ConnectionString { get; }
 
-        /// <summary>K3版本</summary>
         K3Version K3Version { get; }
     }
 }

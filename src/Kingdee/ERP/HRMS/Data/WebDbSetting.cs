@@ -32,10 +32,10 @@ namespace Kingdee.ERP.HRMS.Data
             }
         }
 
-        /// <summary>K3版本（站点启动时取得的）</summary>
+        /// <summary>K3版本：应用程序启动时定下的版本</summary>
         public K3Version K3Version
         {
-            get { return Kingdee.ERP.HRMS.Common.HRMSRuntime.K3Version; }
+            get { return Common.HRMSRuntime.K3Version; }
         }
     }
 }

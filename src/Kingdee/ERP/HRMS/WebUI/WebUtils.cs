@@ -39,7 +39,7 @@ namespace Kingdee.ERP.HRMS.WebUI
             }
         }
 
-        /// <summary>当前用户的账号（调用者以它User.GetUser取用户）</summary>
+        /// <summary>当前用户的账号（调用处以它User.GetUser）</summary>
         public static string GetCurrentUserName()
         {
             User user = CurrentUser;

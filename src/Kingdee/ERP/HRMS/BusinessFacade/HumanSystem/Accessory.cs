@@ -4,7 +4,7 @@ using Kingdee.ERP.HRMS.Data;
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
     /// <summary>
-    /// 职员的附件：照片（表HM_EM_Photo）
+    /// 附件：职员照片（表HM_EM_Photo）
     /// </summary>
     public class Accessory
     {
@@ -12,7 +12,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public static byte[] GetPhotoContent(Guid employeeId)
         {
             object content = DbUtils.RunScalarCommand("SELECT Content FROM HM_EM_Photo WHERE EM_ID = @id", DbUtils.MakeGuidInParam("id", employeeId));
-            return content == null || content == DBNull.Value ? null : (byte[])content;
+            return content as byte[];
         }
     }
 }

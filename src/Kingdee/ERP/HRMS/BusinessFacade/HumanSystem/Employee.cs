@@ -61,7 +61,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             return employee;
         }
 
-        private Employee()
+        public Employee()
         {
         }
 

@@ -1,13 +1,22 @@
 using System;
-using System.Collections.Generic;
+using System.Collections;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
     /// <summary>
-    /// 职员的集合
+    /// 职员集合
     /// </summary>
     [Serializable]
-    public class EmployeeCollection : List<Employee>
+    public class EmployeeCollection : CollectionBase
     {
+        public Employee this[int index]
+        {
+            get { return (Employee)List[index]; }
+        }
+
+        public int Add(Employee employee)
+        {
+            return List.Add(employee);
+        }
     }
 }

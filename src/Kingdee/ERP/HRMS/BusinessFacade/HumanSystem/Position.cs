@@ -6,13 +6,13 @@ using Kingdee.ERP.HRMS.Data;
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
     /// <summary>
-    /// 职位（表ORG_Position）：所属组织单元UnitID，上级职位ParentID，职务JobID，编制Number
+    /// 职位（表ORG_Position）：所属组织单元UnitID，上级职位ParentID，职务JobID，编制Number_
     /// </summary>
     [Serializable]
     public class Position
     {
         /// <summary>职位列表的查询（查询界面的列）：A职位 M组织单元 P上级职位</summary>
-        private const string ListSql = "SELECT A.ID::text AS ID, A.Name AS NAME, M.Name AS UNITNAME, P.Name AS PARENTNAME, A.Number AS NUMBER"
+        private const string ListSql = "SELECT A.ID::text AS ID, A.Name AS NAME, M.Name AS UNITNAME, P.Name AS PARENTNAME, A.Number_ AS NUMBER"
             + " FROM ORG_Position A JOIN ORG_Unit M ON M.ID = A.UnitID LEFT JOIN ORG_Position P ON P.ID = A.ParentID"
             + " WHERE A.IsDelete = 0 AND ";
 

@@ -13,10 +13,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
     public class SearchSelect
     {
         /// <summary>
-        /// 职员：A职员 B主职任职 C主职职位 D职务 M组织单元 U工作信息 V员工类别 F职等 W职级
+        /// 职员：A职员 B主职任职 C主职职位 D职务 M组织单元 U工作信息 V员工类别 F职等 W职级 X性别
         /// </summary>
         private const string EmployeeSql = "SELECT A.EM_ID::text AS EM_ID, A.Name AS EMPLOYEENAME, C.Name AS POSITIONNAME, D.Name AS JOBNAME,"
-            + " M.Name AS UNITNAME, A.Sex AS SEX, A.Code AS CODE, A.Status AS Status, F.Name AS GRADENAME, W.Name AS LEVELNAME,"
+            + " M.Name AS UNITNAME, X.SexType AS SEX, A.Code AS CODE, A.Status AS Status, F.Name AS GRADENAME, W.Name AS LEVELNAME,"
             + " C.Code AS PositionCode, M.Code AS UnitOrderCode{0}"
             + " FROM HM_Employees A"
             + " LEFT JOIN ORG_Position_Employee B ON B.EmID = A.EM_ID AND B.IsPrimary = 1"
@@ -26,7 +26,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             + " LEFT JOIN HM_EM_WorkInfo U ON U.EM_ID = A.EM_ID"
             + " LEFT JOIN HM_EM_WorkType V ON V.ID = U.Type_"
             + " LEFT JOIN ORG_JobGrade F ON F.ID = U.GradeID"
-            + " LEFT JOIN ORG_JobLevel W ON W.ID = U.LevelID"
+            + " LEFT JOIN ORG_JobLevel W ON W.ID = U.JobLevelID"
+            + " LEFT JOIN HM_EM_Sex_Code X ON X.ID = A.Sex"
             + " {1} WHERE {2} ORDER BY M.Code, A.Code";
 
         /// <summary>组织单元：A组织单元（在用）</summary>
@@ -34,12 +35,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             + " A.SelfCode AS SELFCODE, A.Code AS ACode{0} FROM ORG_Unit A {1} WHERE A.StatusID = 1 AND {2} ORDER BY A.Code";
 
         /// <summary>职位：A职位 M组织单元 P上级职位 D职务 E职务类别 G职等</summary>
-        private const string PositionSql = "SELECT A.ID::text AS ID, A.Name AS NAME, M.Name AS UNITNAME, P.Name AS PARENTNAME, A.Number AS NUMBER{0}"
+        private const string PositionSql = "SELECT A.ID::text AS ID, A.Name AS NAME, M.Name AS UNITNAME, P.Name AS PARENTNAME, A.Number_ AS NUMBER{0}"
             + " FROM ORG_Position A"
             + " JOIN ORG_Unit M ON M.ID = A.UnitID"
             + " LEFT JOIN ORG_Position P ON P.ID = A.ParentID"
             + " LEFT JOIN ORG_Job D ON D.ID = A.JobID"
-            + " LEFT JOIN ORG_JobCategory E ON E.ID = D.CategoryID"
+            + " LEFT JOIN ORG_JobCategory E ON E.ID = D.JobCategoryID"
             + " LEFT JOIN ORG_JobGrade G ON G.ID = A.GradeID"
             + " {1} WHERE A.IsDelete = 0 AND {2} ORDER BY M.Code, A.Code, A.Name";
 
@@ -98,22 +99,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <summary>职务：A职务 B职务类别 C职务体系</summary>
         public DataTable GetJob(string condition)
         {
-            return Select("SELECT A.ID::text AS ID, A.Name AS jobname, B.Name AS categoryname, A.Description AS description, C.Name AS systemname"
-                + " FROM ORG_Job A LEFT JOIN ORG_JobCategory B ON B.ID = A.CategoryID LEFT JOIN ORG_JobSystem C ON C.ID = B.SystemID", condition, "A.Name");
+            return Select("SELECT A.ID::text AS ID, A.Name AS jobname, B.Name AS categoryname, A.Description AS description, C.JobSystemName AS systemname"
+                + " FROM ORG_Job A LEFT JOIN ORG_JobCategory B ON B.ID = A.JobCategoryID LEFT JOIN JobSystem C ON C.JobSystemID = B.JobSystemID", condition, "A.Name");
         }
 
         /// <summary>职务类别：A职务类别 C职务体系</summary>
         public DataTable GetJobCategory(string condition)
         {
-            return Select("SELECT A.ID::text AS ID, A.Name AS categoryname, C.Name AS systemname"
-                + " FROM ORG_JobCategory A LEFT JOIN ORG_JobSystem C ON C.ID = A.SystemID", condition, "A.Name");
+            return Select("SELECT A.ID::text AS ID, A.Name AS categoryname, C.JobSystemName AS systemname"
+                + " FROM ORG_JobCategory A LEFT JOIN JobSystem C ON C.JobSystemID = A.JobSystemID", condition, "A.Name");
         }
 
-        /// <summary>职等：A职等 C职等体系</summary>
+        /// <summary>职等：A职等 C职务体系</summary>
         public DataTable GetGrade(string condition)
         {
-            return Select("SELECT A.ID::text AS ID, A.Index_ AS number, A.Name AS gradename, C.Name AS systemname"
-                + " FROM ORG_JobGrade A LEFT JOIN ORG_GradeSystem C ON C.ID = A.SystemID", condition, "A.Index_");
+            return Select("SELECT A.ID::text AS ID, A.Index_ AS number, A.Name AS gradename, C.JobSystemName AS systemname"
+                + " FROM ORG_JobGrade A LEFT JOIN JobSystem C ON C.JobSystemID = A.PositionSystemKey", condition, "A.Index_");
         }
 
         /// <summary>职称：A职称 B职称类别 C职称级别</summary>

@@ -22,10 +22,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHR
             + " JOIN ORG_Position_Employee pe ON pe.EmID = t.EM_ID JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Unit u ON u.ID = p.UnitID"
             + " WHERE t.UserID = @user AND {0} ORDER BY t.EM_ID, pe.IsPrimary DESC, p.Code) m ORDER BY Sequence, EmpName";
 
-        /// <summary>职员@emp的下属：任职职位的上级职位为@emp所任职位的在职（在职、待离）职员</summary>
+        /// <summary>职员@emp的下属：任职职位的上级职位为@emp所任职位的在职职员</summary>
         private const string JuniorSql = "SELECT DISTINCT e.EM_ID, e.Code FROM HM_Employees e JOIN ORG_Position_Employee pe ON pe.EmID = e.EM_ID"
             + " JOIN ORG_Position p ON p.ID = pe.PositionID"
-            + " WHERE p.ParentID IN (SELECT PositionID FROM ORG_Position_Employee WHERE EmID = @emp) AND e.EM_ID <> @emp AND e.Status IN (1, 2)";
+            + " WHERE p.ParentID IN (SELECT PositionID FROM ORG_Position_Employee WHERE EmID = @emp) AND e.EM_ID <> @emp AND e.Status = 1";
 
         /// <summary>职员的任职：{0}为主职（1）或兼职（0），{1}为职员的条件</summary>
         private const string PositionSql = "SELECT e.EM_ID::text AS EM_ID, e.Name AS EmpName, p.ID::text AS PosID, p.Name AS PosName,"
@@ -189,7 +189,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHR
         #region 组织单元
         /// <summary>
         /// 组织单元的信息：参数UnitID（及UserName、UserID）；返回&lt;Unit ID Code Name FullName EmpCount/&gt;，
-        /// EmpCount为主职在该组织单元及其下级的在职（在职、待离）职员数
+        /// EmpCount为主职在该组织单元及其下级的在职职员数
         /// </summary>
         public string GetUnitInfo(string arg)
         {
@@ -197,7 +197,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHR
             DataTable dt;
             DbUtils.RunSelectCommand("SELECT u.ID::text AS ID, u.Code, u.Name, u.FullName, (SELECT count(DISTINCT e.EM_ID) FROM HM_Employees e"
                 + " JOIN ORG_Position_Employee pe ON pe.EmID = e.EM_ID AND pe.IsPrimary = 1 JOIN ORG_Position p ON p.ID = pe.PositionID"
-                + " JOIN ORG_Unit c ON c.ID = p.UnitID WHERE c.Code LIKE u.Code || '%' AND e.Status IN (1, 2)) AS EmpCount"
+                + " JOIN ORG_Unit c ON c.ID = p.UnitID WHERE c.Code LIKE u.Code || '%' AND e.Status = 1) AS EmpCount"
                 + " FROM ORG_Unit u WHERE u.ID = @id", out dt, DbUtils.MakeGuidInParam("id", new Guid(args["UnitID"])));
             if (dt.Rows.Count == 0)
             {
