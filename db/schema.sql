@@ -124,6 +124,7 @@ CREATE TABLE ORG_Unit (
     , CreateDate timestamp
     , PositionSystemKey uuid
     , FullName varchar(500) NOT NULL DEFAULT ''
+    , SelfCode varchar(80) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE ORG_Position (
@@ -143,6 +144,7 @@ CREATE TABLE ORG_Position (
     , Requirement text
     , BeginDate timestamp
     , EndDate timestamp
+    , GradeID uuid
 );
 
 CREATE TABLE ORG_Position_Employee (
@@ -329,6 +331,7 @@ CREATE TABLE ORG_Job (
     ID uuid PRIMARY KEY
     , Name varchar(200) NOT NULL DEFAULT ''
     , JobCategoryID uuid REFERENCES ORG_JobCategory (ID)
+    , Description varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE ORG_JobLevel (
@@ -426,11 +429,13 @@ CREATE TABLE HM_EM_Diploma (
 CREATE TABLE HM_EM_Speciality_Category (
     ID uuid PRIMARY KEY
     , Name varchar(200) NOT NULL DEFAULT ''
+    , Description varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_Speciality_Level (
     ID uuid PRIMARY KEY
     , Name varchar(200) NOT NULL DEFAULT ''
+    , Description varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_Speciality (
@@ -438,6 +443,7 @@ CREATE TABLE HM_EM_Speciality (
     , Name varchar(200) NOT NULL DEFAULT ''
     , CategoryID uuid NOT NULL REFERENCES HM_EM_Speciality_Category (ID)
     , LevelID uuid REFERENCES HM_EM_Speciality_Level (ID)
+    , Description varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_Speciality_Employee (
@@ -477,6 +483,7 @@ CREATE TABLE HM_EM_WorkInfo (
     , InDueDate date
     , InPositionDate date
     , JobLevelID uuid REFERENCES ORG_JobLevel (ID)
+    , GradeID uuid
 );
 
 -- 本公司任职历史
@@ -904,3 +911,105 @@ CREATE TABLE HR_RPT_WebReport (
     , ReportType int NOT NULL DEFAULT 0
     , Contents text
 );
+
+-- My HR（issue 15）------------------------------------------------------------------
+-- 员工类别（任职信息的Type_）
+CREATE TABLE HM_EM_WorkType (
+    ID int PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+);
+
+-- 字段的枚举值
+CREATE TABLE HRMS_FieldEnums (
+    FieldID uuid NOT NULL REFERENCES HRMS_Fields (ID)
+    , FieldValue varchar(50) NOT NULL
+    , Text_ varchar(100) NOT NULL DEFAULT ''
+    , PRIMARY KEY (FieldID, FieldValue)
+);
+
+-- 我的团队：用户挑选的团队成员，是否在首页显示照片、显示顺序
+CREATE TABLE HR_MyTeam (
+    UserID uuid NOT NULL REFERENCES HRMS_Users (ID)
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , isShowPic int NOT NULL DEFAULT 1
+    , Sequence int NOT NULL DEFAULT 0
+    , PRIMARY KEY (UserID, EM_ID)
+);
+
+-- 工作计划（每期一条：上级下达、本人计划、完成情况、上级意见、上级评分Mark，-1为未评分）
+CREATE TABLE HR_WorkPlan (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , StartTime timestamp NOT NULL
+    , StopTime timestamp NOT NULL
+    , TaskContent text NOT NULL DEFAULT ''
+    , SelfPlanContent text NOT NULL DEFAULT ''
+    , Report text NOT NULL DEFAULT ''
+    , Remark text NOT NULL DEFAULT ''
+    , Mark int NOT NULL DEFAULT -1
+);
+
+-- HR统计指标（统计期间）、授予职员的组织单元与指标（Selected是否显示、Serial顺序号）、统计结果
+CREATE TABLE HR_ST_Target (
+    ID uuid PRIMARY KEY
+    , Code varchar(50) NOT NULL DEFAULT ''
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , Name_cht varchar(100) NOT NULL DEFAULT ''
+    , Name_en varchar(100) NOT NULL DEFAULT ''
+    , StaticStartTime timestamp NOT NULL
+    , StaticEndTime timestamp NOT NULL
+);
+
+CREATE TABLE HR_ST_EmpUnit (
+    EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , UnitID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , Selected int NOT NULL DEFAULT 1
+    , PRIMARY KEY (EM_ID, UnitID)
+);
+
+CREATE TABLE HR_ST_EmpTarget (
+    EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , TargetID uuid NOT NULL REFERENCES HR_ST_Target (ID)
+    , Selected int NOT NULL DEFAULT 1
+    , Serial int NOT NULL DEFAULT 0
+    , PRIMARY KEY (EM_ID, TargetID)
+);
+
+CREATE TABLE HR_ST_TargetValue (
+    TargetID uuid NOT NULL REFERENCES HR_ST_Target (ID)
+    , UnitID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , Value varchar(100) NOT NULL DEFAULT ''
+    , PRIMARY KEY (TargetID, UnitID)
+);
+
+-- 系统功能（树：FParentID为0的是子系统；带URL的是可用的功能，FMenuID为其功能权限）与用户的快捷方式（第FRow行第FCol列）
+CREATE TABLE HR_K3SysFunction (
+    FFunctionID int PRIMARY KEY
+    , FParentID int NOT NULL DEFAULT 0
+    , FSubSystem varchar(100) NOT NULL DEFAULT ''
+    , FName varchar(100) NOT NULL DEFAULT ''
+    , FCode varchar(50) NOT NULL DEFAULT ''
+    , FUrl varchar(500) NOT NULL DEFAULT ''
+    , FIcon varchar(100) NOT NULL DEFAULT ''
+    , FMenuID uuid
+);
+
+CREATE TABLE HR_MyK3Function (
+    FItemID uuid PRIMARY KEY
+    , FUserID uuid NOT NULL REFERENCES HRMS_Users (ID)
+    , FFunctionID int NOT NULL DEFAULT 0
+    , FSubSystem varchar(100) NOT NULL DEFAULT ''
+    , FRow int NOT NULL
+    , FCol int NOT NULL
+    , FName varchar(100) NOT NULL DEFAULT ''
+    , FCode varchar(50) NOT NULL DEFAULT ''
+    , FUrl varchar(500) NOT NULL DEFAULT ''
+    , FIcon varchar(100) NOT NULL DEFAULT ''
+    , FUserDefined int NOT NULL DEFAULT 0
+);
+
+-- T-SQL的year()、month()、day()（查询界面给出的日期列）
+CREATE OR REPLACE FUNCTION year(timestamp) RETURNS int AS $$ SELECT extract(year FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION month(timestamp) RETURNS int AS $$ SELECT extract(month FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION day(timestamp) RETURNS int AS $$ SELECT extract(day FROM $1)::int $$ LANGUAGE sql IMMUTABLE;

@@ -7,6 +7,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
     /// <summary>
     /// 信息表（表目录HRMS_Tables，其字段见HRMS_Fields）：数据在SysName所指的数据库表中
     /// </summary>
+    [Serializable]
     public class Table
     {
         private const string SelectSql = "SELECT ID, Name, sys_table_name FROM HRMS_Tables ";

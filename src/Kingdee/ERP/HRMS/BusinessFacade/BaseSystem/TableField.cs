@@ -7,6 +7,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
     /// <summary>
     /// 信息表的字段（字段目录HRMS_Fields）。引用字段（RefFieldID）的值为另一表中该字段的值，显示其RefShowFieldID字段。
     /// </summary>
+    [Serializable]
     public class TableField
     {
         internal const string SelectSql = "SELECT ID, TableID, Name, sys_field_name_, DataType, RefFieldID, RefShowFieldID, InputType, Category FROM HRMS_Fields ";

@@ -420,5 +420,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             DbUtils.RunSelectCommand("SELECT u.ID, e.Name FROM HRMS_Users u JOIN HM_Employees e ON e.EM_ID = u.FEmpID WHERE u.IsStop = 0 ORDER BY e.Name", out dt);
             return dt;
         }
+
+        /// <summary>
+        /// 在组织单元任职（主职或兼职）的职员，列同职员查询（SearchSelect.GetEmp）；
+        /// strDic为附加的[选择列, 连接, 条件]
+        /// </summary>
+        public static DataTable GetEmpByUnitID(Guid unitId, string[] strDic)
+        {
+            return SearchSelect.GetEmployees(strDic, "EXISTS (SELECT 1 FROM ORG_Position_Employee x JOIN ORG_Position y ON y.ID = x.PositionID"
+                + " WHERE x.EmID = A.EM_ID AND y.UnitID = @id)", DbUtils.MakeGuidInParam("id", unitId));
+        }
+
+        /// <summary>任该职位（主职或兼职）的职员，列同职员查询；strDic为附加的[选择列, 连接, 条件]</summary>
+        public static DataTable GetEmpByPositionID(Guid positionId, string[] strDic)
+        {
+            return SearchSelect.GetEmployees(strDic, "EXISTS (SELECT 1 FROM ORG_Position_Employee x WHERE x.EmID = A.EM_ID AND x.PositionID = @id)",
+                DbUtils.MakeGuidInParam("id", positionId));
+        }
     }
 }

@@ -15,6 +15,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
     {
         private const string SelectSql = "SELECT ID, UnitID, Code, Name, IsPrincipal, ParentID, JobID, Type, Number_, SelfCode FROM ORG_Position ";
 
+        /// <summary>岗位列表的查询（查询界面的列）：A岗位 M组织单元 P上级岗位</summary>
+        private const string ListSql = "SELECT A.ID::text AS ID, A.Name AS NAME, M.Name AS UNITNAME, P.Name AS PARENTNAME, A.Number_ AS NUMBER"
+            + " FROM ORG_Position A JOIN ORG_Unit M ON M.ID = A.UnitID LEFT JOIN ORG_Position P ON P.ID = A.ParentID"
+            + " WHERE A.IsDelete = 0 AND ";
+
         private string code;
         private Guid parentId;
         private Guid jobId;
@@ -229,6 +234,28 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 p.Value = DBNull.Value;
             }
             return p;
+        }
+
+        /// <summary>组织单元的岗位（数据范围内）</summary>
+        public static DataTable GetSubPosByOrg(Guid orgId, string[] ranges)
+        {
+            return GetList("A.UnitID = @id", orgId, ranges);
+        }
+
+        /// <summary>岗位的直接下级岗位（数据范围内）</summary>
+        public static DataTable GetSubPosByPos(Guid positionId, string[] ranges)
+        {
+            return GetList("A.ParentID = @id", positionId, ranges);
+        }
+
+        private static DataTable GetList(string condition, Guid id, string[] ranges)
+        {
+            List<IDbDataParameter> parameters = new List<IDbDataParameter>();
+            parameters.Add(DbUtils.MakeGuidInParam("id", id));
+            string sql = ListSql + condition + " AND " + DbUtils.MakeCodeRangeCondition("M.Code", ranges, parameters) + " ORDER BY A.Code, A.Name";
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql, out dt, parameters.ToArray());
+            return dt;
         }
     }
 }
