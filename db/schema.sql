@@ -96,6 +96,7 @@ CREATE TABLE ORG_Position (
     , Code varchar(80) NOT NULL DEFAULT ''
     , Name varchar(200) NOT NULL DEFAULT ''
     , IsDelete smallint NOT NULL DEFAULT 0
+    , JobID uuid
 );
 
 CREATE TABLE ORG_Position_Employee (
@@ -168,4 +169,123 @@ CREATE TABLE t_User (
     FUserID int PRIMARY KEY
     , FName varchar(80) NOT NULL UNIQUE
     , FPassword varchar(64) NOT NULL DEFAULT ''
+);
+
+-- 职务
+CREATE TABLE ORG_Job (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 业务（服务）：FTopClassID业务大类（40员工自助，60自定义业务，70考勤流程）；IsBuildIn 1系统预置 0自定义；
+-- IsUseWorkflow 0不走流程 1走流程 2可选
+CREATE TABLE HRMS_Services (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , FTopClassID int NOT NULL DEFAULT 0
+    , IsBuildIn smallint NOT NULL DEFAULT 1
+    , IsUseWorkflow int NOT NULL DEFAULT 1
+    , SortIndex int NOT NULL DEFAULT 0
+);
+
+-- 流程定义的分类和流程包
+CREATE TABLE T_WF_defcategory (
+    FCategoryID uuid PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE T_WF_defpackage (
+    FPackageID uuid PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 流程定义：FServiceID所属业务；FUseStatus 1启用 0停用
+CREATE TABLE T_WF_defprocess (
+    FProcessID uuid PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FServiceID uuid
+    , FUseStatus int NOT NULL DEFAULT 1
+    , FCategoryID uuid REFERENCES T_WF_defcategory (FCategoryID)
+    , FPackageID uuid REFERENCES T_WF_defpackage (FPackageID)
+);
+
+-- 流程定义的审批活动（节点），按FSeq依次进行
+CREATE TABLE T_WF_defactivity (
+    FActivityID uuid PRIMARY KEY
+    , FProcessID uuid NOT NULL REFERENCES T_WF_defprocess (FProcessID)
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FSeq int NOT NULL DEFAULT 1
+);
+
+-- 活动的参与者：FParticipantType 1职员（FParticipantID为职员ID）2职位（任该职位的职员）3发起人
+CREATE TABLE T_WF_defparticipant (
+    FActivityID uuid NOT NULL REFERENCES T_WF_defactivity (FActivityID)
+    , FParticipantType int NOT NULL
+    , FParticipantID uuid
+);
+
+-- 流程的使用者（可发起该流程的人）：OwnerType 1职员 2职位 3职务 4组织单元（含下级）
+CREATE TABLE HRMS_ProcessOwners (
+    ProcessID uuid NOT NULL REFERENCES T_WF_defprocess (FProcessID)
+    , OwnerType int NOT NULL
+    , OwnerID uuid NOT NULL
+);
+
+-- 流程实例（单据）：State 0未提交 1审批中 4不同意 5同意；InitiatorEmID发起人，FProcessEmpID流程对象（职员）
+CREATE TABLE Wf_ProcessInstances (
+    ID uuid PRIMARY KEY
+    , DefinitionID uuid NOT NULL
+    , InitiatorEmID uuid
+    , FProcessEmpID uuid
+    , State int NOT NULL DEFAULT 0
+    , CreationTime timestamp NOT NULL DEFAULT now()
+);
+
+-- 工作流引擎的运行对象：FObjectType为WfProcess（流程实例，FKey即Wf_ProcessInstances.ID）或WfActivity（活动实例，
+-- FProcessInstID为其流程实例，FActivityDefId为其活动定义，开始节点为空）；FInitiatorID发起用户；
+-- FState：open.not_running.not_started、open.running、closed.completed、closed.terminated
+CREATE TABLE T_WF_RunObject (
+    FKey uuid PRIMARY KEY
+    , FObjectType varchar(20) NOT NULL
+    , FProcessDefId uuid
+    , FProcessInstID uuid
+    , FActivityDefId uuid
+    , FProcessInstName varchar(400)
+    , FState varchar(100) NOT NULL
+    , FInitiatorID uuid
+    , FCreationTime timestamp NOT NULL DEFAULT clock_timestamp()
+    , FCompleteDateTime timestamp
+);
+
+-- 活动实例分派给的参与者：FResourceID职员ID；FStatus 0待处理 1已处理
+CREATE TABLE T_WF_RunAssignment (
+    FActivityInstID uuid NOT NULL REFERENCES T_WF_RunObject (FKey)
+    , FProcessInstID uuid NOT NULL
+    , FResourceID uuid NOT NULL
+    , FResourceName varchar(100)
+    , FStatus int NOT NULL DEFAULT 0
+);
+
+-- 请假单（流程Wf_ProcessInstances的业务数据）：IsCancel 1已销假
+CREATE TABLE Wf_biz_VacationInfo (
+    ID uuid PRIMARY KEY
+    , ProcessInstanceID uuid NOT NULL
+    , EmID uuid NOT NULL
+    , VacationType varchar(100) NOT NULL DEFAULT ''
+    , BeginTime timestamp NOT NULL
+    , EndTime timestamp NOT NULL
+    , IsCancel smallint NOT NULL DEFAULT 0
+);
+
+-- 借调调出单：IsTransferIn 1已调回
+CREATE TABLE Wf_biz_TransferOutInfo (
+    ID uuid PRIMARY KEY
+    , ProcessInstanceID uuid NOT NULL
+    , EmID uuid NOT NULL
+    , TransferType varchar(100) NOT NULL DEFAULT ''
+    , TargetCompany varchar(200) NOT NULL DEFAULT ''
+    , TargetPosition varchar(200) NOT NULL DEFAULT ''
+    , BeginTime timestamp NOT NULL
+    , EndTime timestamp
+    , IsTransferIn smallint NOT NULL DEFAULT 0
 );

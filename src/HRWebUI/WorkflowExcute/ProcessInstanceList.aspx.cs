@@ -1,12 +1,10 @@
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.HR.Base;
 using Kingdee.Web.UI.WebControls;
 using System;
 using System.Collections;
 using System.Web.UI.WebControls;
-using TaxBroker;
 
 namespace HRWebUI.WorkflowExcute
 {

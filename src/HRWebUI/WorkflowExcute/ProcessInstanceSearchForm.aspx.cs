@@ -5,7 +5,6 @@ using System.Web;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.DepartmentSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 

@@ -3,7 +3,6 @@ namespace HRWebUI.WorkflowExcute
     using Kingdee.HR.Base;
     using System;
     using System.Web.UI.WebControls;
-    using TaxBroker;
 
     /// <summary>
     /// This code-behind only loads the page's resources on each request.

@@ -10,19 +10,12 @@ using System.Web.UI.WebControls.WebParts;
 
 
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.IO;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemManage;
-using Kingdee.ERP.HRMS.BusinessFacade.CommonFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SalarySystem;
-using Kingdee.ERP.HRMS.BusinessFacade.TrainSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.ScheduleSystem;
-using Kingdee.Erp.Base.Workflow;
-using Zalvolia.ERP.HRMS.Messages;
 using Kingdee.ERP.HRMS;
 using Kingdee.ERP.HRMS.SystemFrameworks;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.Human;
 using Kingdee.ERP.HRMS.WebUI;

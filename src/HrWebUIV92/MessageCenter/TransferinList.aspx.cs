@@ -12,10 +12,8 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.BusinessFacade.EventService;
 
 namespace HrWebUIV92.MessageCenter
 {

@@ -8,11 +8,7 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.SystemFrameworks;
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade;
-using Kingdee.ERP.HRMS.BusinessFacade.OrganizationSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Organization;
-using Kingdee.ERP.HRMS.BusinessFacade.OrganizationSystem.Organization;
 using Kingdee.ERP.HRMS.Base.Workflow;
 
 namespace HrWebUIV92.MessageCenter

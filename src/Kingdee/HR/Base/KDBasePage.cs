@@ -66,5 +66,19 @@ namespace Kingdee.HR.Base
             }
             Thread.CurrentThread.CurrentUICulture = culture;
         }
+
+        /// <summary>
+        /// 准备页面的资源（对话框页面等）：按会话的当前语言设置线程的界面文化
+        /// </summary>
+        public void PrepareResources(Type pageType, bool isDialog)
+        {
+            PrepareResources(pageType);
+        }
+
+        /// <summary>是否由门户（portal）登录</summary>
+        public bool IsLoginFromPortal
+        {
+            get { return new HrWebUIV92.LoginModule().IsLoginFromPortal(); }
+        }
     }
 }

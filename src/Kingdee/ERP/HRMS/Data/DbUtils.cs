@@ -75,7 +75,11 @@ namespace Kingdee.ERP.HRMS.Data
 
         private static NpgsqlCommand CreateCommand(NpgsqlConnection conn, string sql, IDbDataParameter[] parameters)
         {
-            NpgsqlCommand cmd = new NpgsqlCommand(NamePlaceholders(TranslateSql(sql)), conn);
+            string text = TranslateSql(sql);
+            string named = NamePlaceholders(text);
+            // 有位置参数?时，参数按顺序对应，不论其名称（同OLE DB）
+            bool positional = named != text;
+            NpgsqlCommand cmd = new NpgsqlCommand(named, conn);
             if (parameters != null)
             {
                 int position = 0;
@@ -91,7 +95,7 @@ namespace Kingdee.ERP.HRMS.Data
                             np.NpgsqlDbType = NpgsqlDbType.Unknown;
                         }
                     }
-                    if (string.IsNullOrEmpty(np.ParameterName))
+                    if (positional || string.IsNullOrEmpty(np.ParameterName))
                     {
                         // 位置参数（SQL中的?）按顺序对应@p0、@p1…
                         np.ParameterName = "p" + position++;

@@ -135,5 +135,44 @@ namespace Kingdee.ERP.HRMS.WebUI
                 }
             }
         }
+
+        /// <summary>
+        /// 当前用户所在的这些角色组（空时为他所在的全部角色组）的数据范围：组织单元编码，以逗号连接；管理员为全部顶层组织单元
+        /// </summary>
+        public static string GetPermissionCode(Guid[] roleIds)
+        {
+            User user = CurrentUser;
+            if (user == null)
+            {
+                return string.Empty;
+            }
+            DataTable dt;
+            if (user.UserType == UserTypeEnum.Admin)
+            {
+                DbUtils.RunSelectCommand("SELECT Code FROM ORG_Unit WHERE ParentID IS NULL AND StatusID = 1 ORDER BY Code", out dt);
+            }
+            else
+            {
+                string sql = "SELECT DISTINCT r.UnitCode AS Code FROM HRMS_RightGroupRanges r JOIN HRMS_UserRightGroups ug ON ug.GroupID = r.GroupID WHERE ug.UserID = @user";
+                List<IDbDataParameter> parameters = new List<IDbDataParameter>();
+                parameters.Add(DbUtils.MakeGuidInParam("user", user.ID));
+                for (int i = 0; i < roleIds.Length; i++)
+                {
+                    sql += (i == 0 ? " AND r.GroupID IN (@g" : ", @g") + i + (i == roleIds.Length - 1 ? ")" : string.Empty);
+                    parameters.Add(DbUtils.MakeGuidInParam("g" + i, roleIds[i]));
+                }
+                DbUtils.RunSelectCommand(sql + " ORDER BY Code", out dt, parameters.ToArray());
+            }
+            List<string> codes = new List<string>();
+            foreach (DataRow row in dt.Rows)
+            {
+                string code = row["Code"].ToString();
+                if (!codes.Exists(c => code.StartsWith(c)))
+                {
+                    codes.Add(code);
+                }
+            }
+            return string.Join(",", codes);
+        }
     }
 }

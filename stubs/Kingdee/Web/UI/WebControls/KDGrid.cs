@@ -37,7 +37,7 @@ namespace Kingdee.Web.UI.WebControls
 
         public bool ShowMaxReturnTextBox { get; set; }
 
-        public string SearchKeyword { get; set; }
+        public string SearchKeyword { get; set; } = string.Empty;
 
         public int MaxReturn { get; set; }
 

@@ -66,5 +66,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             return Convert.ToInt32(DbUtils.RunScalarCommand("SELECT count(*) FROM HM_Employees WHERE EM_ID = @id", DbUtils.MakeGuidInParam("id", id))) > 0;
         }
+
+        /// <summary>兼任职位（ORG_Position_Employee中非主要的任职）</summary>
+        public PositionCollection PartTimePositions
+        {
+            get
+            {
+                DataTable dt;
+                DbUtils.RunSelectCommand("SELECT p.ID, p.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID"
+                    + " WHERE pe.EmID = @emp AND pe.IsPrimary = 0 ORDER BY p.Name", out dt, DbUtils.MakeGuidInParam("emp", ID));
+                PositionCollection positions = new PositionCollection();
+                foreach (DataRow row in dt.Rows)
+                {
+                    positions.Add(Position.FromRow(row));
+                }
+                return positions;
+            }
+        }
     }
 }

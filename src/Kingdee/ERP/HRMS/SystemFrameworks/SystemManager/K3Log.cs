@@ -22,5 +22,11 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
         {
             LogProxy.Info("K3LOG", 5, string.Format("end {0} {1}", logId, result));
         }
+
+        /// <summary>以该序号记下结果0（正常结束）</summary>
+        public static void LogEnd(int logId)
+        {
+            LogEnd(logId, 0);
+        }
     }
 }

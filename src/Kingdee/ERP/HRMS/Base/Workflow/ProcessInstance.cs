@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.Base.Workflow
+{
+    /// <summary>
+    /// 流程实例（单据，表Wf_ProcessInstances；在工作流引擎中为T_WF_RunObject中FObjectType为WfProcess的同ID对象）
+    /// </summary>
+    [Serializable]
+    public class ProcessInstance
+    {
+        internal const string SelectSql = "SELECT p.ID, p.DefinitionID, p.InitiatorEmID, p.FProcessEmpID, p.State, p.CreationTime,"
+            + " e.Name AS InitiatorName, d.FName AS ProcessName FROM Wf_ProcessInstances p"
+            + " LEFT JOIN HM_Employees e ON e.EM_ID = p.InitiatorEmID LEFT JOIN T_WF_defprocess d ON d.FProcessID = p.DefinitionID ";
+
+        public Guid Id { get; private set; }
+
+        /// <summary>流程定义的ID</summary>
+        public Guid ProcessId { get; private set; }
+
+        /// <summary>发起人（职员）的ID</summary>
+        public Guid InitiatorEmID { get; private set; }
+
+        /// <summary>流程对象（职员）的ID</summary>
+        public Guid ProcessEmpID { get; private set; }
+
+        public ProcessInstanceState State { get; private set; }
+
+        public DateTime CreationTime { get; private set; }
+
+        public string InitiatorName { get; private set; }
+
+        public string ProcessName { get; private set; }
+
+        /// <summary>状态的显示文字</summary>
+        public string StateName
+        {
+            get { return GetStateName(State); }
+        }
+
+        /// <summary>流程定义</summary>
+        public Process Definition
+        {
+            get { return ProcessFactory.Instance.GetProcess(ProcessId); }
+        }
+
+        /// <summary>开始节点的活动实例（由发起人完成），未提交时为null</summary>
+        public ActivityInstance StartActivityInstance
+        {
+            get { return ActivityInstanceFactory.Instance.GetStartActivityInstance(Id); }
+        }
+
+        /// <summary>
+        /// 提交（启动）未提交的流程实例：开始节点由发起人完成，第一个审批活动打开，
+        /// 其参与者各收到一个任务；流程没有审批活动时即为同意
+        /// </summary>
+        public void Start()
+        {
+            if (State != ProcessInstanceState.Initial)
+            {
+                throw new InvalidOperationException("The process instance " + Id + " has already been started.");
+            }
+            SetState(ProcessInstanceState.Inprogress, "open.running");
+            ActivityInstance.CreateStart(this);
+            List<Activity> activities = Definition.Activities;
+            if (activities.Count == 0)
+            {
+                SetState(ProcessInstanceState.Completed, "closed.completed");
+            }
+            else
+            {
+                ActivityInstance.Create(this, activities[0]);
+            }
+        }
+
+        private void SetState(ProcessInstanceState state, string engineState)
+        {
+            DbUtils.RunCommand("UPDATE Wf_ProcessInstances SET State = @state WHERE ID = @id",
+                DbUtils.MakeIntInParam("state", (int)state), DbUtils.MakeGuidInParam("id", Id));
+            DbUtils.RunCommand("UPDATE T_WF_RunObject SET FState = @state, FCompleteDateTime = CASE WHEN @state LIKE 'closed.%' THEN now() END WHERE FKey = @id",
+                DbUtils.MakeVarCharInParam("state", engineState, 100), DbUtils.MakeGuidInParam("id", Id));
+            State = state;
+        }
+
+        /// <summary>状态的显示文字</summary>
+        internal static string GetStateName(ProcessInstanceState state)
+        {
+            switch (state)
+            {
+                case ProcessInstanceState.Initial:
+                    return "未提交";
+                case ProcessInstanceState.Inprogress:
+                    return HRResource.GetResource("审批中", "009020033811");
+                case ProcessInstanceState.Completed:
+                    return HRResource.GetResource("同意", "009020033812");
+                case ProcessInstanceState.Terminated:
+                    return "不同意";
+                default:
+                    return state.ToString();
+            }
+        }
+
+        internal static ProcessInstance FromRow(DataRow row)
+        {
+            ProcessInstance pi = new ProcessInstance();
+            pi.Id = DbUtils.GetGuidValue(row["ID"]);
+            pi.ProcessId = DbUtils.GetGuidValue(row["DefinitionID"]);
+            pi.InitiatorEmID = DbUtils.GetGuidValue(row["InitiatorEmID"]);
+            pi.ProcessEmpID = DbUtils.GetGuidValue(row["FProcessEmpID"]);
+            pi.State = (ProcessInstanceState)DbUtils.GetIntValue(row["State"]);
+            pi.CreationTime = Convert.ToDateTime(row["CreationTime"]);
+            pi.InitiatorName = DbUtils.GetStringValue(row["InitiatorName"]);
+            pi.ProcessName = DbUtils.GetStringValue(row["ProcessName"]);
+            return pi;
+        }
+    }
+}
