@@ -691,7 +691,8 @@ CREATE TABLE ORG_PositionRecord (
     , RecordDate timestamp
 );
 
--- 工作流引擎（替身）的流程定义：活动（FType 1开始 2结束 0其它；FStartMode 0自动 1人工）与活动间的转移
+-- 工作流引擎（替身）的流程定义：活动（FType 1开始 2结束 0其它；FStartMode 0自动 1人工；审批活动按FSeq依次进行，
+-- 其参与者见T_WF_defparticipant）与活动间的转移。ID为文本（审批流程的活动以GUID文本为ID）
 CREATE TABLE T_WF_DefActivity (
     FProcessID varchar(36) NOT NULL
     , FActivityID varchar(36) NOT NULL
@@ -700,6 +701,7 @@ CREATE TABLE T_WF_DefActivity (
     , FType int NOT NULL DEFAULT 0
     , FIndex int NOT NULL DEFAULT 0
     , PRIMARY KEY (FProcessID, FActivityID)
+    , FSeq int NOT NULL DEFAULT 1
 );
 
 CREATE TABLE T_WF_DefTransition (
@@ -743,29 +745,41 @@ CREATE TABLE HR_Accessory (
     , CreateDate timestamp NOT NULL DEFAULT now()
 );
 
--- 业务（FTopClassID 40为人事业务；IsUseWorkflow 0不走流程 1走流程 2两者皆可）
+-- 业务（服务）：FTopClassID业务大类（40员工自助，60自定义业务，70考勤流程）；IsBuildIn 1系统预置 0自定义；
+-- IsUseWorkflow 0不走流程 1走流程 2两者皆可
 CREATE TABLE HRMS_Services (
     ID uuid PRIMARY KEY
     , Name varchar(200) NOT NULL DEFAULT ''
     , FTopClassID int NOT NULL DEFAULT 0
-    , IsUseWorkflow int NOT NULL DEFAULT 0
+    , IsUseWorkflow int NOT NULL DEFAULT 1
+    , IsBuildIn smallint NOT NULL DEFAULT 1
+    , SortIndex int NOT NULL DEFAULT 0
 );
 
--- 工作流（宿主的工作流引擎的表）：流程定义、流程实例（FObjectType为WfProcess）、活动的参与人（FStatus 0为待处理）
+-- 工作流（宿主的工作流引擎的表）：流程定义（FServiceID所属业务；FUseStatus 1启用 0停用；分类与流程包见T_WF_defcategory、T_WF_defpackage）、
+-- 运行对象：FObjectType为WfProcess（流程实例，FKey即Wf_ProcessInstances.ID）或WfActivity（活动实例，FProcessInstID为其流程实例，
+-- FActivityDefId为其活动定义，开始节点为空）；FInitiatorID发起用户；FState：open.not_running.not_started、open.running、
+-- closed.completed、closed.terminated；活动的参与人（FResourceID职员ID，FStatus 0待处理 1已处理）
 CREATE TABLE T_WF_defprocess (
     FProcessID uuid PRIMARY KEY
     , FServiceID uuid
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FUseStatus int NOT NULL DEFAULT 1
+    , FCategoryID uuid
+    , FPackageID uuid
 );
 
 CREATE TABLE T_WF_RunObject (
     FKey uuid PRIMARY KEY
     , FObjectType varchar(50) NOT NULL DEFAULT 'WfProcess'
-    , FProcessInstName varchar(200) NOT NULL DEFAULT ''
+    , FProcessInstName varchar(400) DEFAULT ''
     , FProcessDefId uuid
     , FInitiatorID uuid
     , FState varchar(100) NOT NULL DEFAULT 'open.running'
-    , FCreationTime timestamp NOT NULL DEFAULT now()
+    , FCreationTime timestamp NOT NULL DEFAULT clock_timestamp()
     , FCompleteDateTime timestamp
+    , FProcessInstID uuid
+    , FActivityDefId uuid
 );
 
 CREATE TABLE T_WF_RunAssignment (
@@ -773,6 +787,7 @@ CREATE TABLE T_WF_RunAssignment (
     , FResourceID uuid NOT NULL
     , FResourceName varchar(200)
     , FStatus int NOT NULL DEFAULT 0
+    , FActivityInstID uuid REFERENCES T_WF_RunObject (FKey)
 );
 
 -- 工作流审批代理：被代理人（职员）的任务由代理人（职员）代为处理
@@ -1013,3 +1028,63 @@ CREATE TABLE HR_MyK3Function (
 CREATE OR REPLACE FUNCTION year(timestamp) RETURNS int AS $$ SELECT extract(year FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
 CREATE OR REPLACE FUNCTION month(timestamp) RETURNS int AS $$ SELECT extract(month FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
 CREATE OR REPLACE FUNCTION day(timestamp) RETURNS int AS $$ SELECT extract(day FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
+
+-- 工作流（issue 8）---------------------------------------------------------------------
+-- 流程定义的分类和流程包
+CREATE TABLE T_WF_defcategory (
+    FCategoryID uuid PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE T_WF_defpackage (
+    FPackageID uuid PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 活动的参与者：FParticipantType 1职员（FParticipantID为职员ID）2职位（任该职位的职员）3发起人
+CREATE TABLE T_WF_defparticipant (
+    FActivityID uuid NOT NULL
+    , FParticipantType int NOT NULL
+    , FParticipantID uuid
+);
+
+-- 流程的使用者（可发起该流程的人）：OwnerType 1职员 2职位 3职务 4组织单元（含下级）
+CREATE TABLE HRMS_ProcessOwners (
+    ProcessID uuid NOT NULL REFERENCES T_WF_defprocess (FProcessID)
+    , OwnerType int NOT NULL
+    , OwnerID uuid NOT NULL
+);
+
+-- 流程实例（单据）：State 0未提交 1审批中 4不同意 5同意；InitiatorEmID发起人，FProcessEmpID流程对象（职员）
+CREATE TABLE Wf_ProcessInstances (
+    ID uuid PRIMARY KEY
+    , DefinitionID uuid NOT NULL
+    , InitiatorEmID uuid
+    , FProcessEmpID uuid
+    , State int NOT NULL DEFAULT 0
+    , CreationTime timestamp NOT NULL DEFAULT now()
+);
+
+-- 请假单（流程Wf_ProcessInstances的业务数据）：IsCancel 1已销假
+CREATE TABLE Wf_biz_VacationInfo (
+    ID uuid PRIMARY KEY
+    , ProcessInstanceID uuid NOT NULL
+    , EmID uuid NOT NULL
+    , VacationType varchar(100) NOT NULL DEFAULT ''
+    , BeginTime timestamp NOT NULL
+    , EndTime timestamp NOT NULL
+    , IsCancel smallint NOT NULL DEFAULT 0
+);
+
+-- 借调调出单：IsTransferIn 1已调回
+CREATE TABLE Wf_biz_TransferOutInfo (
+    ID uuid PRIMARY KEY
+    , ProcessInstanceID uuid NOT NULL
+    , EmID uuid NOT NULL
+    , TransferType varchar(100) NOT NULL DEFAULT ''
+    , TargetCompany varchar(200) NOT NULL DEFAULT ''
+    , TargetPosition varchar(200) NOT NULL DEFAULT ''
+    , BeginTime timestamp NOT NULL
+    , EndTime timestamp
+    , IsTransferIn smallint NOT NULL DEFAULT 0
+);

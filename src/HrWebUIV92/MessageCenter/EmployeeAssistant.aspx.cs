@@ -10,19 +10,12 @@ using System.Web.UI.WebControls.WebParts;
 
 
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.IO;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemManage;
-using Kingdee.ERP.HRMS.BusinessFacade.CommonFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SalarySystem;
-using Kingdee.ERP.HRMS.BusinessFacade.TrainSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.ScheduleSystem;
-using Kingdee.Erp.Base.Workflow;
-using Zalvolia.ERP.HRMS.Messages;
 using Kingdee.ERP.HRMS;
 using Kingdee.ERP.HRMS.SystemFrameworks;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.Human;
 using Kingdee.ERP.HRMS.WebUI;
@@ -44,8 +37,8 @@ namespace HrWebUIV92.MessageCenter
         protected HtmlGenericControl RequirementApplicationImage;
         protected HtmlImage IMG1;
         protected HtmlGenericControl RequirementTempDeptImage;
-        protected Table DefaultTable;
-        protected Table tbAtsFlowCel;
+        protected System.Web.UI.WebControls.Table DefaultTable;
+        protected System.Web.UI.WebControls.Table tbAtsFlowCel;
         protected HtmlGenericControl HrPlanManage;
         Employee curEmp = null; //当前员工对象
 

@@ -137,10 +137,40 @@ namespace Kingdee.ERP.HRMS.WebUI
             }
         }
 
-        /// <summary>当前用户对这些功能权限的数据范围（合并）的编码，以逗号连接</summary>
+        /// <summary>
+        /// 当前用户对这些功能权限的数据范围（合并）的编码，以逗号连接；没有给出功能权限时为他所在的全部角色组的数据范围
+        /// （管理员为全部顶层组织单元）
+        /// </summary>
         public static string GetPermissionCode(Guid[] permissionIds)
         {
             List<string> codes = new List<string>();
+            if (permissionIds.Length == 0)
+            {
+                User user = CurrentUser;
+                if (user == null)
+                {
+                    return string.Empty;
+                }
+                DataTable dt;
+                if (user.UserType == UserTypeEnum.Admin)
+                {
+                    DbUtils.RunSelectCommand("SELECT Code FROM ORG_Unit WHERE ParentID IS NULL AND StatusID = 1 ORDER BY Code", out dt);
+                }
+                else
+                {
+                    DbUtils.RunSelectCommand("SELECT DISTINCT r.UnitCode AS Code FROM HRMS_RightGroupRanges r JOIN HRMS_UserRightGroups ug ON ug.GroupID = r.GroupID"
+                        + " WHERE ug.UserID = @user ORDER BY Code", out dt, DbUtils.MakeGuidInParam("user", user.ID));
+                }
+                foreach (DataRow row in dt.Rows)
+                {
+                    string code = row["Code"].ToString();
+                    if (!codes.Exists(c => code.StartsWith(c)))
+                    {
+                        codes.Add(code);
+                    }
+                }
+                return string.Join(",", codes.ToArray());
+            }
             foreach (Guid permissionId in permissionIds)
             {
                 foreach (string code in GetPermissionCode(permissionId))

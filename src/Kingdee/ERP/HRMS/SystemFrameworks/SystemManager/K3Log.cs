@@ -30,5 +30,11 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
             LogProxy.Info("K3LOG", 5, string.Format("start {0} {1}", id, service.Context.Request.Path));
             return id;
         }
+
+        /// <summary>以该序号记下结果0（正常结束）</summary>
+        public static void LogEnd(int logId)
+        {
+            LogEnd(logId, 0);
+        }
     }
 }
