@@ -5,8 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Base.Workflow.Client;
-using Base.Workflow.Model;
 using System.Xml;
 
 namespace TestChart

@@ -8,14 +8,10 @@ using Kingdee.HR.Base;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem;
-using Kingdee.ERP.HRMS.WorkflowService.RecruitService;
-using Kingdee.HR.Base.BaseData;
-using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using System.Web.UI.WebControls.WebParts;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade;
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 

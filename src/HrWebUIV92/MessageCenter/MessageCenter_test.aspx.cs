@@ -8,15 +8,11 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Kingdee.ERP.HRMS.BusinessFacade.WorkflowBusiness;
-using Kingdee.ERP.HRMS.BusinessFacade.BasicDataSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.WorkflowDesignerBusiness;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
-using ADODB;
 using Kingdee.Web.UI.WebControls;
 
 namespace HrWebUIV92.MessageCenter
@@ -51,7 +47,7 @@ namespace HrWebUIV92.MessageCenter
         {
 
             // 在此处放置用户代码以初始化页面
-            Session.Contents["ConnectionString"] = "Provider=SQLOLEDB.1;User ID=sa;Password=;Data Source=dbhost.example;Initial Catalog=AIS20030314090320";
+            Session.Contents["ConnectionString"] = System.Configuration.ConfigurationManager.AppSettings["MessageCenterTestConnectionString"];
             Session.Contents["UserID"] = new System.Guid("E4DC75EB-3CD0-4A47-9DAD-03BAE00812F1");
             if (Request.QueryString["emid"] != null && Request.QueryString["emid"] != "")
             {

@@ -1,7 +1,5 @@
 namespace HrWebUIV92.TestCenter
 {
-    using Kingdee.ERP.HRMS.WebControls;
-    using Microsoft.Web.UI.WebControls;
     using System;
     using System.Data.OleDb;
     using System.Web.UI;

@@ -18,6 +18,8 @@ namespace Kingdee.ERP.HRMS.Common
         SRM = LoginSRM,
         HR = 11,
         K3Ebos = 12,
-        K3SRM = 13
+        K3SRM = 13,
+        // 消息中心测试页计消息时所用的名称：人力资源系统
+        HRSystem = 31,
     }
 }

@@ -41,7 +41,7 @@ namespace Kingdee.Web.UI.WebControls
 
         public int MaxReturn { get; set; }
 
-        /// <summary>SQL whose result is the grid's data when no GetDataSource handler sets one.</summary>
+        /// <summary>SQL whose result is the grid's data when no GetDataSource handler sets DataSource.</summary>
         public string DataSourceExeSql { get; set; }
 
         /// <summary>Runs DataSourceExeSql; set by the application that owns the database.</summary>
@@ -58,7 +58,7 @@ namespace Kingdee.Web.UI.WebControls
             {
                 GetDataSource(this, EventArgs.Empty);
             }
-            else if (!string.IsNullOrEmpty(DataSourceExeSql) && ExecuteSql != null)
+            if (DataSource == null && !string.IsNullOrEmpty(DataSourceExeSql) && ExecuteSql != null)
             {
                 DataSource = ExecuteSql(DataSourceExeSql);
             }

@@ -113,5 +113,24 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             IsDeal = m.IsDeal;
             RecDate = m.RecDate;
         }
+
+        /// <summary>用户的任务（status：0未处理，1已处理，其它为全部），新的在前</summary>
+        public static DataTable GetTask(Guid userId, int status)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, UrlPath, IsRead <> 0 AS \"IsRead\", IsDeal <> 0 AS \"IsDeal\", SenderName AS \"Name\", Subject, RecDate FROM MS_Message"
+                + " WHERE RecieverID = @user AND MsgType = 1" + (status == 0 ? " AND IsDeal = 0" : status == 1 ? " AND IsDeal <> 0" : string.Empty)
+                + " ORDER BY RecDate DESC",
+                out dt, DbUtils.MakeGuidInParam("user", userId));
+            return dt;
+        }
+
+        /// <summary>按查询语句（消息中心的查询拼成的SQL）取任务</summary>
+        public static DataTable GetTask(string sql)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql, out dt);
+            return dt;
+        }
     }
 }

@@ -36,5 +36,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         {
             return GetNoReportPermissions(userId);
         }
+
+        /// <summary>
+        /// 职员（其用户）经所在角色组得到的数据范围：pCode功能权限ID（文本）、rName权限名称、uCode组织单元编码、
+        /// Type该组织单元的类别（CategoryID）
+        /// </summary>
+        public static DataTable GetEmpRightRange(Guid employeeId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT DISTINCT r.ID::text AS \"pCode\", r.Name AS \"rName\", g.UnitCode AS \"uCode\", o.CategoryID::smallint AS \"Type\""
+                + " FROM HRMS_Users u JOIN HRMS_UserRightGroups ug ON ug.UserID = u.ID JOIN HRMS_RightGroupRanges g ON g.GroupID = ug.GroupID"
+                + " JOIN HRMS_Rights r ON r.ID = g.PermissionID LEFT JOIN ORG_Unit o ON o.Code = g.UnitCode"
+                + " WHERE u.FEmpID = @emp ORDER BY \"rName\", \"uCode\"",
+                out dt, DbUtils.MakeGuidInParam("emp", employeeId));
+            return dt;
+        }
     }
 }

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" Inherits="HrUIV92_Temp.UserControls.DataList" %>
