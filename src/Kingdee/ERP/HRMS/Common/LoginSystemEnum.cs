@@ -36,6 +36,8 @@ namespace Kingdee.ERP.HRMS.Common
         Human = 24,
         SysManage = 25,
         Recruit = 26,
+        // 消息中心测试页计消息时所用的名称：人力资源系统
+        HRSystem = 31,
         BO_K3 = K3
     }
 }
