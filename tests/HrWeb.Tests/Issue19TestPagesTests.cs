@@ -204,5 +204,74 @@ namespace HrWeb.Tests
             Assert.Equal("张三", first["Name"]);
             Assert.Equal(false, first["IsDeal"]);
         }
+
+        [Fact]
+        public void MessageCentreTestCountsTheUsersItemsAndListsTheTestUsersTasks()
+        {
+            string account = Site.CreateUser("pw"), stand = Site.CreateUser("pw");
+            Site.Sql("UPDATE HRMS_Users SET Account = 'testuser' WHERE Account = @p0 AND NOT EXISTS (SELECT 1 FROM HRMS_Users WHERE Account = 'testuser')", stand);
+            string subject = "测试用户的任务" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Site.Sql("INSERT INTO MS_Message (ID, SenderName, RecieverID, Subject, MsgType, IsDeal) SELECT @p0, '', ID, @p1, 1, 0 FROM HRMS_Users WHERE Account = 'testuser'",
+                Guid.NewGuid(), subject);
+            Site.Sql("INSERT INTO MS_Message (ID, SenderName, RecieverID, Subject, MsgType, IsDeal, IsRead) SELECT @p0, '', ID, '任务', 1, 0, 0 FROM HRMS_Users WHERE Account = @p2"
+                + " UNION ALL SELECT @p1, '', ID, '消息', 0, 0, 1 FROM HRMS_Users WHERE Account = @p2", Guid.NewGuid(), Guid.NewGuid(), account);
+            using (Site site = new Site())
+            {
+                site.Login(account, "pw");
+                string page = site.GetText("/MessageCenter/MessageCenter_test.aspx");
+                Assert.Contains("任务 1（未处理 1），消息 1（未读 0）", page);
+                Assert.Contains(subject, page);
+            }
+        }
+
+        [Fact]
+        public void DeleteDialogBoxTestAsksAboutTheItems()
+        {
+            using (Site site = LoggedIn())
+            {
+                string page = site.GetText("/TestCenter/DeleteDialogBoxTest.aspx");
+                Assert.Contains("你真的要删除下列数据吗？", page);
+                Assert.Contains("员工甲，员工乙", page);
+            }
+        }
+
+        [Fact]
+        public void QuickTreeTestListsTheFrameworksInUse()
+        {
+            Guid framework = Guid.NewGuid(), deleted = Guid.NewGuid();
+            string name = "架构" + framework.ToString("N").Substring(0, 6);
+            Site.Sql("INSERT INTO ORG_Framework (ID, Name) VALUES (@p0, @p1)", framework, name);
+            Site.Sql("INSERT INTO ORG_Framework (ID, Name, IsDelete) VALUES (@p0, @p1, 1)", deleted, "已删" + name);
+            using (Site site = LoggedIn())
+            {
+                string page = site.GetText("/TestCenter/QuickTreeTest.aspx");
+                Assert.Contains("<option value=\"" + framework + "\">" + name + "</option>", page);
+                Assert.DoesNotContain(deleted.ToString(), page);
+            }
+        }
+
+        [Fact]
+        public void TreeViewTestShowsTheUnitsAndEmployeesBelowTheGroup()
+        {
+            Guid framework = new Guid("efd9de08-df92-48c9-9ad4-adfdbf66af2b"), unit = Guid.NewGuid(), position = Guid.NewGuid();
+            string u = unit.ToString("N").Substring(0, 4);
+            Site.Sql("INSERT INTO ORG_Framework (ID, Name) VALUES (@p0, '示例架构') ON CONFLICT (ID) DO NOTHING", framework);
+            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, OrderCode, Name, CategoryID) SELECT @p0, @p1, 'KD01', 'KD01', '示例集团', 1"
+                + " WHERE NOT EXISTS (SELECT 1 FROM ORG_Unit WHERE FrameworkID = @p1 AND Code = 'KD01')", Guid.NewGuid(), framework);
+            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) SELECT @p0, @p1, ID, @p2, @p2, @p3, 2"
+                + " FROM ORG_Unit WHERE FrameworkID = @p1 AND Code = 'KD01'", unit, framework, "KD01." + u, "公司" + u);
+            Site.Sql("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (@p0, @p1, '经理')", position, unit);
+            string account = Site.CreateUser("pw");
+            Guid employee = Site.EmployeeOf(account);
+            Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 1)", employee, position);
+            using (Site site = new Site())
+            {
+                site.Login(account, "pw");
+                string page = site.GetText("/TestCenter/TreeView.aspx");
+                Assert.Contains("示例集团", page);
+                Assert.Contains("nodedata=\"orgunit2~公司" + u + "~" + unit + "~KD01." + u + "\"", page);
+                Assert.Contains("nodedata=\"Employee~" + employee + "\"", page);
+            }
+        }
     }
 }

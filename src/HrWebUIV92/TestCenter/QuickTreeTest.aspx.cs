@@ -5,7 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Kingdee.ERP.HRMS.BusinessFacade.TM;
 using Microsoft.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 

@@ -1,0 +1,11 @@
+<%@ Page Language="C#" Inherits="HrWebUIV92.TestCenter.DeleteDialogBoxTest" %>
+<%@ Register TagPrefix="uc1" TagName="DeleteDialogBox" Src="../UserControls/DeleteDialogBox.ascx" %>
+<!DOCTYPE html>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>删除确认框测试</title></head>
+<body>
+    <form id="form1" runat="server">
+        <uc1:DeleteDialogBox ID="deleteDialogBox1" runat="server" />
+    </form>
+</body>
+</html>
