@@ -122,6 +122,8 @@ CREATE TABLE ORG_Unit (
     , K3UnitCode varchar(80)
     , CreateDate timestamp
     , PositionSystemKey uuid
+    , FullName varchar(400) NOT NULL DEFAULT ''
+    , SelfCode varchar(80)
 );
 
 CREATE TABLE ORG_Position (
@@ -293,6 +295,11 @@ CREATE TABLE HRMS_FilterSchema (
     , OwnerID uuid NOT NULL
     , ReportName varchar(100) NOT NULL DEFAULT ''
     , SchemeType int NOT NULL DEFAULT 0
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Content text
+    , Conditions text
+    , ConditionsXML text
+    , ConditionsText text
 );
 
 -- 人力指标邮件方案的接收人
@@ -477,6 +484,7 @@ CREATE TABLE HM_EM_WorkInfo (
     , InDueDate date
     , InPositionDate date
     , JobLevelID uuid REFERENCES ORG_JobLevel (ID)
+    , FIsReserved smallint NOT NULL DEFAULT 0
 );
 
 -- 本公司任职历史
@@ -649,12 +657,16 @@ CREATE TABLE HR_Base_Item (
     , FNumber varchar(80) NOT NULL DEFAULT ''
     , FName varchar(200) NOT NULL DEFAULT ''
     , FParentID uuid
+    , FName_CHT varchar(200) NOT NULL DEFAULT ''
+    , FName_EN varchar(200) NOT NULL DEFAULT ''
+    , FOwnerID uuid
 );
 
 CREATE TABLE HM_EM_ContractInfo (
     ContractID uuid PRIMARY KEY
     , CategoryID uuid REFERENCES HR_Base_Item (FItemID)
     , Name varchar(200) NOT NULL DEFAULT ''
+    , Expiration int
 );
 
 -- 组织单元与岗位的历史记录
@@ -718,3 +730,176 @@ CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);
 
 -- T-SQL的LEN：不计尾部空格的长度
 CREATE OR REPLACE FUNCTION len(text) RETURNS integer AS $$ SELECT length(rtrim($1)) $$ LANGUAGE sql IMMUTABLE;
+
+-- F7选择框与收藏夹（issue 17）------------------------------------------------------------
+-- 基础资料的类别（HR_Base_Item.FClassID）
+CREATE TABLE HR_Base_ItemClass (
+    FClassID uuid PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 分类项目（F7收藏夹、群组的文件夹：FItemClassKey如employee_F7_Schema，FNumber以“.”分级）与其引用的对象（文件夹中的方案）
+CREATE TABLE HR_Item (
+    FItemID uuid PRIMARY KEY
+    , FItemClassKey varchar(100) NOT NULL
+    , FOwnerID uuid NOT NULL
+    , FNumber varchar(200) NOT NULL
+    , FName varchar(200) NOT NULL
+    , FRemark varchar(400) NOT NULL DEFAULT ''
+    , FParentID uuid REFERENCES HR_Item (FItemID)
+    , FLevel int NOT NULL DEFAULT 1
+);
+
+CREATE TABLE HR_ItemRef (
+    FItemID uuid NOT NULL REFERENCES HR_Item (FItemID)
+    , FRefID uuid NOT NULL
+);
+
+-- 基础资料代码表（F7类型为表名，如用工性质）
+CREATE TABLE HM_EM_WorkType (
+    FItemID uuid PRIMARY KEY
+    , FNumber varchar(80) NOT NULL DEFAULT ''
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FName_CHT varchar(200) NOT NULL DEFAULT ''
+    , FName_EN varchar(200) NOT NULL DEFAULT ''
+    , FLevel int NOT NULL DEFAULT 1
+    , FParentID uuid
+);
+
+-- 信息表目录的类别（人事、绩效、招聘选拔、培训发展信息表），Category对应HRMS_Tables.Category
+CREATE TABLE HRMS_TableCategories (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Category varchar(100) NOT NULL
+);
+
+-- 撤回流程的单据：辞职、辞退、调动、职等变动（ISVALIDSTATUS 0、1为未生效）
+CREATE TABLE WF_BIZ_DIMISSIONINFO (
+    EM_ID uuid NOT NULL
+    , ISVALIDSTATUS int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE WF_BIZ_FIREINFO (
+    EM_ID uuid NOT NULL
+    , ISVALIDSTATUS int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE Wf_biz_RedployInfo (
+    EM_ID uuid NOT NULL
+    , ISVALIDSTATUS int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE HR_Wf_biz_RankChangeInfo (
+    EM_ID uuid NOT NULL
+    , FISVALIDSTATUS int NOT NULL DEFAULT 0
+);
+
+-- 绩效：考核周期、考核方案、目标（执行者PerformerID为组织单元或职员，FLevel 1为上级目标，2为其分解）、目标类别、目标的关键性分组
+CREATE TABLE AP_GatherPeriods (
+    FID uuid PRIMARY KEY
+    , FCode varchar(80) NOT NULL DEFAULT ''
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FStartDate date
+    , FEndDate date
+);
+
+CREATE TABLE AP_Solution (
+    FID uuid PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FGatherPeriodID uuid NOT NULL REFERENCES AP_GatherPeriods (FID)
+);
+
+CREATE TABLE AP_ObjectiveCategory (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE AP_Objective (
+    ID uuid PRIMARY KEY
+    , PerformerID uuid NOT NULL
+    , Content varchar(1000) NOT NULL DEFAULT ''
+    , Comment varchar(1000) NOT NULL DEFAULT ''
+    , ObjectiveWeight numeric(9, 2) NOT NULL DEFAULT 0
+    , ObjectiveCategoryID uuid REFERENCES AP_ObjectiveCategory (ID)
+    , FParentID uuid
+    , FLevel int NOT NULL DEFAULT 1
+);
+
+CREATE TABLE AP_ObjectiveEssentiality (
+    ObjectiveID uuid NOT NULL REFERENCES AP_Objective (ID)
+    , EssentialityGroupId uuid NOT NULL
+);
+
+-- 我的培训计划的期间
+CREATE TABLE hm_em_manageintervalcode (
+    FID uuid PRIMARY KEY
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FName_CHT varchar(200) NOT NULL DEFAULT ''
+    , FName_EN varchar(200) NOT NULL DEFAULT ''
+    , FSequence int NOT NULL DEFAULT 0
+);
+
+-- 培训活动（属于组织单元）与其课程、外部联系人（属于用户）
+CREATE TABLE HR_TR_TrainActivity (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , UnitID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , CreateDate timestamp NOT NULL DEFAULT now()
+);
+
+CREATE TABLE HR_TR_TrainActivityClass (
+    ID uuid PRIMARY KEY
+    , ActivityID uuid NOT NULL REFERENCES HR_TR_TrainActivity (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HR_TR_OuterLinkman (
+    ID uuid PRIMARY KEY
+    , UserID uuid NOT NULL
+    , Name varchar(100) NOT NULL DEFAULT ''
+    , Company varchar(200) NOT NULL DEFAULT ''
+    , Telephone varchar(50) NOT NULL DEFAULT ''
+    , EMail varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 薪酬：项目类别（FCode以“.”分级）与薪酬项目、薪点项目与其数据
+CREATE TABLE HR_PL_PayItemCategory (
+    FID uuid PRIMARY KEY
+    , FCode varchar(80) NOT NULL DEFAULT ''
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FLevel int NOT NULL DEFAULT 1
+);
+
+CREATE TABLE HR_PL_PayItem (
+    FID uuid PRIMARY KEY
+    , FCode varchar(80) NOT NULL DEFAULT ''
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FCategoryID uuid REFERENCES HR_PL_PayItemCategory (FID)
+);
+
+CREATE TABLE HR_PL_SalaryPointItem (
+    FID uuid PRIMARY KEY
+    , FCode varchar(80) NOT NULL DEFAULT ''
+    , FName varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HR_PL_SPointItemData (
+    FID uuid PRIMARY KEY
+    , FSPItemID uuid NOT NULL REFERENCES HR_PL_SalaryPointItem (FID)
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FValue numeric(18, 2) NOT NULL DEFAULT 0
+);
+
+-- 招聘计划（Status 2已审批通过）与其招聘活动（应聘职位）
+CREATE TABLE RC_RecruitPlan (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Status int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE RC_RecruitActivity (
+    ID uuid PRIMARY KEY
+    , RecruitPlanID uuid NOT NULL REFERENCES RC_RecruitPlan (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , PositionID uuid
+);

@@ -6,8 +6,6 @@ using System.Web.UI.HtmlControls;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.HR.Base;
-using System.EnterpriseServices;
-using Kingdee.ERP.HRMS.BusinessFacade.AppServices;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.F7Search;
 using Kingdee.ERP.HRMS.Common;

@@ -1,5 +1,4 @@
 using System;
-using Kingdee.ERP.HRMS.WebControls.BillControl;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.Common;
 

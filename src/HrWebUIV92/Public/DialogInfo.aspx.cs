@@ -4,8 +4,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.HR.Base;
-using System.EnterpriseServices;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemFrameWorks;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.Common;

@@ -12,5 +12,11 @@ namespace Kingdee.HR.Base
         {
             get { return HRResource.GetCultureInfo().Name; }
         }
+
+        /// <summary>当前语言的文化（如zh-CHS）</summary>
+        public System.Globalization.CultureInfo CurrentCultureInfo
+        {
+            get { return HRResource.GetCultureInfo(); }
+        }
     }
 }

@@ -98,5 +98,15 @@ namespace Kingdee.HR.Base
                 return user == null ? string.Empty : user.ID.ToString();
             }
         }
+
+        /// <summary>当前登录用户的职员ID，没有时为Guid.Empty</summary>
+        public Guid EmployeeID
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee;
+                return employee == null ? Guid.Empty : employee.ID;
+            }
+        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the outside UI control library's data grid (Kingdee.Web.UI.WebControls.KDGrid):
 // ASP.NET's own DataGrid that asks its page for data through GetDataSource before it renders,
-// writes the data fields named by RegisteRequireGenerateAttribute as attributes of each row, and
-// can number its rows.
+// writes the data fields named by RegisteRequireGenerateAttribute (and the DataKeyField, as "key")
+// as attributes of each row, and can number its rows.
 using System;
 using System.Collections.Specialized;
 using System.Data;
@@ -84,8 +84,17 @@ namespace Kingdee.Web.UI.WebControls
             {
                 foreach (string name in requireGenerateAttributes)
                 {
+                    if (string.IsNullOrEmpty(requireGenerateAttributes[name]))
+                    {
+                        continue;
+                    }
                     object value = System.Web.UI.DataBinder.Eval(e.Item.DataItem, requireGenerateAttributes[name]);
                     e.Item.Attributes[name] = value == null ? string.Empty : value.ToString();
+                }
+                if (!string.IsNullOrEmpty(DataKeyField))
+                {
+                    object key = System.Web.UI.DataBinder.Eval(e.Item.DataItem, DataKeyField);
+                    e.Item.Attributes["key"] = key == null ? string.Empty : key.ToString();
                 }
             }
             if (DisplayIndexColumn)

@@ -43,5 +43,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                 out dt, DbUtils.MakeGuidInParam("emp", employeeId));
             return dt;
         }
+
+        /// <summary>表的名称：信息表目录（HRMS_Tables）中该数据库表的名称，不在目录中时为表名本身</summary>
+        public string GetTableName(string sysTableName)
+        {
+            object name = DbUtils.RunScalarCommand("SELECT Name FROM HRMS_Tables WHERE lower(sys_table_name) = lower(@table) LIMIT 1",
+                DbUtils.MakeVarCharInParam("table", sysTableName ?? string.Empty, 100));
+            return name == null ? sysTableName : name.ToString();
+        }
     }
 }

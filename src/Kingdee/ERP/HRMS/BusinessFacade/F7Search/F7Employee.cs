@@ -1,21 +1,14 @@
-using System.Xml;
-using Kingdee.ERP.HRMS.Common;
-
 namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 {
     /// <summary>
-    /// 职员F7的字段（格式见F7Item.GetXmlDoc）
+    /// 职员F7：职员与其主职位、所在组织单元（F7树的组织架构），数据范围按组织单元编码（格式见F7Query）
     /// </summary>
-    public class F7Employee
+    public class F7Employee : F7Query
     {
-        public XmlDocument GetXmlDoc()
+        public F7Employee()
+            : base("employee", "HM_Employees.EM_ID", "EM_ID", F7Manager.EmployeeTable, null, "ORG_Unit.Code", "HM_Employees.Code",
+                F7Manager.EmployeeFields())
         {
-            return F7Item.CreateXmlDoc("HM_Employees", new string[][]
-            {
-                new string[] { "Code", HRResource.GetResource("职员代码", "") },
-                new string[] { "Name", HRResource.GetResource("姓名", "") },
-                new string[] { "EMail", HRResource.GetResource("电子邮件", "") }
-            });
         }
     }
 }

@@ -1,20 +1,18 @@
-using System.Xml;
 using Kingdee.ERP.HRMS.Common;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 {
     /// <summary>
-    /// 组织单元F7的字段（格式见F7Item.GetXmlDoc）
+    /// 组织单元F7：F7树的组织架构中在用的组织单元，数据范围按组织单元编码（格式见F7Query）
     /// </summary>
-    public class F7OrgUnit
+    public class F7OrgUnit : F7Query
     {
-        public XmlDocument GetXmlDoc()
+        public F7OrgUnit()
+            : base("orgunit", "ORG_Unit.ID", "ID", F7Manager.UnitTable, null, "ORG_Unit.Code", "ORG_Unit.OrderCode, ORG_Unit.Code",
+                F7Field.Text("ORG_Unit", "Name", "Name", HRResource.GetResource("组织单元名称", "")),
+                F7Field.Text("ORG_Unit", "Code", "UnitCode", HRResource.GetResource("组织单元代码", "")),
+                F7Field.Text("ORG_Unit", "FullName", "FULLNAME", HRResource.GetResource("全称", "")))
         {
-            return F7Item.CreateXmlDoc("ORG_Unit", new string[][]
-            {
-                new string[] { "Code", HRResource.GetResource("组织单元代码", "") },
-                new string[] { "Name", HRResource.GetResource("组织单元名称", "") }
-            });
         }
     }
 }

@@ -38,5 +38,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 out dt, DbUtils.MakeGuidInParam("class", classId), DbUtils.MakeGuidInParam("owner", ownerId));
             return dt;
         }
+
+        /// <summary>合同类别（基础资料项目ID）的编码：一行一列FNumber，项目不存在时没有行</summary>
+        public static DataTable GetFNumberByFItemID(string itemId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT FNumber FROM HR_Base_Item WHERE CAST(FItemID AS varchar(36)) = lower(@id)",
+                out dt, DbUtils.MakeVarCharInParam("id", itemId, 50));
+            return dt;
+        }
     }
 }

@@ -403,5 +403,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
         #endregion
 
+        /// <summary>主职位所在的组织单元，没有主职位时为null</summary>
+        public OrganizationalUnit OrganizationalUnit
+        {
+            get
+            {
+                Position position = PrimaryPosition;
+                return position == null ? null : position.OrganizationalUnit;
+            }
+        }
     }
 }

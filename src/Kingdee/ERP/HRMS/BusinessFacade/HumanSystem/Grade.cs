@@ -47,5 +47,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             return list;
         }
+
+        /// <summary>职务体系的职等，按序号排列（descending为true时从大到小）</summary>
+        public static ArrayList GetListByPositionSystemKey(bool descending, Guid positionSystemKey)
+        {
+            return Load("WHERE PositionSystemKey = @key ORDER BY Index_" + (descending ? " DESC" : string.Empty), DbUtils.MakeGuidInParam("key", positionSystemKey));
+        }
     }
 }

@@ -51,5 +51,25 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             return list;
         }
+
+        /// <summary>
+        /// 职务体系的管理模式（系统参数JobSystemManageModel）：1为各公司各用自己的职务体系（PersonalModel），
+        /// 其它为全集团统一（UnifiedModel）
+        /// </summary>
+        public static JobSystemType ManageModel
+        {
+            get
+            {
+                DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GetSysParamValue("JobSystemManageModel");
+                return dt.Rows.Count > 0 && DbUtils.GetStringValue(dt.Rows[0]["FValue"]).Trim() == "1" ? JobSystemType.PersonalModel : JobSystemType.UnifiedModel;
+            }
+        }
+
+        /// <summary>编码为companyCodes（以逗号分开）之一的组织单元的职务体系，按名称排列</summary>
+        public static ArrayList GetJobSystemListByCompanyCode(string companyCodes)
+        {
+            return Load("WHERE UnitID IN (SELECT ID FROM ORG_Unit WHERE Code = ANY (string_to_array(@codes, ','))) ORDER BY JobSystemName",
+                DbUtils.MakeNVarCharInParam("codes", companyCodes, 4000));
+        }
     }
 }

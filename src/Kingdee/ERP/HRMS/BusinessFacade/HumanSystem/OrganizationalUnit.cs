@@ -186,5 +186,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 beginDate, endDate, 1, principalTypeId);
             return id;
         }
+
+        /// <summary>编码为rangeCodes（数据范围的组织单元编码，以逗号分开）之一的在用组织单元（列id、Code、Name）</summary>
+        public static DataTable GetUnitByRangeCodes(string rangeCodes)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID AS id, Code, Name FROM ORG_Unit WHERE StatusID = 1 AND Code = ANY (string_to_array(@codes, ',')) ORDER BY Code",
+                out dt, DbUtils.MakeNVarCharInParam("codes", rangeCodes, 4000));
+            return dt;
+        }
     }
 }

@@ -37,5 +37,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             root.AppendChild(part);
             return part;
         }
+
+        /// <summary>
+        /// F7收藏夹的方案内容：同CreateSchemaContent，但高级条件为XML片段（searchType、conditionField、conditionFieldValue、conditionInParam）
+        /// </summary>
+        public XmlDocument CreateSchemaContentForF7SearchFavorites(string projectXml, string fromXml, string condition, string sortXml,
+            string highLevelXml, string statMode, string reserved1, string reserved2)
+        {
+            XmlDocument doc = CreateSchemaContent(projectXml, fromXml, condition, sortXml, string.Empty, statMode, reserved1, reserved2);
+            doc.SelectSingleNode("/Schema/Advance").InnerXml = highLevelXml ?? string.Empty;
+            return doc;
+        }
     }
 }

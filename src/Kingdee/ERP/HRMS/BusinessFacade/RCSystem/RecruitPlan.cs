@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
+{
+    /// <summary>
+    /// 招聘计划（表RC_RecruitPlan；Status 2为已审批通过）
+    /// </summary>
+    public class RecruitPlan
+    {
+        /// <summary>
+        /// 审批通过的招聘计划（ID、Name），按名称排列：planIds中有计划ID时只取这些计划。
+        /// 后两个参数调用处都给空串，不作条件。
+        /// </summary>
+        public static DataTable GetPassedList(string[] planIds, string reserved1, string reserved2)
+        {
+            List<IDbDataParameter> parameters = new List<IDbDataParameter>();
+            string sql = "SELECT ID, Name FROM RC_RecruitPlan WHERE Status = 2";
+            List<string> ids = new List<string>();
+            foreach (string id in planIds ?? new string[0])
+            {
+                Guid guid;
+                if (Guid.TryParse(id, out guid))
+                {
+                    ids.Add("@id" + ids.Count);
+                    parameters.Add(DbUtils.MakeGuidInParam("id" + (ids.Count - 1), guid));
+                }
+            }
+            if (ids.Count > 0)
+            {
+                sql += " AND ID IN (" + string.Join(", ", ids.ToArray()) + ")";
+            }
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql + " ORDER BY Name", out dt, parameters.ToArray());
+            return dt;
+        }
+    }
+}
