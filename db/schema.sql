@@ -903,3 +903,7 @@ CREATE TABLE RC_RecruitActivity (
     , Name varchar(200) NOT NULL DEFAULT ''
     , PositionID uuid
 );
+
+-- T-SQL的一元+（如LIKE + 列 + '%'）：字符串不变
+CREATE OR REPLACE FUNCTION tsql_uplus(text) RETURNS text AS $$ SELECT $1 $$ LANGUAGE sql IMMUTABLE;
+CREATE OPERATOR + (RIGHTARG = text, FUNCTION = tsql_uplus);
