@@ -128,7 +128,7 @@ namespace HrWeb.Tests
                 Assert.Matches("<tr positionId=\"" + org.Position + "\" empCode=\"Z" + org.U + "\" key=\"" + org.Zhang + "\">\\s*<td>张三" + org.U + "</td>", people);
 
                 // the quick search: a part of the name
-                Assert.Equal(Sorted(org.Li), Keys(Frame(site, Content("employee", "HM_Employees.Name", "四" + org.U, "fuzzy", "simple"), org.Root)));
+                Assert.Equal(Sorted(org.Li), Keys(Frame(site, Content("employee", "HM_Employees.Name", "四" + org.U, "fuzzy", "fuzzy"), org.Root)));
             }
         }
 

@@ -42,7 +42,7 @@
                 return false;
             }
             host.f7FavouritesChanged();
-            history.back();
+            host.f7Repeat();
             return false;
         }
     </script>
@@ -55,7 +55,7 @@
         <div>放入：<span id="folder"></span></div>
         <iframe name="folders" src="F7SchemaTree.aspx?type=<%= HttpUtility.UrlEncode(Type) %>&amp;GroupType=<%= HttpUtility.UrlEncode(GroupType) %>&amp;IsShowDetail=false" style="width:100%;height:200px;border:0"></iframe>
         <input type="button" value="确定" onclick="f7Save()" />
-        <input type="button" value="取消" onclick="history.back()" />
+        <input type="button" value="取消" onclick="f7Host().f7Repeat()" />
         <script type="text/javascript">
             var f7NameRequired = <%= HttpUtility.JavaScriptStringEncode(RequiredFieldValidator1.ErrorMessage ?? "", true) %>;
             <asp:Literal ID="lbscript" runat="server" />

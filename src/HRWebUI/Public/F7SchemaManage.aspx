@@ -108,6 +108,7 @@
             <input type="button" value="新建文件夹" onclick="f7NewFolder()" />
             <input type="button" value="保存" onclick="f7SaveNode()" />
             <input type="button" value="删除" onclick="f7DeleteNode()" />
+            <input type="button" value="返回" onclick="f7Host() &amp;&amp; f7Host().f7Repeat()" />
         </div>
     </form>
 </body>

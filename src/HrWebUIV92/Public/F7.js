@@ -43,12 +43,24 @@ function f7Start() {
     f7Open("F7Tree.aspx", s.treeQuery, "f7tree");
 }
 
-// 简单查询（树节点或快捷查询）：searchType为tree或simple，compare为空（以值开头）、exact或fuzzy
-function f7Search(field, value, compare, searchType) {
+// 简单查询（树节点或快捷查询）：compare为空（以值开头，点选树节点）、exact或fuzzy；查询类型（收藏时保存）为compare，为空时为tree
+function f7Search(field, value, compare) {
     var s = window.f7Setting;
-    s.last = { searchType: searchType || "tree", field: field || "", value: value || "", sql: "", fields: "" };
+    s.last = { searchType: compare || "tree", field: field || "", value: value || "", sql: "", fields: "" };
     f7Open("F7Content.aspx", f7Query({ type: s.selectType, searchType: s.last.searchType, InParam: s.inParam, displayField: s.displayField,
         Field: field || "", FieldValue: value || "", Compare: compare || "" }), "f7content");
+}
+
+// 再查最近一次的查询
+function f7Repeat() {
+    var last = window.f7Setting.last;
+    if (!last) {
+        f7Open("F7Welcom.aspx", "", "f7content");
+    } else if (last.searchType == "adv") {
+        f7AdvSearch(last.sql, last.fields);
+    } else {
+        f7Search(last.field, last.value, last.searchType == "tree" ? "" : last.searchType);
+    }
 }
 
 // 打开高级查询
@@ -75,11 +87,13 @@ function f7AdvSearch(where, fields) {
     f7Open("F7Content.aspx", f7Query({ type: s.selectType, searchType: "adv", InParam: s.inParam, displayField: s.displayField }), "f7content");
 }
 
-// 打开收藏夹中的方案（群组在F7SearchResult.aspx中列出其项目）
+// 打开收藏夹中的方案（按保存的查询类型比较；群组在F7SearchResult.aspx中列出其项目）
 function f7OpenSchema(schemaId, searchType) {
     var s = window.f7Setting;
     var page = searchType == "group" ? "F7SearchResult.aspx" : "F7Content.aspx";
-    f7Open(page, f7Query({ type: s.selectType, InParam: s.inParam, displayField: s.displayField, DisplayType: s.displayField, schemaID: schemaId }), "f7content");
+    var compare = searchType == "exact" || searchType == "fuzzy" ? searchType : "";
+    f7Open(page, f7Query({ type: s.selectType, InParam: s.inParam, displayField: s.displayField, DisplayType: s.displayField, Compare: compare,
+        schemaID: schemaId }), "f7content");
 }
 
 // 最近一次查询（添加到收藏夹时保存它）

@@ -31,7 +31,7 @@
             target.style.background = "#cde";
             var parts = data.split("~");
             var value = parts.length > 1 ? parts[parts.length - 1] : li.getAttribute("nodeid");
-            f7Host().f7Search(parts[0].replace(/^\s+|\s+$/g, ""), value, "", "tree");
+            f7Host().f7Search(parts[0].replace(/^\s+|\s+$/g, ""), value, "");
         };
 
         // 组织树按需取数：向本页POST根节点编码（postdata=true），得到TreeViewData（TreeNode：ID、Text、NodeData、Expend）
@@ -96,7 +96,7 @@
             var field = document.getElementById("ddlField").value;
             var value = document.getElementById("txtValue").value;
             var compare = document.getElementById("chkIsSelectedShortCutMode").checked ? document.getElementById("ddlLogicalField").value : "fuzzy";
-            f7Host().f7Search(field, value, compare, "simple");
+            f7Host().f7Search(field, value, compare);
             return false;
         }
 
