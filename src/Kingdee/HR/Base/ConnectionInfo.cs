@@ -22,5 +22,11 @@ namespace Kingdee.HR.Base
                 return user == null ? string.Empty : user.ID.ToString();
             }
         }
+
+        /// <summary>当前语言的文化（如zh-CHS）</summary>
+        public System.Globalization.CultureInfo CurrentCultureInfo
+        {
+            get { return HRResource.GetCultureInfo(); }
+        }
     }
 }

@@ -437,5 +437,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             return SearchSelect.GetEmployees(strDic, "EXISTS (SELECT 1 FROM ORG_Position_Employee x WHERE x.EmID = A.EM_ID AND x.PositionID = @id)",
                 DbUtils.MakeGuidInParam("id", positionId));
         }
+
+        /// <summary>主职位所在的组织单元，没有主职位时为null</summary>
+        public OrganizationalUnit OrganizationalUnit
+        {
+            get
+            {
+                Position position = PrimaryPosition;
+                return position == null ? null : position.OrganizationalUnit;
+            }
+        }
     }
 }
