@@ -272,4 +272,75 @@ CREATE TABLE HR_RPT_WebReport (
     , Name varchar(200) NOT NULL DEFAULT ''
     , ReportType int NOT NULL DEFAULT 0
     , Contents text
+    , Category int NOT NULL DEFAULT 0
+    , OwnerID uuid
+    , IsDefault int NOT NULL DEFAULT 0
+    , IsIssued int NOT NULL DEFAULT 0
+    , IssueDirectoryID uuid
+    , LanguageType int NOT NULL DEFAULT 1
+    , CreateTime timestamp NOT NULL DEFAULT now()
 );
+
+-- 自定义报表的发布目录（报表权限树的根）：发布的报表登记为其下的报表权限（ID同报表）
+INSERT INTO HRMS_Rights (ID, TreeLevel, Name, Name_CHT, Name_EN, IsReport) VALUES
+    ('CA19C5A9-7FF8-43A4-9D4E-26B3BDDD13BC', 1, '自定义报表', '自定義報表', 'Custom reports', 1),
+    ('9550955C-6E7D-47B7-8FBF-EA62570D5A3E', 1, '自定义打印', '自定義打印', 'Custom prints', 1);
+
+-- 信息表目录（Category：Human.Employee为职员信息表）与字段目录（DataType为SQL Server类型名，InputType为录入控件类型名，Category为字段分类名）。
+-- 自定义报表的数据字典由它们生成：表的HrdbXmlChanged为1时数据字典中的该表要刷新，HrdbXmlPosition、HrdbXmlUpdateTime为其异动位置和更新时间；
+-- 字段的RefFieldID、RefShowFieldID为引用的字段和显示的字段，FbusinessTypeID为公共代码的业务类型
+CREATE TABLE HRMS_Tables (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , sys_table_name varchar(100) NOT NULL
+    , Category varchar(100) NOT NULL DEFAULT ''
+    , Name_Cht varchar(200) NOT NULL DEFAULT ''
+    , Name_En varchar(200) NOT NULL DEFAULT ''
+    , HrdbXmlChanged int NOT NULL DEFAULT 0
+    , HrdbXmlPosition varchar(200) NOT NULL DEFAULT ''
+    , HrdbXmlUpdateTime timestamp
+);
+
+CREATE TABLE HRMS_Fields (
+    ID uuid PRIMARY KEY
+    , TableID uuid NOT NULL REFERENCES HRMS_Tables (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , sys_field_name_ varchar(100) NOT NULL
+    , DataType varchar(30) NOT NULL DEFAULT 'nvarchar'
+    , RefFieldID uuid
+    , RefShowFieldID uuid
+    , InputType varchar(50) NOT NULL DEFAULT ''
+    , Category varchar(100) NOT NULL DEFAULT ''
+    , Sequence_ int NOT NULL DEFAULT 0
+    , Name_EN varchar(200) NOT NULL DEFAULT ''
+    , Name_CHT varchar(200) NOT NULL DEFAULT ''
+    , DataLength int NOT NULL DEFAULT 0
+    , FbusinessTypeID varchar(50)
+    , AllowNull smallint NOT NULL DEFAULT 1
+    , DefaultExpress varchar(200) NOT NULL DEFAULT ''
+    , Remark varchar(400) NOT NULL DEFAULT ''
+    , Status varchar(50) NOT NULL DEFAULT ''
+    , Built_in int NOT NULL DEFAULT 0
+    , Alias varchar(100) NOT NULL DEFAULT ''
+    , FWeiSu varchar(50) NOT NULL DEFAULT ''
+    , ImpPaDisPlay int NOT NULL DEFAULT 0
+    , Islocked int NOT NULL DEFAULT 0
+);
+
+-- 工资项目：FEmpField为补员增表（t_paNewdata）中的字段，FDataType为ADO类型码，Fweisu为小数位数
+CREATE TABLE t_PAItem (
+    FItemID int PRIMARY KEY
+    , FItemName varchar(100) NOT NULL DEFAULT ''
+    , FEmpField varchar(255) NOT NULL DEFAULT ''
+    , FDataType int NOT NULL DEFAULT 200
+    , FFieldSize int
+    , Fweisu int NOT NULL DEFAULT 0
+);
+
+-- 自定义报表的数据字典（各语言的hrdb XML），Culture为zh-chs、zh-cht、en
+CREATE TABLE HR_RPT_HrdbXml (
+    Culture varchar(10) PRIMARY KEY
+    , Content text NOT NULL
+);
+
+CREATE OR REPLACE FUNCTION newid() RETURNS uuid LANGUAGE sql AS 'SELECT gen_random_uuid()';

@@ -64,6 +64,15 @@ ensure_reg_values() { # key-path-below-LocalMachine name...
 # HKLM\SOFTWARE\KINGDEE\WebConfig and ...\WebConfig\KSE: K3CRMSite, K3EBOSSite, K3SRMSite.
 ensure_reg_values software/kingdee/webconfig K3CRMSite K3EBOSSite K3SRMSite
 ensure_reg_values software/kingdee/webconfig/kse K3CRMSite K3EBOSSite K3SRMSite
+# HKLM\SOFTWARE\KINGDEE\VALRINOR (and ...\KSE) Path: the installation folder, whose SiteFile/WebUI
+# is this site (run/valrinor/SiteFile/WebUI links to it); the custom-report designer writes its data
+# dictionary (hrdb*.xml) into SiteFile/WebUI/XML. Written at every start: it names this copy's site.
+mkdir -p "$RUN/valrinor/SiteFile"
+ln -sfn "$SITE" "$RUN/valrinor/SiteFile/WebUI"
+for key in software/kingdee/valrinor software/kingdee/valrinor/kse; do
+    mkdir -p "$MONO_REGISTRY_MACHINE/$key"
+    printf '<values>\n<value name="Path"\ntype="string">%s</value>\n</values>\n' "$RUN/valrinor" > "$MONO_REGISTRY_MACHINE/$key/values.xml"
+done
 
 # Whatever this script started before goes first.
 bash "$ROOT/scripts/stop.sh"

@@ -28,6 +28,8 @@ namespace HrWeb.Tests
             {
                 get { return Site.ConnectionString; }
             }
+
+            public K3Version K3Version { get { return K3Version.Professional; } }
         }
 
         public Issue10ReportSchemeTests()

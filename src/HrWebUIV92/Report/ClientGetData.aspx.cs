@@ -76,7 +76,7 @@ namespace HrWebUIV92.Report
             if (reportId!=null&&reportId!="")
             {
                 Guid reportPK = new Guid(reportId);
-                System.Data.DataTable dt = WebReport.GetReport(reportPK);
+                System.Data.DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetReport(reportPK);
                 string configXml = dt.Rows[0]["Contents"].ToString();
                 string reportType = dt.Rows[0]["ReportType"].ToString();
                 string name = dt.Rows[0]["Name"].ToString();

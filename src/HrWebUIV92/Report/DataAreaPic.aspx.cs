@@ -26,7 +26,7 @@ namespace HrWebUIV92.Report
 		override protected void Render(HtmlTextWriter output)
 		{
 			int RptID = int.Parse(Request.QueryString["RptID"]);//提前报表ID
-			DataTable dt = WebReport.GetStatAnalysisRptDetail(RptID);
+			DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetStatAnalysisRptDetail(RptID);
 			string newStr="";
 			StringBuilder sb = new StringBuilder();
 			

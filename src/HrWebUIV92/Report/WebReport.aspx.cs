@@ -10,11 +10,9 @@ using System.IO;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.DataAccess.ReportDB;
-using Kingdee.ERP.HRMS.BusinessFacade.EmployeeSystem;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common.Exceptions;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
-using Kingdee.ERP.HRMS.BusinessFacade.WorkflowSystem;
 using Microsoft.Win32;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 

@@ -201,7 +201,7 @@ namespace HrWebUIV92.Report
 			if (reportId.Value != null && reportId.Value != "")
 			{
 				Guid rptId = new Guid(reportId.Value);
-				DataTable dt = WebReport.GetReport(rptId);
+				DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetReport(rptId);
 				formatXml.Value = dt.Rows[0]["Contents"].ToString();
 				ReportType.Value = dt.Rows[0]["ReportType"].ToString();
 				reportName.Value = dt.Rows[0]["Name"].ToString();
@@ -234,7 +234,7 @@ namespace HrWebUIV92.Report
 			string format = formatXml.Value;
 			string strUserName = WebUtils.GetCurrentUserName();
 			User user = User.GetUser(strUserName);
-			WebReport.CreateReport(reportName,user.ID, format,0,GetLanguage());
+			Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.CreateReport(reportName,user.ID, format,0,GetLanguage());
 		}
 
 
@@ -245,14 +245,14 @@ namespace HrWebUIV92.Report
 			if (currReportName != "")
 			{
 				//检测报表的状态
-				int reportStatus = WebReport.GetReportIssueStatus(currReportName, 0);
+				int reportStatus = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetReportIssueStatus(currReportName, 0);
 				if (reportStatus == 1)
 				{
 					ltscript.Text = "alert('" + HRResource.GetResource("该报表已发布！ ","009020035236") + "');";
 				}
 				else
 				{
-					Guid rptId = WebReport.GetReportId(currReportName, 0);
+					Guid rptId = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetReportId(currReportName, 0);
 					//检测报表的引用对象定义是否完好
 					string failedInfo = DictReport.GetIssueFailedInfo(rptId);
 					if (failedInfo != "")
@@ -262,7 +262,7 @@ namespace HrWebUIV92.Report
 					else
 					{
 						Guid userId = new Guid("{CA19C5A9-7FF8-43A4-9D4E-26B3BDDD13BC}");
-						WebReport.IssueReport(rptId, userId);
+						Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.IssueReport(rptId, userId);
 						ltscript.Text = "alert('" + currReportName + HRResource.GetResource("发布成功！ ","009020035384") + "');";
 					}
 				}
@@ -278,13 +278,13 @@ namespace HrWebUIV92.Report
 			//覆盖报表
 			string currReportName = CurrReportName.Value;
 			//合法性校验
-			Guid ownerID = WebReport.GetReportOwnerId(currReportName,0);
+			Guid ownerID = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetReportOwnerId(currReportName,0);
 			string format = formatXml.Value;
 			string strUserName = WebUtils.GetCurrentUserName();
 			User user = User.GetUser(strUserName);
 			if (ownerID == user.ID)
 				{
-					WebReport.CoverSaveReport(currReportName, format, 0);
+					Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.CoverSaveReport(currReportName, format, 0);
 					CurrReportName.Value = currReportName;
 					ltscript.Text = "alert('"+HRResource.GetResource("报表保存成功！","009020035381")+"');parent.getCurrReportName();";
 				}

@@ -168,8 +168,8 @@ namespace HrWebUIV92.Report
                         DbUtils.MakeNVarCharInParam("@DataType", FDbType, 8),
                         DbUtils.MakeInt32InParam("@FFieldSize", Sequence_),
                         DbUtils.MakeGuidInParam("@TableID", TableIdGuid),
-                        DbUtils.MakeNVarCharInParam("@Fweisu", dt.Rows[i]["Fweisu"].ToString(), 50),
-                        DbUtils.MakeInt32InParam("@Sequence_", i + 100));
+                        DbUtils.MakeInt32InParam("@Sequence_", i + 100),
+                        DbUtils.MakeNVarCharInParam("@Fweisu", dt.Rows[i]["Fweisu"].ToString(), 50));
 
                 }
             }

@@ -6,7 +6,6 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using System.Data.SqlClient;
 using System.Runtime.Remoting.Contexts;
-using Kingdee.ERP.HRMS.WebControls;
 using System.Xml;
 using KDCommon = Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Common.Exceptions;

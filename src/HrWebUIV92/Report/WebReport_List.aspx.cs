@@ -8,21 +8,13 @@ using System.Xml.Xsl;
 
 using Kingdee.HR.Base;
 
-using Kingdee.ERP.HRMS.SystemFrameworks.Constants;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.PersonAdmin;
-using Kingdee.ERP.HRMS.BusinessFacade.Recruitment;
-using Kingdee.ERP.HRMS.BusinessFacade.Training;
 
-using Kingdee.K3.HR.KDChart.WebChart;
-using Kingdee.K3.HR.KDChart.BaseObjects;
 
-using Kingdee.ERP.HRMS.BusinessFacade.SystemConfig;
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.ERP.HRMS.Common;
 
 using KDGrid=Kingdee.Web.UI.WebControls.KDGrid;
@@ -125,7 +117,7 @@ namespace HrWebUIV92.Report
             string UserName = WebUtils.GetCurrentUserName();
             User user = User.GetUser(UserName);
 
-            DataTable dt = WebReport.GetReportList(user.ID, this.Category, this.GetLanguageType(), isDefault);
+            DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetReportList(user.ID, this.Category, this.GetLanguageType(), isDefault);
             return dt;	
 		}
 

@@ -315,11 +315,11 @@ namespace HrWebUIV92.Report
 			DataTable dtReports;
 			if(IsCCUser == "1")
 			{
-				dtReports = WebReport.GetGroupBuildInPemissionReports(user.ID,new Guid("8E786925-EC61-46ED-A4E4-532394E9C558"),GetLanguageType());
+				dtReports = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetGroupBuildInPemissionReports(user.ID,new Guid("8E786925-EC61-46ED-A4E4-532394E9C558"),GetLanguageType());
 			}
 			else
 			{
-				dtReports = WebReport.GetBuildInPemissionReports(user.Owner.ID,new Guid("8E786925-EC61-46ED-A4E4-532394E9C558"),GetLanguageType());
+				dtReports = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetBuildInPemissionReports(user.Owner.ID,new Guid("8E786925-EC61-46ED-A4E4-532394E9C558"),GetLanguageType());
 			}
 		
 			

@@ -75,7 +75,8 @@ namespace Kingdee.ERP.HRMS.Data
 
         private static NpgsqlCommand CreateCommand(NpgsqlConnection conn, string sql, IDbDataParameter[] parameters)
         {
-            NpgsqlCommand cmd = new NpgsqlCommand(NamePlaceholders(TranslateSql(sql)), conn);
+            int placeholders;
+            NpgsqlCommand cmd = new NpgsqlCommand(NamePlaceholders(TranslateSql(sql), out placeholders), conn);
             if (parameters != null)
             {
                 int position = 0;
@@ -86,9 +87,9 @@ namespace Kingdee.ERP.HRMS.Data
                     {
                         np = new NpgsqlParameter(p.ParameterName, p.Value ?? DBNull.Value);
                     }
-                    if (string.IsNullOrEmpty(np.ParameterName))
+                    if (string.IsNullOrEmpty(np.ParameterName) || placeholders > 0)
                     {
-                        // 位置参数（SQL中的?）按顺序对应@p0、@p1…
+                        // 位置参数（SQL中的?）按顺序对应@p0、@p1…（SQL中有?时不论参数的名称）
                         np.ParameterName = "p" + position++;
                     }
                     if (np.Value == null)
@@ -134,15 +135,15 @@ namespace Kingdee.ERP.HRMS.Data
         }
 
         /// <summary>把字符串以外的位置参数?依次改为@p0、@p1…</summary>
-        private static string NamePlaceholders(string sql)
+        private static string NamePlaceholders(string sql, out int position)
         {
+            position = 0;
             if (sql.IndexOf('?') < 0)
             {
                 return sql;
             }
             StringBuilder sb = new StringBuilder(sql.Length + 8);
             bool inString = false;
-            int position = 0;
             foreach (char c in sql)
             {
                 if (c == '\'')
@@ -218,5 +219,15 @@ namespace Kingdee.ERP.HRMS.Data
             return value is bool ? (bool)value : Convert.ToInt32(value) != 0;
         }
         #endregion
+
+        public static IDbDataParameter MakeDateTimeInParam(string name, DateTime value)
+        {
+            return MakeParam(name, NpgsqlDbType.Timestamp, value);
+        }
+
+        public static IDbDataParameter MakeInt32InParam(string name, int value)
+        {
+            return MakeIntInParam(name, value);
+        }
     }
 }

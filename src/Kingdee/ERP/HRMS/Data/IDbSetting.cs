@@ -6,5 +6,7 @@ namespace Kingdee.ERP.HRMS.Data
     public interface IDbSetting
     {
         string ConnectionString { get; }
+
+        K3Version K3Version { get; }
     }
 }

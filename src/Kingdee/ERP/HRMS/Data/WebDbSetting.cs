@@ -31,5 +31,11 @@ namespace Kingdee.ERP.HRMS.Data
                 return SystemConnectionString;
             }
         }
+
+        /// <summary>K3版本：应用程序启动时定下的版本</summary>
+        public K3Version K3Version
+        {
+            get { return Common.HRMSRuntime.K3Version; }
+        }
     }
 }

@@ -91,5 +91,32 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 return user == null ? Guid.Empty : user.ID;
             }
         }
+
+        /// <summary>主职位所在的组织单元，没有主职位时为null</summary>
+        public OrganizationalUnit OrganizationalUnit
+        {
+            get
+            {
+                object unitId = DbUtils.RunScalarCommand("SELECT p.UnitID FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID"
+                    + " WHERE pe.EmID = @id AND pe.IsPrimary = 1 AND p.IsDelete = 0 ORDER BY p.Code, p.Name LIMIT 1", DbUtils.MakeGuidInParam("id", ID));
+                return unitId == null || unitId == DBNull.Value ? null : OrganizationalUnit.GetOrganizationalUnit(DbUtils.GetGuidValue(unitId));
+            }
+        }
+
+        /// <summary>主职位所在的部门（主职位在公司下时为null）</summary>
+        public Department Department
+        {
+            get { return OrganizationalUnit as Department; }
+        }
+
+        /// <summary>主职位所属的公司，没有主职位时为null</summary>
+        public Company Company
+        {
+            get
+            {
+                OrganizationalUnit unit = OrganizationalUnit;
+                return unit is Department ? ((Department)unit).Company : unit as Company;
+            }
+        }
     }
 }

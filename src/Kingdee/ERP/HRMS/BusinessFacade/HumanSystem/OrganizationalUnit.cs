@@ -101,5 +101,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 return companies;
             }
         }
+
+        /// <summary>下级（各层）在用的组织单元，按编码排</summary>
+        public OrganizationalUnitCollection SubUnits
+        {
+            get
+            {
+                OrganizationalUnitCollection units = new OrganizationalUnitCollection();
+                foreach (DataRow row in SubUnitsDT.Rows)
+                {
+                    units.Add(GetOrganizationalUnit(DbUtils.GetGuidValue(row["ID"])));
+                }
+                return units;
+            }
+        }
     }
 }

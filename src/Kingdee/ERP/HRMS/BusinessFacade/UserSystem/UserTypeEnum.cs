@@ -18,6 +18,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>系统管理员（同Admin）</summary>
         Administrator = Admin,
         /// <summary>经理人用户（同Normal）</summary>
-        Manager = Normal
+        Manager = Normal,
+        /// <summary>集团（控制中心）用户（同CCUser）</summary>
+        Group = CCUser,
+        /// <summary>委外（控制中心）权限对象（同CCUser）</summary>
+        ConsignCompany = CCUser
     }
 }
