@@ -580,5 +580,10 @@ namespace Kingdee.ERP.HRMS.Data
             return sb.Append(")").ToString();
         }
         #endregion
+
+        public static IDbDataParameter MakeInt32InParam(string name, int value)
+        {
+            return MakeIntInParam(name, value);
+        }
     }
 }

@@ -225,5 +225,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 out dt, DbUtils.MakeNVarCharInParam("codes", rangeCodes, 4000));
             return dt;
         }
+
+        /// <summary>下级（各层）在用的组织单元，次序同SubUnitsDT</summary>
+        public OrganizationalUnitCollection SubUnits
+        {
+            get
+            {
+                OrganizationalUnitCollection units = new OrganizationalUnitCollection();
+                foreach (DataRow row in SubUnitsDT.Rows)
+                {
+                    units.Add(GetOrganizationalUnit(DbUtils.GetGuidValue(row["ID"])));
+                }
+                return units;
+            }
+        }
     }
 }
