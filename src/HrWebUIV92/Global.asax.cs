@@ -38,6 +38,8 @@ namespace HrWebUIV92
             try
             {
                 SimpleSchedulerService.Instance.Init();
+                Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.PreviseRule.ScheduleAll();
+                Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.HRIndexMailSetting.ScheduleAll();
             }
             catch { }
         }

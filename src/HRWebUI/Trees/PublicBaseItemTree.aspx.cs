@@ -7,13 +7,11 @@ namespace HRWebUI.Trees
     using Kingdee.ERP.HRMS.Common;
     using Kingdee.ERP.HRMS.WebUI;
     using Kingdee.HR.Base;
-    using Kingdee.HR.Common;
     using Kingdee.Web.UI.WebControls;
     using System;
     using System.Data;
     using System.Web;
     using System.Web.UI.WebControls;
-    using TaxBroker;
 
     /// <summary>
     /// Tree of built-in alert projects and custom alert rule groups, with each node linking to its

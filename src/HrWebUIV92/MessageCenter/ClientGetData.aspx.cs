@@ -9,7 +9,6 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Common.Schedule;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.PIM;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 namespace HrWebUIV92.MessageCenter
 {

@@ -7,8 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.OrgSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SYSServerConfig;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.Web.UI.WebControls;

@@ -4,9 +4,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.HR.Base;
-using Kingdee.HR.Framework;
 
 namespace HrWebUIV92.MessageCenter
 {

@@ -9,7 +9,6 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Contexts;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.MessageCenter

@@ -9,8 +9,6 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks;
-using Kingdee.ERP.HRMS.BusinessFacade.CardSystem;
-using Kingdee.ERP.HRMS.Security;
 using Kingdee.HR.Base;
 namespace HrWebUIV92.MessageCenter
 {

@@ -8,7 +8,6 @@ using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.BusinessFacade.MSSSystem;
  
 namespace HrWebUIV92.Public
 {

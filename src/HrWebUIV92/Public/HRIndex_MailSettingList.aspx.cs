@@ -12,10 +12,9 @@ using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.CommonUtil.MailSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.OrganizationSystem;
 using Kingdee.ERP.HRMS.Common.Schedule;
-using Kingdee.ERP.HRMS.Common.HRCommand;
+using Kingdee.HR.Base;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.Public
 {

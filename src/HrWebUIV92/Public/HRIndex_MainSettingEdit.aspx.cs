@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.Web.UI.WebControls;
-using Kingdee.ERP.Web.UI.HTMLControls;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.HR.Base;
 using System.Xml;

@@ -73,5 +73,23 @@ namespace Kingdee.HR.Base
         {
             get { return "images"; }
         }
+
+        /// <summary>页面的编号资源</summary>
+        public PageResources Resources
+        {
+            get { return new PageResources(HRResource.GetCultureInfo()); }
+        }
+
+        /// <summary>准备页面的资源（弹出的对话框页面用）：按会话的当前语言设置线程的界面文化</summary>
+        public void PrepareResources(Type pageType, bool isDialog)
+        {
+            PrepareResources(pageType);
+        }
+
+        /// <summary>当前用户（登录时存入会话的用户），未登录时为null</summary>
+        public new Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User User
+        {
+            get { return Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser; }
+        }
     }
 }

@@ -382,5 +382,21 @@ namespace Kingdee.ERP.HRMS.Data
                 }
             }
         }
+
+        public static IDbDataParameter MakeDateTimeInParam(string name, DateTime value)
+        {
+            return MakeParam(name, NpgsqlDbType.Timestamp, value);
+        }
+
+        public static IDbDataParameter MakeDecimalInParam(string name, decimal value)
+        {
+            return MakeParam(name, NpgsqlDbType.Numeric, value);
+        }
+
+        /// <summary>四舍五入到decimals位小数（.5进位）</summary>
+        public static decimal KDRound(decimal value, int decimals)
+        {
+            return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
+        }
     }
 }

@@ -30,5 +30,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             accessory.CreateDate = (DateTime)dt.Rows[0]["CreateDate"];
             return accessory;
         }
+
+        /// <summary>附件的名称（文件名）</summary>
+        public string Name
+        {
+            get { return Filename; }
+        }
     }
 }

@@ -57,5 +57,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             unit.CategoryID = category;
             return unit;
         }
+
+        /// <summary>编码在rangesCodes（以逗号分隔的编码）中的组织单元：ID、Code、Name，按编码排列</summary>
+        public static DataTable GetUnitByRangeCodes(string rangesCodes)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Code, Name FROM ORG_Unit WHERE Code = ANY (string_to_array(@codes, ',')) ORDER BY Code",
+                out dt, DbUtils.MakeNVarCharInParam("codes", rangesCodes ?? string.Empty, 0));
+            return dt;
+        }
     }
 }

@@ -157,5 +157,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             User user = GetUser(portalUserName);
             return user == null ? string.Empty : user.Account;
         }
+
+        /// <summary>对应职员的姓名，没有职员时为用户名</summary>
+        public string EmployeeName
+        {
+            get
+            {
+                Employee owner = Owner;
+                return owner == null ? Name : owner.Name;
+            }
+        }
     }
 }

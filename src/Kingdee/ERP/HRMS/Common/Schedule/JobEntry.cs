@@ -22,5 +22,14 @@ namespace Kingdee.ERP.HRMS.Common.Schedule
         public Type JobType { get; private set; }
 
         public string TaskName { get; private set; }
+
+        /// <summary>任务开始生效的时间（如预警规则的开始日期）；缺省为执行时间。此时间之前的任务不能提前执行（测试）</summary>
+        public DateTime StartAtTime
+        {
+            get { return startAtTime ?? RunTime; }
+            set { startAtTime = value; }
+        }
+
+        private DateTime? startAtTime;
     }
 }
