@@ -67,6 +67,7 @@ CREATE TABLE HM_Employees (
     , BloodType varchar(20) NOT NULL DEFAULT ''
     , NowWorkSpeciality varchar(200) NOT NULL DEFAULT ''
     , DisplayHelpWizard smallint NOT NULL DEFAULT 1
+    , EnglishName varchar(100) NOT NULL DEFAULT ''
 );
 
 -- 用户：Password为SHA-256(用户ID + ':' + 密码)的十六进制
@@ -299,6 +300,9 @@ CREATE TABLE HM_EM_ContractAccessory (
 -- 人力指标邮件方案的接收人
 CREATE TABLE HR_IndexMailRecipient (
     SchemeID uuid NOT NULL
+    , ID uuid
+    , RecipientID uuid REFERENCES HM_Employees (EM_ID)
+    , Title varchar(100) NOT NULL DEFAULT ''
 );
 
 -- 工资类别所用的过滤方案
@@ -680,6 +684,8 @@ CREATE TABLE HR_Base_Item (
     , FName_CHT varchar(200) NOT NULL DEFAULT ''
     , FName_EN varchar(200) NOT NULL DEFAULT ''
     , FOwnerID uuid
+    , FLevel int NOT NULL DEFAULT 1
+    , FRemark varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_ContractInfo (
@@ -1316,3 +1322,144 @@ CREATE TABLE HR_RPT_HrdbXml (
 );
 
 CREATE OR REPLACE FUNCTION newid() RETURNS uuid LANGUAGE sql AS 'SELECT gen_random_uuid()';
+
+-- 预警规则与人力指标邮件（issue 7）------------------------------------------------------
+-- 职员的证件（证件类别见HM_EM_CertificateClass）
+CREATE TABLE HM_EM_Certificates (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , CertificateClassID uuid REFERENCES HM_EM_CertificateClass (ID)
+    , EndDate date
+);
+
+-- 职员与其主要职位、组织单元（预警规则的查询、显示字段与条件用）
+CREATE VIEW v_report_relation AS
+SELECT e.EM_ID, e.Code AS empcode, e.Name AS employeename, e.EnglishName AS englishname, coalesce(u.Name, '') AS unitname,
+    coalesce(p.Name, '') AS positionname, coalesce(u.FullName, '') AS unitfullname, coalesce(u.Code, '') AS unitcode,
+    u.ID AS UnitID, p.ID AS PositionID
+FROM HM_Employees e
+LEFT JOIN ORG_Position_Employee pe ON pe.EmID = e.EM_ID AND pe.IsPrimary = 1
+LEFT JOIN ORG_Position p ON p.ID = pe.PositionID
+LEFT JOIN ORG_Unit u ON u.ID = p.UnitID;
+
+-- 预警项目（IsSystem 1为内置预警）；内置预警的规则由程序按项目查找到期的职员
+CREATE TABLE HR_MS_PreviseProject (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , IsSystem smallint NOT NULL DEFAULT 1
+    , SortIndex int NOT NULL DEFAULT 0
+);
+
+INSERT INTO HR_MS_PreviseProject (ID, Name, IsSystem, SortIndex) VALUES
+    ('0F026F0D-704C-434E-B76C-1083362EA8F9', '生日祝福', 1, 1),
+    ('6B2E0C9A-3D57-4F1B-8A64-2C9E71D0B5F3', '合同到期预警', 1, 2),
+    ('C5E30888-D1F0-4372-9688-7435598B7B11', '证件到期预警', 1, 3),
+    ('49147766-3FAA-4574-BFD7-43379E692E98', '离退休预警', 1, 4),
+    ('A8D4F2C6-915E-4B7A-B3C0-6E2F58D1A947', '试用期满预警', 1, 5),
+    ('D2F74236-22CD-4BEE-9F57-EB8EB7C1BC5C', '自定义预警', 0, 6);
+
+-- 预警规则（单位：0日 1周 2月 3季度 4年）；JobID为计划服务中执行规则的任务
+CREATE TABLE HR_MS_PreviseRule (
+    ID uuid PRIMARY KEY
+    , ProjectID uuid NOT NULL REFERENCES HR_MS_PreviseProject (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Comment varchar(1000) NOT NULL DEFAULT ''
+    , IsSendParty smallint NOT NULL DEFAULT 0
+    , AheadOfNum numeric(18, 2) NOT NULL DEFAULT 0
+    , AheadPreviseUnit int NOT NULL DEFAULT 0
+    , StatisticFrequency int NOT NULL DEFAULT 1
+    , FreqPreviseUnit int NOT NULL DEFAULT 0
+    , RangeNum numeric(18, 2) NOT NULL DEFAULT 0
+    , RangePreviseUnit int NOT NULL DEFAULT 0
+    , StartDateTime timestamp NOT NULL
+    , AttachmentID uuid
+    , PartySbject varchar(400) NOT NULL DEFAULT ''
+    , PartyBody text
+    , SchemaID uuid
+    , SenderID uuid
+    , IsWorkFlow smallint NOT NULL DEFAULT 1
+    , RetirePreviseAge int NOT NULL DEFAULT 0
+    , AgeRelation int NOT NULL DEFAULT 0
+    , IsShowEngOrNickName smallint NOT NULL DEFAULT 0
+    , JobID uuid
+    , LastRunTime timestamp
+);
+
+-- 规则的职员范围（组织单元）、接收人（职员）、证件类别、机构范围（组织单元编码）
+CREATE TABLE HR_MS_PreviseRuleUnit (
+    RuleID uuid NOT NULL REFERENCES HR_MS_PreviseRule (ID) ON DELETE CASCADE
+    , UnitID uuid NOT NULL
+    , PRIMARY KEY (RuleID, UnitID)
+);
+
+CREATE TABLE HR_MS_PreviseRuleRecipient (
+    RuleID uuid NOT NULL REFERENCES HR_MS_PreviseRule (ID) ON DELETE CASCADE
+    , EmployeeID uuid NOT NULL
+    , PRIMARY KEY (RuleID, EmployeeID)
+);
+
+CREATE TABLE HR_MS_PreviseRuleCertificate (
+    RuleID uuid NOT NULL REFERENCES HR_MS_PreviseRule (ID) ON DELETE CASCADE
+    , CertificateClassID uuid NOT NULL
+    , PRIMARY KEY (RuleID, CertificateClassID)
+);
+
+CREATE TABLE HR_MS_PreviseRuleOwnerUnit (
+    RuleID uuid NOT NULL REFERENCES HR_MS_PreviseRule (ID) ON DELETE CASCADE
+    , UnitCode varchar(80) NOT NULL
+    , PRIMARY KEY (RuleID, UnitCode)
+);
+
+-- 自定义预警规则（DataType 0数值 1日期；RelationType 0无关联 1职员ID 2职位ID 3组织单元ID；ItemNumber为自定义预警类别的代码）
+CREATE TABLE HR_MS_PreviseRuleCustom (
+    ID uuid PRIMARY KEY
+    , RuleID uuid NOT NULL UNIQUE REFERENCES HR_MS_PreviseRule (ID) ON DELETE CASCADE
+    , ItemNumber varchar(80) NOT NULL DEFAULT ''
+    , DataType int NOT NULL DEFAULT 1
+    , RelationType int NOT NULL DEFAULT 0
+    , TableID uuid
+    , FieldID uuid
+    , RelationFieldID uuid
+    , linkType varchar(10) NOT NULL DEFAULT ''
+    , FieldValue varchar(100) NOT NULL DEFAULT ''
+    , ProjectXml text
+    , Mode varchar(20) NOT NULL DEFAULT ''
+);
+
+-- 自定义预警规则的收件对象、自定义预警类别的拥有者（OwnerType：employee、position、job、orgunit）
+CREATE TABLE HR_MS_PresiveCustomOwner (
+    ID uuid PRIMARY KEY
+    , CustomRuleID uuid NOT NULL
+    , OwnerID uuid NOT NULL
+    , OwnerType varchar(20) NOT NULL DEFAULT 'employee'
+);
+
+CREATE TABLE HR_MS_PresiveCustomTypeOwner (
+    ID uuid PRIMARY KEY
+    , ItemID uuid NOT NULL REFERENCES HR_Base_Item (FItemID)
+    , OwnerID uuid NOT NULL
+    , OwnerType varchar(20) NOT NULL DEFAULT 'employee'
+);
+
+-- 人力指标邮件方案（SendType 0立即 1每月 2每周 3按具体日期；Status 1已启动），接收人（职员，Title为称呼），发送日期
+CREATE TABLE HR_IndexMailSetting (
+    ID uuid PRIMARY KEY
+    , SchemeName varchar(200) NOT NULL DEFAULT ''
+    , MailTitle varchar(200) NOT NULL DEFAULT ''
+    , Sender varchar(100) NOT NULL DEFAULT ''
+    , SenderType int NOT NULL DEFAULT 0
+    , SenderContact varchar(200) NOT NULL DEFAULT ''
+    , SendTime int NOT NULL DEFAULT 0
+    , SendType int NOT NULL DEFAULT 0
+    , MailRemark text
+    , CreateDate timestamp NOT NULL
+    , Status int NOT NULL DEFAULT 0
+    , ServiceJobID uuid
+    , LastSendDate date
+);
+
+CREATE TABLE HR_IndexMailSendDate (
+    ID uuid PRIMARY KEY
+    , SchemeID uuid NOT NULL REFERENCES HR_IndexMailSetting (ID)
+    , SendDate date NOT NULL
+);

@@ -17,5 +17,10 @@ namespace Kingdee.ERP.HRMS.Common
                 scope.Complete();
             }
         }
+
+        /// <summary>Run结束时事务已经结束，没有要释放的</summary>
+        public void Dispose()
+        {
+        }
     }
 }

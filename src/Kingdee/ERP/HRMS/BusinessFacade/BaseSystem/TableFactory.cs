@@ -7,6 +7,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
     /// <summary>
     /// 职员信息表的访问权限：用户所在角色组对信息表的权限（HRMS_RightGroupTables，RightType 0无 1查看 2修改，多个组取最大）。
     /// 职员信息表为表目录中类别Human.Employee的表；其它表ID（培训历史、任职历史等不在表目录中的）为替代表。
+    /// 信息表目录（HRMS_Tables、HRMS_Fields）的查询。
     /// </summary>
     public class TableFactory
     {
@@ -50,6 +51,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             object name = DbUtils.RunScalarCommand("SELECT Name FROM HRMS_Tables WHERE lower(sys_table_name) = lower(@table) LIMIT 1",
                 DbUtils.MakeVarCharInParam("table", sysTableName ?? string.Empty, 100));
             return name == null ? sysTableName : name.ToString();
+        }
+
+        /// <summary>信息表的字段（按顺序）：id、Name、SysName、dataType（SQL Server类型名）、RefFieldID（引用的字段，没有时为空）</summary>
+        public DataTable GetTableFields(Guid tableId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID AS id, Name, sys_field_name_ AS SysName, DataType AS dataType, RefFieldID FROM HRMS_Fields"
+                + " WHERE TableID = @id ORDER BY Sequence_, Name", out dt, DbUtils.MakeGuidInParam("id", tableId));
+            return dt;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using Kingdee.ERP.HRMS.Common;
@@ -81,6 +82,30 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
                 + " JOIN HR_ST_Target t ON t.ID = et.TargetID WHERE et.EM_ID = @emp ORDER BY et.Serial, t.Code", out dt,
                 DbUtils.MakeGuidInParam("emp", employeeId));
             return dt;
+        }
+
+        /// <summary>
+        /// 可收人力指标邮件的职员（授予了统计指标的职员）：employeeid、employeename、unitname（主要职位的组织单元）、
+        /// positionname（主要职位）、sex（性别代码），按姓名排列
+        /// </summary>
+        public static DataTable GetAllMailedUser()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT e.EM_ID AS employeeid, e.Name AS employeename, coalesce(u.Name, '') AS unitname, coalesce(p.Name, '') AS positionname,"
+                + " e.Sex AS sex FROM HM_Employees e LEFT JOIN ORG_Position_Employee pe ON pe.EmID = e.EM_ID AND pe.IsPrimary = 1"
+                + " LEFT JOIN ORG_Position p ON p.ID = pe.PositionID LEFT JOIN ORG_Unit u ON u.ID = p.UnitID"
+                + " WHERE EXISTS (SELECT 1 FROM HR_ST_EmpTarget et WHERE et.EM_ID = e.EM_ID) ORDER BY e.Name, e.Code", out dt);
+            return dt;
+        }
+
+        /// <summary>授予职员的统计指标（每项有ID、Code、Name、StaticStartTime、StaticEndTime），按顺序号</summary>
+        public static ArrayList GetUserAllGrantedSchema(Guid employeeId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT t.ID, t.Code, t.Name, t.StaticStartTime, t.StaticEndTime FROM HR_ST_EmpTarget et"
+                + " JOIN HR_ST_Target t ON t.ID = et.TargetID WHERE et.EM_ID = @emp ORDER BY et.Serial, t.Code", out dt,
+                DbUtils.MakeGuidInParam("emp", employeeId));
+            return new ArrayList(dt.DefaultView);
         }
     }
 }

@@ -3,7 +3,9 @@
 // cell and header style) declared in markup, and rows given as XML
 // (<DATA><ROWGROUP><ROW><CELL text=".." value=".." tag=".."/>...</ROW></ROWGROUP></DATA>),
 // rendered as an HTML table whose cells carry their value and tag as attributes; the cells of an
-// editable column are text boxes holding the cell's value.
+// editable column are text boxes holding the cell's value. The rows also travel in a hidden field
+// named as the grid, which the page's script rewrites as the rows are edited; on post-back DataXml
+// is what that field holds.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -15,7 +17,7 @@ namespace Kingdee.ERP.Web.UI.WebControls
 {
     [ParseChildren(true)]
     [PersistChildren(false)]
-    public class KDXGrid : WebControl
+    public class KDXGrid : WebControl, IPostBackDataHandler
     {
         private readonly List<KDXGridHeader> headers = new List<KDXGridHeader>();
 
@@ -96,6 +98,31 @@ namespace Kingdee.ERP.Web.UI.WebControls
                 }
                 writer.RenderEndTag();
             }
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            base.Render(writer);
+            writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
+            writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
+            writer.AddAttribute(HtmlTextWriterAttribute.Value, DataXml);
+            writer.RenderBeginTag(HtmlTextWriterTag.Input);
+            writer.RenderEndTag();
+        }
+
+        public bool LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
+        {
+            string posted = postCollection[postDataKey];
+            if (posted == null || posted == DataXml)
+            {
+                return false;
+            }
+            DataXml = posted;
+            return true;
+        }
+
+        public void RaisePostDataChangedEvent()
+        {
         }
     }
 }
