@@ -12,7 +12,7 @@ namespace HrWeb.Tests
     [Collection("Issue7")]
     public class Issue7CustomPreviseTests
     {
-        private const string TypeClass = "5C1D8E2A-7B3F-4E6A-9D21-3F4A8B6C0E17";
+        private const string TypeClass = "C4C847A4-E239-40DD-AA8E-0424BFE64CE8";
 
         /// <summary>Registers HM_EM_WorkInfo as an information table (employee, probation months, entry date); returns its ID.</summary>
         private static Guid WorkInfoTable(out Guid employeeField, out Guid monthsField, out Guid dateField)

@@ -118,6 +118,7 @@ namespace HrWeb.Tests
         {
             string account;
             Guid employee = Recipient(out account);
+            SetSmtp(null);
             string name = "立即" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (Site site = new Site())
             {

@@ -29,7 +29,7 @@ namespace HrWeb.Tests
         private const string Retire = "49147766-3FAA-4574-BFD7-43379E692E98";
         private const string Probation = "A8D4F2C6-915E-4B7A-B3C0-6E2F58D1A947";
         private const string Certificate = "C5E30888-D1F0-4372-9688-7435598B7B11";
-        private const string TypeClass = "5C1D8E2A-7B3F-4E6A-9D21-3F4A8B6C0E17";
+        private const string TypeClass = "C4C847A4-E239-40DD-AA8E-0424BFE64CE8";
 
         private class TestDb : IDbSetting
         {

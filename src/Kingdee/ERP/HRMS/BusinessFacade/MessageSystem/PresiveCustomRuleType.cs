@@ -13,7 +13,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
     public class PresiveCustomRuleType
     {
         /// <summary>自定义预警类别的基础资料类别</summary>
-        public static readonly Guid CustomTypeClassID = new Guid("5C1D8E2A-7B3F-4E6A-9D21-3F4A8B6C0E17");
+        public static readonly Guid CustomTypeClassID = new Guid("C4C847A4-E239-40DD-AA8E-0424BFE64CE8");
 
         /// <summary>
         /// 新建类别（代码中最后一个“.”之前为上级类别的代码），建立者（职员）为其拥有者：成功时返回新类别的ID，
