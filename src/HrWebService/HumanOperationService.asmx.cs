@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Diagnostics;
 using System.Web;
 using System.Web.Services;
 using System.Web.Services.Protocols;
@@ -8,7 +7,6 @@ using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Human;
-using Kingdee.Erp.Base.Workflow;
 using Kingdee.K3.HR.Common.Log;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.BOS.SystemFramework;
@@ -112,7 +110,7 @@ namespace HrWebService
 
 
             CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userAccount);
-            if (CurrentUser.IsStop == 1)
+            if (CurrentUser.IsStop)
             {
                 throw new System.Web.Services.Protocols.SoapException("当前用户已经被停用，不能再执行业务操作!", SoapException.ServerFaultCode);
             }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using Kingdee.ERP.HRMS.BusinessFacade.EvateSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Framework = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
@@ -91,7 +92,7 @@ namespace HrWebUIV92
 				// message body, and url is the relative path for the task. Example with code
 				// "0101": url becomes
 				// "OrganizationalManage/PositionPlanManage.aspx?UnitCode=0101&ProcessInstanceId=<guid>&InitiatorId=<guid>".
-				string content = HRMSRuntime.DbSetting.MachineName;
+				string content = System.Environment.MachineName;
 				content += "/OrganizationalManage/PositionPlanManage.aspx?UnitCode=" + code;
 				content += "&ProcessInstanceId=" + processInstance.Id.ToString();
 				content += "&InitiatorId=" + WebUtils.CurrentUser.ID;

@@ -3,16 +3,12 @@ using System.Collections;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Kingdee.XGReport;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Utility;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Human;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.HR.Base;
-using Kingdee.HR.Web.UI.WebControls;
 namespace HrWebUIV92.MessageCenter
 {
 	/// <summary>

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.WorkflowBusiness;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;

@@ -10,7 +10,6 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.ForWorkflow.FormData;
 
 #region 招聘流程-已毕业审批列表
 namespace HrWebUIV92.WorkflowExcute

@@ -1,13 +1,11 @@
 namespace HrWebUIV92.WorkflowExcute
 {
-    using Kingdee.ERP.HRMS.Authorization.BusinessFacade;
     using Kingdee.ERP.HRMS.Base.Workflow;
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
     using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
     using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
     using Kingdee.ERP.HRMS.Common;
     using Kingdee.ERP.HRMS.Data;
-    using Kingdee.ERP.HRMS.WebControls;
     using Kingdee.HR.Base;
     using Kingdee.Web.UI.WebControls;
     using System;
@@ -15,7 +13,6 @@ namespace HrWebUIV92.WorkflowExcute
     using System.Data;
     using System.Text;
     using System.Web.UI.WebControls;
-    using TaxBroker;
 
     /// <summary>
     /// Approval list for staffing plans. Instances come from HRPlan, filtered by the value in

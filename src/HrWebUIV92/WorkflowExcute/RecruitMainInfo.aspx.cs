@@ -9,7 +9,6 @@ using Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;
 using System.Data.SqlClient;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemSetup;
 
 namespace HrWebUIV92.WorkflowExcute
 {

@@ -9,16 +9,12 @@ using Kingdee.ERP.HRMS.Common;
 using WorkflowFD = Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.Soterm;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.BusinessFacade.Workflow;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.Web.Utils;
 using System.Web.Security;
-using Kindee.ERP.HRMS.Common;
 
 namespace HrWebUIV92.WorkflowExcute
 {

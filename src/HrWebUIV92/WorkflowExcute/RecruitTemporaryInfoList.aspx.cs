@@ -5,17 +5,12 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Kingdee.ERP.HRMS.Web.ClientProxy;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.HRUtil;
-using Kingdee.ERP.HRMS.BusinessFacade.ArchiveSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Data.PM;
 using Kingdee.Web.UI.WebControls;
 using System.Collections;
 

@@ -4,11 +4,9 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using WorkflowBF;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.Common.VALRINOR;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.Web.UI.WebControls;

@@ -8,19 +8,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.IO;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemManage;
-using Kingdee.ERP.HRMS.BusinessFacade.CommonFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SalarySystem;
-using Kingdee.ERP.HRMS.BusinessFacade.TrainSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.ScheduleSystem;
 using Kingdee.ERP.HRMS.Base.Workflow;
-using Kingdee.Erp.Base.Workflow;
 using Kingdee.ERP.HRMS.Human;
-using Zalvolia.ERP.HRMS.Messages;
 using Kingdee.ERP.HRMS.WebUI;
 
 namespace HrWebUIV92.WorkflowExcute

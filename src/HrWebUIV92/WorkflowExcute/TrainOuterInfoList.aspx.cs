@@ -6,7 +6,6 @@ using System.Text;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.OrgSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
 
 namespace HrWebUIV92.WorkflowExcute

@@ -1,14 +1,11 @@
 namespace HrWebUIV92.WorkflowExcute
 {
-    using Kingdee.ERP.HRMS.Authorization.BusinessFacade;
     using Kingdee.ERP.HRMS.Base.Workflow;
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
     using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
     using Kingdee.ERP.HRMS.Common;
-    using Kingdee.ERP.HRMS.WebControls;
     using Kingdee.ERP.HRMS.WebUI;
     using Kingdee.HR.Base;
-    using Kingdee.HR.Common;
     using Kingdee.Web.UI.WebControls;
     using System;
     using System.Data;
@@ -16,7 +13,6 @@ namespace HrWebUIV92.WorkflowExcute
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
-    using TaxBroker;
 
     /// <summary>
     /// Approval list for returning seconded staff. The base class gets the workflow service ID and

@@ -9,7 +9,6 @@ namespace HrWebUIV92.WorkflowExcute
     using Kingdee.ERP.HRMS.WebUI;
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
     using Kingdee.ERP.HRMS.Common;
-    using Kingdee.ERP.HRMS.BusinessFacade.RecruitManageSystem;
     using Kingdee.Web.UI.WebControls;
 
     /// <summary>

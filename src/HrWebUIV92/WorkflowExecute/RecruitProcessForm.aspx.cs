@@ -11,6 +11,7 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem;
+using Applicant = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.Common;
@@ -196,7 +197,7 @@ namespace HrWebUIV92.WorkflowExecute
             Guid applicantId = new Guid(Request["ApplicantId"]);
             Applicant apt = new Applicant(applicantId);//申请人
 
-            url = "../WorkflowExcute/RecruitProcessForm.aspx";
+            url = "../WorkflowExecute/RecruitProcessForm.aspx";
             url += "?ProcessInstanceId=" + activityInst.ProcessInstance.Id.ToString();
             url += "&ActivityInstanceId=" + activityInst.Id.ToString();
             url += "&ApplicantId=" + applicantId.ToString();

@@ -4,24 +4,13 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.Utility;
-using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SSCustomSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
-using Kingdee.ERP.HRMS.Personnel;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.WebControls;
-using Kingdee.ERP.HRMS.WorkFlowWin.ProcessForm;
-using Kingdee.ERP.HRMS.BusinessFacade.Recruitment;
-using Kingdee.ERP.HRMS.WorkflowFacade;
-using Kingdee.ERP.HRMS.WebUI.WebControls;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 
-using PermissionItem = Kingdee.ERP.HRMS.BusinessFacade.DimissionSystem.PermissionItem;
 using Kingdee.ERP.HRMS.Human;
-using DimissionPermissionItem=Kingdee.ERP.HRMS.ESS.BusinessFacade.DimissionPermissionItem;
 
 namespace HrWebUIV92.WorkflowExecute
 {

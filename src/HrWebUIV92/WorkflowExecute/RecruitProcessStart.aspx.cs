@@ -1,7 +1,7 @@
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SystemSetup;
+using Applicant = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
@@ -52,7 +52,7 @@ namespace HrWebUIV92.WorkflowExecute
             pi.Initiate();
             var vars = pi.VariantInstances;
             string[] empIDs = Request["InterviewPersonIds"].Split(',');
-            User currUser = User.GetUser(HttpContext.Current.User.Identity.Name);
+            User currUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(HttpContext.Current.User.Identity.Name);
 
             //根据申请人ID和发起人记录生成一条"面试管理"记录
             Guid applicantId = new Guid(Request["ApplicantId"]);
@@ -113,7 +113,7 @@ namespace HrWebUIV92.WorkflowExecute
             applicantId = new Guid(Request["ApplicantId"]);
             Applicant applicant = new Applicant(applicantId);
 
-            string strHref = "../WorkflowExcute/RecruitProcessForm.aspx";
+            string strHref = "../WorkflowExecute/RecruitProcessForm.aspx";
             strHref += "?ProcessInstanceId=" + activityInst.ProcessInstance.Id.ToString();
             strHref = strHref + "&ActivityInstanceId=" + activityInst.Id.ToString();
             strHref = strHref + "&IsFirstStep=" + "true";

@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Text;
 using System.Threading;
 using System.Web;
 using System.Web.UI;
+using Kingdee.ERP.HRMS.Base.Workflow;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.Web.UI.WebControls;
@@ -79,6 +84,41 @@ namespace Kingdee.HR.Base
         public bool IsLoginFromPortal
         {
             get { return new HrWebUIV92.LoginModule().IsLoginFromPortal(); }
+        }
+
+        /// <summary>
+        /// 流程实例的参与人（审批列表的“流程参与人”列）：每个审批节点一项，为处理（分派给）该节点的人（还没有分派时为其参与者），
+        /// 当前的节点加粗；以HTML编号列表显示
+        /// </summary>
+        public string ShowActors(string processInstanceId)
+        {
+            ProcessInstance processInstance = ProcessInstanceFactory.Instance.GetProcessInstance(new Guid(processInstanceId));
+            if (processInstance == null)
+            {
+                return string.Empty;
+            }
+            StringBuilder sb = new StringBuilder();
+            foreach (ActivityInstance activityInstance in processInstance.ActivityInstances)
+            {
+                if (activityInstance.DefinitionId == Guid.Empty)
+                {
+                    continue;
+                }
+                UserCollection users = activityInstance.Actors;
+                if (users.Count == 0)
+                {
+                    users = activityInstance.PreActors;
+                }
+                List<string> names = new List<string>();
+                foreach (User user in users)
+                {
+                    Employee owner = user.Owner;
+                    names.Add(HttpUtility.HtmlEncode(owner != null ? owner.Name : user.Name));
+                }
+                string item = string.Join("、", names.ToArray());
+                sb.Append("<li> ").Append(activityInstance.State == ActivityInstanceState.Open ? "<b>" + item + "</b>" : item);
+            }
+            return sb.Length == 0 ? string.Empty : "<ol type=\"1\">" + sb + "</ol>";
         }
     }
 }

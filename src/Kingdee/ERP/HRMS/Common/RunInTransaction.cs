@@ -15,5 +15,15 @@ namespace Kingdee.ERP.HRMS.Common
                 scope.Complete();
             }
         }
+
+        /// <summary>在一个事务中以参数执行操作</summary>
+        public void Run(RunInTransactionWithParamsDelegate target, params object[] parameters)
+        {
+            using (TransactionScope scope = new TransactionScope())
+            {
+                target(parameters);
+                scope.Complete();
+            }
+        }
     }
 }

@@ -227,5 +227,15 @@ namespace Kingdee.ERP.HRMS.Data
             return value is bool ? (bool)value : Convert.ToInt32(value) != 0;
         }
         #endregion
+
+        public static DateTime GetDateTimeValue(object value)
+        {
+            return value == null || value == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(value);
+        }
+
+        public static IDbDataParameter MakeDateTimeInParam(string name, DateTime value)
+        {
+            return MakeParam(name, NpgsqlDbType.Timestamp, value);
+        }
     }
 }

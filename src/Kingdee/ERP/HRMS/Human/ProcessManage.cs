@@ -1,5 +1,7 @@
 using System;
+using Kingdee.BOS.SystemFramework;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.Human
 {
@@ -17,6 +19,20 @@ namespace Kingdee.ERP.HRMS.Human
             }
             Service service = ServiceFactory.Instance.GetService(new Guid(serviceId));
             return service != null && ServiceFactory.Instance.GetProcess(service, employee, false) != null;
+        }
+
+        /// <summary>连接所指的账套中流程定义是否已发布到工作流引擎</summary>
+        public bool GetPublishStatus(KDConnectionInfo connectionInfo, string processId)
+        {
+            return DbUtils.GetBoolValue(DbUtils.RunScalarCommand("SELECT FPublished FROM T_WF_defprocess WHERE FProcessID = @id",
+                connectionInfo.ConnectionString, DbUtils.MakeGuidInParam("id", new Guid(processId))));
+        }
+
+        /// <summary>把流程定义发布到工作流引擎</summary>
+        public void ProceDefRelease(KDConnectionInfo connectionInfo, string processId)
+        {
+            DbUtils.RunCommand("UPDATE T_WF_defprocess SET FPublished = 1 WHERE FProcessID = @id",
+                connectionInfo.ConnectionString, DbUtils.MakeGuidInParam("id", new Guid(processId)));
         }
     }
 }

@@ -31,5 +31,17 @@ namespace Kingdee.ERP.HRMS.Human
             service.IsUseWorkflow = DbUtils.GetIntValue(row["IsUseWorkflow"]);
             return service;
         }
+
+        /// <summary>业务的业务表（存其单据的表单数据），没有时为空</summary>
+        public string BizTable
+        {
+            get { return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT BizTable FROM HRMS_Services WHERE ID = @id", DbUtils.MakeGuidInParam("id", ID))); }
+        }
+
+        /// <summary>业务的业务信息（业务数据项）</summary>
+        public BizInfoHandler BizInfoHandler
+        {
+            get { return new BizInfoHandler(); }
+        }
     }
 }

@@ -127,5 +127,30 @@ namespace Kingdee.ERP.HRMS.Human
             }
             return services;
         }
+
+        /// <summary>按ID（GUID形式）或名称取业务，没有时为null</summary>
+        public Service GetService(string serviceIdOrName)
+        {
+            Guid id;
+            if (Guid.TryParse(serviceIdOrName, out id))
+            {
+                return GetService(id);
+            }
+            DataTable dt;
+            DbUtils.RunSelectCommand(Service.SelectSql + "WHERE Name = @name", out dt, DbUtils.MakeNVarCharInParam("name", serviceIdOrName ?? string.Empty, 200));
+            return dt.Rows.Count == 0 ? null : Service.FromRow(dt.Rows[0]);
+        }
+
+        /// <summary>职员（按他任的所有职位）可用的该业务的流程，没有职员或流程时为null</summary>
+        public Process GetProcess(Service service, Employee employee)
+        {
+            return employee == null ? null : GetProcess(service, employee, false);
+        }
+
+        /// <summary>流程定义所属的业务，没有时为null</summary>
+        public Service GetServiceByProcessId(string processId)
+        {
+            return GetService(ProcessFactory.Instance.GetProcess(new Guid(processId)));
+        }
     }
 }

@@ -34,7 +34,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         internal static List<Activity> Load(Guid processId)
         {
             DataTable dt;
-            DbUtils.RunSelectCommand("SELECT FActivityID, FName FROM T_WF_defactivity WHERE FProcessID = @process ORDER BY FSeq",
+            DbUtils.RunSelectCommand("SELECT FActivityID, FName, FFinishMode FROM T_WF_defactivity WHERE FProcessID = @process ORDER BY FSeq",
                 out dt, DbUtils.MakeGuidInParam("process", processId));
             List<Activity> activities = new List<Activity>();
             foreach (DataRow row in dt.Rows)
@@ -42,9 +42,40 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                 Activity activity = new Activity();
                 activity.ID = DbUtils.GetGuidValue(row["FActivityID"]);
                 activity.Name = DbUtils.GetStringValue(row["FName"]);
+                activity.FinishMode = (AutomationMode)DbUtils.GetIntValue(row["FFinishMode"]);
                 activities.Add(activity);
             }
+            if (activities.Count > 0)
+            {
+                activities[activities.Count - 1].IsEndActivity = true;
+            }
             return activities;
+        }
+
+        public Guid Id
+        {
+            get { return ID; }
+        }
+
+        /// <summary>完成方式</summary>
+        public AutomationMode FinishMode { get; private set; }
+
+        /// <summary>是否流程的最后一个活动（其完成即流程完成）</summary>
+        public bool IsEndActivity { get; private set; }
+
+        /// <summary>
+        /// 流程的开始活动（开始节点，ID为Guid.Empty）：参与者为发起人，自动完成；流程没有审批活动时它也是最后一个活动
+        /// </summary>
+        internal static Activity CreateStart(bool isEndActivity)
+        {
+            Activity start = new Activity();
+            start.ID = Guid.Empty;
+            start.Name = "开始";
+            start.FinishMode = AutomationMode.AutoFinish;
+            start.IsEndActivity = isEndActivity;
+            start.participants = new List<Participant>();
+            start.participants.Add(Participant.CreateOriginator());
+            return start;
         }
     }
 }

@@ -62,6 +62,10 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             DbUtils.RunCommand("UPDATE MS_Message SET IsDeal = 1 WHERE MsgType = 1 AND UrlPath LIKE @url",
                 DbUtils.MakeVarCharInParam("url", "%ActivityInstanceId=" + Id + "&%", 1000));
             State = ActivityInstanceState.Completed;
+            if (Definition.IsEndActivity)
+            {
+                ProcessInstance.Complete();
+            }
         }
 
         /// <summary>流程实例的开始节点：分派给发起人，即已完成</summary>
@@ -142,6 +146,199 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             ai.State = state == "open.running" ? ActivityInstanceState.Open
                 : state.StartsWith("closed.") ? ActivityInstanceState.Completed : ActivityInstanceState.Initial;
             return ai;
+        }
+
+        /// <summary>活动的定义（开始节点为流程的开始活动）</summary>
+        public Activity Definition
+        {
+            get { return ProcessInstance.Definition.GetActivity(DefinitionId); }
+        }
+
+        /// <summary>是否已流转（处理完毕，流程已离开该节点或已结束）</summary>
+        public bool IsTransited
+        {
+            get
+            {
+                return DbUtils.GetBoolValue(DbUtils.RunScalarCommand("SELECT FTransited FROM T_WF_RunObject WHERE FKey = @id",
+                    DbUtils.MakeGuidInParam("id", Id)));
+            }
+        }
+
+        /// <summary>活动的参与者在该流程实例中对应的用户（尚未分派时即将分派给的人）</summary>
+        public UserCollection PreActors
+        {
+            get
+            {
+                UserCollection users = new UserCollection();
+                foreach (Guid employeeId in GetParticipantEmployeeIds())
+                {
+                    User user = User.GetUserByEmployee(employeeId);
+                    if (user != null && !users.Contains(user))
+                    {
+                        users.Add(user);
+                    }
+                }
+                return users;
+            }
+        }
+
+        /// <summary>待处理的工作项：分派给有用户的职员而未处理的</summary>
+        public List<WorkItem> WorkItems
+        {
+            get
+            {
+                DataTable dt;
+                DbUtils.RunSelectCommand("SELECT FResourceID FROM T_WF_RunAssignment WHERE FActivityInstID = @id AND FStatus = 0 ORDER BY FResourceName",
+                    out dt, DbUtils.MakeGuidInParam("id", Id));
+                List<WorkItem> items = new List<WorkItem>();
+                foreach (DataRow row in dt.Rows)
+                {
+                    User user = User.GetUserByEmployee(DbUtils.GetGuidValue(row["FResourceID"]));
+                    if (user != null)
+                    {
+                        items.Add(new WorkItem(user));
+                    }
+                }
+                return items;
+            }
+        }
+
+        /// <summary>置为未开始</summary>
+        public void Init()
+        {
+            SetEngineState("open.not_running.not_started");
+            State = ActivityInstanceState.Initial;
+        }
+
+        /// <summary>激活：置为打开；还没有分派时分派给活动的参与者（不发任务，由调用者通知）</summary>
+        public void Active()
+        {
+            SetEngineState("open.running");
+            State = ActivityInstanceState.Open;
+            if (Convert.ToInt32(DbUtils.RunScalarCommand("SELECT count(*) FROM T_WF_RunAssignment WHERE FActivityInstID = @id",
+                DbUtils.MakeGuidInParam("id", Id))) > 0)
+            {
+                return;
+            }
+            ProcessInstance processInstance = ProcessInstance;
+            foreach (Guid employeeId in GetParticipantEmployeeIds())
+            {
+                Assign(Id, processInstance, employeeId, 0);
+            }
+        }
+
+        /// <summary>确保节点处于打开并已分派（被打回或新流转到的节点）</summary>
+        public void InsuranceActive()
+        {
+            if (State != ActivityInstanceState.Completed)
+            {
+                Active();
+            }
+        }
+
+        /// <summary>删除未处理的工作项（分派）</summary>
+        public void ClearWorkItem()
+        {
+            DbUtils.RunCommand("DELETE FROM T_WF_RunAssignment WHERE FActivityInstID = @id AND FStatus = 0", DbUtils.MakeGuidInParam("id", Id));
+        }
+
+        /// <summary>记下用户（其职员）处理了该节点</summary>
+        public void AddActor(User user)
+        {
+            if (user == null || user.EmployeeID == Guid.Empty)
+            {
+                return;
+            }
+            if (DbUtils.RunCommand("UPDATE T_WF_RunAssignment SET FStatus = 1 WHERE FActivityInstID = @id AND FResourceID = @emp",
+                DbUtils.MakeGuidInParam("id", Id), DbUtils.MakeGuidInParam("emp", user.EmployeeID)) == 0)
+            {
+                Assign(Id, ProcessInstance, user.EmployeeID, 1);
+            }
+        }
+
+        /// <summary>流转：建立下一活动的实例（未开始）；已是最后一个活动时流程完成。已流转的不再流转</summary>
+        public void Trans()
+        {
+            Trans(false);
+        }
+
+        /// <summary>流转；activate为true时随即激活下一活动的实例</summary>
+        public void Trans(bool activate)
+        {
+            if (IsTransited)
+            {
+                return;
+            }
+            SetTransited();
+            ProcessInstance processInstance = ProcessInstance;
+            Activity next = processInstance.Definition.GetNextActivity(DefinitionId);
+            if (next == null)
+            {
+                processInstance.Complete();
+                return;
+            }
+            ActivityInstance created = CreateInstance(processInstance, next.ID);
+            if (activate)
+            {
+                created.Active();
+            }
+        }
+
+        /// <summary>回退：结束该节点，为前一活动（第一个审批活动之前为开始活动）建立新的实例；activate为true时随即激活它</summary>
+        public void InsuranceTransBack(bool activate)
+        {
+            Close("closed.aborted");
+            SetTransited();
+            ProcessInstance processInstance = ProcessInstance;
+            ActivityInstance created = CreateInstance(processInstance, processInstance.Definition.GetPreviousActivity(DefinitionId).ID);
+            if (activate)
+            {
+                created.Active();
+            }
+        }
+
+        /// <summary>建立流程实例中某活动（Guid.Empty为开始活动）的实例，未开始</summary>
+        internal static ActivityInstance CreateInstance(ProcessInstance processInstance, Guid activityId)
+        {
+            return ActivityInstanceFactory.Instance.GetActivityInstance(Insert(processInstance, activityId, "open.not_running.not_started"));
+        }
+
+        /// <summary>结束节点（engineState为closed.*），其任务标为已处理</summary>
+        internal void Close(string engineState)
+        {
+            SetEngineState(engineState);
+            DbUtils.RunCommand("UPDATE MS_Message SET IsDeal = 1 WHERE MsgType = 1 AND UrlPath LIKE @url",
+                DbUtils.MakeVarCharInParam("url", "%ActivityInstanceId=" + Id + "&%", 1000));
+            State = ActivityInstanceState.Completed;
+        }
+
+        private void SetEngineState(string engineState)
+        {
+            DbUtils.RunCommand("UPDATE T_WF_RunObject SET FState = @state, FCompleteDateTime = CASE WHEN @state LIKE 'closed.%' THEN now() END WHERE FKey = @id",
+                DbUtils.MakeVarCharInParam("state", engineState, 100), DbUtils.MakeGuidInParam("id", Id));
+        }
+
+        private void SetTransited()
+        {
+            DbUtils.RunCommand("UPDATE T_WF_RunObject SET FTransited = 1 WHERE FKey = @id", DbUtils.MakeGuidInParam("id", Id));
+        }
+
+        /// <summary>活动定义的参与者在该流程实例中对应的职员（去重）</summary>
+        private List<Guid> GetParticipantEmployeeIds()
+        {
+            ProcessInstance processInstance = ProcessInstance;
+            List<Guid> ids = new List<Guid>();
+            foreach (Participant participant in Definition.Participants)
+            {
+                foreach (Guid employeeId in participant.GetEmployeeIds(processInstance))
+                {
+                    if (employeeId != Guid.Empty && !ids.Contains(employeeId))
+                    {
+                        ids.Add(employeeId);
+                    }
+                }
+            }
+            return ids;
         }
     }
 }

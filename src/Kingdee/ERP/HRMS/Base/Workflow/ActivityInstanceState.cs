@@ -8,6 +8,14 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         Initial,
         /// <summary>打开：等待参与者处理</summary>
         Open,
-        Completed
+        Completed,
+        /// <summary>同Open</summary>
+        Running = Open,
+        /// <summary>同Open</summary>
+        Active = Open,
+        /// <summary>同Open</summary>
+        InProgress = Open,
+        /// <summary>同Initial</summary>
+        Initialized = Initial
     }
 }

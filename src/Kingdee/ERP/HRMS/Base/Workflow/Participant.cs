@@ -53,8 +53,25 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                         ids.Add(DbUtils.GetGuidValue(row["EmID"]));
                     }
                     break;
+                case ParticipantType.Relative:
+                    Guid employeeId;
+                    if (Guid.TryParse(DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT r.FValue FROM T_WF_RunVariant r"
+                        + " JOIN T_WF_defvariant v ON v.FName = r.FName WHERE v.FVariantID = @var AND r.FProcessInstID = @process",
+                        DbUtils.MakeGuidInParam("var", ID), DbUtils.MakeGuidInParam("process", processInstance.Id))), out employeeId))
+                    {
+                        ids.Add(employeeId);
+                    }
+                    break;
             }
             return ids;
+        }
+
+        /// <summary>开始活动的参与者：发起人</summary>
+        internal static Participant CreateOriginator()
+        {
+            Participant p = new Participant();
+            p.Type = ParticipantType.Originator;
+            return p;
         }
     }
 }

@@ -116,5 +116,138 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             pi.ProcessName = DbUtils.GetStringValue(row["ProcessName"]);
             return pi;
         }
+
+        [NonSerialized]
+        private DataRow dataRow;
+
+        private ProcessInstance()
+        {
+        }
+
+        /// <summary>
+        /// 由流程实例列表（ProcessInstanceFactory.GetProcessInstanceList）的一行构造：行中另有业务表的列，即其表单数据
+        /// </summary>
+        public ProcessInstance(DataRow row)
+        {
+            ProcessInstance pi = FromRow(row);
+            Id = pi.Id;
+            ProcessId = pi.ProcessId;
+            InitiatorEmID = pi.InitiatorEmID;
+            ProcessEmpID = pi.ProcessEmpID;
+            State = pi.State;
+            CreationTime = pi.CreationTime;
+            InitiatorName = pi.InitiatorName;
+            ProcessName = pi.ProcessName;
+            dataRow = row;
+        }
+
+        /// <summary>表单数据：由列表的行构造的实例为行中业务表的列，否则为空</summary>
+        public IProcessData ProcessData
+        {
+            get { return new ProcessData(this, dataRow); }
+        }
+
+        /// <summary>初始化：为流程的每个变量建变量实例（值为空）</summary>
+        public void Initiate()
+        {
+            DbUtils.RunCommand("INSERT INTO T_WF_RunVariant (FProcessInstID, FName) SELECT @id, v.FName FROM T_WF_defvariant v"
+                + " WHERE v.FProcessID = @def AND NOT EXISTS (SELECT 1 FROM T_WF_RunVariant r WHERE r.FProcessInstID = @id AND r.FName = v.FName)",
+                DbUtils.MakeGuidInParam("id", Id), DbUtils.MakeGuidInParam("def", ProcessId));
+        }
+
+        /// <summary>流程变量的实例</summary>
+        public List<VariantInstance> VariantInstances
+        {
+            get { return VariantInstance.Load(Id); }
+        }
+
+        /// <summary>
+        /// 启动未提交的流程实例：runStartActivity为true时同Start()；为false时只置为审批中，开始节点由调用者建立、完成和流转
+        /// </summary>
+        public void Start(bool runStartActivity)
+        {
+            if (runStartActivity)
+            {
+                Start();
+                return;
+            }
+            if (State != ProcessInstanceState.Initial)
+            {
+                throw new InvalidOperationException("The process instance " + Id + " has already been started.");
+            }
+            SetState(ProcessInstanceState.Inprogress, "open.running");
+        }
+
+        /// <summary>流程实例的开始节点（未开始，尚未分派）；已有开始节点时为它</summary>
+        public ActivityInstance CreateStartActivityInstance()
+        {
+            ActivityInstance start = StartActivityInstance;
+            return start ?? ActivityInstance.CreateInstance(this, Guid.Empty);
+        }
+
+        /// <summary>流程实例的全部活动实例（含开始节点），按建立的先后</summary>
+        public ActivityInstanceCollection ActivityInstances
+        {
+            get { return ActivityInstanceFactory.Instance.GetActivityInstances(Id, false); }
+        }
+
+        /// <summary>未结束的活动实例（当前的节点），没有时为null</summary>
+        public ActivityInstance GetActiveActivityInstance()
+        {
+            ActivityInstanceCollection active = GetActiveActivityInstances();
+            return active.Count == 0 ? null : active[0];
+        }
+
+        /// <summary>未结束的活动实例</summary>
+        public ActivityInstanceCollection GetActiveActivityInstances()
+        {
+            return ActivityInstanceFactory.Instance.GetActivityInstances(Id, true);
+        }
+
+        /// <summary>该活动最近的实例，没有时为null</summary>
+        public ActivityInstance GetActivityInstance(Activity activity)
+        {
+            ActivityInstance found = null;
+            foreach (ActivityInstance ai in ActivityInstances)
+            {
+                if (ai.DefinitionId == activity.ID)
+                {
+                    found = ai;
+                }
+            }
+            return found;
+        }
+
+        /// <summary>是否已同意（完成）：按数据库中的当前状态</summary>
+        public bool IsCompleted
+        {
+            get
+            {
+                return DbUtils.GetIntValue(DbUtils.RunScalarCommand("SELECT State FROM Wf_ProcessInstances WHERE ID = @id",
+                    DbUtils.MakeGuidInParam("id", Id))) == (int)ProcessInstanceState.Completed;
+            }
+        }
+
+        /// <summary>终止（不同意）：未结束的活动一并终止，全部活动不能再处理</summary>
+        public void Terminate()
+        {
+            Close(ProcessInstanceState.Terminated, "closed.terminated");
+        }
+
+        /// <summary>完成（同意）：未结束的活动一并结束，全部活动不能再处理</summary>
+        public void Complete()
+        {
+            Close(ProcessInstanceState.Completed, "closed.completed");
+        }
+
+        private void Close(ProcessInstanceState state, string engineState)
+        {
+            foreach (ActivityInstance ai in GetActiveActivityInstances())
+            {
+                ai.Close(engineState);
+            }
+            DbUtils.RunCommand("UPDATE T_WF_RunObject SET FTransited = 1 WHERE FProcessInstID = @id", DbUtils.MakeGuidInParam("id", Id));
+            SetState(state, engineState);
+        }
     }
 }

@@ -74,7 +74,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         public void DropProcessInstance(string processInstanceIds)
         {
             List<Guid> ids = ParseIds(processInstanceIds);
-            new RunInTransaction().Run(delegate
+            new RunInTransaction().Run(delegate()
             {
                 foreach (Guid id in ids)
                 {
@@ -85,6 +85,48 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                     DbUtils.RunCommand("DELETE FROM Wf_ProcessInstances WHERE ID = @id", DbUtils.MakeGuidInParam("id", id));
                 }
             });
+        }
+
+        /// <summary>
+        /// 业务的已提交的流程实例，新的在前，每行为流程实例（ID、DefinitionID、InitiatorEmID、State、CreationTime、Status审批结果文字、
+        /// EmployeeName和PositionName发起人及其主要职位）连同其业务表bizTable（为null时不连）的一行（按业务表的ProcessInstanceID）。
+        /// filter不为空时为筛选页（WorkflowExcute/ProcessInstanceFilter.aspx）给出的查询，只取其结果中的流程实例（其Id列）
+        /// </summary>
+        public DataTable GetProcessInstanceList(Guid serviceId, string bizTable, string filter)
+        {
+            bool joined = !string.IsNullOrEmpty(bizTable);
+            return GetList(serviceId, joined ? ", b.*" : string.Empty, joined ? " JOIN " + bizTable + " b ON b.ProcessInstanceID = p.ID" : string.Empty, filter);
+        }
+
+        /// <summary>
+        /// 同GetProcessInstanceList，业务数据为服务数据（Wf_ServiceData）所指的表dataTable中ID为其DataID的一行的列columns（如"b.Name"，
+        /// 没有时为空）
+        /// </summary>
+        internal DataTable GetServiceDataInstanceList(Guid serviceId, string dataTable, string columns, string filter)
+        {
+            return GetList(serviceId, ", " + columns, " LEFT JOIN Wf_ServiceData s ON s.ProcessInstanceID = p.ID LEFT JOIN " + dataTable + " b ON b.ID = s.DataID", filter);
+        }
+
+        private static DataTable GetList(Guid serviceId, string bizColumns, string bizJoin, string filter)
+        {
+            string sql = "SELECT p.ID, p.DefinitionID, p.InitiatorEmID, p.FProcessEmpID, p.State, p.CreationTime, e.Name AS InitiatorName, d.FName AS ProcessName,"
+                + " e.Name AS EmployeeName, (SELECT po.Name FROM ORG_Position_Employee pe JOIN ORG_Position po ON po.ID = pe.PositionID"
+                + " WHERE pe.EmID = p.InitiatorEmID AND pe.IsPrimary = 1 LIMIT 1) AS PositionName"
+                + bizColumns
+                + " FROM Wf_ProcessInstances p JOIN T_WF_defprocess d ON d.FProcessID = p.DefinitionID LEFT JOIN HM_Employees e ON e.EM_ID = p.InitiatorEmID"
+                + bizJoin + " WHERE d.FServiceID = @service AND p.State <> 0";
+            if (!string.IsNullOrEmpty(filter) && filter.Trim().Length > 0)
+            {
+                sql += " AND p.ID IN (SELECT f.Id FROM (" + filter + ") f)";
+            }
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql + " ORDER BY p.CreationTime DESC", out dt, DbUtils.MakeGuidInParam("service", serviceId));
+            dt.Columns.Add("Status", typeof(string));
+            foreach (DataRow row in dt.Rows)
+            {
+                row["Status"] = ProcessInstance.GetStateName((ProcessInstanceState)DbUtils.GetIntValue(row["State"]));
+            }
+            return dt;
         }
 
         private static List<Guid> ParseIds(string ids)

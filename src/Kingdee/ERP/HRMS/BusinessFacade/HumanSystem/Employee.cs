@@ -83,5 +83,49 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 return positions;
             }
         }
+
+        public Employee()
+        {
+        }
+
+        /// <summary>按ID取职员；没有这个职员时抛出异常</summary>
+        public Employee(Guid id)
+        {
+            Employee employee = GetEmployee(id);
+            if (employee == null)
+            {
+                throw new ArgumentException("职员不存在：" + id);
+            }
+            ID = employee.ID;
+            Code = employee.Code;
+            Name = employee.Name;
+            EMail = employee.EMail;
+            IDCardID = employee.IDCardID;
+            Passport = employee.Passport;
+            UniqueCertificateClass = employee.UniqueCertificateClass;
+        }
+
+        /// <summary>主要职位，没有时为null</summary>
+        public Position PrimaryPosition
+        {
+            get
+            {
+                DataTable dt;
+                DbUtils.RunSelectCommand("SELECT p.ID, p.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID"
+                    + " WHERE pe.EmID = @emp AND pe.IsPrimary = 1 ORDER BY p.Name LIMIT 1", out dt, DbUtils.MakeGuidInParam("emp", ID));
+                return dt.Rows.Count == 0 ? null : Position.FromRow(dt.Rows[0]);
+            }
+        }
+
+        /// <summary>主要职位所在的组织单元，没有主要职位时为null</summary>
+        public OrganizationalUnit OrganizationalUnit
+        {
+            get
+            {
+                object unitId = DbUtils.RunScalarCommand("SELECT p.UnitID FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID"
+                    + " WHERE pe.EmID = @emp AND pe.IsPrimary = 1 ORDER BY p.Name LIMIT 1", DbUtils.MakeGuidInParam("emp", ID));
+                return unitId == null || unitId == DBNull.Value ? null : OrganizationalUnit.GetOrganizationalUnit(DbUtils.GetGuidValue(unitId));
+            }
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
     /// <summary>
     /// 消息与任务（表MS_Message，MsgType：0消息，1任务）
     /// </summary>
-    public class Message
+    public partial class Message
     {
         public const int MessageType = 0;
         public const int TaskType = 1;

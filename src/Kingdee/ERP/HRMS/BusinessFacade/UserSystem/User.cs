@@ -157,5 +157,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             User user = GetUser(portalUserName);
             return user == null ? string.Empty : user.Account;
         }
+
+        /// <summary>用户名（登录账号）</summary>
+        public string UserName
+        {
+            get { return Account; }
+        }
     }
 }

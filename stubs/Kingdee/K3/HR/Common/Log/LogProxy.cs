@@ -83,5 +83,10 @@ namespace Kingdee.K3.HR.Common.Log
             {
             }
         }
+
+        public static void Warn(string message, Exception exception)
+        {
+            Write("WARN", message, exception);
+        }
     }
 }

@@ -1,0 +1,8 @@
+// Stand-in for the host platform's (Kingdee BOS) database kind, Kingdee.BOS.SystemFramework.DB.
+// The callers only take its default value.
+namespace Kingdee.BOS.SystemFramework
+{
+    public enum DB
+    {
+    }
+}
