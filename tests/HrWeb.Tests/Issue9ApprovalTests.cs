@@ -138,6 +138,9 @@ namespace HrWeb.Tests
                 {
                     { "ddlServcieType", Fire }, { "ddlResult", "审批中" }, { "ddlObjectType", "employee" }, { "hdObjectID", hrEmp.ToString() }, { "imgBtnSure", "确定" }
                 }));
+                HttpResponseMessage invalid = site.PostBack("/WorkflowExcute/ProcessInstanceFilter.aspx", filter,
+                    new Dictionary<string, string> { { "ddlServcieType", "" }, { "imgBtnSure", "确定" } });
+                Assert.Contains("ErrHandle/HumanSystemError.aspx", invalid.Headers.Location.ToString());
                 string sql = Js(chosen, "sqlstring");
                 Assert.Contains("Wf_ProcessInstances.State = 1", sql);
                 string list = site.GetText("/WorkflowExcute/FireInfoList.aspx");
@@ -462,6 +465,16 @@ namespace HrWeb.Tests
                 Assert.Contains("<td>专员</td>", list);
                 Assert.Contains("<b>" + approver + "</b>", list);
                 Assert.Contains("审批中", site.GetText("/WorkflowExcute/CustomBizInfoList.aspx?ServiceID=" + service));
+
+                string filter = site.GetText("/MessageCenter/ProcessInstanceFilter.aspx");
+                Assert.Contains("--出差申请" + hr, filter);
+                string chosen = Site.Text(site.PostBack("/MessageCenter/ProcessInstanceFilter.aspx", filter, new Dictionary<string, string>
+                {
+                    { "ddlServcieType", service.ToString() }, { "ddlResult", "同意" }, { "hdDate", "2025-01-01" }, { "hdDate1", "x\"</script>" }, { "imgBtnSure", "确定" }
+                }));
+                Assert.Equal(service.ToString(), Js(chosen, "serviceid"));
+                Assert.Equal("同意", Js(chosen, "status"));
+                Assert.Equal("x\\\"\\u003c/script\\u003e", Regex.Match(chosen, "tmp\\[\"end_date\"\\] = \"(.*)\";").Groups[1].Value);
             }
             using (Site site = LoggedIn(approver))
             {
