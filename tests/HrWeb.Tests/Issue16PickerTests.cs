@@ -340,8 +340,8 @@ namespace HrWeb.Tests
             HRMSRuntime.DbSetting = new TestDbSetting();
             Guid kept = Guid.NewGuid(), undone = Guid.NewGuid();
             // HM_EM_BloodType.ID is GUID text (varchar)
-            new RunInTransaction().Run(delegate { Site.Sql("INSERT INTO HM_EM_BloodType (ID, Name) VALUES (@p0, 'kept')", kept.ToString()); });
-            Assert.Throws<InvalidOperationException>(() => new RunInTransaction().Run(delegate
+            new RunInTransaction().Run(delegate() { Site.Sql("INSERT INTO HM_EM_BloodType (ID, Name) VALUES (@p0, 'kept')", kept.ToString()); });
+            Assert.Throws<InvalidOperationException>(() => new RunInTransaction().Run(delegate()
             {
                 DbUtils.RunCommand("INSERT INTO HM_EM_BloodType (ID, Name) VALUES (@id, 'undone')", DbUtils.MakeNVarCharInParam("id", undone.ToString(), 36));
                 DbUtils.RunCommand("UPDATE HM_EM_BloodType SET Name = 'undone too' WHERE ID = @id", DbUtils.MakeNVarCharInParam("id", undone.ToString(), 36));

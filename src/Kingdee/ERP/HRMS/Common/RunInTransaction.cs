@@ -22,5 +22,11 @@ namespace Kingdee.ERP.HRMS.Common
         public void Dispose()
         {
         }
+
+        /// <summary>在一个事务中以参数执行操作</summary>
+        public void Run(RunInTransactionWithParamsDelegate target, params object[] parameters)
+        {
+            Run(delegate() { target(parameters); });
+        }
     }
 }

@@ -396,6 +396,11 @@ namespace Kingdee.ERP.HRMS.Data
         }
         #endregion
 
+        public static DateTime GetDateTimeValue(object value)
+        {
+            return value == null || value == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(value);
+        }
+
         public static IDbDataParameter MakeDateTimeInParam(string name, DateTime value)
         {
             return MakeParam(name, NpgsqlDbType.Timestamp, value);

@@ -103,7 +103,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
         /// <summary>修改文件夹的名称、代码与说明（下级文件夹的代码随之改前缀）；为"true"</summary>
         public static string UpdateFolder(Guid itemId, string name, string number, string remark)
         {
-            new RunInTransaction().Run(delegate
+            new RunInTransaction().Run(delegate()
             {
                 string old = DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT FNumber FROM HR_Item WHERE FItemID = @id", DbUtils.MakeGuidInParam("id", itemId)));
                 DbUtils.RunCommand("UPDATE HR_Item SET FNumber = @new || substr(FNumber, length(@old) + 1) WHERE FNumber LIKE @prefix"
@@ -121,7 +121,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
         /// <summary>删除文件夹与其下级文件夹；其中的方案回到根下；为"true"</summary>
         public static string DeleteFolder(Guid itemId)
         {
-            new RunInTransaction().Run(delegate
+            new RunInTransaction().Run(delegate()
             {
                 const string Folders = "WITH RECURSIVE f AS (SELECT FItemID FROM HR_Item WHERE FItemID = @id"
                     + " UNION SELECT i.FItemID FROM HR_Item i JOIN f ON i.FParentID = f.FItemID) ";
@@ -134,7 +134,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
         /// <summary>方案改名，并从文件夹oldItemId移到newItemId（Guid.Empty为根）；为"true"</summary>
         public static string UpdateSchema(Guid newItemId, Guid oldItemId, Guid schemaId, string schemaName)
         {
-            new RunInTransaction().Run(delegate
+            new RunInTransaction().Run(delegate()
             {
                 DbUtils.RunCommand("UPDATE HR_RPT_Schema SET Name = @name WHERE ID = @id",
                     DbUtils.MakeNVarCharInParam("name", schemaName ?? string.Empty, 200), DbUtils.MakeGuidInParam("id", schemaId));
@@ -156,7 +156,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
         /// <summary>删除方案（及其在文件夹oldItemId中的记录）；为"true"</summary>
         public static string DeleteSchema(Guid oldItemId, Guid schemaId)
         {
-            new RunInTransaction().Run(delegate
+            new RunInTransaction().Run(delegate()
             {
                 DbUtils.RunCommand("DELETE FROM HR_ItemRef WHERE FRefID = @id", DbUtils.MakeGuidInParam("id", schemaId));
                 DbUtils.RunCommand("DELETE FROM HR_RPT_Schema WHERE ID = @id", DbUtils.MakeGuidInParam("id", schemaId));

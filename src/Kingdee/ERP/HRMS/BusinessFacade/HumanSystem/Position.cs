@@ -257,5 +257,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             DbUtils.RunSelectCommand(sql, out dt, parameters.ToArray());
             return dt;
         }
+
+        /// <summary>
+        /// 职员能否再任该职位：职位有编制（Number_大于0）且任职的其他职员已满编制时为说明文字，否则为空串。
+        /// 后两个参数调用处给空串，不作条件
+        /// </summary>
+        public static string IsEnableToAddEmp(Guid positionId, string employeeId, string reserved1, string reserved2)
+        {
+            Guid emp;
+            Guid.TryParse(employeeId, out emp);
+            object full = DbUtils.RunScalarCommand("SELECT p.Number_ > 0 AND (SELECT count(*) FROM ORG_Position_Employee pe WHERE pe.PositionID = p.ID AND pe.EmID <> @emp) >= p.Number_"
+                + " FROM ORG_Position p WHERE p.ID = @pos", DbUtils.MakeGuidInParam("emp", emp), DbUtils.MakeGuidInParam("pos", positionId));
+            return DbUtils.GetBoolValue(full) ? "职位的编制已满" : string.Empty;
+        }
     }
 }

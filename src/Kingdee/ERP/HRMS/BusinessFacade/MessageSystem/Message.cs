@@ -313,6 +313,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
         {
             return Insert(receiverId, senderId, subject, body, TaskType, url, processInstanceId);
         }
+
+        /// <summary>以senderId的用户的名义给每个用户发消息</summary>
+        public static void SendMessages(UserCollection users, Guid senderId, string subject, string body)
+        {
+            foreach (User user in users)
+            {
+                SendMessageForSingle(user.ID, senderId, subject, body);
+            }
+        }
         #endregion
 
         /// <summary>用户的任务（status：0未处理，1已处理，其它为全部），新的在前</summary>

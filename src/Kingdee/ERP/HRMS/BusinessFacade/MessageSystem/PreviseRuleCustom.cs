@@ -154,7 +154,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                     throw new Exception("预警值不是数值：" + FieldValue);
                 }
             }
-            new RunInTransaction().Run(delegate
+            new RunInTransaction().Run(delegate()
             {
                 PreviseRule rule;
                 if (RuleID == Guid.Empty)

@@ -186,5 +186,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 return owner == null ? Name : owner.Name;
             }
         }
+
+        /// <summary>用户名（登录账号）</summary>
+        public string UserName
+        {
+            get { return Account; }
+        }
     }
 }
