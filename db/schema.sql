@@ -39,6 +39,11 @@ CREATE TABLE HM_Employees (
     , IDCardID varchar(50) NOT NULL DEFAULT ''
     , Passport varchar(50) NOT NULL DEFAULT ''
     , UniqueCertificateClass int NOT NULL DEFAULT 1
+    , Status int NOT NULL DEFAULT 1
+    , Birthday date
+    , Sex int NOT NULL DEFAULT 0
+    , MarriedStatus int NOT NULL DEFAULT 0
+    , StartWorkTime date
 );
 
 -- 用户：Password为SHA-256(用户ID + ':' + 密码)的十六进制
@@ -89,6 +94,7 @@ CREATE TABLE ORG_Unit (
     , Name varchar(200) NOT NULL DEFAULT ''
     , CategoryID int NOT NULL DEFAULT 3
     , StatusID int NOT NULL DEFAULT 1
+    , PositionSystemKey uuid
 );
 
 CREATE TABLE ORG_Position (
@@ -97,6 +103,9 @@ CREATE TABLE ORG_Position (
     , Code varchar(80) NOT NULL DEFAULT ''
     , Name varchar(200) NOT NULL DEFAULT ''
     , IsDelete smallint NOT NULL DEFAULT 0
+    , JobID uuid
+    , IsPrincipal smallint NOT NULL DEFAULT 0
+    , Type varchar(50)
 );
 
 CREATE TABLE ORG_Position_Employee (
@@ -273,3 +282,148 @@ CREATE TABLE HR_RPT_WebReport (
     , ReportType int NOT NULL DEFAULT 0
     , Contents text
 );
+
+-- 内置报表（issue 12）-----------------------------------------------------------------------
+-- 职务体系（属于集团或公司；组织单元用ORG_Unit.PositionSystemKey，没有时用上级单元的）、职务类别
+CREATE TABLE JobSystem (
+    JobSystemID uuid PRIMARY KEY
+    , JobSystemName varchar(200) NOT NULL DEFAULT ''
+    , UnitID uuid REFERENCES ORG_Unit (ID)
+);
+
+CREATE TABLE ORG_JobCategory (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , JobSystemID uuid NOT NULL REFERENCES JobSystem (JobSystemID)
+);
+
+-- 职务（职位的JobID，属于一个职务类别）与职务的职级
+CREATE TABLE ORG_Job (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , JobCategoryID uuid REFERENCES ORG_JobCategory (ID)
+);
+
+CREATE TABLE ORG_JobLevel (
+    ID uuid PRIMARY KEY
+    , JobID uuid NOT NULL REFERENCES ORG_Job (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 职务体系的职等
+CREATE TABLE ORG_JobGrade (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Index_ int NOT NULL DEFAULT 0
+    , PositionSystemKey uuid REFERENCES JobSystem (JobSystemID)
+);
+
+-- 职员的代码表：性别、婚姻状况、学历
+CREATE TABLE HM_EM_Sex_Code (
+    ID int PRIMARY KEY
+    , SexType varchar(20) NOT NULL
+);
+
+CREATE TABLE HM_EM_MarriedStatus_Code (
+    ID int PRIMARY KEY
+    , MarridStatus varchar(20) NOT NULL
+);
+
+CREATE TABLE HM_EM_Degree_Code (
+    ID varchar(36) PRIMARY KEY
+    , Degree varchar(50) NOT NULL
+);
+
+-- 专业类别
+CREATE TABLE HM_EM_SpecialtyCategory_Code (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 职员的学历（IsMain 1为最高学历；SpecialtyCategoryID为所学专业的类别）
+CREATE TABLE HM_EM_Diploma (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , DegreeID varchar(36) NOT NULL REFERENCES HM_EM_Degree_Code (ID)
+    , IsMain smallint NOT NULL DEFAULT 0
+    , SpecialtyCategoryID uuid REFERENCES HM_EM_SpecialtyCategory_Code (ID)
+);
+
+-- 职称（类别、级别）与职员的职称
+CREATE TABLE HM_EM_Speciality_Category (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HM_EM_Speciality_Level (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HM_EM_Speciality (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , CategoryID uuid NOT NULL REFERENCES HM_EM_Speciality_Category (ID)
+    , LevelID uuid REFERENCES HM_EM_Speciality_Level (ID)
+);
+
+CREATE TABLE HM_EM_Speciality_Employee (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , SpecialityID uuid NOT NULL REFERENCES HM_EM_Speciality (ID)
+    , AwardDate date
+);
+
+-- 职员类别（试用、正式、实习…）
+CREATE TABLE HM_EM_EmployeeType (
+    FieldValue varchar(20) PRIMARY KEY
+    , Text_ varchar(100) NOT NULL
+);
+
+-- 入职类型（社会招聘、校园招聘…）
+CREATE TABLE HM_EM_EnterType_Code (
+    ID varchar(36) PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+);
+
+-- 任职信息（Type_：职员类别；EnterDate入职（本公司）日期，GroupEnterDate进入集团日期；EnterType入职类型；
+-- JobLevelID职级，JobGradeID职等）
+CREATE TABLE HM_EM_WorkInfo (
+    EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
+    , Type_ int NOT NULL DEFAULT 1
+    , ProbationTerm int NOT NULL DEFAULT 0
+    , EnterDate date
+    , InDueDate date
+    , InPositionDate date
+    , JobLevelID uuid REFERENCES ORG_JobLevel (ID)
+    , GroupEnterDate date
+    , EnterType varchar(36)
+    , JobGradeID uuid REFERENCES ORG_JobGrade (ID)
+);
+
+-- 基础资料项目（FClassID为类别，如职位类型；FNumber以“.”分级）
+CREATE TABLE HR_Base_Item (
+    FItemID uuid PRIMARY KEY
+    , FClassID uuid NOT NULL
+    , FNumber varchar(80) NOT NULL DEFAULT ''
+    , FName varchar(200) NOT NULL DEFAULT ''
+    , FParentID uuid
+);
+
+-- 台账的默认方案：每人每个台账页面一个（FXmlElse为方案的设置）
+CREATE TABLE HR_LedgerSetup (
+    FUserID uuid NOT NULL
+    , FURL varchar(400) NOT NULL
+    , FSchemaID int NOT NULL
+    , FXmlElse text
+    , PRIMARY KEY (FUserID, FURL)
+);
+
+-- 报表条件用的职员统计信息：性别、年龄（整岁）、最高学历、所在组织单元
+CREATE VIEW v_report_statinfo AS
+SELECT e.EM_ID, e.Code, e.Name, s.SexType AS SexName,
+    date_part('year', age(current_date, e.Birthday))::int AS Age,
+    (SELECT c.Degree FROM HM_EM_Diploma d JOIN HM_EM_Degree_Code c ON c.ID = d.DegreeID WHERE d.EM_ID = e.EM_ID AND d.IsMain = 1 LIMIT 1) AS DiplomaName,
+    (SELECT u.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Unit u ON u.ID = p.UnitID
+        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS UnitName
+FROM HM_Employees e LEFT JOIN HM_EM_Sex_Code s ON s.ID = e.Sex;

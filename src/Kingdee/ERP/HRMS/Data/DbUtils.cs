@@ -218,5 +218,10 @@ namespace Kingdee.ERP.HRMS.Data
             return value is bool ? (bool)value : Convert.ToInt32(value) != 0;
         }
         #endregion
+
+        public static IDbDataParameter MakeDateTimeInParam(string name, DateTime value)
+        {
+            return MakeParam(name, NpgsqlDbType.Timestamp, value);
+        }
     }
 }

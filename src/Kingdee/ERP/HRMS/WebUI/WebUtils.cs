@@ -135,5 +135,22 @@ namespace Kingdee.ERP.HRMS.WebUI
                 }
             }
         }
+
+        /// <summary>当前用户对这些功能权限的数据范围（合在一起），以逗号连接</summary>
+        public static string GetPermissionCode(Guid[] permissionIds)
+        {
+            List<string> codes = new List<string>();
+            foreach (Guid permissionId in permissionIds)
+            {
+                foreach (string code in GetPermissionCode(permissionId))
+                {
+                    if (!codes.Contains(code))
+                    {
+                        codes.Add(code);
+                    }
+                }
+            }
+            return string.Join(",", codes.ToArray());
+        }
     }
 }

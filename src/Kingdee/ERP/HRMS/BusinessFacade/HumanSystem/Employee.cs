@@ -91,5 +91,50 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 return user == null ? Guid.Empty : user.ID;
             }
         }
+
+        /// <summary>主职位（未删除），没有时为null</summary>
+        private Position PrimaryPosition
+        {
+            get
+            {
+                object id = DbUtils.RunScalarCommand("SELECT pe.PositionID FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID"
+                    + " WHERE pe.EmID = @id AND pe.IsPrimary = 1 AND p.IsDelete = 0 ORDER BY p.Code, p.Name LIMIT 1", DbUtils.MakeGuidInParam("id", ID));
+                return id == null || id == DBNull.Value ? null : new Position(DbUtils.GetGuidValue(id));
+            }
+        }
+
+        /// <summary>主职位所在的组织单元，没有主职位时为null</summary>
+        public OrganizationalUnit OrganizationalUnit
+        {
+            get
+            {
+                Position position = PrimaryPosition;
+                return position == null ? null : position.OrganizationalUnit;
+            }
+        }
+
+        /// <summary>主职位所在的部门（主职位在公司下时为null）</summary>
+        public Department Department
+        {
+            get { return OrganizationalUnit as Department; }
+        }
+
+        /// <summary>主职位所属的公司，没有主职位时为null</summary>
+        public Company Company
+        {
+            get
+            {
+                Position position = PrimaryPosition;
+                return position == null ? null : position.Company;
+            }
+        }
+
+        /// <summary>职员类别的列表（FieldValue、Text_）</summary>
+        public static DataTable GetEmployeeTypeList()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT FieldValue, Text_ FROM HM_EM_EmployeeType ORDER BY FieldValue", out dt);
+            return dt;
+        }
     }
 }

@@ -101,5 +101,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 return companies;
             }
         }
+
+        /// <summary>本组织单元的负责人岗位（未删除）</summary>
+        public PositionCollection PrincipalPositions
+        {
+            get { return Position.GetUnitPositions(ID, true); }
+        }
+
+        /// <summary>基本组织架构中在用的组织单元里级数（以“.”分级）最多的编码，没有组织单元时为空串</summary>
+        public static string GetMaxLengthCode()
+        {
+            return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT Code FROM ORG_Unit WHERE StatusID = 1"
+                + " AND FrameworkID = (SELECT ID FROM ORG_Framework WHERE IsBase = 1 LIMIT 1)"
+                + " ORDER BY length(Code) - length(replace(Code, '.', '')) DESC, length(Code) DESC LIMIT 1"));
+        }
     }
 }

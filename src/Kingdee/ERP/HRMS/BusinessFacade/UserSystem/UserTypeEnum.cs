@@ -18,6 +18,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>系统管理员（同Admin）</summary>
         Administrator = Admin,
         /// <summary>经理人用户（同Normal）</summary>
-        Manager = Normal
+        Manager = Normal,
+        /// <summary>对应职员的用户（同Normal），报表按其职员保存台账的缺省方案</summary>
+        Person = Normal,
+        Personnel = Normal,
+        HRUser = Normal,
+        EmployeeUser = Normal
     }
 }

@@ -1,0 +1,6 @@
+namespace Kingdee.ERP.HRMS.Base.Workflow
+{
+    public class DimissionReason
+    {
+    }
+}

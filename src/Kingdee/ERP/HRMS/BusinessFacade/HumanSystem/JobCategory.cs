@@ -1,0 +1,30 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
+{
+    /// <summary>
+    /// 职务类别（表ORG_JobCategory），属于一个职务体系
+    /// </summary>
+    [Serializable]
+    public class JobCategory
+    {
+        /// <summary>职务体系的职务类别，列ID、Name，按名称排列</summary>
+        public static DataTable GetJobCategoryList(Guid jobSystemId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM ORG_JobCategory WHERE JobSystemID = @js ORDER BY Name",
+                out dt, DbUtils.MakeGuidInParam("js", jobSystemId));
+            return dt;
+        }
+
+        /// <summary>集团的全部职务类别（各职务体系的），列ID、Name，按名称排列</summary>
+        public static DataTable GetAllCategoryForBusinessGroup()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM ORG_JobCategory ORDER BY Name, ID", out dt);
+            return dt;
+        }
+    }
+}
