@@ -427,3 +427,25 @@ SELECT e.EM_ID, e.Code, e.Name, s.SexType AS SexName,
     (SELECT u.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Unit u ON u.ID = p.UnitID
         WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS UnitName
 FROM HM_Employees e LEFT JOIN HM_EM_Sex_Code s ON s.ID = e.Sex;
+
+-- 离职原因（TypeID为原因所属的离职原因类别：基础资料HR_Base_Item中的项目）
+CREATE TABLE HM_EM_Code_DimmissionReason (
+    Code varchar(50) PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+    , Index_ int NOT NULL DEFAULT 0
+    , TypeID uuid
+);
+
+-- 职员的变动记录：ChangeType 1入职 2转正 3离职（SubType 0辞职 1辞退） 4离退休 5调动 8在职转不在职 9不在职转在职
+-- 10借调 12借调调回 13职级变动（SubType 1晋升）；FromPositionID为变动前（离开）的职位，ToPositionID为变动后（进入）的职位；
+-- ReasonCode为离职原因（HM_EM_Code_DimmissionReason）
+CREATE TABLE HM_EM_ChangeRecord (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , ChangeType int NOT NULL
+    , SubType int NOT NULL DEFAULT 0
+    , ChangeDate date NOT NULL
+    , FromPositionID uuid REFERENCES ORG_Position (ID)
+    , ToPositionID uuid REFERENCES ORG_Position (ID)
+    , ReasonCode varchar(50)
+);

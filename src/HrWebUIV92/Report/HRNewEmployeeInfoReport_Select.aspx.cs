@@ -12,6 +12,7 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using Framework = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem; 
 
 namespace HrWebUIV92.Report
