@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI.HtmlControls;
 
-using Kingdee.ERP.HRMS.Web.Utils;
 
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;

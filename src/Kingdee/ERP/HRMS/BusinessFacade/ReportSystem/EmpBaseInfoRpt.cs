@@ -79,14 +79,36 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         /// </summary>
         internal static DataTable OrgCounts(string employeeSql, int displayLevel, List<IDbDataParameter> parameters)
         {
+            return OrgUnits(", emp AS (" + employeeSql + ")", "(SELECT count(*) FROM emp WHERE emp.FCode LIKE x.Code || '%')::int", displayLevel, parameters);
+        }
+
+        /// <summary>统计的各组织单元（同OrgCounts），FCount为表达式count（以x.Code为单元的编码），with为另加的公用表</summary>
+        internal static DataTable OrgUnits(string with, string count, int displayLevel, List<IDbDataParameter> parameters)
+        {
             parameters.Add(DbUtils.MakeIntInParam("level", displayLevel));
             return Select("WITH RECURSIVE units AS (SELECT ID, Code, Name, 0 AS Depth FROM ORG_Unit"
                 + " WHERE FrameworkID = @fw AND StatusID = 1 AND Code = ANY(string_to_array(@ranges, ','))"
                 + " UNION ALL SELECT c.ID, c.Code, c.Name, units.Depth + 1 FROM ORG_Unit c JOIN units ON c.ParentID = units.ID"
-                + " WHERE c.StatusID = 1 AND units.Depth < @level), emp AS (" + employeeSql + ")"
-                + " SELECT x.Name AS FUnitName, x.Code AS FCode, (SELECT count(*) FROM emp WHERE emp.FCode LIKE x.Code || '%')::int AS FCount"
+                + " WHERE c.StatusID = 1 AND units.Depth < @level)" + with
+                + " SELECT x.Name AS FUnitName, x.Code AS FCode, " + count + " AS FCount"
                 + " FROM (SELECT DISTINCT ID, Code, Name FROM units) x"
                 + " WHERE @jobSys = '' OR " + string.Format(JobSystemOfUnit, "x.Code") + "::text = lower(@jobSys) ORDER BY x.Code", parameters);
+        }
+
+        /// <summary>
+        /// 组织单元（编码为表达式code，含下级）在日期date（参数或表达式）当天结束时的在职人数：现在在职（主职位在该单元）的人数，
+        /// 减去此后进入该单元的（入职、调动调入、不在职转在职），加上此后离开的（离职、离退休、调动调出、在职转不在职），
+        /// 变动见HM_EM_ChangeRecord
+        /// </summary>
+        internal static string Headcount(string code, string date)
+        {
+            return "((SELECT count(*) FROM HM_Employees e JOIN ORG_Position_Employee pe ON pe.EmID = e.EM_ID AND pe.IsPrimary = 1"
+                + " JOIN ORG_Position p ON p.ID = pe.PositionID AND p.IsDelete = 0 JOIN ORG_Unit u ON u.ID = p.UnitID AND u.FrameworkID = @fw"
+                + " WHERE e.Status = 1 AND u.Code LIKE " + code + " || '%')"
+                + " - (SELECT count(*) FROM HM_EM_ChangeRecord c JOIN ORG_Position p ON p.ID = c.ToPositionID JOIN ORG_Unit u ON u.ID = p.UnitID AND u.FrameworkID = @fw"
+                + " WHERE c.ChangeType IN (1, 5, 9) AND c.ChangeDate > " + date + " AND u.Code LIKE " + code + " || '%')"
+                + " + (SELECT count(*) FROM HM_EM_ChangeRecord c JOIN ORG_Position p ON p.ID = c.FromPositionID JOIN ORG_Unit u ON u.ID = p.UnitID AND u.FrameworkID = @fw"
+                + " WHERE c.ChangeType IN (3, 4, 5, 8) AND c.ChangeDate > " + date + " AND u.Code LIKE " + code + " || '%'))::int";
         }
 
         /// <summary>各组织单元的在职人数</summary>
