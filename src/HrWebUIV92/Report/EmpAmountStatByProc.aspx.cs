@@ -6,7 +6,6 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.DynamicReport;
 using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using System.Web.UI.WebControls;

@@ -6,7 +6,6 @@ using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks;
-using Kingdee.ERP.HRMS.Utils;
 using Kingdee.ERP.HRMS.WebUI;
 
 namespace HrWebUIV92.Report {

@@ -43,5 +43,60 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             DbUtils.RunSelectCommand("SELECT FReportPictureBlob FROM t_HR_StatAnalysisRptPicture WHERE FID = @id", out dt, DbUtils.MakeIntInParam("id", pictureId));
             return dt;
         }
+
+        #region 组织现有人数分类统计
+        /// <summary>单元行（x）的范围：Own为1的本单元行只含本单元，其它含下级；col为任职所在或主职所在单元的列</summary>
+        private static string InUnit(string idColumn, string codeColumn)
+        {
+            return "COALESCE(CASE WHEN x.Own = 1 THEN " + idColumn + " = x.ID ELSE " + codeColumn + " LIKE x.Code || '%' END, false)";
+        }
+
+        /// <summary>
+        /// 组织现有人数分类统计：所选组织单元（编码逗号分隔，基本组织架构）及其级次（编码以“.”分级的级数）不大于statLevel的下级，
+        /// 按编码排列，每个单元一行（名称按层次缩进），有下级的单元之后另有一行“名称**”只算本单元（不含下级）。
+        /// 列FSerial（序号）、FUnitName，以及在职职员（HM_Employees.Status为1）任职（ORG_Position_Employee）的人数：
+        /// FRealCount实际人数（主职）、FPartTimeCount兼职人数（IsPrimary、IsBorrow都为0）、FPartTimeInCount/FPartTimeOutCount
+        /// 兼职占/不占组织单元人数（IsOccupy为1/0）、FPositionCount任职人数（主职与兼职）、
+        /// FBorrowInCount借调调入人数（借调任职IsBorrow为1在本单元、主职不在本单元）、FBorrowInInCount/FBorrowInOutCount其中占/不占本单元人数（IsOccupy为1/0）、
+        /// FBorrowOutCount借调调出人数（主职在本单元、借调任职不在本单元）、FBorrowOutInCount/FBorrowOutOutCount其中仍占/不占本单元人数（IsOccupy为0/1）、
+        /// FStatCount统计人数（实际人数 + 兼职占 + 借调调入占 − 借调调出不占）
+        /// </summary>
+        public static DataTable GetEmpAmoutInfoByProc(string unitCodes, int statLevel)
+        {
+            string inUnit = InUnit("h.UnitID", "h.Code"), inHome = InUnit("h.HomeID", "h.HomeCode");
+            string real = "(SELECT count(*) FROM h WHERE h.IsPrimary = 1 AND " + inUnit + ")";
+            string partTime = "(SELECT count(*) FROM h WHERE h.IsPrimary = 0 AND h.IsBorrow = 0 AND " + inUnit + " AND h.IsOccupy = {0})";
+            string borrowIn = "(SELECT count(*) FROM h WHERE h.IsBorrow = 1 AND " + inUnit + " AND NOT " + inHome + " AND h.IsOccupy = {0})";
+            string borrowOut = "(SELECT count(*) FROM h WHERE h.IsBorrow = 1 AND " + inHome + " AND NOT " + inUnit + " AND h.IsOccupy = {0})";
+            string sql = "WITH RECURSIVE units AS (SELECT ID, Code, Name, 0 AS Depth FROM ORG_Unit"
+                + " WHERE FrameworkID = @fw AND StatusID = 1 AND Code = ANY(string_to_array(@codes, ','))"
+                + " UNION ALL SELECT c.ID, c.Code, c.Name, units.Depth + 1 FROM ORG_Unit c JOIN units ON c.ParentID = units.ID"
+                + " WHERE c.StatusID = 1 AND length(c.Code) - length(replace(c.Code, '.', '')) + 1 <= @level),"
+                + " u AS (SELECT DISTINCT ID, Code, Name, Depth FROM units),"
+                + " x AS (SELECT ID, Code, Name, Depth, 0 AS Own FROM u UNION ALL SELECT ID, Code, Name, Depth, 1 FROM u"
+                + " WHERE EXISTS (SELECT 1 FROM u c JOIN ORG_Unit cu ON cu.ID = c.ID WHERE cu.ParentID = u.ID)),"
+                + " h AS (SELECT pe.IsPrimary, pe.IsBorrow, pe.IsOccupy, ou.ID AS UnitID, ou.Code, home.ID AS HomeID, home.Code AS HomeCode"
+                + " FROM ORG_Position_Employee pe JOIN HM_Employees e ON e.EM_ID = pe.EmID AND e.Status = 1"
+                + " JOIN ORG_Position p ON p.ID = pe.PositionID AND p.IsDelete = 0 JOIN ORG_Unit ou ON ou.ID = p.UnitID AND ou.FrameworkID = @fw"
+                + " LEFT JOIN LATERAL (SELECT hu.ID, hu.Code FROM ORG_Position_Employee pp JOIN ORG_Position hp ON hp.ID = pp.PositionID"
+                + " JOIN ORG_Unit hu ON hu.ID = hp.UnitID WHERE pp.EmID = pe.EmID AND pp.IsPrimary = 1 LIMIT 1) home ON true)"
+                + " SELECT row_number() OVER (ORDER BY x.Code, x.Own)::int AS FSerial,"
+                + " repeat('　', x.Depth) || x.Name || CASE WHEN x.Own = 1 THEN '**' ELSE '' END AS FUnitName,"
+                + " " + real + "::int AS FRealCount,"
+                + " (" + real + " + " + string.Format(partTime, 1) + " + " + string.Format(borrowIn, 1) + " - " + string.Format(borrowOut, 1) + ")::int AS FStatCount,"
+                + " (" + real + " + " + string.Format(partTime, 1) + " + " + string.Format(partTime, 0) + ")::int AS FPositionCount,"
+                + " (" + string.Format(partTime, 1) + " + " + string.Format(partTime, 0) + ")::int AS FPartTimeCount,"
+                + " " + string.Format(partTime, 1) + "::int AS FPartTimeInCount, " + string.Format(partTime, 0) + "::int AS FPartTimeOutCount,"
+                + " (" + string.Format(borrowOut, 0) + " + " + string.Format(borrowOut, 1) + ")::int AS FBorrowOutCount,"
+                + " " + string.Format(borrowOut, 0) + "::int AS FBorrowOutInCount, " + string.Format(borrowOut, 1) + "::int AS FBorrowOutOutCount,"
+                + " (" + string.Format(borrowIn, 1) + " + " + string.Format(borrowIn, 0) + ")::int AS FBorrowInCount,"
+                + " " + string.Format(borrowIn, 1) + "::int AS FBorrowInInCount, " + string.Format(borrowIn, 0) + "::int AS FBorrowInOutCount"
+                + " FROM x ORDER BY x.Code, x.Own";
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql, out dt, DbUtils.MakeGuidInParam("fw", Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID),
+                DbUtils.MakeNVarCharInParam("codes", unitCodes, 4000), DbUtils.MakeIntInParam("level", statLevel));
+            return dt;
+        }
+        #endregion
     }
 }
