@@ -8,7 +8,6 @@ using System.Xml;
 
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.JobPositionSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.VALRINORWebControls;
 using Kingdee.ERP.HRMS.WebUI;

@@ -96,19 +96,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         }
 
         /// <summary>
-        /// 组织单元（编码为表达式code，含下级）在日期date（参数或表达式）当天结束时的在职人数：现在在职（主职位在该单元）的人数，
-        /// 减去此后进入该单元的（入职、调动调入、不在职转在职），加上此后离开的（离职、离退休、调动调出、在职转不在职），
-        /// 变动见HM_EM_ChangeRecord
+        /// 组织单元u（条件unit，如“u.Code LIKE x.Code || '%'”为单元x及其下级）在日期date（参数或表达式）当天结束时的在职人数：
+        /// 现在在职（主职位在该单元）的人数，减去此后进入该单元的（入职、调动调入、不在职转在职），
+        /// 加上此后离开的（离职、离退休、调动调出、在职转不在职），变动见HM_EM_ChangeRecord
         /// </summary>
-        internal static string Headcount(string code, string date)
+        internal static string Headcount(string unit, string date)
         {
             return "((SELECT count(*) FROM HM_Employees e JOIN ORG_Position_Employee pe ON pe.EmID = e.EM_ID AND pe.IsPrimary = 1"
                 + " JOIN ORG_Position p ON p.ID = pe.PositionID AND p.IsDelete = 0 JOIN ORG_Unit u ON u.ID = p.UnitID AND u.FrameworkID = @fw"
-                + " WHERE e.Status = 1 AND u.Code LIKE " + code + " || '%')"
+                + " WHERE e.Status = 1 AND " + unit + ")"
                 + " - (SELECT count(*) FROM HM_EM_ChangeRecord c JOIN ORG_Position p ON p.ID = c.ToPositionID JOIN ORG_Unit u ON u.ID = p.UnitID AND u.FrameworkID = @fw"
-                + " WHERE c.ChangeType IN (1, 5, 9) AND c.ChangeDate > " + date + " AND u.Code LIKE " + code + " || '%')"
+                + " WHERE c.ChangeType IN (1, 5, 9) AND c.ChangeDate > " + date + " AND " + unit + ")"
                 + " + (SELECT count(*) FROM HM_EM_ChangeRecord c JOIN ORG_Position p ON p.ID = c.FromPositionID JOIN ORG_Unit u ON u.ID = p.UnitID AND u.FrameworkID = @fw"
-                + " WHERE c.ChangeType IN (3, 4, 5, 8) AND c.ChangeDate > " + date + " AND u.Code LIKE " + code + " || '%'))::int";
+                + " WHERE c.ChangeType IN (3, 4, 5, 8) AND c.ChangeDate > " + date + " AND " + unit + "))::int";
         }
 
         /// <summary>各组织单元的在职人数</summary>

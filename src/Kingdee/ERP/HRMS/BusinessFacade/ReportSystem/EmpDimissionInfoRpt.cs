@@ -50,7 +50,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         {
             List<IDbDataParameter> parameters = EmpBaseInfoRpt.Parameters(ranges, string.Empty, jobSysId, sumType);
             parameters.Add(DbUtils.MakeDateTimeInParam("before", beginDate.Date.AddDays(-1)));
-            return EmpBaseInfoRpt.OrgUnits(string.Empty, EmpBaseInfoRpt.Headcount("x.Code", "@before"), displayLevel, parameters);
+            return EmpBaseInfoRpt.OrgUnits(string.Empty, EmpBaseInfoRpt.Headcount("u.Code LIKE x.Code || '%'", "@before"), displayLevel, parameters);
         }
 
         /// <summary>全部类别的离职明细：FCode、dimissionType（0辞职 1辞退 2离退休）</summary>

@@ -45,6 +45,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         }
 
         #region 组织现有人数分类统计
+        /// <summary>
+        /// 统计的组织单元行x（ID、Code、Name、Depth、Own）：所选组织单元（参数@codes，逗号分隔，基本组织架构@fw）及其级次
+        /// （编码以“.”分级的级数）不大于@level的下级（Own为0，含下级）；有下级在内的单元另有一行只算本单元（Own为1）
+        /// </summary>
+        private const string UnitRows = "WITH RECURSIVE units AS (SELECT ID, Code, Name, 0 AS Depth FROM ORG_Unit"
+            + " WHERE FrameworkID = @fw AND StatusID = 1 AND Code = ANY(string_to_array(@codes, ','))"
+            + " UNION ALL SELECT c.ID, c.Code, c.Name, units.Depth + 1 FROM ORG_Unit c JOIN units ON c.ParentID = units.ID"
+            + " WHERE c.StatusID = 1 AND length(c.Code) - length(replace(c.Code, '.', '')) + 1 <= @level),"
+            + " u AS (SELECT DISTINCT ID, Code, Name, Depth FROM units),"
+            + " x AS (SELECT ID, Code, Name, Depth, 0 AS Own FROM u UNION ALL SELECT ID, Code, Name, Depth, 1 FROM u"
+            + " WHERE EXISTS (SELECT 1 FROM u c JOIN ORG_Unit cu ON cu.ID = c.ID WHERE cu.ParentID = u.ID))";
+
+        /// <summary>单元行的序号与名称（按层次缩进，本单元行的名称后加“**”），按编码排列</summary>
+        private const string UnitRowColumns = "row_number() OVER (ORDER BY x.Code, x.Own)::int AS FSerial,"
+            + " repeat('　', x.Depth) || x.Name || CASE WHEN x.Own = 1 THEN '**' ELSE '' END AS FUnitName";
+
         /// <summary>单元行（x）的范围：Own为1的本单元行只含本单元，其它含下级；col为任职所在或主职所在单元的列</summary>
         private static string InUnit(string idColumn, string codeColumn)
         {
@@ -68,20 +84,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             string partTime = "(SELECT count(*) FROM h WHERE h.IsPrimary = 0 AND h.IsBorrow = 0 AND " + inUnit + " AND h.IsOccupy = {0})";
             string borrowIn = "(SELECT count(*) FROM h WHERE h.IsBorrow = 1 AND " + inUnit + " AND NOT " + inHome + " AND h.IsOccupy = {0})";
             string borrowOut = "(SELECT count(*) FROM h WHERE h.IsBorrow = 1 AND " + inHome + " AND NOT " + inUnit + " AND h.IsOccupy = {0})";
-            string sql = "WITH RECURSIVE units AS (SELECT ID, Code, Name, 0 AS Depth FROM ORG_Unit"
-                + " WHERE FrameworkID = @fw AND StatusID = 1 AND Code = ANY(string_to_array(@codes, ','))"
-                + " UNION ALL SELECT c.ID, c.Code, c.Name, units.Depth + 1 FROM ORG_Unit c JOIN units ON c.ParentID = units.ID"
-                + " WHERE c.StatusID = 1 AND length(c.Code) - length(replace(c.Code, '.', '')) + 1 <= @level),"
-                + " u AS (SELECT DISTINCT ID, Code, Name, Depth FROM units),"
-                + " x AS (SELECT ID, Code, Name, Depth, 0 AS Own FROM u UNION ALL SELECT ID, Code, Name, Depth, 1 FROM u"
-                + " WHERE EXISTS (SELECT 1 FROM u c JOIN ORG_Unit cu ON cu.ID = c.ID WHERE cu.ParentID = u.ID)),"
+            string sql = UnitRows + ","
                 + " h AS (SELECT pe.IsPrimary, pe.IsBorrow, pe.IsOccupy, ou.ID AS UnitID, ou.Code, home.ID AS HomeID, home.Code AS HomeCode"
                 + " FROM ORG_Position_Employee pe JOIN HM_Employees e ON e.EM_ID = pe.EmID AND e.Status = 1"
                 + " JOIN ORG_Position p ON p.ID = pe.PositionID AND p.IsDelete = 0 JOIN ORG_Unit ou ON ou.ID = p.UnitID AND ou.FrameworkID = @fw"
                 + " LEFT JOIN LATERAL (SELECT hu.ID, hu.Code FROM ORG_Position_Employee pp JOIN ORG_Position hp ON hp.ID = pp.PositionID"
                 + " JOIN ORG_Unit hu ON hu.ID = hp.UnitID WHERE pp.EmID = pe.EmID AND pp.IsPrimary = 1 LIMIT 1) home ON true)"
-                + " SELECT row_number() OVER (ORDER BY x.Code, x.Own)::int AS FSerial,"
-                + " repeat('　', x.Depth) || x.Name || CASE WHEN x.Own = 1 THEN '**' ELSE '' END AS FUnitName,"
+                + " SELECT " + UnitRowColumns + ","
                 + " " + real + "::int AS FRealCount,"
                 + " (" + real + " + " + string.Format(partTime, 1) + " + " + string.Format(borrowIn, 1) + " - " + string.Format(borrowOut, 1) + ")::int AS FStatCount,"
                 + " (" + real + " + " + string.Format(partTime, 1) + " + " + string.Format(partTime, 0) + ")::int AS FPositionCount,"
@@ -95,6 +104,26 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             DataTable dt;
             DbUtils.RunSelectCommand(sql, out dt, DbUtils.MakeGuidInParam("fw", Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID),
                 DbUtils.MakeNVarCharInParam("codes", unitCodes, 4000), DbUtils.MakeIntInParam("level", statLevel));
+            return dt;
+        }
+
+        /// <summary>
+        /// 组织每月实有人数：年份year各月月末的在职人数（见EmpBaseInfoRpt.Headcount），单元行同GetEmpAmoutInfoByProc。
+        /// 列：FSerial、FUnitName、M1至M12
+        /// </summary>
+        public static DataTable GetUnitMonthlyEmpAmount(string unitCodes, int year, int statLevel)
+        {
+            System.Text.StringBuilder months = new System.Text.StringBuilder();
+            for (int month = 1; month <= 12; month++)
+            {
+                string end = "(make_date(@year, " + month + ", 1) + interval '1 month' - interval '1 day')::date";
+                months.Append(", CASE WHEN x.Own = 1 THEN " + EmpBaseInfoRpt.Headcount("u.ID = x.ID", end)
+                    + " ELSE " + EmpBaseInfoRpt.Headcount("u.Code LIKE x.Code || '%'", end) + " END AS M" + month);
+            }
+            DataTable dt;
+            DbUtils.RunSelectCommand(UnitRows + " SELECT " + UnitRowColumns + months + " FROM x ORDER BY x.Code, x.Own", out dt,
+                DbUtils.MakeGuidInParam("fw", Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID),
+                DbUtils.MakeNVarCharInParam("codes", unitCodes, 4000), DbUtils.MakeIntInParam("level", statLevel), DbUtils.MakeIntInParam("year", year));
             return dt;
         }
         #endregion
