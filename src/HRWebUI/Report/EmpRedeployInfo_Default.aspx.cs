@@ -8,7 +8,6 @@ using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.F7Search;
 using Kingdee.ERP.HRMS.Common;
 
 namespace HRWebUI.Report

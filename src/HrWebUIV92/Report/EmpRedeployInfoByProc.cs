@@ -10,7 +10,6 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.WebControls;
 using System.Xml;
 using Kingdee.ERP.HRMS.VALRINORWebControls;
 

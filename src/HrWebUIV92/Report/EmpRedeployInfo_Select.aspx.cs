@@ -3,15 +3,12 @@ using System.Web.UI.WebControls;
 using KDBusinessFacade = Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SchemaSDK;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.HR.Base;
 using KDHumnSystemFrameWork = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using Framework = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.HummanSystem.HRCategory;
-using Kingdee.ERP.HRMS.BusinessFacade.HRComponent;
-using Kingdee.ERP.HRMS.BusinessFacade.OutSourceSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 
 namespace HrWebUIV92.Report

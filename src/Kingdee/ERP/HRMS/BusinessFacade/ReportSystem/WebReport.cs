@@ -126,6 +126,61 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 DbUtils.MakeNVarCharInParam("codes", unitCodes, 4000), DbUtils.MakeIntInParam("level", statLevel), DbUtils.MakeIntInParam("year", year));
             return dt;
         }
+
+        /// <summary>单元行x的变动ce的离开（From）或进入（To）的单元在本行的范围内</summary>
+        private static string ChangeIn(string side)
+        {
+            return InUnit("ce." + side + "ID", "ce." + side + "Code");
+        }
+
+        /// <summary>
+        /// 职员异动情况分析：各单元行（同GetEmpAmoutInfoByProc，统计级次indentId；isNotShowDetail为1时有各单元本身的行）
+        /// 在beginDate至endDate间（frequency为0时按timeType分期：0年、1季度、2月，为1时整个期间一行）的变动人数（HM_EM_ChangeRecord）。
+        /// 列：FUnitName、FYear、FPeriod（年、季度或月的序号）、FBegin、FEnd（期间的起止日期），PrePeriod期初人数（期间开始前一天结束时）、
+        /// EnterCount入职、IndueCount转正、RedeployCount内部异动（调动前后都在本单元）、OutCount调出、InCount调入、
+        /// TempTransferOutCount借调调出、TempTransferInCount借调调入、TempTransferBackToCount借调调回（回到本单元）、
+        /// TempTransferBackFromCount借调被调回（从本单元回去）、InToUnCount转不在职、UnToInCount转在职、DimmissionCount离职（含离退休）、CurPeriod期末人数
+        /// </summary>
+        public static DataTable GetEmpRedeployInfoByProc(string ranges, DateTime beginDate, DateTime endDate, int timeType, int frequency, int indentId, int isNotShowDetail)
+        {
+            string part = timeType == 1 ? "quarter" : timeType == 2 ? "month" : "year";
+            string step = timeType == 1 ? "3 months" : timeType == 2 ? "1 month" : "1 year";
+            string periods = frequency == 1
+                ? "periods AS (SELECT @begin::date AS PStart, @end::date AS PStop, date_part('year', @begin)::int AS FYear, 1 AS FPeriod)"
+                : "periods AS (SELECT greatest(g::date, @begin::date) AS PStart, least((g + interval '" + step + "' - interval '1 day')::date, @end::date) AS PStop,"
+                    + " date_part('year', g)::int AS FYear, date_part('" + part + "', g)::int AS FPeriod"
+                    + " FROM generate_series(date_trunc('" + part + "', @begin::timestamp), @end::timestamp, interval '" + step + "') g)";
+            string count = "(SELECT count(*) FROM ce WHERE ce.ChangeDate BETWEEN pd.PStart AND pd.PStop AND {0})::int";
+            string from = ChangeIn("From"), to = ChangeIn("To");
+            string sql = UnitRows + ", " + periods + ","
+                + " ce AS (SELECT c.ChangeType, c.ChangeDate, fu.ID AS FromID, fu.Code AS FromCode, tu.ID AS ToID, tu.Code AS ToCode FROM HM_EM_ChangeRecord c"
+                + " LEFT JOIN ORG_Position fp ON fp.ID = c.FromPositionID LEFT JOIN ORG_Unit fu ON fu.ID = fp.UnitID AND fu.FrameworkID = @fw"
+                + " LEFT JOIN ORG_Position tp ON tp.ID = c.ToPositionID LEFT JOIN ORG_Unit tu ON tu.ID = tp.UnitID AND tu.FrameworkID = @fw)"
+                + " SELECT repeat('　', x.Depth) || x.Name || CASE WHEN x.Own = 1 THEN '**' ELSE '' END AS FUnitName, pd.FYear, pd.FPeriod,"
+                + " to_char(pd.PStart, 'YYYY-MM-DD') AS FBegin, to_char(pd.PStop, 'YYYY-MM-DD') AS FEnd,"
+                + " CASE WHEN x.Own = 1 THEN " + EmpBaseInfoRpt.Headcount("u.ID = x.ID", "(pd.PStart - 1)")
+                + " ELSE " + EmpBaseInfoRpt.Headcount("u.Code LIKE x.Code || '%'", "(pd.PStart - 1)") + " END AS PrePeriod,"
+                + " " + string.Format(count, "ce.ChangeType = 1 AND " + to) + " AS EnterCount,"
+                + " " + string.Format(count, "ce.ChangeType = 2 AND (" + to + " OR " + from + ")") + " AS IndueCount,"
+                + " " + string.Format(count, "ce.ChangeType = 5 AND " + from + " AND " + to) + " AS RedeployCount,"
+                + " " + string.Format(count, "ce.ChangeType = 5 AND " + from + " AND NOT " + to) + " AS OutCount,"
+                + " " + string.Format(count, "ce.ChangeType = 5 AND " + to + " AND NOT " + from) + " AS InCount,"
+                + " " + string.Format(count, "ce.ChangeType = 10 AND " + from + " AND NOT " + to) + " AS TempTransferOutCount,"
+                + " " + string.Format(count, "ce.ChangeType = 10 AND " + to + " AND NOT " + from) + " AS TempTransferInCount,"
+                + " " + string.Format(count, "ce.ChangeType = 12 AND " + to + " AND NOT " + from) + " AS TempTransferBackToCount,"
+                + " " + string.Format(count, "ce.ChangeType = 12 AND " + from + " AND NOT " + to) + " AS TempTransferBackFromCount,"
+                + " " + string.Format(count, "ce.ChangeType = 8 AND " + from) + " AS InToUnCount,"
+                + " " + string.Format(count, "ce.ChangeType = 9 AND " + to) + " AS UnToInCount,"
+                + " " + string.Format(count, "ce.ChangeType IN (3, 4) AND " + from) + " AS DimmissionCount,"
+                + " CASE WHEN x.Own = 1 THEN " + EmpBaseInfoRpt.Headcount("u.ID = x.ID", "pd.PStop")
+                + " ELSE " + EmpBaseInfoRpt.Headcount("u.Code LIKE x.Code || '%'", "pd.PStop") + " END AS CurPeriod"
+                + " FROM x CROSS JOIN periods pd WHERE x.Own = 0 OR @own = 1 ORDER BY x.Code, x.Own, pd.PStart";
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql, out dt, DbUtils.MakeGuidInParam("fw", Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID),
+                DbUtils.MakeNVarCharInParam("codes", ranges, 4000), DbUtils.MakeIntInParam("level", indentId), DbUtils.MakeIntInParam("own", isNotShowDetail),
+                DbUtils.MakeDateTimeInParam("begin", beginDate.Date), DbUtils.MakeDateTimeInParam("end", endDate.Date));
+            return dt;
+        }
         #endregion
     }
 }
