@@ -181,6 +181,60 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 DbUtils.MakeDateTimeInParam("begin", beginDate.Date), DbUtils.MakeDateTimeInParam("end", endDate.Date));
             return dt;
         }
+
+        /// <summary>员工状态变动的各类（1至13，见EmpStatusChangeInfo_Select）在单元行x的范围内的条件（ce为变动）</summary>
+        private static string StatusChangeKind(int kind, bool statRedeployJobLevel)
+        {
+            string from = ChangeIn("From"), to = ChangeIn("To");
+            switch (kind)
+            {
+                case 1: return "ce.ChangeType = 1 AND " + to;
+                case 2: return "ce.ChangeType = 2 AND (" + to + " OR " + from + ")";
+                case 3: return "ce.ChangeType = 3 AND " + from;
+                case 4: return "ce.ChangeType = 4 AND " + from;
+                case 5: return "ce.ChangeType = 5 AND " + from + " AND " + to;
+                case 6: return "ce.ChangeType = 5 AND " + to + " AND NOT " + from;
+                case 7: return "ce.ChangeType = 5 AND " + from + " AND NOT " + to;
+                case 8: return "ce.ChangeType = 8 AND " + from;
+                case 9: return "ce.ChangeType = 9 AND " + to;
+                case 10: return "ce.ChangeType = 10 AND " + from + " AND NOT " + to;
+                case 11: return "ce.ChangeType = 10 AND " + to + " AND NOT " + from;
+                case 12: return "ce.ChangeType = 12 AND " + to;
+                default: return "(ce.ChangeType = 13" + (statRedeployJobLevel ? " OR (ce.ChangeType = 5 AND ce.FromJobID IS DISTINCT FROM ce.ToJobID)" : string.Empty)
+                    + ") AND (" + to + " OR " + from + ")";
+            }
+        }
+
+        /// <summary>
+        /// 员工状态变动分布：所选组织单元（编码逗号分隔）及其级次不大于statLevel的下级中，按distribution取的单元
+        /// （0只取所选单元，1公司与集团，2部门，3全部；showDeletedUnits为true时含已停用的单元），每个单元一行（含下级），
+        /// 列FUnitName与所选各类变动（kinds，1至13）在beginDate至endDate间的人数K1至K13；
+        /// statRedeployJobLevel为true时，职级变动（13）还算上调动前后职务不同的调动
+        /// </summary>
+        public static DataTable GetEmpStatusChangeInfo(string unitCodes, DateTime beginDate, DateTime endDate, int[] kinds, int distribution, int statLevel,
+            bool showDeletedUnits, bool statRedeployJobLevel)
+        {
+            System.Text.StringBuilder columns = new System.Text.StringBuilder();
+            foreach (int kind in kinds)
+            {
+                columns.Append(", (SELECT count(*) FROM ce WHERE ce.ChangeDate BETWEEN @begin AND @end AND " + StatusChangeKind(kind, statRedeployJobLevel) + ")::int AS K" + kind);
+            }
+            string sql = "WITH RECURSIVE units AS (SELECT ID, Code, Name, CategoryID, 0 AS Depth FROM ORG_Unit"
+                + " WHERE FrameworkID = @fw AND (StatusID = 1 OR @deleted = 1) AND Code = ANY(string_to_array(@codes, ','))"
+                + " UNION ALL SELECT c.ID, c.Code, c.Name, c.CategoryID, units.Depth + 1 FROM ORG_Unit c JOIN units ON c.ParentID = units.ID"
+                + " WHERE (c.StatusID = 1 OR @deleted = 1) AND length(c.Code) - length(replace(c.Code, '.', '')) + 1 <= @level),"
+                + " x AS (SELECT DISTINCT ID, Code, Name, Depth, 0 AS Own FROM units WHERE CASE @distribution WHEN 0 THEN Depth = 0"
+                + " WHEN 1 THEN CategoryID IN (1, 2) WHEN 2 THEN CategoryID NOT IN (1, 2) ELSE true END),"
+                + " ce AS (SELECT c.ChangeType, c.ChangeDate, fu.ID AS FromID, fu.Code AS FromCode, tu.ID AS ToID, tu.Code AS ToCode, fp.JobID AS FromJobID, tp.JobID AS ToJobID"
+                + " FROM HM_EM_ChangeRecord c LEFT JOIN ORG_Position fp ON fp.ID = c.FromPositionID LEFT JOIN ORG_Unit fu ON fu.ID = fp.UnitID AND fu.FrameworkID = @fw"
+                + " LEFT JOIN ORG_Position tp ON tp.ID = c.ToPositionID LEFT JOIN ORG_Unit tu ON tu.ID = tp.UnitID AND tu.FrameworkID = @fw)"
+                + " SELECT repeat('　', x.Depth) || x.Name AS FUnitName" + columns + " FROM x ORDER BY x.Code";
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql, out dt, DbUtils.MakeGuidInParam("fw", Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID),
+                DbUtils.MakeNVarCharInParam("codes", unitCodes, 4000), DbUtils.MakeIntInParam("level", statLevel), DbUtils.MakeIntInParam("distribution", distribution),
+                DbUtils.MakeIntInParam("deleted", showDeletedUnits ? 1 : 0), DbUtils.MakeDateTimeInParam("begin", beginDate.Date), DbUtils.MakeDateTimeInParam("end", endDate.Date));
+            return dt;
+        }
         #endregion
     }
 }
