@@ -27,6 +27,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         public void SaveSchemaSession(string reportType, SchemaSession schemaSession)
         {
             HttpContext.Current.Session[Key(reportType)] = schemaSession;
+            // 条件页提交后转到的报表页不带报表类型（Type）时，按空类型读到刚提交的方案
+            HttpContext.Current.Session[Key(null)] = schemaSession;
         }
 
         /// <summary>报表的方案，没有时为null</summary>
