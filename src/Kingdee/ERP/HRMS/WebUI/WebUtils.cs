@@ -42,7 +42,7 @@ namespace Kingdee.ERP.HRMS.WebUI
         public static string GetCurrentUserName()
         {
             User user = CurrentUser;
-            return user == null ? string.Empty : user.Name;
+            return user == null ? string.Empty : user.Account;
         }
 
         #region 功能权限
