@@ -152,6 +152,8 @@ CREATE TABLE ORG_Position_Employee (
     EmID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
     , PositionID uuid NOT NULL REFERENCES ORG_Position (ID)
     , IsPrimary smallint NOT NULL DEFAULT 1
+    , IsBorrow smallint NOT NULL DEFAULT 0
+    , IsOccupy smallint NOT NULL DEFAULT 0
 );
 
 -- 功能权限（树）、角色组（GroupClass 0一般 1经理人 2CEO）、组的权限、用户所在的组
@@ -441,12 +443,19 @@ CREATE TABLE HM_EM_Degree_Code (
     , Degree varchar(50) NOT NULL
 );
 
--- 职员的学历（IsMain 1为最高学历）
+-- 专业类别
+CREATE TABLE HM_EM_SpecialtyCategory_Code (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 职员的学历（IsMain 1为最高学历；SpecialtyCategoryID为所学专业的类别）
 CREATE TABLE HM_EM_Diploma (
     ID uuid PRIMARY KEY
     , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
     , DegreeID varchar(36) NOT NULL REFERENCES HM_EM_Degree_Code (ID)
     , IsMain smallint NOT NULL DEFAULT 0
+    , SpecialtyCategoryID uuid REFERENCES HM_EM_SpecialtyCategory_Code (ID)
 );
 
 -- 职称（类别、级别）与职员的职称
@@ -498,7 +507,8 @@ CREATE TABLE HM_EM_EmployeeType (
     , Text_ varchar(100) NOT NULL
 );
 
--- 任职信息（Type_：职员类别，ProbationTerm：试用期月数）
+-- 任职信息（Type_：职员类别，ProbationTerm：试用期月数；EnterDate入职（本公司）日期，GroupEnterDate进入集团日期；
+-- EnterType入职类型；JobLevelID职级，GradeID职等）
 CREATE TABLE HM_EM_WorkInfo (
     EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
     , Type_ int NOT NULL DEFAULT 1
@@ -509,6 +519,8 @@ CREATE TABLE HM_EM_WorkInfo (
     , JobLevelID uuid REFERENCES ORG_JobLevel (ID)
     , GradeID uuid
     , FIsReserved smallint NOT NULL DEFAULT 0
+    , GroupEnterDate date
+    , EnterType varchar(36)
 );
 
 -- 本公司任职历史
@@ -585,10 +597,12 @@ CREATE TABLE HM_EM_CertificateClass (
     , FName varchar(100) NOT NULL DEFAULT ''
 );
 
+-- 离职原因（TypeID为原因所属的离职原因类别：基础资料HR_Base_Item中的项目）
 CREATE TABLE HM_EM_Code_DimmissionReason (
     Code varchar(50) PRIMARY KEY
     , Name varchar(200) NOT NULL DEFAULT ''
     , Index_ int NOT NULL DEFAULT 0
+    , TypeID uuid
 );
 
 CREATE TABLE Wf_biz_DemissionType (
@@ -1845,4 +1859,34 @@ CREATE TABLE HR_IndexMailSendDate (
     ID uuid PRIMARY KEY
     , SchemeID uuid NOT NULL REFERENCES HR_IndexMailSetting (ID)
     , SendDate date NOT NULL
+);
+
+-- 内置报表（issue 12）-----------------------------------------------------------------------
+-- 入职类型（社会招聘、校园招聘…）
+CREATE TABLE HM_EM_EnterType_Code (
+    ID varchar(36) PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+);
+
+-- 报表条件用的职员统计信息：性别、年龄（整岁）、最高学历、所在组织单元
+CREATE VIEW v_report_statinfo AS
+SELECT e.EM_ID, e.Code, e.Name, s.SexType AS SexName,
+    date_part('year', age(current_date, e.Birthday))::int AS Age,
+    (SELECT c.Degree FROM HM_EM_Diploma d JOIN HM_EM_Degree_Code c ON c.ID = d.DegreeID WHERE d.EM_ID = e.EM_ID AND d.IsMain = 1 LIMIT 1) AS DiplomaName,
+    (SELECT u.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Unit u ON u.ID = p.UnitID
+        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS UnitName
+FROM HM_Employees e LEFT JOIN HM_EM_Sex_Code s ON s.ID = e.Sex;
+
+-- 职员的变动记录：ChangeType 1入职 2转正 3离职（SubType 0辞职 1辞退） 4离退休 5调动 8在职转不在职 9不在职转在职
+-- 10借调 12借调调回 13职级变动（SubType 1晋升）；FromPositionID为变动前（离开）的职位，ToPositionID为变动后（进入）的职位；
+-- ReasonCode为离职原因（HM_EM_Code_DimmissionReason）
+CREATE TABLE HM_EM_ChangeRecord (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , ChangeType int NOT NULL
+    , SubType int NOT NULL DEFAULT 0
+    , ChangeDate date NOT NULL
+    , FromPositionID uuid REFERENCES ORG_Position (ID)
+    , ToPositionID uuid REFERENCES ORG_Position (ID)
+    , ReasonCode varchar(50)
 );

@@ -6,7 +6,6 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.DynamicReport;
 using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using System.Web.UI.WebControls;
@@ -138,7 +137,7 @@ namespace HrWebUIV92.Report
                 }
                 int statLevel = int.Parse(sAdvance[2]);
                 //统计级次为用户选择，否则为组织单元最大级次。
-                DataTable dt = WebReport.GetEmpAmoutInfoByProc(unitC, statLevel);
+                DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetEmpAmoutInfoByProc(unitC, statLevel);
                 // InitLedgerStyle must run before GetDisplayData, which reads fieldText.
                 string strStatMode = parser.StatMode.InnerText;
 

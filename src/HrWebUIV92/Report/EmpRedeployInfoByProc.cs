@@ -10,7 +10,6 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.WebControls;
 using System.Xml;
 using Kingdee.ERP.HRMS.VALRINORWebControls;
 
@@ -175,7 +174,7 @@ namespace HrWebUIV92.Report
 
                 }
 
-                DataTable dt = WebReport.GetEmpRedeployInfoByProc(ranges, beginDate, endDate, selectedIndex, frequency, indentId, isNotShowDetail);
+                DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetEmpRedeployInfoByProc(ranges, beginDate, endDate, selectedIndex, frequency, indentId, isNotShowDetail);
                 LedgerDataBind(dt,selectedIndex,frequency);
             }
         }

@@ -1,23 +1,34 @@
 using System;
 using System.Data;
-using Kingdee.ERP.HRMS.BusinessFacade.F7Search;
 using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.Base.Workflow
 {
     /// <summary>
-    /// 离职原因：基础资料（HR_Base_Item）中类别为ClassID的项目，以编码分级（一级为原因类别）
+    /// 离职原因：离职原因类别为基础资料（HR_Base_Item）中类别为ClassID的项目，以编码分级（FNumber以“.”分级，FParentID为上级），
+    /// 离职原因见HM_EM_Code_DimmissionReason（TypeID为所属的类别）
     /// </summary>
     public class DimissionReason
     {
-        /// <summary>离职原因在基础资料中的类别</summary>
-        public static readonly Guid ClassID = new Guid("60D9B2C1-E7F2-455D-BAB2-E4DBC3EFF2F0");
+        /// <summary>离职原因（类别）在基础资料中的类别</summary>
+        public static readonly Guid ClassID = new Guid("260063E4-2A87-4A81-8F9D-F2D1F90A8711");
 
-        /// <summary>离职原因的各项（FItemID、FNumber、FName、FName_CHT、FName_EN、FParentID、FLevel），按编码排列</summary>
+        /// <summary>
+        /// 离职原因类别（树形）：FItemID、FParentID（顶层为空）、FLevel（编码的级数，顶层为1）、FName、FName_CHT、FName_EN、FNumber，按编码排列
+        /// </summary>
         public static DataTable DimissionReasonTypes()
         {
             DataTable dt;
-            DbUtils.RunSelectCommand(F7HRBaseItem.ItemColumns + "WHERE FClassID = @class ORDER BY FNumber", out dt, DbUtils.MakeGuidInParam("class", ClassID));
+            DbUtils.RunSelectCommand("SELECT FItemID::text AS FItemID, FParentID::text AS FParentID, length(FNumber) - length(replace(FNumber, '.', '')) + 1 AS FLevel,"
+                + " FName, FName_CHT, FName_EN, FNumber FROM HR_Base_Item WHERE FClassID = @class ORDER BY FNumber", out dt, DbUtils.MakeGuidInParam("class", ClassID));
+            return dt;
+        }
+
+        /// <summary>全部离职原因及其类别：FItemID（类别，没有时为空）、ID（原因的编码）、Name，按序号排列</summary>
+        public static DataTable GetAllDimissionReasonTypesAndReasons()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT TypeID::text AS FItemID, Code AS ID, Name FROM HM_EM_Code_DimmissionReason ORDER BY Index_, Code", out dt);
             return dt;
         }
     }

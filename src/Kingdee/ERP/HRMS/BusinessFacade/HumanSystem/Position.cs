@@ -8,11 +8,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
     /// <summary>
     /// 岗位（表ORG_Position）。IsPrincipal为1的是组织单元的负责人岗位（直属组织单元）；
     /// 其它岗位的编码为上级岗位的编码加“.”和4位序号，负责人岗位的编码为组织单元内的4位序号。
-    /// ParentID为上级岗位（汇报对象），负责人岗位的上级岗位可在上级组织单元中；JobID为职务；任职见ORG_Position_Employee。
+    /// ParentID为上级岗位（汇报对象），负责人岗位的上级岗位可在上级组织单元中；JobID为职务；
+    /// Type为职位类型（基础资料HR_Base_Item中类别为PositionTypeClassID的项目，FNumber以“.”分级）；任职见ORG_Position_Employee。
     /// </summary>
     [Serializable]
     public class Position
     {
+        /// <summary>职位类型在基础资料中的类别</summary>
+        internal static readonly Guid PositionTypeClassID = new Guid("A6BAAF4E-156F-46E0-B0C9-72EE8FB76112");
+
         private const string SelectSql = "SELECT ID, UnitID, Code, Name, IsPrincipal, ParentID, JobID, Type, Number_, SelfCode FROM ORG_Position ";
 
         /// <summary>岗位列表的查询（查询界面的列）：A岗位 M组织单元 P上级岗位</summary>
@@ -269,6 +273,35 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             object full = DbUtils.RunScalarCommand("SELECT p.Number_ > 0 AND (SELECT count(*) FROM ORG_Position_Employee pe WHERE pe.PositionID = p.ID AND pe.EmID <> @emp) >= p.Number_"
                 + " FROM ORG_Position p WHERE p.ID = @pos", DbUtils.MakeGuidInParam("emp", emp), DbUtils.MakeGuidInParam("pos", positionId));
             return DbUtils.GetBoolValue(full) ? "职位的编制已满" : string.Empty;
+        }
+
+        /// <summary>任该岗位的职员，列EM_ID、Name（主岗位的在前）</summary>
+        public static DataTable GetEmpByPositionId(Guid positionId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT e.EM_ID, e.Name FROM ORG_Position_Employee pe JOIN HM_Employees e ON e.EM_ID = pe.EmID"
+                + " WHERE pe.PositionID = @id ORDER BY pe.IsPrimary DESC, e.Code", out dt, DbUtils.MakeGuidInParam("id", positionId));
+            return dt;
+        }
+
+        /// <summary>
+        /// 职位类型（树形），列FItemID、FParentID（顶层为空）、FLevel（编码的级数，顶层为1）、FName、FNumber，按编码排列
+        /// </summary>
+        public static DataTable GetPositionProperyCtg()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT FItemID::text AS FItemID, FParentID::text AS FParentID, length(FNumber) - length(replace(FNumber, '.', '')) + 1 AS FLevel,"
+                + " FName, FNumber FROM HR_Base_Item WHERE FClassID = @class ORDER BY FNumber", out dt, DbUtils.MakeGuidInParam("class", PositionTypeClassID));
+            return dt;
+        }
+
+        /// <summary>有职位类型的岗位（未删除），列FID、FName、CateID（职位类型），按编码排列</summary>
+        public static DataTable GetPositionPropertyDetail()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID::text AS FID, Name AS FName, lower(Type) AS CateID FROM ORG_Position WHERE IsDelete = 0 AND Type IS NOT NULL AND Type <> ''"
+                + " ORDER BY Code, Name", out dt);
+            return dt;
         }
     }
 }

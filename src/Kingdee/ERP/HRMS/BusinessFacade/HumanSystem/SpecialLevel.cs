@@ -33,5 +33,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             return list;
         }
+
+        /// <summary>全部级别，列ID、Name，按名称排列</summary>
+        public static DataTable GetAllLevelsTableFormat()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM HM_EM_Speciality_Level ORDER BY Name", out dt);
+            return dt;
+        }
     }
 }

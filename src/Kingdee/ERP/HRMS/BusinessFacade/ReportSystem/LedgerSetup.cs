@@ -35,5 +35,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         {
             DbUtils.RunCommand("DELETE FROM HR_LedgerSetup WHERE FSchemaID = @id", DbUtils.MakeIntInParam("id", int.Parse(itemId)));
         }
+
+        /// <summary>
+        /// 人（用户或职员的ID）在台账页面（页面类名或菜单ID）的默认方案的设置，没有时为空串
+        /// </summary>
+        public string GetDefaultSchema(string ownerId, string url)
+        {
+            return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT FXmlElse FROM HR_LedgerSetup WHERE FUserID = @user AND FURL = @url",
+                DbUtils.MakeGuidInParam("user", new Guid(ownerId)), DbUtils.MakeNVarCharInParam("url", url, 400)));
+        }
     }
 }

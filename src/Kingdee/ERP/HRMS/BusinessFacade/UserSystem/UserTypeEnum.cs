@@ -26,6 +26,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>集团（控制中心）用户（同CCUser）</summary>
         Group = CCUser,
         /// <summary>委外（控制中心）权限对象（同CCUser）</summary>
-        ConsignCompany = CCUser
+        ConsignCompany = CCUser,
+        /// <summary>对应职员的用户（同Normal），报表按其职员保存台账的缺省方案</summary>
+        Person = Normal,
+        Personnel = Normal,
+        HRUser = Normal,
+        EmployeeUser = Normal
     }
 }
