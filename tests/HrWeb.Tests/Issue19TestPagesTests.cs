@@ -35,6 +35,7 @@ namespace HrWeb.Tests
         [InlineData("/TestCenter/TestLedger.aspx", "<form")]
         [InlineData("/TestCenter/TestLedger2.aspx", "abcd")]
         [InlineData("/TestCenter/TestLedger3.aspx", "<form")]
+        [InlineData("/TestCenter/TestLedger4.aspx", "<table class=\"hrprint\"")]
         [InlineData("/TestCenter/testReport1.aspx", ".Cell (2,2).Text =\"渠道人力资源\"")]
         [InlineData("/TestCenter/testReport3.aspx", "name=\"btnAddNewPosition\"")]
         [InlineData("/TestCenter/_2002_5_16/TestFlatTextBox.aspx", "name=\"TextBox1\"")]
