@@ -104,7 +104,8 @@ namespace HrWeb.Tests
 
                 string applications = site.GetText("/MessageCenter/BizInfoList.aspx");
                 Assert.Contains("我的请假单", applications);
-                Assert.Contains("审批人甲;审批人乙", applications);
+                // the current handlers are joined with ';' in the order the rows come (the given T-SQL fixes none)
+                Assert.True(applications.Contains("审批人甲;审批人乙") || applications.Contains("审批人乙;审批人甲"));
                 Assert.DoesNotContain("别人的请假单", applications);
 
                 string processes = site.GetText("/MessageCenter/MessageCenter_Proc.aspx");
