@@ -423,6 +423,7 @@ CREATE TABLE HM_EM_Diploma (
     , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
     , DegreeID varchar(36) NOT NULL REFERENCES HM_EM_Degree_Code (ID)
     , IsMain smallint NOT NULL DEFAULT 0
+    , SpecialtyCategoryID uuid
 );
 
 -- 职称（类别、级别）与职员的职称
@@ -484,6 +485,8 @@ CREATE TABLE HM_EM_WorkInfo (
     , InPositionDate date
     , JobLevelID uuid REFERENCES ORG_JobLevel (ID)
     , GradeID uuid
+    , GroupEnterDate date
+    , EnterType varchar(36)
 );
 
 -- 本公司任职历史
@@ -1088,3 +1091,25 @@ CREATE TABLE Wf_biz_TransferOutInfo (
     , EndTime timestamp
     , IsTransferIn smallint NOT NULL DEFAULT 0
 );
+
+-- 内置报表（issue 12）-----------------------------------------------------------------------
+-- 专业类别
+CREATE TABLE HM_EM_SpecialtyCategory_Code (
+    ID uuid PRIMARY KEY
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 入职类型（社会招聘、校园招聘…）
+CREATE TABLE HM_EM_EnterType_Code (
+    ID varchar(36) PRIMARY KEY
+    , Name varchar(100) NOT NULL DEFAULT ''
+);
+
+-- 报表条件用的职员统计信息：性别、年龄（整岁）、最高学历、所在组织单元
+CREATE VIEW v_report_statinfo AS
+SELECT e.EM_ID, e.Code, e.Name, s.SexType AS SexName,
+    date_part('year', age(current_date, e.Birthday))::int AS Age,
+    (SELECT c.Degree FROM HM_EM_Diploma d JOIN HM_EM_Degree_Code c ON c.ID = d.DegreeID WHERE d.EM_ID = e.EM_ID AND d.IsMain = 1 LIMIT 1) AS DiplomaName,
+    (SELECT u.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Unit u ON u.ID = p.UnitID
+        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS UnitName
+FROM HM_Employees e LEFT JOIN HM_EM_Sex_Code s ON s.ID = e.Sex;

@@ -47,5 +47,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             return list;
         }
+
+        /// <summary>职务体系的职等，列ID、Name，按序号排列</summary>
+        public static DataTable GetGradeList(Guid jobSystemId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM ORG_JobGrade WHERE PositionSystemKey = @js ORDER BY Index_",
+                out dt, DbUtils.MakeGuidInParam("js", jobSystemId));
+            return dt;
+        }
     }
 }

@@ -64,5 +64,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             return list;
         }
+
+        /// <summary>职务体系的全部职务，列JobID、JobName、JobCategoryID，按名称排列</summary>
+        public static DataTable GetAllJobList(Guid jobSystemId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT j.ID AS JobID, j.Name AS JobName, j.JobCategoryID::text AS JobCategoryID FROM ORG_Job j JOIN ORG_JobCategory c ON c.ID = j.JobCategoryID"
+                + " WHERE c.JobSystemID = @js ORDER BY j.Name", out dt, DbUtils.MakeGuidInParam("js", jobSystemId));
+            return dt;
+        }
     }
 }

@@ -37,5 +37,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             return list;
         }
+
+        /// <summary>职务体系的职务类别，列ID、Name，按名称排列</summary>
+        public static DataTable GetJobCategoryList(Guid jobSystemId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM ORG_JobCategory WHERE JobSystemID = @js ORDER BY Name",
+                out dt, DbUtils.MakeGuidInParam("js", jobSystemId));
+            return dt;
+        }
+
+        /// <summary>集团的全部职务类别（各职务体系的），列ID、Name，按名称排列</summary>
+        public static DataTable GetAllCategoryForBusinessGroup()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM ORG_JobCategory ORDER BY Name, ID", out dt);
+            return dt;
+        }
     }
 }

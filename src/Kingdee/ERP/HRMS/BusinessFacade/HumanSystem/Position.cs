@@ -257,5 +257,37 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             DbUtils.RunSelectCommand(sql, out dt, parameters.ToArray());
             return dt;
         }
+
+        /// <summary>职位类型在基础资料中的类别</summary>
+        internal static readonly Guid PositionTypeClassID = new Guid("A6BAAF4E-156F-46E0-B0C9-72EE8FB76112");
+
+        /// <summary>任该岗位的职员，列EM_ID、Name（主岗位的在前）</summary>
+        public static DataTable GetEmpByPositionId(Guid positionId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT e.EM_ID, e.Name FROM ORG_Position_Employee pe JOIN HM_Employees e ON e.EM_ID = pe.EmID"
+                + " WHERE pe.PositionID = @id ORDER BY pe.IsPrimary DESC, e.Code", out dt, DbUtils.MakeGuidInParam("id", positionId));
+            return dt;
+        }
+
+        /// <summary>
+        /// 职位类型（树形），列FItemID、FParentID（顶层为空）、FLevel（编码的级数，顶层为1）、FName、FNumber，按编码排列
+        /// </summary>
+        public static DataTable GetPositionProperyCtg()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT FItemID::text AS FItemID, FParentID::text AS FParentID, length(FNumber) - length(replace(FNumber, '.', '')) + 1 AS FLevel,"
+                + " FName, FNumber FROM HR_Base_Item WHERE FClassID = @class ORDER BY FNumber", out dt, DbUtils.MakeGuidInParam("class", PositionTypeClassID));
+            return dt;
+        }
+
+        /// <summary>有职位类型的岗位（未删除），列FID、FName、CateID（职位类型），按编码排列</summary>
+        public static DataTable GetPositionPropertyDetail()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID::text AS FID, Name AS FName, lower(Type) AS CateID FROM ORG_Position WHERE IsDelete = 0 AND Type IS NOT NULL AND Type <> ''"
+                + " ORDER BY Code, Name", out dt);
+            return dt;
+        }
     }
 }

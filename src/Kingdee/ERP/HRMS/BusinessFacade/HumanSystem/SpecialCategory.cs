@@ -39,5 +39,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             return Speciality.GetSpecialities(ID);
         }
+
+        /// <summary>全部类别，列ID、Name，按名称排列</summary>
+        public static DataTable GetAllCategoriesDataFormat()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, Name FROM HM_EM_Speciality_Category ORDER BY Name", out dt);
+            return dt;
+        }
     }
 }

@@ -73,5 +73,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             return list;
         }
+
+        /// <summary>全部职称，列SpecID、SpecName、CateID（类别），按名称排列</summary>
+        public static DataTable GetAllSpecialityTableFormat()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID AS SpecID, Name AS SpecName, CategoryID::text AS CateID FROM HM_EM_Speciality ORDER BY Name", out dt);
+            return dt;
+        }
     }
 }
