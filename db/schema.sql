@@ -151,6 +151,8 @@ CREATE TABLE ORG_Position_Employee (
     EmID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
     , PositionID uuid NOT NULL REFERENCES ORG_Position (ID)
     , IsPrimary smallint NOT NULL DEFAULT 1
+    , IsIncludedInPositionSetting smallint NOT NULL DEFAULT 1
+    , TempTransferType int
 );
 
 -- 功能权限（树）、角色组（GroupClass 0一般 1经理人 2CEO）、组的权限、用户所在的组

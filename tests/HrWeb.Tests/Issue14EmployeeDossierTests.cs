@@ -48,7 +48,7 @@ namespace HrWeb.Tests
                 (gen_random_uuid(), @p3, '技能名称', 'Name', 'nvarchar', NULL, NULL, '', '', 3),
                 (gen_random_uuid(), @p3, '备注', 'Remark', 'nvarchar', NULL, NULL, '隐藏', '', 4)",
                 new Guid(BaseTable), new Guid(AddInfoTable), new Guid(ContractTable), new Guid(SkillTable), new Guid(SexTable), sexId, sexName);
-            Site.Sql("INSERT INTO HM_EM_Sex_Code (ID, SexType) VALUES (1, '男'), (2, '女')");
+            Site.Sql("INSERT INTO HM_EM_Sex_Code (ID, SexType) VALUES (1, '男'), (2, '女') ON CONFLICT (ID) DO NOTHING");
         }
 
         /// <summary>

@@ -8,7 +8,8 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.BusinessFacade.DynamicReport;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
+using Framework = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 
 namespace HRWebUI.Report
 {

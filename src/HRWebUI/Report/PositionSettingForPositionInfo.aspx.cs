@@ -12,7 +12,6 @@ using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.ArchivesSystem;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.WebUI;
 using ERPControls = Kingdee.Web.UI.WebControls;

@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
-using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;

@@ -8,16 +8,12 @@ using System.Web.UI.HtmlControls;
 using System.Xml;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.StaffSystem;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Permissions;
-using Kingdee.ERP.HRMS.Permissions.UI;
 using Kingdee.ERP.HRMS.WebUI;
 
 namespace HRWebUI.Report

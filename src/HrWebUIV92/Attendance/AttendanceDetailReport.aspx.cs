@@ -6,18 +6,14 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using HrWebUIV92.HRMSUIV92.UserControls;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.WebUI;
 
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.SalaryManagement;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.BusinessFacade;
-using Kingdee.ERP.HRMS.Data.Common;
-using Kingdee.ERP.HRMS.BusinessFacade.Shared;
 namespace HrWebUIV92.Attendance
 {
 	/// <summary>

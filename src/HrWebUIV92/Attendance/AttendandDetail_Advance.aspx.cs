@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
-using Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 
 namespace HrWebUIV92.Attendance

@@ -2,7 +2,7 @@ using System;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks;
-using Kingdee.ERP.HRMS.Utils;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.Attendance
 {

@@ -13,14 +13,12 @@ using System.Xml;
 using System.Xml.Xsl;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
-using Kingdee.ERP.HRMS.BusinessFacade.PersonalSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Entities.PersonalSystem;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.WebControls;
 

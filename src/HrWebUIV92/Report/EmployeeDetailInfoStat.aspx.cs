@@ -8,10 +8,8 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using System.Xml;
-using Kingdee.ERP.HRMS.WebControls.UserCtrlHR;
 using System.Collections;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.WfSystem;
 using System.Collections.Generic;
 
 namespace HrWebUIV92.Report

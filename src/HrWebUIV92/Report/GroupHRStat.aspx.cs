@@ -10,12 +10,10 @@ using System.Data;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.CardSystem;
 using Kingdee.ERP.HRMS.VALRINORWebControls;
 using System.Xml;
 using System.Collections;
 using System.Text;
-using Kingdee.ERP.HRMS.Web.Utils;
 namespace HrWebUIV92.Report
 {
 	/// <summary>

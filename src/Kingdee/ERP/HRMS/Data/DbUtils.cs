@@ -580,5 +580,38 @@ namespace Kingdee.ERP.HRMS.Data
             return sb.Append(")").ToString();
         }
         #endregion
+
+        public static DateTime GetDateTimeValue(object value)
+        {
+            return value == null || value == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(value);
+        }
+
+        #region 数值（空值为0）
+        public static double GetFloatValue(object value)
+        {
+            return value == null || value == DBNull.Value || value.ToString().Length == 0 ? 0 : Convert.ToDouble(value);
+        }
+
+        public static short GetInt16Value(object value)
+        {
+            return value == null || value == DBNull.Value || value.ToString().Length == 0 ? (short)0 : Convert.ToInt16(value);
+        }
+
+        public static int GetInt32Value(object value)
+        {
+            return value == null || value == DBNull.Value || value.ToString().Length == 0 ? 0 : Convert.ToInt32(value);
+        }
+
+        public static decimal GetDecimalValue(object value)
+        {
+            return value == null || value == DBNull.Value || value.ToString().Length == 0 ? 0 : Convert.ToDecimal(value);
+        }
+        #endregion
+
+        /// <summary>四舍五入到decimals位小数（.5进位）</summary>
+        public static decimal KDRound(decimal value, int decimals)
+        {
+            return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
+        }
     }
 }

@@ -27,6 +27,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         Person = Normal,
         Personnel = Normal,
         HRUser = Normal,
-        EmployeeUser = Normal
+        EmployeeUser = Normal,
+        EMPLOYEE = Normal,
+        PERIOD = Normal,
+        TEmployee = Normal,
+        SuperAdmin = Normal,
+        /// <summary>控制中心用户（同CCUser）</summary>
+        CC = CCUser
     }
 }

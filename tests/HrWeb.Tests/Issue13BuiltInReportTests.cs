@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace HrWeb.Tests
+{
+    /// <summary>
+    /// Built-in reports, part 2 (issue 13). Each test builds an organisation of its own: a company
+    /// (code "C"), departments A ("C.0001", with A1 "C.0001.0001") and B ("C.0002"), and a user whose
+    /// data range is the company for the report's permission (the user works in another company);
+    /// the figures are checked by hand.
+    /// </summary>
+    public class Issue13BuiltInReportTests
+    {
+        private class Org
+        {
+            public string Code, Account;
+            public Guid Company, A, A1, B;
+
+            public Org(params string[] permissions)
+            {
+                Code = "R" + Guid.NewGuid().ToString("N").Substring(0, 7).ToUpper();
+                object fw = Site.Sql("SELECT ID FROM ORG_Framework WHERE IsBase = 1");
+                if (fw == null)
+                {
+                    fw = Guid.NewGuid();
+                    Site.Sql("INSERT INTO ORG_Framework (ID, Name, IsBase) VALUES (@p0, '基本架构', 1)", fw);
+                }
+                Company = Unit(fw, null, Code, Code + "公司", 2);
+                A = Unit(fw, Company, Code + ".0001", "销售部", 4);
+                A1 = Unit(fw, A, Code + ".0001.0001", "华东组", 4);
+                B = Unit(fw, Company, Code + ".0002", "研发部", 4);
+                Account = Site.CreateUser("pw");
+                Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 1)", Site.EmployeeOf(Account), Site.CreateOrg("集团总部", "人事专员"));
+                Guid group = Guid.NewGuid();
+                Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '报表')", group);
+                Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) SELECT ID, @p0 FROM HRMS_Users WHERE Account = @p1", group, Account);
+                foreach (string permission in permissions)
+                {
+                    Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, @p1, @p2)", group, new Guid(permission), Code);
+                }
+            }
+
+            private static Guid Unit(object fw, object parent, string code, string name, int category)
+            {
+                Guid id = Guid.NewGuid();
+                Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)", id, fw, parent, code, name, category);
+                return id;
+            }
+
+            public Guid Position(Guid unit, string name, int number)
+            {
+                Guid id = Guid.NewGuid();
+                Site.Sql("INSERT INTO ORG_Position (ID, UnitID, Code, Name, Number_) VALUES (@p0, @p1, @p2, @p2, @p3)", id, unit, name, number);
+                return id;
+            }
+
+            /// <summary>A new employee holding the position; returns the employee's ID.</summary>
+            public Guid Employee(Guid position, int primary = 1, int inSetting = 1, int? transfer = null)
+            {
+                Guid id = Guid.NewGuid();
+                Site.Sql("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (@p0, @p1, @p1)", id, "E" + id.ToString("N").Substring(0, 8));
+                Hold(id, position, primary, inSetting, transfer);
+                return id;
+            }
+
+            public void Hold(Guid employee, Guid position, int primary = 1, int inSetting = 1, int? transfer = null)
+            {
+                Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary, IsIncludedInPositionSetting, TempTransferType) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                    employee, position, (short)primary, (short)inSetting, transfer);
+            }
+        }
+
+        private static Dictionary<string, string> Form(params string[] fields)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < fields.Length; i += 2)
+            {
+                form[fields[i]] = fields[i + 1];
+            }
+            return form;
+        }
+
+        /// <summary>Submits a report's condition page with the advanced conditions and statistic mode its frames write; returns where it sends the user.</summary>
+        private static string Submit(Site site, string filter, string advance, string statMode)
+        {
+            string page = site.GetText(filter);
+            HttpResponseMessage submitted = site.PostBack(filter, page, Form("__EVENTTARGET", "lbsubmit", "__EVENTARGUMENT", "",
+                "hdAdvance", WebUtility.UrlEncode(advance), "hdStatMode", WebUtility.UrlEncode(statMode)));
+            Assert.Equal(HttpStatusCode.Found, submitted.StatusCode);
+            return submitted.Headers.Location.ToString();
+        }
+
+        /// <summary>The grid rows the result page writes as document.dict.rowdata[n] = '...'.</summary>
+        private static List<string> Rows(string page)
+        {
+            List<string> rows = new List<string>();
+            foreach (Match m in Regex.Matches(page, @"document\.dict\.rowdata\[\d+\] = '([^']*)';"))
+            {
+                rows.Add(m.Groups[1].Value);
+            }
+            return rows;
+        }
+
+        #region 任职人数分类统计
+        private const string UnitPermission = "ED7ED9CA-C831-40DC-AA11-491EA14F91C4";
+        private const string PositionPermission = "48A60F4A-0653-47FC-BBD3-E4CE9A978ED9";
+
+        /// <summary>Positions: company 1, A 3, A1 1, B 2; holders of every kind.</summary>
+        private static void Holdings(Org org)
+        {
+            Guid pc = org.Position(org.Company, "总经理", 1);
+            Guid p1 = org.Position(org.A, "销售员", 3);
+            Guid p2 = org.Position(org.A1, "组长", 1);
+            Guid p3 = org.Position(org.B, "工程师", 2);
+            org.Employee(p1);
+            org.Employee(p1, inSetting: 0);
+            org.Employee(p1, primary: 0);
+            org.Employee(p2);
+            org.Employee(p2);
+            org.Employee(p3, primary: 0, transfer: 2);
+            org.Employee(p3, inSetting: 0, transfer: 1);
+            Site.Sql("UPDATE HM_Employees SET Status = 2 WHERE EM_ID = @p0", org.Employee(pc));
+        }
+
+        [Fact]
+        public void PositionHoldingByUnitRollsSubunitsUpToTheChosenLevel()
+        {
+            Org org = new Org(UnitPermission);
+            Holdings(org);
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=PositionSettingForUnitInfo&path=../Report/PositionSettingForUnitInfo.aspx";
+                string page = site.GetText(filter);
+                Assert.Contains("../Report/PositionSettingForUnit_Advance.aspx?Type=PositionSettingForUnitInfo", page);
+                string advance = site.GetText("/Report/PositionSettingForUnit_Advance.aspx?Type=PositionSettingForUnitInfo&SchemaId=");
+                Assert.Contains("value=\"" + org.Code + "\"", advance);
+                Assert.Contains("<option value=\"2\">2</option>", site.GetText("/Report/PositionSettingForUnit_Stat.aspx?Type=PositionSettingForUnitInfo&SchemaId="));
+
+                Assert.Equal("/Report/PositionSettingForUnitInfo.aspx", Submit(site, filter, org.Code + "~" + org.Code + "公司~true~true~true~true", "2"));
+                List<string> rows = Rows(site.GetText("/Report/PositionSettingForUnitInfo.aspx?Type=PositionSettingForUnitInfo"));
+                Assert.Equal(new[]
+                {
+                    "1|" + org.Code + "公司|" + org.Code + "公司|1|1|0|1|1|0|0|0|0|0|0|0|0|0|0|",
+                    "2|" + org.Code + "公司|销售部|4|4|0|4|3|1|1|1|0|0|0|0|0|0|0|",
+                    "3|" + org.Code + "公司|研发部|2|1|0|0|0|0|0|0|0|1|0|1|1|1|0|",
+                    "||合计|7|6|0|5|4|1|1|1|0|1|0|1|1|1|0|",
+                }, rows.ToArray());
+
+                // Only the in-service employees count when the statistics rule says so.
+                Site.Sql("INSERT INTO t_SystemProfile (FCategory, FKey, FValue) VALUES ('HR', 'EmpStatRule', '1') ON CONFLICT (FCategory, FKey) DO UPDATE SET FValue = '1'");
+                try
+                {
+                    Submit(site, filter, org.Code + "~" + org.Code + "公司~true~false~false~false", "0");
+                    rows = Rows(site.GetText("/Report/PositionSettingForUnitInfo.aspx?Type=PositionSettingForUnitInfo"));
+                    Assert.Equal("1|" + org.Code + "公司|" + org.Code + "公司|7|5|0|4|3|1|", rows[0]);
+                    Assert.Equal(2, rows.Count);
+                }
+                finally
+                {
+                    Site.Sql("DELETE FROM t_SystemProfile WHERE FKey = 'EmpStatRule'");
+                }
+            }
+        }
+
+        [Fact]
+        public void PositionHoldingByPositionListsEachPositionWithUnitTotals()
+        {
+            Org org = new Org(PositionPermission);
+            Holdings(org);
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=PositionSettingForPositionInfo&path=../Report/PositionSettingForPositionInfo.aspx";
+                Submit(site, filter, org.Code + ".0001~销售部~true~true~false~false", "200");
+                string report = site.GetText("/Report/PositionSettingForPositionInfo.aspx?Type=PositionSettingForPositionInfo");
+                Assert.Contains("'序号|公司名称|部门名称|职位名称|职位编制|在编人数|超编人数|任职总人数|任职占编制人数|任职不占编制人数|兼职总人数|兼职占编制人数|兼职不占编制人数|'", report);
+                Assert.Equal(new[]
+                {
+                    "1|" + org.Code + "公司|销售部|销售员|3|2|0|2|1|1|1|1|0|",
+                    "|" + org.Code + "公司|销售部|合计|3|2|0|2|1|1|1|1|0|",
+                    "2|" + org.Code + "公司|华东组|组长|1|2|1|2|2|0|0|0|0|",
+                    "|" + org.Code + "公司|华东组|合计|1|2|1|2|2|0|0|0|0|",
+                }, Rows(report).ToArray());
+            }
+        }
+
+        [Fact]
+        public void PositionHoldingRefusesUnitsOutsideTheDataRange()
+        {
+            Org org = new Org(UnitPermission);
+            Org other = new Org();
+            using (Site site = new Site())
+            {
+                site.Login(other.Account, "pw");
+                Assert.Contains("alert('您的权限范围为空，请与系统管理员联系！')", site.GetText("/Report/PositionSettingForUnit_Advance.aspx?Type=PositionSettingForUnitInfo&SchemaId="));
+            }
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                Submit(site, "/Public/ReportFilter.aspx?IsReport=true&Type=PositionSettingForUnitInfo&path=../Report/PositionSettingForUnitInfo.aspx",
+                    other.Code + "~" + other.Code + "公司~true~false~false~false", "0");
+                Assert.Contains("alert('您的权限不够，不能查看此报表！如需查看，请与管理员联系！')", site.GetText("/Report/PositionSettingForUnitInfo.aspx?Type=PositionSettingForUnitInfo"));
+            }
+        }
+        #endregion
+    }
+}
