@@ -59,18 +59,18 @@ namespace HrWeb.Tests
             }
 
             /// <summary>A new employee holding the position; returns the employee's ID.</summary>
-            public Guid Employee(Guid position, int primary = 1, int inSetting = 1, int? transfer = null)
+            public Guid Employee(Guid position, int primary = 1, int inSetting = 1, int borrow = 0)
             {
                 Guid id = Guid.NewGuid();
                 Site.Sql("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (@p0, @p1, @p1)", id, "E" + id.ToString("N").Substring(0, 8));
-                Hold(id, position, primary, inSetting, transfer);
+                Hold(id, position, primary, inSetting, borrow);
                 return id;
             }
 
-            public void Hold(Guid employee, Guid position, int primary = 1, int inSetting = 1, int? transfer = null)
+            public void Hold(Guid employee, Guid position, int primary = 1, int inSetting = 1, int borrow = 0)
             {
-                Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary, IsIncludedInPositionSetting, TempTransferType) VALUES (@p0, @p1, @p2, @p3, @p4)",
-                    employee, position, (short)primary, (short)inSetting, transfer);
+                Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary, IsIncludedInPositionSetting, IsBorrow) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                    employee, position, (short)primary, (short)inSetting, (short)borrow);
             }
         }
 
@@ -109,7 +109,11 @@ namespace HrWeb.Tests
         private const string UnitPermission = "ED7ED9CA-C831-40DC-AA11-491EA14F91C4";
         private const string PositionPermission = "48A60F4A-0653-47FC-BBD3-E4CE9A978ED9";
 
-        /// <summary>Positions: company 1, A 3, A1 1, B 2; holders of every kind.</summary>
+        /// <summary>
+        /// Positions: company 1, A 3, A1 1, B 2; holders of every kind: in A primary (one not counted against
+        /// the establishment) and part-time, in A1 two primary, in B one seconded to the company and one
+        /// seconded in from another company; the company's own holder has left.
+        /// </summary>
         private static void Holdings(Org org)
         {
             Guid pc = org.Position(org.Company, "总经理", 1);
@@ -121,8 +125,8 @@ namespace HrWeb.Tests
             org.Employee(p1, primary: 0);
             org.Employee(p2);
             org.Employee(p2);
-            org.Employee(p3, primary: 0, transfer: 2);
-            org.Employee(p3, inSetting: 0, transfer: 1);
+            org.Hold(org.Employee(p3, inSetting: 0), pc, primary: 0, inSetting: 0, borrow: 1);
+            org.Hold(org.Employee(Site.CreateOrg("外部公司", "职员")), p3, primary: 0, borrow: 1);
             Site.Sql("UPDATE HM_Employees SET Status = 2 WHERE EM_ID = @p0", org.Employee(pc));
         }
 
@@ -145,10 +149,10 @@ namespace HrWeb.Tests
                 List<string> rows = Rows(site.GetText("/Report/PositionSettingForUnitInfo.aspx?Type=PositionSettingForUnitInfo"));
                 Assert.Equal(new[]
                 {
-                    "1|" + org.Code + "公司|" + org.Code + "公司|1|1|0|1|1|0|0|0|0|0|0|0|0|0|0|",
+                    "1|" + org.Code + "公司|" + org.Code + "公司|1|1|0|1|1|0|0|0|0|0|0|0|1|0|1|",
                     "2|" + org.Code + "公司|销售部|4|4|0|4|3|1|1|1|0|0|0|0|0|0|0|",
                     "3|" + org.Code + "公司|研发部|2|1|0|0|0|0|0|0|0|1|0|1|1|1|0|",
-                    "||合计|7|6|0|5|4|1|1|1|0|1|0|1|1|1|0|",
+                    "||合计|7|6|0|5|4|1|1|1|0|1|0|1|2|1|1|",
                 }, rows.ToArray());
 
                 // Only the in-service employees count when the statistics rule says so.

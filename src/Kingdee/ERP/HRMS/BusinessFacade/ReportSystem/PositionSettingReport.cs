@@ -7,8 +7,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 {
     /// <summary>
     /// 任职人数分类统计（组织任职人数分类统计表、职位任职人数分类统计表）。
-    /// 职位编制为职位的Number_；任职为ORG_Position_Employee的一行：IsPrimary 1任职（主职）、0兼职，
-    /// TempTransferType 1借调调出、2借调调入（借调的任职不算任职或兼职）；IsIncludedInPositionSetting 1占编制。
+    /// 职位编制为职位的Number_；任职为ORG_Position_Employee的一行：IsBorrow为1的是借调调入（借调来的任职），
+    /// 职员另有借调任职时其主职为借调调出，其余IsPrimary 1为任职（主职）、0为兼职；IsIncludedInPositionSetting 1占编制。
     /// 在编人数为占编制的任职数，超编人数为在编人数超出职位编制的部分。
     /// 参数：orgUnit为统计的组织单元编码（逗号分隔，含下级）；displayLevel为统计层级：0只列所选组织单元，
     /// n列到第n级（编码的级数）的组织单元，200列全部下级；isReStat为1时只统计在职职员（HM_Employees.Status为1）的任职。
@@ -23,7 +23,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         private const string PositionSql = "SELECT p.ID, p.UnitID, p.Name, p.Number_ FROM ORG_Position p JOIN ORG_Unit u ON u.ID = p.UnitID"
             + " WHERE p.IsDelete = 0 AND" + BaseUnit;
 
-        private const string HoldingSql = "SELECT pe.PositionID, pe.IsPrimary, pe.TempTransferType, pe.IsIncludedInPositionSetting"
+        private const string HoldingSql = "SELECT pe.PositionID, pe.IsPrimary, pe.IsBorrow, pe.IsIncludedInPositionSetting,"
+            + " (pe.IsPrimary = 1 AND EXISTS (SELECT 1 FROM ORG_Position_Employee b WHERE b.EmID = pe.EmID AND b.IsBorrow = 1))::int AS IsBorrowedOut"
             + " FROM ORG_Position_Employee pe JOIN HM_Employees e ON e.EM_ID = pe.EmID JOIN ORG_Position p ON p.ID = pe.PositionID"
             + " JOIN ORG_Unit u ON u.ID = p.UnitID WHERE p.IsDelete = 0 AND (@restat = 0 OR e.Status = 1) AND" + BaseUnit;
 
@@ -216,8 +217,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                     {
                         continue;
                     }
-                    int transfer = DbUtils.GetIntValue(holding["TempTransferType"]);
-                    int kind = transfer == 1 ? 2 : transfer == 2 ? 3 : DbUtils.GetIntValue(holding["IsPrimary"]) == 1 ? 0 : 1;
+                    int kind = DbUtils.GetIntValue(holding["IsBorrow"]) == 1 ? 3 : DbUtils.GetIntValue(holding["IsBorrowedOut"]) == 1 ? 2
+                        : DbUtils.GetIntValue(holding["IsPrimary"]) == 1 ? 0 : 1;
                     if (DbUtils.GetIntValue(holding["IsIncludedInPositionSetting"]) == 1)
                     {
                         counts.InSetting++;
