@@ -212,5 +212,54 @@ namespace HrWeb.Tests
             }
         }
         #endregion
+
+        #region 加权人数统计
+        private const string WeightPermission = "E4808C18-CF8E-463A-B81D-8D546C8FA4ED";
+
+        private static void Change(Guid employee, int type, string date, object from, object to)
+        {
+            Site.Sql("INSERT INTO HM_EM_ChangeRecord (ID, EM_ID, ChangeType, ChangeDate, FromPositionID, ToPositionID) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)",
+                Guid.NewGuid(), employee, type, DateTime.Parse(date), from, to);
+        }
+
+        [Fact]
+        public void WeightedHeadcountAveragesTheDailyHeadcountOfEachQuarter()
+        {
+            Org org = new Org(WeightPermission);
+            Guid sales = org.Position(org.A, "销售员", 5), engineer = org.Position(org.B, "工程师", 5);
+            org.Employee(sales);
+            Change(org.Employee(sales), 1, "2023-07-01", null, sales);
+            Change(org.Employee(sales), 1, "2023-03-02", null, sales);
+            Guid leaver = org.Employee(engineer);
+            Site.Sql("UPDATE HM_Employees SET Status = 2 WHERE EM_ID = @p0", leaver);
+            Change(leaver, 3, "2023-04-01", engineer, null);
+            org.Employee(engineer);
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                Assert.Contains("location.replace('../Public/ReportFilter.aspx?IsReport=true&Type=EmpCountByWeight&path=../Report/EmpCountByWeightRpt_Default.aspx&advance=weight')",
+                    site.GetText("/Report/EmpCountByWeightRpt_Default.aspx"));
+                string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=EmpCountByWeight&path=../Report/EmpCountByWeightRpt_Default.aspx&advance=weight";
+                Assert.Contains("../Report/OrgEmpCountWithWeightAdv.aspx?Type=EmpCountByWeight&SchemaId=&advance=weight", site.GetText(filter));
+                Assert.Equal("/Report/EmpCountByWeightRpt_Default.aspx", Submit(site, filter, org.Code + "~" + org.Code + "公司~2023-01-01~2023-12-31~1~~2~true", ""));
+                Assert.Contains("src=\"EmpCountByWeightRpt.aspx?Type=EmpCountByWeight&SchemaId=\"", site.GetText("/Report/EmpCountByWeightRpt_Default.aspx"));
+                string report = site.GetText("/Report/EmpCountByWeightRpt.aspx?Type=EmpCountByWeight&SchemaId=");
+                Assert.Contains("'序号|组织单元|2023-1|2023-2|2023-3|2023-4|加权平均人数|'", report);
+                Assert.Equal(new[]
+                {
+                    "1|" + org.Code + "公司|3|3|4|4|4|",
+                    "2|　销售部|1|2|3|3|2|",
+                    "3|　研发部|2|1|1|1|1|",
+                }, Rows(report).ToArray());
+            }
+            using (Site site = new Site())
+            {
+                site.Login(new Org().Account, "pw");
+                Submit(site, "/Public/ReportFilter.aspx?IsReport=true&Type=EmpCountByWeight&path=../Report/EmpCountByWeightRpt_Default.aspx&advance=weight",
+                    org.Code + "~" + org.Code + "公司~2023-01-01~2023-12-31~1~~2~true", "");
+                Assert.Contains("alert('您的权限不够，不能查看此报表！如需查看，请与管理员联系！')", site.GetText("/Report/EmpCountByWeightRpt.aspx?Type=EmpCountByWeight"));
+            }
+        }
+        #endregion
     }
 }
