@@ -1131,3 +1131,13 @@ CREATE TABLE HM_EM_ChangeRecord (
     , ToPositionID uuid REFERENCES ORG_Position (ID)
     , ReasonCode varchar(50)
 );
+
+-- 内置报表第二部分（issue 13）-----------------------------------------------------------------
+-- 年度人力资源规划：职位在某年某月的规划编制数（PlanMonth 0为年初，1～12为各月）
+CREATE TABLE HR_PositionPlan (
+    PositionID uuid NOT NULL REFERENCES ORG_Position (ID)
+    , PlanYear int NOT NULL
+    , PlanMonth int NOT NULL
+    , PlanNumber int NOT NULL DEFAULT 0
+    , PRIMARY KEY (PositionID, PlanYear, PlanMonth)
+);

@@ -146,7 +146,7 @@ namespace HrWeb.Tests
                 Assert.Contains("<option value=\"2\">2</option>", site.GetText("/Report/PositionSettingForUnit_Stat.aspx?Type=PositionSettingForUnitInfo&SchemaId="));
 
                 Assert.Equal("/Report/PositionSettingForUnitInfo.aspx", Submit(site, filter, org.Code + "~" + org.Code + "公司~true~true~true~true", "2"));
-                List<string> rows = Rows(site.GetText("/Report/PositionSettingForUnitInfo.aspx?Type=PositionSettingForUnitInfo"));
+                List<string> rows = Rows(site.GetText("/Report/PositionSettingForUnitInfo.aspx"));
                 Assert.Equal(new[]
                 {
                     "1|" + org.Code + "公司|" + org.Code + "公司|1|1|0|1|1|0|0|0|0|0|0|0|1|0|1|",
@@ -159,8 +159,7 @@ namespace HrWeb.Tests
                 Site.Sql("INSERT INTO t_SystemProfile (FCategory, FKey, FValue) VALUES ('HR', 'EmpStatRule', '1') ON CONFLICT (FCategory, FKey) DO UPDATE SET FValue = '1'");
                 try
                 {
-                    Submit(site, filter, org.Code + "~" + org.Code + "公司~true~false~false~false", "0");
-                    rows = Rows(site.GetText("/Report/PositionSettingForUnitInfo.aspx?Type=PositionSettingForUnitInfo"));
+                    rows = Rows(site.GetText(Submit(site, filter, org.Code + "~" + org.Code + "公司~true~false~false~false", "0")));
                     Assert.Equal("1|" + org.Code + "公司|" + org.Code + "公司|7|5|0|4|3|1|", rows[0]);
                     Assert.Equal(2, rows.Count);
                 }
@@ -180,8 +179,7 @@ namespace HrWeb.Tests
             {
                 site.Login(org.Account, "pw");
                 string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=PositionSettingForPositionInfo&path=../Report/PositionSettingForPositionInfo.aspx";
-                Submit(site, filter, org.Code + ".0001~销售部~true~true~false~false", "200");
-                string report = site.GetText("/Report/PositionSettingForPositionInfo.aspx?Type=PositionSettingForPositionInfo");
+                string report = site.GetText(Submit(site, filter, org.Code + ".0001~销售部~true~true~false~false", "200"));
                 Assert.Contains("'序号|公司名称|部门名称|职位名称|职位编制|在编人数|超编人数|任职总人数|任职占编制人数|任职不占编制人数|兼职总人数|兼职占编制人数|兼职不占编制人数|'", report);
                 Assert.Equal(new[]
                 {
@@ -206,9 +204,9 @@ namespace HrWeb.Tests
             using (Site site = new Site())
             {
                 site.Login(org.Account, "pw");
-                Submit(site, "/Public/ReportFilter.aspx?IsReport=true&Type=PositionSettingForUnitInfo&path=../Report/PositionSettingForUnitInfo.aspx",
+                string report = Submit(site, "/Public/ReportFilter.aspx?IsReport=true&Type=PositionSettingForUnitInfo&path=../Report/PositionSettingForUnitInfo.aspx",
                     other.Code + "~" + other.Code + "公司~true~false~false~false", "0");
-                Assert.Contains("alert('您的权限不够，不能查看此报表！如需查看，请与管理员联系！')", site.GetText("/Report/PositionSettingForUnitInfo.aspx?Type=PositionSettingForUnitInfo"));
+                Assert.Contains("alert('您的权限不够，不能查看此报表！如需查看，请与管理员联系！')", site.GetText(report));
             }
         }
         #endregion
@@ -258,6 +256,75 @@ namespace HrWeb.Tests
                 Submit(site, "/Public/ReportFilter.aspx?IsReport=true&Type=EmpCountByWeight&path=../Report/EmpCountByWeightRpt_Default.aspx&advance=weight",
                     org.Code + "~" + org.Code + "公司~2023-01-01~2023-12-31~1~~2~true", "");
                 Assert.Contains("alert('您的权限不够，不能查看此报表！如需查看，请与管理员联系！')", site.GetText("/Report/EmpCountByWeightRpt.aspx?Type=EmpCountByWeight"));
+            }
+        }
+        #endregion
+
+        #region 年度人力资源规划
+        /// <summary>The seven figures of each of the 13 groups (year start, months 1 to 12), joined as the report writes them.</summary>
+        private static string Groups(Func<int, int[]> group)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            for (int m = 0; m <= 12; m++)
+            {
+                foreach (int figure in group(m))
+                {
+                    sb.Append(figure).Append('|');
+                }
+            }
+            return sb.ToString();
+        }
+
+        [Fact]
+        public void YearlyHRPlanComparesThePlanWithTheEstablishmentAndHeadcountOfEachMonth()
+        {
+            Org org = new Org("9CC68CEC-194B-4D4E-ABF7-85AF00AE1D7F", "8E786925-EC61-46ED-A4E4-532394E9C558");
+            Guid sales = org.Position(org.A, "销售员", 3), leader = org.Position(org.A1, "组长", 1), engineer = org.Position(org.B, "工程师", 2);
+            Site.Sql("UPDATE ORG_Position SET BeginDate = '2023-07-01' WHERE ID = @p0", engineer);
+            Site.Sql("INSERT INTO HR_PositionPlan (PositionID, PlanYear, PlanMonth, PlanNumber) VALUES (@p0, 2023, 0, 2), (@p0, 2023, 6, 4), (@p1, 2023, 12, 3)", sales, engineer);
+            org.Employee(sales);
+            Change(org.Employee(sales, inSetting: 0), 1, "2023-06-15", null, sales);
+            org.Employee(leader);
+            org.Employee(engineer, primary: 0);
+            Site.Sql("INSERT INTO t_SystemProfile (FCategory, FKey, FValue) VALUES ('HR', 'HrPlanCurrentYear', '2023') ON CONFLICT (FCategory, FKey) DO UPDATE SET FValue = '2023'");
+            try
+            {
+                using (Site site = new Site())
+                {
+                    site.Login(org.Account, "pw");
+                    string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=HRPlanRpt&path=../Report/HRPlanReport_Default.aspx";
+                    Assert.Contains("../Report/HRPlanReport_Advance.aspx?Type=HRPlanRpt", site.GetText(filter));
+                    Assert.Equal("/Report/HRPlanReport_Default.aspx", Submit(site, filter, "Unit|" + org.Code + "|" + org.Code + "公司|2", ""));
+                    string main = site.GetText("/Report/HRPlanReport_Default.aspx");
+                    Assert.Contains("src=\"YearlyHRPlanToDept.aspx?Type=HRPlanRpt&UnitCode=&StatLevel=\"", main);
+                    List<string> rows = Rows(site.GetText("/Report/YearlyHRPlanToDept.aspx?Type=HRPlanRpt&UnitCode=&StatLevel="));
+                    Assert.Equal(4, rows.Count);
+                    Assert.StartsWith("|||规划编制数|实际编制数|在编人数|任职人数|实际人数|空缺（与规划编制数比较）|空缺（与实际编制数比较）|", rows[0]);
+                    Assert.Equal("2|" + org.Code + ".0001|　销售部|" + Groups(m => new[] { m == 0 ? 2 : m == 6 ? 4 : 0, 4, 2, 3, m < 6 ? 2 : 3, (m == 0 ? 2 : m == 6 ? 4 : 0) - 2, 2 }), rows[2]);
+                    Assert.Equal("3|" + org.Code + ".0002|　研发部|" + Groups(m => new[] { m == 12 ? 3 : 0, m < 7 ? 0 : 2, 1, 1, 0, (m == 12 ? 3 : 0) - 1, (m < 7 ? 0 : 2) - 1 }), rows[3]);
+
+                    // 换成按职位统计销售部
+                    HttpResponseMessage posted = site.PostBack("/Report/HRPlanReport_Default.aspx", main,
+                        Form("__EVENTTARGET", "lbSave", "__EVENTARGUMENT", "", "hdCondition", "Position|" + org.Code + ".0001|销售部|0"));
+                    Assert.Contains("src=\"YearlyHRPlanToPosition.aspx?Type=HRPlanRpt&UnitCode=" + org.Code + ".0001&StatLevel=0\"", Site.Text(posted));
+                    string positions = site.GetText("/Report/YearlyHRPlanToPosition.aspx?Type=HRPlanRpt&UnitCode=" + org.Code + ".0001&StatLevel=0");
+                    rows = Rows(positions);
+                    Assert.Equal(5, rows.Count);
+                    Assert.Equal("1|销售部|销售员|销售员||" + Groups(m => new[] { m == 0 ? 2 : m == 6 ? 4 : 0, 3, 1, 2, m < 6 ? 1 : 2, (m == 0 ? 2 : m == 6 ? 4 : 0) - 1, 2 }), rows[0]);
+                    Assert.StartsWith("|销售部||小计||2|3|1|2|1|1|2|", rows[1]);
+                    Assert.StartsWith("|||合计||2|4|2|3|2|0|2|", rows[4]);
+                    Assert.Contains("elseif (lRow = 6) then", positions);
+                }
+                using (Site site = new Site())
+                {
+                    site.Login(new Org().Account, "pw");
+                    Assert.Contains("alert('您的权限不够，不能查看此报表！如需查看，请与管理员联系！');parent.f_close();",
+                        site.GetText("/Report/YearlyHRPlanToDept.aspx?Type=HRPlanRpt&UnitCode=" + org.Code + "&StatLevel=2"));
+                }
+            }
+            finally
+            {
+                Site.Sql("DELETE FROM t_SystemProfile WHERE FKey = 'HrPlanCurrentYear'");
             }
         }
         #endregion

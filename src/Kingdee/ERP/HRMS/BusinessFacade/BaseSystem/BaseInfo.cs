@@ -97,5 +97,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
         {
             get { return IsSystemProfileSetTrue("IsNeedCheckEmployeeDataRight"); }
         }
+
+        /// <summary>人力规划的当前年度（参数HrPlanCurrentYear），没有设置时为今年</summary>
+        public static int GetCurrentYear()
+        {
+            int year;
+            return int.TryParse(GetValue("HrPlanCurrentYear", string.Empty), out year) ? year : System.DateTime.Now.Year;
+        }
     }
 }

@@ -4,7 +4,7 @@ using System.Xml;
 namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 {
     /// <summary>
-    /// 会话中正在运行的报表方案：按报表类型（不区分大小写）保存与读取
+    /// 会话中正在运行的报表方案：按报表类型（不区分大小写）保存与读取；类型为空时为最近保存的方案
     /// </summary>
     public class SchemaSessionFactory
     {
@@ -27,6 +27,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         public void SaveSchemaSession(string reportType, SchemaSession schemaSession)
         {
             HttpContext.Current.Session[Key(reportType)] = schemaSession;
+            // 条件页提交后转到的报表页面（path）不带报表类型，以空类型读到的是最近提交的方案
+            HttpContext.Current.Session[Key(null)] = schemaSession;
         }
 
         /// <summary>报表的方案，没有时为null</summary>

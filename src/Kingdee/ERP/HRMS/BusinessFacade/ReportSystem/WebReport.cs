@@ -127,5 +127,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             return dt;
         }
         #endregion
+
+        /// <summary>年度规划实际对比表（按组织单元），见YearlyHRPlan.ToDept</summary>
+        public static DataTable GetYearlyHRPlanToDept(int year, int month, string ranges, int statLevel)
+        {
+            return new YearlyHRPlan(year, month, ranges).ToDept(statLevel);
+        }
+
+        /// <summary>年度人力资源规划表（按职位），见YearlyHRPlan.ToPosition；statLevel不用</summary>
+        public static DataTable GetYearlyHRPlanToPosition(int year, int month, string ranges, int statLevel)
+        {
+            return new YearlyHRPlan(year, month, ranges).ToPosition();
+        }
     }
 }
