@@ -1141,3 +1141,27 @@ CREATE TABLE HR_PositionPlan (
     , PlanNumber int NOT NULL DEFAULT 0
     , PRIMARY KEY (PositionID, PlanYear, PlanMonth)
 );
+
+-- 集团人力资源统计的结果：各组织单元（Unit_ID）各统计指标（Target_ID）在各期间（StaticStartTime至StaticEndTime）的值，
+-- Inpositiontype为人数类型（0全部 1主职 2兼职）；总人数指标（B67A0FE8-5DBA-4141-B011-6BF0427AD4E8）的时点数在
+-- HR_TS_TotalPersonsStaticData（StaticStartTime为时点：月末，当月为统计当天）
+CREATE TABLE HR_TS_StaticData (
+    Unit_ID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , Target_ID uuid NOT NULL
+    , StaticStartTime timestamp NOT NULL
+    , StaticEndTime timestamp NOT NULL
+    , Inpositiontype int NOT NULL DEFAULT 0
+    , Result float
+);
+
+CREATE TABLE HR_TS_TotalPersonsStaticData (
+    Unit_ID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , Target_ID uuid NOT NULL
+    , StaticStartTime timestamp NOT NULL
+    , StaticEndTime timestamp NOT NULL
+    , Inpositiontype int NOT NULL DEFAULT 0
+    , Result float
+);
+
+-- T-SQL的space(n)
+CREATE OR REPLACE FUNCTION space(integer) RETURNS text AS $$ SELECT repeat(' ', $1) $$ LANGUAGE sql IMMUTABLE;

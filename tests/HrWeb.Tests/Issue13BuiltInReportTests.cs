@@ -47,7 +47,7 @@ namespace HrWeb.Tests
             private static Guid Unit(object fw, object parent, string code, string name, int category)
             {
                 Guid id = Guid.NewGuid();
-                Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)", id, fw, parent, code, name, category);
+                Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, @p3, @p4, @p5)", id, fw, parent, code, name, category);
                 return id;
             }
 
@@ -325,6 +325,67 @@ namespace HrWeb.Tests
             finally
             {
                 Site.Sql("DELETE FROM t_SystemProfile WHERE FKey = 'HrPlanCurrentYear'");
+            }
+        }
+        #endregion
+
+        #region 集团人力资源统计
+        /// <summary>The rows of the HRPrint ledger: the texts of each row's cells joined by "|".</summary>
+        private static List<string> LedgerRows(string page)
+        {
+            List<string> rows = new List<string>();
+            string body = page.Substring(page.IndexOf("<tbody>"));
+            foreach (Match row in Regex.Matches(body.Substring(0, body.IndexOf("</tbody>")), "<tr>(.*?)</tr>"))
+            {
+                List<string> cells = new List<string>();
+                foreach (Match cell in Regex.Matches(row.Groups[1].Value, "<td[^>]*>(.*?)</td>"))
+                {
+                    cells.Add(WebUtility.HtmlDecode(cell.Groups[1].Value).Replace('\u00a0', ' '));
+                }
+                rows.Add(string.Join("|", cells.ToArray()));
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void GroupHRStatisticsShowsEachChosenTargetForEachMonth()
+        {
+            Org org = new Org("6C09601F-D3F9-4511-91C9-4B790F9BC9BE");
+            const string total = "B67A0FE8-5DBA-4141-B011-6BF0427AD4E8", hires = "B23D983A-9423-478D-AD34-EB03F3CA4D0A";
+            foreach (object[] r in new[] { new object[] { org.Company, "2024-01-31", 10 }, new object[] { org.Company, "2024-02-29", 11 },
+                new object[] { org.A, "2024-01-31", 6 }, new object[] { org.A, "2024-02-29", 7 }, new object[] { org.B, "2024-01-31", 4 } })
+            {
+                Site.Sql("INSERT INTO HR_TS_TotalPersonsStaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, Inpositiontype, Result) VALUES (@p0, @p1, @p2, @p2, 0, @p3)",
+                    r[0], new Guid(total), DateTime.Parse((string)r[1]), (double)(int)r[2]);
+            }
+            Site.Sql("INSERT INTO HR_TS_StaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, Inpositiontype, Result) VALUES (@p0, @p1, '2024-01-01', '2024-01-31', 0, 2)", org.A, new Guid(hires));
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=GroupHRStat&path=../Report/GroupHRStat.aspx";
+                string page = site.GetText(filter);
+                Assert.Contains("../Report/GroupHRStatAdv.aspx?Type=GroupHRStat", page);
+                string advance = site.GetText("/Report/GroupHRStatAdv.aspx?Type=GroupHRStat&SchemaId=");
+                Assert.Contains("<option selected=\"selected\" value=\"" + DateTime.Now.Year + "\">", advance);
+                string project = "<Variable table=\"HR_TS_TotalPersonsStaticData\" field=\"" + total + "#0#总人数-全部\" fieldName=\"总人数\" />"
+                    + "<Variable table=\"HR_TS_StaticData\" field=\"" + hires + "#0#入职人数-全部\" fieldName=\"入职人数\" />";
+                HttpResponseMessage submitted = site.PostBack(filter, page, Form("__EVENTTARGET", "lbsubmit", "__EVENTARGUMENT", "",
+                    "hdSelect", WebUtility.UrlEncode(project), "hdAdvance", WebUtility.UrlEncode(org.Code + "~" + org.Code + "公司~2024~1~2024~2~3")));
+                Assert.Equal("/Report/GroupHRStat.aspx", submitted.Headers.Location.ToString());
+                string report = site.GetText("/Report/GroupHRStat.aspx");
+                Assert.Contains("<th style=\"width:150px\">总人数(2024-02)</th>", report);
+                Assert.Equal(new[]
+                {
+                    "1|" + org.Code + "公司|10|11|0|0",
+                    "2|  销售部|6|7|2|0",
+                    "3|  研发部|4|0|0|0",
+                }, LedgerRows(report).ToArray());
+                Assert.Equal(DBNull.Value, Site.Sql("SELECT to_regclass('maxunitlist')::text"));
+            }
+            using (Site site = new Site())
+            {
+                site.Login(new Org().Account, "pw");
+                Assert.Contains("alert('您的权限范围为空，请与系统管理员联系！');window.close();", site.GetText("/Report/GroupHRStatAdv.aspx?Type=GroupHRStat&SchemaId="));
             }
         }
         #endregion

@@ -135,7 +135,7 @@ namespace Kingdee.ERP.HRMS.Data
                 sb.Append(c);
             }
             string result = RewriteExpressions(sb.ToString());
-            if (TempTableRegex.IsMatch(OutsideStrings(result)))
+            if (TempTableRegex.IsMatch(OutsideStrings(result)) || DropThenMoreRegex.IsMatch(result))
             {
                 return TranslateBatch(result);
             }
@@ -154,11 +154,16 @@ namespace Kingdee.ERP.HRMS.Data
         private static readonly Regex AliasRegex = new Regex(@"(\bselect\s+|,\s*)'([^']+)'\s*=\s*", RegexOptions.IgnoreCase);
         private static readonly Regex SubTopRegex = new Regex(@"\(\s*select\s+(?:distinct\s+)?(top\s+(\d+)\s+)", RegexOptions.IgnoreCase);
         private static readonly Regex FromRegex = new Regex(@"\Gfrom\b", RegexOptions.IgnoreCase);
+        private static readonly Regex AsStringAliasRegex = new Regex(@"\bas\s+'([^']*)'", RegexOptions.IgnoreCase);
+        private static readonly Regex DropIfExistsRegex = new Regex(
+            @"\bif\s+exists\s*\(\s*select\s+\*\s+from\s+(?:dbo\.)?sysobjects\s+where\s+name\s*=\s*'(\w+)'\s*\)\s*drop\s+table\s+\1\b", RegexOptions.IgnoreCase);
+        private static readonly Regex DropThenMoreRegex = new Regex(@"^\s*DROP TABLE IF EXISTS \w+\s+\S");
 
         /// <summary>
         /// 字符串以外的T-SQL写法改为PostgreSQL的：nvarchar类型为varchar；CONVERT(类型, 值[, 样式])为CAST(值 AS 类型)（样式不计，
         /// 日期即为ISO格式）；DATEPART(部分, 日期)的部分名写成字符串（函数datepart在db/schema.sql）；选择列表中的'别名' = 表达式
-        /// 为表达式 AS "别名"；子查询的SELECT TOP n为结尾的LIMIT n
+        /// 与表达式 AS '别名'为表达式 AS "别名"；IF EXISTS (SELECT * FROM dbo.sysobjects WHERE name = '表') DROP TABLE 表为
+        /// DROP TABLE IF EXISTS 表（其后还有语句时按批处理，见TranslateBatch）；子查询的SELECT TOP n为结尾的LIMIT n
         /// </summary>
         private static string RewriteExpressions(string sql)
         {
@@ -182,6 +187,11 @@ namespace Kingdee.ERP.HRMS.Data
                 int end = ExpressionEnd(sql, start);
                 sql = sql.Substring(0, match.Index) + match.Groups[1].Value + sql.Substring(start, end - start).TrimEnd()
                     + " AS \"" + match.Groups[2].Value + "\" " + sql.Substring(end).TrimStart();
+            }
+            sql = DropIfExistsRegex.Replace(sql, "DROP TABLE IF EXISTS $1");
+            while ((match = FirstOutsideStrings(AsStringAliasRegex, sql)) != null)
+            {
+                sql = sql.Substring(0, match.Index) + "AS \"" + match.Groups[1].Value + "\"" + sql.Substring(match.Index + match.Length);
             }
             while ((match = FirstOutsideStrings(SubTopRegex, sql)) != null)
             {
@@ -456,7 +466,12 @@ namespace Kingdee.ERP.HRMS.Data
             return batch.ToString();
         }
 
-        /// <summary>在括号以外、字符串和注释以外，以CREATE/INSERT/UPDATE/DELETE/DECLARE/DROP/SELECT开始新语句（INSERT后的SELECT属于INSERT）</summary>
+        private static readonly Regex UnionEndRegex = new Regex(@"\bunion(\s+all)?\s*$", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// 在括号以外、字符串和注释以外，以CREATE/INSERT/UPDATE/DELETE/DECLARE/DROP/SELECT开始新语句（INSERT后的SELECT属于INSERT，
+        /// UNION [ALL]后的SELECT属于前一句）
+        /// </summary>
         private static string[] SplitBatch(string sql)
         {
             System.Collections.Generic.List<string> statements = new System.Collections.Generic.List<string>();
@@ -493,7 +508,8 @@ namespace Kingdee.ERP.HRMS.Data
                         Match start = StatementStartRegex.Match(sql.Substring(i, Math.Min(8, sql.Length - i)));
                         string so = current.ToString().TrimStart();
                         if (start.Success && so.Trim().Length > 0
-                            && !(start.Value.ToLower() == "select" && so.StartsWith("insert", StringComparison.OrdinalIgnoreCase)))
+                            && !(start.Value.ToLower() == "select" && so.StartsWith("insert", StringComparison.OrdinalIgnoreCase))
+                            && !(start.Value.ToLower() == "select" && UnionEndRegex.IsMatch(so)))
                         {
                             statements.Add(current.ToString());
                             current.Length = 0;
