@@ -1165,3 +1165,44 @@ CREATE TABLE HR_TS_TotalPersonsStaticData (
 
 -- T-SQL的space(n)
 CREATE OR REPLACE FUNCTION space(integer) RETURNS text AS $$ SELECT repeat(' ', $1) $$ LANGUAGE sql IMMUTABLE;
+
+-- 职员明细表：每个任职一行。公司为任职所在组织单元本身或最近的上级公司（集团）；部门为任职所在的组织单元
+-- （它是公司或集团时为空）；EmpStatus为职员状态（1在职 2离职 3离退休 4不在职）；EmpReInPosType为返聘类型（不记录，为空）；
+-- TempTransferType：1借调调入（借调来的任职），0借调调出（另有借调任职的职员的主职），其余为空；IsPrimary为主职，
+-- IsInCountOfUnit、IsIncludedInUnitCount为占组织单元人数，IsIncludedInPositionSetting为占编制（这几列为布尔值，同T-SQL的bit与0、1比较）；
+-- StatusID为组织单元的状态；
+-- GroupServicePeriod为集团服务年限（按整月计，一位小数）
+CREATE VIEW HR_v_Report_EmployeeAllDetailInfo AS
+SELECT e.EM_ID::text AS EM_ID, e.Code, e.Name, e.Birthday, e.Status AS EmpStatus, NULL::int AS EmpReInPosType,
+    c.Code AS CompanyCode, c.Name AS CompanyName, c.OrderCode AS CompanyOrderCode,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.Code END AS DepartmentCode,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.Name END AS DepartmentName,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.OrderCode END AS DepartmentOrderCode,
+    u.Code AS EmUnitCode, u.StatusID, p.Code AS PositionCode, p.Name AS PositionName, j.Name AS JobName,
+    pe.IsPrimary = 1 AS IsPrimary, CASE WHEN pe.IsPrimary = 0 AND pe.IsBorrow = 0 THEN '1' ELSE '0' END AS IsPartTime,
+    pe.IsOccupy = 1 AS IsInCountOfUnit, pe.IsOccupy = 1 AS IsIncludedInUnitCount, pe.IsIncludedInPositionSetting = 1 AS IsIncludedInPositionSetting,
+    CASE WHEN pe.IsBorrow = 1 THEN 1
+        WHEN pe.IsPrimary = 1 AND EXISTS (SELECT 1 FROM ORG_Position_Employee b WHERE b.EmID = pe.EmID AND b.IsBorrow = 1) THEN 0 END AS TempTransferType,
+    w.EnterDate,
+    round((date_part('year', age(current_date, w.GroupEnterDate)) + date_part('month', age(current_date, w.GroupEnterDate)) / 12.0)::numeric, 1) AS GroupServicePeriod
+FROM ORG_Position_Employee pe
+JOIN HM_Employees e ON e.EM_ID = pe.EmID
+JOIN ORG_Position p ON p.ID = pe.PositionID
+JOIN ORG_Unit u ON u.ID = p.UnitID AND u.FrameworkID = (SELECT ID FROM ORG_Framework WHERE IsBase = 1 LIMIT 1)
+LEFT JOIN HM_EM_WorkInfo w ON w.EM_ID = e.EM_ID
+LEFT JOIN ORG_Job j ON j.ID = p.JobID
+LEFT JOIN LATERAL (SELECT a.Code, a.Name, a.OrderCode FROM ORG_Unit a WHERE a.FrameworkID = u.FrameworkID AND a.CategoryID IN (1, 2)
+    AND (u.Code = a.Code OR u.Code LIKE a.Code || '.%') ORDER BY length(a.Code) DESC LIMIT 1) c ON true;
+
+-- T-SQL的bit列与整数的比较（IsPrimary <> 1等）
+CREATE OR REPLACE FUNCTION bool_eq_int(boolean, integer) RETURNS boolean AS 'SELECT $1 = ($2 <> 0)' LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION bool_ne_int(boolean, integer) RETURNS boolean AS 'SELECT $1 <> ($2 <> 0)' LANGUAGE sql IMMUTABLE;
+CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = bool_eq_int, NEGATOR = <>);
+CREATE OPERATOR <> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = bool_ne_int, NEGATOR = =);
+
+-- 入职单：LastServiceYears为以前在集团服务的年数（系统参数ServiceYearsLife为1时计入集团服务年限）
+CREATE TABLE Wf_biz_InPositionInfo (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , LastServiceYears numeric(6, 1)
+);

@@ -389,5 +389,70 @@ namespace HrWeb.Tests
             }
         }
         #endregion
+
+        #region 职员明细表
+        private const string DetailFilter = "/Public/ReportFilter.aspx?IsReport=true&Type=EmployeeDetailInfo&xmlpath=../XML/FilterReport.xml&path=../Report/EmployeeDetailInfoStat.aspx";
+
+        /// <summary>An employee with the given code and name holding the position.</summary>
+        private static Guid Person(Org org, Guid position, string code, string name, int primary = 1)
+        {
+            Guid id = org.Employee(position, primary);
+            Site.Sql("UPDATE HM_Employees SET Code = @p0, Name = @p1 WHERE EM_ID = @p2", code, name, id);
+            return id;
+        }
+
+        /// <summary>Submits the employee detail list's condition page: the employees' code and name, sorted by code, in service only, of the unit.</summary>
+        private static string SubmitDetail(Site site, string unitCode, string statMode)
+        {
+            string page = site.GetText(DetailFilter);
+            string project = "<Variable table=\"HR_v_Report_EmployeeAllDetailInfo\" field=\"Code\" fieldName=\"职员代码\" />"
+                + "<Variable table=\"HR_v_Report_EmployeeAllDetailInfo\" field=\"Name\" fieldName=\"姓名\" />";
+            string sort = "<Variable table=\"HR_v_Report_EmployeeAllDetailInfo\" field=\"Code\" fieldName=\"职员代码\" sort=\"ASC\" />";
+            HttpResponseMessage submitted = site.PostBack(DetailFilter, page, Form("__EVENTTARGET", "lbsubmit", "__EVENTARGUMENT", "",
+                "hdSelect", WebUtility.UrlEncode(project), "hdSort", WebUtility.UrlEncode(sort), "hdStatMode", statMode,
+                "hdAdvance", WebUtility.UrlEncode("true|false|false|false~~~~~~~false~" + unitCode + "~~true~true")));
+            Assert.Equal(HttpStatusCode.Found, submitted.StatusCode);
+            return site.GetText(submitted.Headers.Location.ToString());
+        }
+
+        [Fact]
+        public void EmployeeDetailListShowsEachHoldingOfTheInServiceEmployees()
+        {
+            Org org = new Org("49B8A403-6B54-4F7E-B64D-7387FD88C96E");
+            Guid sales = org.Position(org.A, "销售员", 3), leader = org.Position(org.A1, "组长", 1), engineer = org.Position(org.B, "工程师", 2);
+            Guid zhang = Person(org, sales, "E01", "张三");
+            org.Hold(zhang, engineer, primary: 0);
+            Site.Sql("UPDATE HM_Employees SET Status = 2 WHERE EM_ID = @p0", Person(org, sales, "E02", "李四"));
+            Person(org, leader, "E03", "王五");
+            Person(org, engineer, "E04", "赵六");
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                Assert.Contains("../Report/EmployeeDetailAdvance.aspx?Type=EmployeeDetailInfo", site.GetText(DetailFilter));
+                Assert.Contains("value=\"" + org.Code + "\"", site.GetText("/Report/EmployeeDetailAdvance.aspx?Type=EmployeeDetailInfo&SchemaId="));
+                string c = org.Code;
+                List<string> rows = Rows(SubmitDetail(site, c, "0"));
+                Assert.Equal(4, rows.Count);
+                Assert.Contains(rows, r => r.EndsWith("|" + c + "|" + c + ".0001|" + c + "|" + c + ".0001|销售员|True|False||" + c + "公司|销售部|E01|张三|"));
+                Assert.Contains(rows, r => r.EndsWith("|" + c + ".0002|" + c + "|" + c + ".0002|工程师|False|False||" + c + "公司|研发部|E01|张三|"));
+                Assert.StartsWith("3|", rows[2]);
+                Assert.EndsWith("|组长|True|False||" + c + "公司|华东组|E03|王五|", rows[2]);
+
+                // 按部门小计：本部门、含下级部门的合计与总计只数主职（兼职的不算）
+                rows = Rows(SubmitDetail(site, c, "2"));
+                Assert.Equal("小计||||||||||* 销售部人数：1人|||||||||", rows[1]);
+                Assert.Equal("小计||||||||||华东组人数：1人|||||||||", rows[3]);
+                Assert.Equal("合计||||||||||销售部人数：2人|||||||||", rows[4]);
+                Assert.Contains(rows, r => r.EndsWith("|研发部|E01|张三[兼职]|"));
+                Assert.Equal("小计||||||||||研发部人数：1人|||||||||", rows[7]);
+                Assert.Equal("总计||||||||||3人|", rows[8]);
+            }
+            using (Site site = new Site())
+            {
+                site.Login(new Org().Account, "pw");
+                Assert.Contains("alert('您的权限不够，不能查看此报表！如需查看，请与管理员联系！');window.close();", site.GetText("/Report/EmployeeDetailInfoStat.aspx"));
+            }
+        }
+        #endregion
     }
 }
