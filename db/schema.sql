@@ -1109,13 +1109,18 @@ CREATE TABLE HM_EM_EnterType_Code (
     , Name varchar(100) NOT NULL DEFAULT ''
 );
 
--- 报表条件用的职员统计信息：性别、年龄（整岁）、最高学历、所在组织单元
+-- 报表条件用的职员统计信息：性别、年龄（整岁）、最高学历、所在组织单元；姓名、入职日期、职务（主职位的）、职称（最近获得的）
 CREATE VIEW v_report_statinfo AS
 SELECT e.EM_ID, e.Code, e.Name, s.SexType AS SexName,
     date_part('year', age(current_date, e.Birthday))::int AS Age,
     (SELECT c.Degree FROM HM_EM_Diploma d JOIN HM_EM_Degree_Code c ON c.ID = d.DegreeID WHERE d.EM_ID = e.EM_ID AND d.IsMain = 1 LIMIT 1) AS DiplomaName,
     (SELECT u.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Unit u ON u.ID = p.UnitID
-        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS UnitName
+        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS UnitName,
+    e.Name AS EmployeeName, (SELECT w.EnterDate FROM HM_EM_WorkInfo w WHERE w.EM_ID = e.EM_ID) AS EnterDate,
+    (SELECT j.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Job j ON j.ID = p.JobID
+        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS JobName,
+    (SELECT sp.Name FROM HM_EM_Speciality_Employee se JOIN HM_EM_Speciality sp ON sp.ID = se.SpecialityID
+        WHERE se.EM_ID = e.EM_ID ORDER BY se.AwardDate DESC NULLS LAST LIMIT 1) AS Speciality
 FROM HM_Employees e LEFT JOIN HM_EM_Sex_Code s ON s.ID = e.Sex;
 
 -- 职员的变动记录：ChangeType 1入职 2转正 3离职（SubType 0辞职 1辞退） 4离退休 5调动 8在职转不在职 9不在职转在职
@@ -1205,4 +1210,29 @@ CREATE TABLE Wf_biz_InPositionInfo (
     ID uuid PRIMARY KEY
     , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
     , LastServiceYears numeric(6, 1)
+);
+
+-- 职员数据综合报表：每个任职一行（同HR_v_Report_EmployeeAllDetailInfo：公司、部门、是否主职），UnitCode为任职所在的组织单元的编码
+-- （小写：报表页面把整句SQL转成小写，原来在不区分大小写的SQL Server上比较），
+-- Status为职员状态，ReInPosType为返聘类型（不记录，为空），StatusID为组织单元的状态
+CREATE VIEW v_HR_ReportOrgPostionEmployee AS
+SELECT EM_ID, CompanyCode, CompanyName, CompanyOrderCode, DepartmentCode, DepartmentName, DepartmentOrderCode,
+    PositionCode, PositionName, IsPrimary, lower(EmUnitCode) AS UnitCode, EmpStatus AS Status, EmpReInPosType AS ReInPosType, StatusID
+FROM HR_v_Report_EmployeeAllDetailInfo;
+
+-- 职位类型任职年限：职员主职位的职位类型（基础资料HR_Base_Item）及担任本职位的年数（按整月计，一位小数）
+CREATE VIEW v_HR_PositionPropertyLongevity AS
+SELECT pe.EmID::text AS EM_ID, t.FName AS PositionPropertyName,
+    round((date_part('year', age(current_date, w.InPositionDate)) + date_part('month', age(current_date, w.InPositionDate)) / 12.0)::numeric, 1) AS Longevity
+FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID
+LEFT JOIN HR_Base_Item t ON t.FItemID::text = lower(p.Type)
+LEFT JOIN HM_EM_WorkInfo w ON w.EM_ID = pe.EmID
+WHERE pe.IsPrimary = 1;
+
+-- 报表可附加的职员多记录信息表（职员数据综合报表等的“附加信息表”）
+CREATE TABLE HR_RPT_MultiTable (
+    ReportName varchar(100) NOT NULL
+    , TableID uuid NOT NULL REFERENCES HRMS_Tables (ID)
+    , Sequence_ int NOT NULL DEFAULT 0
+    , PRIMARY KEY (ReportName, TableID)
 );

@@ -454,5 +454,57 @@ namespace HrWeb.Tests
             }
         }
         #endregion
+
+        #region 职员数据综合报表
+        [Fact]
+        public void ComprehensiveEmployeeReportJoinsTheChosenFieldsToEachHolding()
+        {
+            Org org = new Org("38101A2E-ECCB-45F9-80CC-8F746CE09CF7");
+            Guid sales = org.Position(org.A, "销售员", 3), engineer = org.Position(org.B, "工程师", 2);
+            Guid zhang = Person(org, sales, "E01", "张三");
+            Site.Sql("INSERT INTO HM_EM_WorkInfo (EM_ID, EnterDate) VALUES (@p0, '2020-03-01')", zhang);
+            org.Hold(zhang, engineer, primary: 0);
+            Person(org, engineer, "E02", "李四");
+            Guid table = Guid.NewGuid();
+            Site.Sql("INSERT INTO HRMS_Tables (ID, Name, sys_table_name, Category) VALUES (@p0, '职员学历', 'HM_EM_Diploma', 'Human.Employee')", table);
+            Site.Sql("INSERT INTO HR_RPT_MultiTable (ReportName, TableID) VALUES ('CustomEmpDetailInfo', @p0)", table);
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=CustomEmpDetailInfo&path=../Report/CustomEmpDetailInfo.aspx&IsNeedCheckPermission=true";
+                string page = site.GetText(filter);
+                Assert.Contains("../Report/CustomEmpDetailAdvance.aspx?Type=CustomEmpDetailInfo", page);
+                Assert.Contains("../Report/CustomEmpDetailStatSet.aspx?Type=CustomEmpDetailInfo", page);
+                string advance = site.GetText("/Report/CustomEmpDetailAdvance.aspx?Type=CustomEmpDetailInfo&SchemaId=");
+                Assert.Contains("<option value=\"" + table + "\">职员学历</option>", advance);
+                string project = "<Variable table=\"v_Report_StatInfo\" field=\"Code\" fieldName=\"职员代码\" />"
+                    + "<Variable table=\"v_Report_StatInfo\" field=\"EmployeeName\" fieldName=\"姓名\" />"
+                    + "<Variable table=\"v_HR_ReportOrgPostionEmployee\" field=\"PositionName\" fieldName=\"职位名称\" />"
+                    + "<Variable table=\"v_Report_StatInfo\" field=\"EnterDate\" fieldName=\"入司日期\" />";
+                string sort = "<Variable table=\"v_Report_StatInfo\" field=\"Code\" fieldName=\"职员代码\" sort=\"ASC\" />"
+                    + "<Variable table=\"v_HR_ReportOrgPostionEmployee\" field=\"PositionCode\" fieldName=\"职位\" sort=\"ASC\" />";
+                HttpResponseMessage submitted = site.PostBack(filter, page, Form("__EVENTTARGET", "lbsubmit", "__EVENTARGUMENT", "",
+                    "hdSelect", WebUtility.UrlEncode(project), "hdSort", WebUtility.UrlEncode(sort), "hdStatMode", "0",
+                    "hdAdvance", WebUtility.UrlEncode("true|false|false|false~~" + org.Code + "公司~~~~~false~" + org.Code + "~" + org.Code + "~~true")));
+                Assert.Equal("/Report/CustomEmpDetailInfo.aspx", submitted.Headers.Location.ToString());
+                string report = site.GetText("/Report/CustomEmpDetailInfo.aspx?Type=CustomEmpDetailInfo");
+                Assert.Contains("value=\"职员套打\"", report);
+                string c = org.Code;
+                Assert.Contains("'序号|em_id|companycode|departmentcode|companyordercode|departmentordercode|positioncode|isprimary|公司|部门|职员代码|姓名|职位名称|入司日期|'", report);
+                List<string> rows = Rows(report);
+                Assert.Equal(3, rows.Count);
+                string entered = new DateTime(2020, 3, 1).ToShortDateString();
+                Assert.EndsWith("|" + c + "|" + c + ".0002|" + c + "|" + c + ".0002|工程师|否|" + c + "公司|研发部|E01|张三|工程师|" + entered + "|", rows[0]);
+                Assert.EndsWith("|" + c + "|" + c + ".0001|" + c + "|" + c + ".0001|销售员|是|" + c + "公司|销售部|E01|张三|销售员|" + entered + "|", rows[1]);
+                Assert.EndsWith("|工程师|是|" + c + "公司|研发部|E02|李四|工程师||", rows[2]);
+            }
+            using (Site site = new Site())
+            {
+                site.Login(new Org().Account, "pw");
+                Assert.Contains("alert('您的权限范围为空，请与系统管理员联系！')", site.GetText("/Report/CustomEmpDetailAdvance.aspx?Type=CustomEmpDetailInfo&SchemaId="));
+                Assert.Contains("alert('您的权限不够，不能查看此报表！如需查看，请与管理员联系！');window.close();", site.GetText("/Report/CustomEmpDetailInfo.aspx?Type=CustomEmpDetailInfo"));
+            }
+        }
+        #endregion
     }
 }
