@@ -490,6 +490,7 @@ CREATE TABLE HM_EM_WorkInfo (
     , GradeID uuid
     , GroupEnterDate date
     , EnterType varchar(36)
+    , JobGradeID uuid
 );
 
 -- 本公司任职历史

@@ -121,7 +121,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         public static DataTable GetOrgJobInfoDtl(string ranges, string empType, string jobSysId, int sumType, string sqlJoin, string sqlWhere)
         {
             return Select(EmployeeSql(", j.JobCategoryID::text AS FCategoryID, p.JobID::text AS FJobID, HM_EM_WorkInfo.JobLevelID::text AS FJobClassID,"
-                + " HM_EM_WorkInfo.GradeID::text AS FGradeID", " LEFT JOIN ORG_Job j ON j.ID = p.JobID", sqlJoin, sqlWhere),
+                + " HM_EM_WorkInfo.JobGradeID::text AS FGradeID", " LEFT JOIN ORG_Job j ON j.ID = p.JobID", sqlJoin, sqlWhere),
                 Parameters(ranges, empType, jobSysId, sumType));
         }
 
