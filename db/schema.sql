@@ -1237,3 +1237,36 @@ CREATE TABLE HR_RPT_MultiTable (
     , Sequence_ int NOT NULL DEFAULT 0
     , PRIMARY KEY (ReportName, TableID)
 );
+
+-- 后备人才：职员（EM_ID）可接替的职位（PositionID），FTypeID为后备人才类别（基础资料HR_Base_Item中类别为
+-- 3C0BDBBB-26A5-42BE-977A-170B37621646的项目），FCredenceDate为认定日期
+CREATE TABLE HR_ReserveHuman (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , PositionID uuid NOT NULL REFERENCES ORG_Position (ID)
+    , FTypeID uuid
+    , FCredenceDate date
+);
+
+-- 后备人才综合报表：每条后备人才记录一行，公司、部门、职位、职务、UnitCode为可接替职位的；IsDefaultSingletonValue为1的是
+-- 每个职员最早认定的一条（不附加后备人才信息表时每人只列这一条），IsPrimary同它（按人统计）
+CREATE VIEW v_HR_ReserveHuman AS
+SELECT r.EM_ID::text AS EM_ID, r.FTypeID::text AS FTypeID, t.FName AS FTypeName, r.FCredenceDate,
+    r.PositionID::text AS PositionID, p.Code AS PositionCode, p.Name AS PositionName, p.JobID::text AS JobID, j.Name AS JobName,
+    u.Code AS UnitCode, c.Code AS CompanyCode, c.Name AS CompanyName, c.OrderCode AS CompanyOrderCode,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.Code END AS DepartmentCode,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.Name END AS DepartmentName,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.OrderCode END AS DepartmentOrderCode,
+    (row_number() OVER (PARTITION BY r.EM_ID ORDER BY r.FCredenceDate, r.ID) = 1) AS IsPrimary,
+    (row_number() OVER (PARTITION BY r.EM_ID ORDER BY r.FCredenceDate, r.ID) = 1)::int AS IsDefaultSingletonValue
+FROM HR_ReserveHuman r
+JOIN ORG_Position p ON p.ID = r.PositionID
+JOIN ORG_Unit u ON u.ID = p.UnitID
+LEFT JOIN ORG_Job j ON j.ID = p.JobID
+LEFT JOIN HR_Base_Item t ON t.FItemID = r.FTypeID
+LEFT JOIN LATERAL (SELECT a.Code, a.Name, a.OrderCode FROM ORG_Unit a WHERE a.FrameworkID = u.FrameworkID AND a.CategoryID IN (1, 2)
+    AND (u.Code = a.Code OR u.Code LIKE a.Code || '.%') ORDER BY length(a.Code) DESC LIMIT 1) c ON true;
+
+-- 报表的职员关系：每个职员一行（报表从它连接其它职员信息）
+CREATE VIEW v_Report_Relation AS
+SELECT e.EM_ID::text AS EM_ID, e.Code, e.Name FROM HM_Employees e;

@@ -506,5 +506,75 @@ namespace HrWeb.Tests
             }
         }
         #endregion
+
+        #region 后备人才综合报表
+        private const string ReserveCategoryClass = "3C0BDBBB-26A5-42BE-977A-170B37621646";
+
+        private static Guid Reserve(Guid employee, Guid position, Guid type, string credence)
+        {
+            Guid id = Guid.NewGuid();
+            Site.Sql("INSERT INTO HR_ReserveHuman (ID, EM_ID, PositionID, FTypeID, FCredenceDate) VALUES (@p0, @p1, @p2, @p3, @p4)",
+                id, employee, position, type, DateTime.Parse(credence));
+            return id;
+        }
+
+        private static string SubmitReserve(Site site, Org org, string categories)
+        {
+            string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=ReserveHumanBaseInfo&path=../Report/ReserveHumanBaseInfo.aspx";
+            string page = site.GetText(filter);
+            string project = "<Variable table=\"v_Report_StatInfo\" field=\"Code\" fieldName=\"职员代码\" />"
+                + "<Variable table=\"v_Report_StatInfo\" field=\"EmployeeName\" fieldName=\"姓名\" />"
+                + "<Variable table=\"v_HR_ReserveHuman\" field=\"FTypeName\" fieldName=\"后备人才类别\" />"
+                + "<Variable table=\"v_HR_ReserveHuman\" field=\"PositionName\" fieldName=\"可接替职位\" />";
+            string sort = "<Variable table=\"v_Report_StatInfo\" field=\"Code\" fieldName=\"职员代码\" sort=\"ASC\" />"
+                + "<Variable table=\"v_HR_ReserveHuman\" field=\"FCredenceDate\" fieldName=\"认定日期\" sort=\"ASC\" />";
+            HttpResponseMessage submitted = site.PostBack(filter, page, Form("__EVENTTARGET", "lbsubmit", "__EVENTARGUMENT", "",
+                "hdSelect", WebUtility.UrlEncode(project), "hdSort", WebUtility.UrlEncode(sort),
+                "hdAdvance", WebUtility.UrlEncode("~" + categories + "~~~~~~" + org.Code + "~" + org.Code + "公司"),
+                "hdStatMode", WebUtility.UrlEncode("2023-01-01~2023-12-31~0")));
+            Assert.Equal("/Report/ReserveHumanBaseInfo.aspx", submitted.Headers.Location.ToString());
+            return site.GetText("/Report/ReserveHumanBaseInfo.aspx");
+        }
+
+        [Fact]
+        public void ReserveTalentReportListsEachEmployeesEarliestReserveOrAllOfThem()
+        {
+            Org org = new Org("9CE07DB4-F2EF-4210-889B-38A1D58EAD7A");
+            Guid manager = org.Position(org.Company, "总经理", 1), sales = org.Position(org.A, "销售员", 3), leader = org.Position(org.A1, "组长", 1),
+                engineer = org.Position(org.B, "工程师", 2);
+            Guid typeA = Guid.NewGuid(), typeB = Guid.NewGuid();
+            Site.Sql("INSERT INTO HR_Base_Item (FItemID, FClassID, FNumber, FName) VALUES (@p0, @p2, '01', '管理后备'), (@p1, @p2, '02', '技术后备')",
+                typeA, typeB, new Guid(ReserveCategoryClass));
+            Guid zhang = Person(org, sales, "E01", "张三"), li = Person(org, engineer, "E02", "李四"), wang = Person(org, sales, "E03", "王五");
+            Reserve(zhang, manager, typeA, "2023-01-10");
+            Reserve(zhang, leader, typeA, "2023-05-01");
+            Reserve(li, leader, typeB, "2023-03-01");
+            Reserve(wang, engineer, typeA, "2024-02-01");
+            string c = org.Code;
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                string advance = site.GetText("/Report/ReserveHumanBaseAdvance.aspx?Type=ReserveHumanBaseInfo&SchemaId=");
+                Assert.Contains("<option value=\"AD248BA8-2428-435C-A966-DDA67B3CEF11\">后备人才信息表</option>", advance);
+                List<string> rows = Rows(SubmitReserve(site, org, typeA + "," + typeB));
+                Assert.Equal(2, rows.Count);
+                Assert.EndsWith("|" + c + "||" + c + "||总经理|是|" + c + "公司||E01|张三|管理后备|总经理|", rows[0]);
+                Assert.EndsWith("|" + c + "|" + c + ".0001.0001|" + c + "|" + c + ".0001.0001|组长|是|" + c + "公司|华东组|E02|李四|技术后备|组长|", rows[1]);
+
+                // 附加后备人才信息表：每条后备人才记录一行；只选一个类别
+                site.PostBack("/Report/ReserveHumanBaseAdvance.aspx?Type=ReserveHumanBaseInfo&SchemaId=", advance,
+                    Form("__EVENTTARGET", "ddlMultiTables", "__EVENTARGUMENT", "", "ddlMultiTables", "AD248BA8-2428-435C-A966-DDA67B3CEF11"));
+                rows = Rows(SubmitReserve(site, org, typeA.ToString()));
+                Assert.Equal(2, rows.Count);
+                Assert.EndsWith("|E01|张三|管理后备|总经理|", rows[0]);
+                Assert.EndsWith("|组长|否|" + c + "公司|华东组|E01|张三|管理后备|组长|", rows[1]);
+            }
+            using (Site site = new Site())
+            {
+                site.Login(new Org().Account, "pw");
+                Assert.Contains("alert('您的权限不够，请与管理员联系！')", site.GetText("/Report/ReserveHumanBaseAdvance.aspx?Type=ReserveHumanBaseInfo&SchemaId="));
+            }
+        }
+        #endregion
     }
 }
