@@ -293,6 +293,14 @@ CREATE TABLE HM_EM_Contracts (
     , EM_ID uuid REFERENCES HM_Employees (EM_ID)
     , SignatureDate date
     , EndDate date
+    , ContractID uuid
+    , ContractCategoryID uuid
+    , ContractStatus uuid
+    , A_DelegatePerson uuid
+    , A_UnitID uuid
+    , FWorkContractType uuid
+    , FEndWorkContractReason uuid
+    , EndReason varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_ContractAccessory (
@@ -470,6 +478,7 @@ CREATE TABLE HM_EM_SkillInfo (
     , Name varchar(200) NOT NULL DEFAULT ''
     , SkillLevel varchar(50) NOT NULL DEFAULT ''
     , Remark varchar(400) NOT NULL DEFAULT ''
+    , IsDefaultSingletonValue smallint NOT NULL DEFAULT 0
 );
 
 -- 职员类别（试用、正式、实习…）
@@ -491,6 +500,8 @@ CREATE TABLE HM_EM_WorkInfo (
     , GroupEnterDate date
     , EnterType varchar(36)
     , JobGradeID uuid
+    , FIsReserved smallint NOT NULL DEFAULT 0
+    , FIsReview smallint NOT NULL DEFAULT 0
 );
 
 -- 本公司任职历史
@@ -506,6 +517,9 @@ CREATE TABLE HM_EM_PositionHistory (
 CREATE TABLE HM_EmployeesAddInfo (
     ID uuid PRIMARY KEY
     , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , FCostCenterID uuid
+    , WorkAddress uuid
+    , OtherUnit uuid
 );
 
 -- 职员合同
@@ -1270,3 +1284,22 @@ LEFT JOIN LATERAL (SELECT a.Code, a.Name, a.OrderCode FROM ORG_Unit a WHERE a.Fr
 -- 报表的职员关系：每个职员一行（报表从它连接其它职员信息）
 CREATE VIEW v_Report_Relation AS
 SELECT e.EM_ID::text AS EM_ID, e.Code, e.Name FROM HM_Employees e;
+
+-- 职员合同报表用到的：任职附加信息、职级（职务的级别）、公共代码（FCategoryTypeID为代码类别，FEnum为枚举值：
+-- 如是否类别36923DC7-D782-4A8E-AB5E-BB97F80D069B；合同状态等以FID引用）
+CREATE TABLE HM_EM_WorkAddInfo (
+    EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
+);
+
+CREATE TABLE ORG_JobClass (
+    ID uuid PRIMARY KEY
+    , JobID uuid REFERENCES ORG_Job (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HR_Base_PublicCode (
+    FID uuid PRIMARY KEY
+    , FCategoryTypeID uuid
+    , FEnum int
+    , FName varchar(200) NOT NULL DEFAULT ''
+);

@@ -576,5 +576,67 @@ namespace HrWeb.Tests
             }
         }
         #endregion
+
+        #region 职员合同报表
+        private static string SubmitContracts(Site site, string advance, string statMode)
+        {
+            string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=EmpContractReport&path=../Report/EmpContractReport.aspx";
+            string page = site.GetText(filter);
+            string project = "<Variable table=\"s__HM_Employees\" field=\"Code\" fieldName=\"职员代码\" />"
+                + "<Variable table=\"s__HM_Employees\" field=\"Name\" fieldName=\"姓名\" />"
+                + "<Variable table=\"s__ORG_Unit\" field=\"Name\" fieldName=\"部门\" />"
+                + "<Variable table=\"s__HM_EM_ContractInfo\" field=\"Name\" fieldName=\"合同名称\" />"
+                + "<Variable table=\"HR_Base_PublicCode1\" field=\"FName\" fieldName=\"合同状态\" />";
+            string sort = "<Variable table=\"s__HM_Employees\" field=\"Code\" fieldName=\"职员代码\" sort=\"ASC\" />";
+            HttpResponseMessage submitted = site.PostBack(filter, page, Form("__EVENTTARGET", "lbsubmit", "__EVENTARGUMENT", "",
+                "hdSelect", WebUtility.UrlEncode(project), "hdSort", WebUtility.UrlEncode(sort),
+                "hdAdvance", WebUtility.UrlEncode(advance), "hdStatMode", WebUtility.UrlEncode(statMode)));
+            Assert.Equal("/Report/EmpContractReport.aspx", submitted.Headers.Location.ToString());
+            return site.GetText("/Report/EmpContractReport.aspx");
+        }
+
+        [Fact]
+        public void ContractReportListsTheContractsOfTheEmployeesInRangeByCategoryStatusOrEmployee()
+        {
+            Org org = new Org("27870A71-F575-43CE-A9A7-800723BC78F1");
+            Guid sales = org.Position(org.A, "销售员", 3), engineer = org.Position(org.B, "工程师", 2);
+            Guid category = Guid.NewGuid(), contract = Guid.NewGuid();
+            Site.Sql("INSERT INTO HR_Base_Item (FItemID, FClassID, FNumber, FName) VALUES (@p0, '14BA6361-D49E-48DB-9468-996922AC36CB', @p1, '劳动合同')", category, "C" + org.Code);
+            Site.Sql("INSERT INTO HM_EM_ContractInfo (ContractID, CategoryID, Name) VALUES (@p0, @p1, '三年期合同')", contract, category);
+            Site.Sql("INSERT INTO HR_Base_PublicCode (FID, FName) VALUES ('2A25A63D-51BD-410F-BE19-7189A29FDB09', '执行中'), ('53E9D1C7-B37C-477B-8526-39EA0EF31666', '已终止') ON CONFLICT (FID) DO NOTHING");
+            Guid zhang = Person(org, sales, "E01", "张三"), li = Person(org, engineer, "E02", "李四");
+            Guid outsider = Guid.NewGuid();
+            Site.Sql("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (@p0, 'E03', '王五')", outsider);
+            Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 1)", outsider, Site.CreateOrg("外部公司", "职员"));
+            foreach (object[] c in new[] { new object[] { zhang, "2A25A63D-51BD-410F-BE19-7189A29FDB09" }, new object[] { li, "53E9D1C7-B37C-477B-8526-39EA0EF31666" },
+                new object[] { outsider, "2A25A63D-51BD-410F-BE19-7189A29FDB09" } })
+            {
+                Site.Sql("INSERT INTO HM_EM_Contracts (ID, EM_ID, ContractID, ContractCategoryID, ContractStatus, SignatureDate, EndDate) VALUES (@p0, @p1, @p2, @p3, @p4, '2022-01-01', '2025-01-01')",
+                    Guid.NewGuid(), c[0], contract, category, new Guid((string)c[1]));
+            }
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                string advance = site.GetText("/Report/EmployeesViewer.aspx?Type=EmpContractReport&SchemaId=");
+                Assert.Contains("<option value=\"" + category + "\">劳动合同</option>", advance);
+                List<string> rows = Rows(SubmitContracts(site, category + "~1~false!!~false!!~version:2", "false~false~false~false~false~false~~"));
+                Assert.Equal(2, rows.Count);
+                Assert.EndsWith("|E01|张三|销售部|三年期合同|执行中|", rows[0]);
+                Assert.EndsWith("|E02|李四|研发部|三年期合同|已终止|", rows[1]);
+
+                // 只看已终止的合同；只看选定的职员
+                rows = Rows(SubmitContracts(site, "1~" + contract + "~false!!~false!!~version:2", "true~false~false~false~true~false~~"));
+                Assert.Equal(new[] { "1|" + li + "|" + rows[0].Split('|')[2] + "|E02|李四|研发部|三年期合同|已终止|" }, rows.ToArray());
+                rows = Rows(SubmitContracts(site, "1~1~false!!~true!张三!" + zhang + "~version:2", "false~false~false~false~false~false~~"));
+                Assert.Single(rows);
+                Assert.EndsWith("|E01|张三|销售部|三年期合同|执行中|", rows[0]);
+            }
+            using (Site site = new Site())
+            {
+                site.Login(new Org().Account, "pw");
+                Assert.Contains("alert('您的权限范围为空，请与系统管理员联系！')", site.GetText("/Report/EmployeesViewer.aspx?Type=EmpContractReport&SchemaId="));
+            }
+        }
+        #endregion
     }
 }

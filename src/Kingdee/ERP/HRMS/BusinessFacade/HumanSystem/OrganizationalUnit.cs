@@ -224,5 +224,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 + " AND FrameworkID = (SELECT ID FROM ORG_Framework WHERE IsBase = 1 LIMIT 1)"
                 + " ORDER BY length(Code) - length(replace(Code, '.', '')) DESC, length(Code) DESC LIMIT 1"));
         }
+
+        /// <summary>组织单元的编码，没有这个单元时为空串</summary>
+        public static string GetCode(Guid id)
+        {
+            return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT Code FROM ORG_Unit WHERE ID = @id", DbUtils.MakeGuidInParam("id", id)));
+        }
     }
 }
