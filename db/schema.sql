@@ -1303,3 +1303,20 @@ CREATE TABLE HR_Base_PublicCode (
     , FEnum int
     , FName varchar(200) NOT NULL DEFAULT ''
 );
+
+-- 工资：工资项目（FSequence为顺序）与发放结果（职员在FYear年第FPeriod期第FPutNo次发放的各项目金额）
+CREATE TABLE HR_PA_Item (
+    FItemID uuid PRIMARY KEY
+    , FName varchar(100) NOT NULL
+    , FSequence int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE HR_PA_Data (
+    EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , FYear int NOT NULL
+    , FPeriod int NOT NULL
+    , FPutNo int NOT NULL DEFAULT 1
+    , FItemID uuid NOT NULL REFERENCES HR_PA_Item (FItemID)
+    , FValue numeric(18, 2) NOT NULL DEFAULT 0
+    , PRIMARY KEY (EM_ID, FYear, FPeriod, FPutNo, FItemID)
+);

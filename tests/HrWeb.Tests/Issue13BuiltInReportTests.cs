@@ -638,5 +638,48 @@ namespace HrWeb.Tests
             }
         }
         #endregion
+
+        #region 职员薪资查看报表
+        [Fact]
+        public void SalaryViewSumsEachItemOverTheChosenPeriodsBehindTheLicenceCheck()
+        {
+            Org org = new Org("867CE51C-BFEC-42F8-9E71-042A80CF10BF");
+            Guid sales = org.Position(org.A, "销售员", 3), engineer = org.Position(org.B, "工程师", 2);
+            Guid zhang = Person(org, sales, "E01", "张三"), li = Person(org, engineer, "E02", "李四");
+            Guid basic = Guid.NewGuid(), bonus = Guid.NewGuid();
+            Site.Sql("INSERT INTO HR_PA_Item (FItemID, FName, FSequence) VALUES (@p0, @p2 || '基本工资', 1), (@p1, @p2 || '奖金', 2)", basic, bonus, org.Code);
+            foreach (object[] d in new[] { new object[] { zhang, 1, basic, 5000 }, new object[] { zhang, 1, bonus, 1000 }, new object[] { zhang, 2, basic, 5000 },
+                new object[] { li, 1, basic, 6000 }, new object[] { li, 3, bonus, 500 } })
+            {
+                Site.Sql("INSERT INTO HR_PA_Data (EM_ID, FYear, FPeriod, FPutNo, FItemID, FValue) VALUES (@p0, 2024, @p1, 1, @p2, @p3)", d[0], d[1], d[2], (decimal)(int)d[3]);
+            }
+            using (Site site = new Site())
+            {
+                site.Login(org.Account, "pw");
+                string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=EmployeeSalaryView&path=../Report/EmployeeSalaryView.aspx";
+                Assert.Contains("../Report/EmployeeSalaryViewCondition.aspx?Type=EmployeeSalaryView", site.GetText(filter));
+                // 条件页要求授权：演示版转到错误页
+                HttpResponseMessage refused = site.Get("/Report/EmployeeSalaryViewCondition.aspx?Type=EmployeeSalaryView&SchemaId=");
+                Assert.Equal(HttpStatusCode.Found, refused.StatusCode);
+                Assert.Contains("ErrHandle/ErrorInfo.aspx", refused.Headers.Location.ToString());
+
+                Assert.Equal("/Report/EmployeeSalaryView.aspx", Submit(site, filter, org.Code + "~" + org.Code + "公司~20240101~20240201~0", "false~true"));
+                string report = site.GetText("/Report/EmployeeSalaryView.aspx");
+                Assert.Contains("会计期间：2024年1期1次至2024年2期1次", report);
+                Assert.Contains("|职员代码|姓名|" + org.Code + "基本工资|" + org.Code + "奖金|'", report);
+                List<string> rows = Rows(report);
+                Assert.Equal(2, rows.Count);
+                Assert.EndsWith("|True|" + org.Code + "公司|销售部|E01|张三|10000.00|1000.00|", rows[0]);
+                Assert.EndsWith("|True|" + org.Code + "公司|研发部|E02|李四|6000.00||", rows[1]);
+
+                // 按部门小计：各项目的合计与人数
+                Submit(site, filter, org.Code + "~" + org.Code + "公司~20240101~20240201~0", "true~true");
+                report = site.GetText("/Report/EmployeeSalaryView.aspx");
+                Assert.Contains("'小计||||||||* 销售部人数：1人|||10000.00|1000.00|'", report);
+                Assert.Contains("'小计||||||||* 研发部人数：1人|||6000.00|0|'", report);
+                Assert.Contains("'总计|||||||||2人||16000.00|1000.00|'", report);
+            }
+        }
+        #endregion
     }
 }

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HRWebUI.Report.EmployeeSalaryView" %>
+<%@ Register TagPrefix="uc1" Namespace="HRMSUIV92.UserControls" Assembly="HrWeb" %>
+<!DOCTYPE html>
+<html>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title><%= ReportName %></title>
+    <style type="text/css">table.ledger { border-collapse: collapse; } table.ledger td { border: 1px solid #999; padding: 2px 6px; white-space: pre; }</style>
+    <script type="text/javascript" src="ReportLedger.js"></script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <uc1:framebase ID="banReportName" runat="server" />
+        <div><%= ReportInfo %></div>
+        <table id="ledger" class="ledger"></table>
+        <script type="text/javascript">
+            <asp:Literal ID="ltscript" runat="server" />
+<%= m_javascript %>
+            // 表头与各行（<%= m_rows %>行、<%= m_cols %>列）
+            ledgerDraw('ledger', '<%= m_title %>', <%= m_cols %>);
+        </script>
+        <%-- 原台账控件的列宽、列对齐与小计、合计行着色（VBScript），浏览器不执行 --%>
+        <script type="text/vbscript"><%= m_widthSet %>
+<%= m_alignSet %>
+<%= m_vbscript %></script>
+    </form>
+</body>
+</html>
