@@ -142,8 +142,8 @@ CREATE TABLE ORG_Position (
     , Description varchar(4000)
     , Duty text
     , Requirement text
-    , BeginDate timestamp
-    , EndDate timestamp
+    , ValidFrom timestamp
+    , ValidTo timestamp
     , GradeID uuid
 );
 
@@ -1319,4 +1319,19 @@ CREATE TABLE HR_PA_Data (
     , FItemID uuid NOT NULL REFERENCES HR_PA_Item (FItemID)
     , FValue numeric(18, 2) NOT NULL DEFAULT 0
     , PRIMARY KEY (EM_ID, FYear, FPeriod, FPutNo, FItemID)
+);
+
+-- 考勤记录：职员在BeginDate至EndDate的一条考勤（AttendanceType考勤类别，Days天数、Hours小时数），
+-- AuditStatus 1已审核 0未审核，AuditOperator审核人，IsReference是否已引用
+CREATE TABLE HM_EM_Attendance_Records (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , AttendanceType varchar(50) NOT NULL DEFAULT ''
+    , BeginDate timestamp NOT NULL
+    , EndDate timestamp NOT NULL
+    , Days numeric(6, 2) NOT NULL DEFAULT 0
+    , Hours float NOT NULL DEFAULT 0
+    , AuditStatus smallint NOT NULL DEFAULT 0
+    , AuditOperator uuid
+    , IsReference smallint NOT NULL DEFAULT 0
 );

@@ -280,7 +280,7 @@ namespace HrWeb.Tests
         {
             Org org = new Org("9CC68CEC-194B-4D4E-ABF7-85AF00AE1D7F", "8E786925-EC61-46ED-A4E4-532394E9C558");
             Guid sales = org.Position(org.A, "销售员", 3), leader = org.Position(org.A1, "组长", 1), engineer = org.Position(org.B, "工程师", 2);
-            Site.Sql("UPDATE ORG_Position SET BeginDate = '2023-07-01' WHERE ID = @p0", engineer);
+            Site.Sql("UPDATE ORG_Position SET ValidFrom = '2023-07-01' WHERE ID = @p0", engineer);
             Site.Sql("INSERT INTO HR_PositionPlan (PositionID, PlanYear, PlanMonth, PlanNumber) VALUES (@p0, 2023, 0, 2), (@p0, 2023, 6, 4), (@p1, 2023, 12, 3)", sales, engineer);
             org.Employee(sales);
             Change(org.Employee(sales, inSetting: 0), 1, "2023-06-15", null, sales);
@@ -678,6 +678,77 @@ namespace HrWeb.Tests
                 Assert.Contains("'小计||||||||* 销售部人数：1人|||10000.00|1000.00|'", report);
                 Assert.Contains("'小计||||||||* 研发部人数：1人|||6000.00|0|'", report);
                 Assert.Contains("'总计|||||||||2人||16000.00|1000.00|'", report);
+            }
+        }
+        #endregion
+
+        #region 考勤记录管理列表
+        /// <summary>The framework the attendance list reads (its SQL names it).</summary>
+        private const string AttendanceFramework = "EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B";
+
+        private static string SubmitAttendance(Site site, string advance, string statMode)
+        {
+            string filter = "/Public/ReportFilter.aspx?IsReport=true&Type=KQTJBB&path=../Attendance/AttendanceDetailReport.aspx";
+            string page = site.GetText(filter);
+            string project = "<Variable table=\"ORG_Unit\" field=\"Name\" fieldName=\"组织单元\" />"
+                + "<Variable table=\"HM_Employees\" field=\"Name\" fieldName=\"员工姓名\" />"
+                + "<Variable table=\"HM_EM_Attendance_Records\" field=\"AttendanceType\" fieldName=\"考勤类别\" />"
+                + "<Variable table=\"HM_EM_Attendance_Records\" field=\"Days\" fieldName=\"天数\" />";
+            string sort = "<Variable table=\"HM_EM_Attendance_Records\" field=\"BeginDate\" fieldName=\"开始时间\" sort=\"ASC\" />";
+            HttpResponseMessage submitted = site.PostBack(filter, page, Form("__EVENTTARGET", "lbsubmit", "__EVENTARGUMENT", "",
+                "hdSelect", WebUtility.UrlEncode(project), "hdSort", WebUtility.UrlEncode(sort),
+                "hdAdvance", WebUtility.UrlEncode(advance), "hdStatMode", statMode));
+            Assert.Equal("/Attendance/AttendanceDetailReport.aspx", submitted.Headers.Location.ToString());
+            return site.GetText("/Attendance/AttendanceDetailReport.aspx");
+        }
+
+        [Fact]
+        public void AttendanceRecordsAreListedByAuditStatusDateAndUnitAndTotalledByDepartment()
+        {
+            Site.Sql("INSERT INTO ORG_Framework (ID, Name, IsBase) VALUES (@p0, '考勤架构', 0) ON CONFLICT (ID) DO NOTHING", new Guid(AttendanceFramework));
+            string code = "K" + Guid.NewGuid().ToString("N").Substring(0, 7).ToUpper();
+            Guid company = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid();
+            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, '考勤公司', 2)", company, new Guid(AttendanceFramework), code);
+            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, '一部', 4), (@p4, @p1, @p2, @p5, '二部', 4)",
+                first, new Guid(AttendanceFramework), company, code + ".0001", second, code + ".0002");
+            Site.Sql("INSERT INTO ORG_Department (UnitID, CompanyID) VALUES (@p0, @p2), (@p1, @p2)", first, second, company);
+            Guid zhang = Guid.NewGuid(), li = Guid.NewGuid();
+            foreach (object[] e in new[] { new object[] { zhang, "张三", first }, new object[] { li, "李四", second } })
+            {
+                Guid position = Guid.NewGuid();
+                Site.Sql("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (@p0, @p1, '职员')", position, e[2]);
+                Site.Sql("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (@p0, @p1, @p1)", e[0], e[1]);
+                Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 1)", e[0], position);
+            }
+            foreach (object[] r in new[] { new object[] { zhang, "事假", "2024-03-01", "2024-03-02", 2m, 1 }, new object[] { zhang, "病假", "2024-03-10", "2024-03-10", 1m, 0 },
+                new object[] { li, "事假", "2024-04-01", "2024-04-01", 0.5m, 1 } })
+            {
+                Site.Sql("INSERT INTO HM_EM_Attendance_Records (ID, EM_ID, AttendanceType, BeginDate, EndDate, Days, AuditStatus) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)",
+                    Guid.NewGuid(), r[0], r[1], DateTime.Parse((string)r[2]), DateTime.Parse((string)r[3]), r[4], (short)(int)r[5]);
+            }
+            string account = Site.CreateUser("pw");
+            Guid group = Guid.NewGuid();
+            Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '考勤')", group);
+            Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) SELECT ID, @p0 FROM HRMS_Users WHERE Account = @p1", group, account);
+            Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, 'BE3F31B5-ABBD-40A2-976A-CACC15C200DB', @p1)", group, code);
+            using (Site site = new Site())
+            {
+                site.Login(account, "pw");
+                string advance = site.GetText("/Attendance/AttendandDetail_Advance.aspx?Type=KQTJBB&SchemaId=");
+                Assert.Contains("var rangesCode = '" + code + "'", advance);
+                Assert.Contains(">按部门统计</label>", site.GetText("/Report/AttendandDetail_Statistic.aspx?Type=KQTJBB&SchemaId="));
+                Assert.Equal(new[] { "1|一部|张三|事假|2.00" }, LedgerRows(SubmitAttendance(site, "1~2024-03-01,2024-03-31~", "4")).ToArray());
+                Assert.Equal(new[] { "1|一部|张三|事假|2.00", "2|一部|张三|病假|1.00", "3|部门统计：|||3.00", "4|二部|李四|事假|0.50", "5|部门统计：|||0.50" },
+                    LedgerRows(SubmitAttendance(site, "-1~~考勤公司!" + code, "1")).ToArray());
+                string calculator = site.GetText("/Attendance/Calculator.aspx");
+                Assert.Contains("value=\"all\"", calculator);
+                Assert.Contains("checked=\"checked\" value=\"selected\"", calculator.Replace("value=\"selected\" checked=\"checked\"", "checked=\"checked\" value=\"selected\""));
+            }
+            using (Site site = new Site())
+            {
+                // 数据范围以外的考勤记录不列出
+                site.Login(Site.CreateUser("pw"), "pw");
+                Assert.Contains("alert(' 没有查询到考勤记录，请重新查询! ');", SubmitAttendance(site, "-1~~考勤公司!" + code, "4"));
             }
         }
         #endregion

@@ -234,7 +234,7 @@ namespace HRWebUI.Report
                     break;
                 //考勤管理
                 case "KQTJBB":
-                    rtnUrl = "../Report/AttendanceDetailReport.aspx?SchemaId=" + schemeid + "&type=" + reportname;
+                    rtnUrl = "../Attendance/AttendanceDetailReport.aspx?SchemaId=" + schemeid + "&type=" + reportname;
                     break;
                 //薪酬管理
                 case "SLPointSTDetail":
@@ -469,7 +469,7 @@ namespace HRWebUI.Report
                     break;
                 //考勤管理
                 case "KQTJBB":
-                    filterUrl = "../Public/ReportFilter.aspx?IsReport=true&Type=KQTJBB&path=../Report/AttendanceDetailReport.aspx&URL=../Report/WebReport_Main.aspx?ReportType=5";
+                    filterUrl = "../Public/ReportFilter.aspx?IsReport=true&Type=KQTJBB&path=../Attendance/AttendanceDetailReport.aspx&URL=../Report/WebReport_Main.aspx?ReportType=5";
                     break;
                 //薪酬管理
                 case "SLPointSTDetail":

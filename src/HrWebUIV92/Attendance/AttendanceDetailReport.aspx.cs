@@ -264,9 +264,10 @@ namespace HrWebUIV92.Attendance
 			DbUtils.RunSelectCommand(GetSqlString(),out targetTable);
 			string statistic=null;
 
-			if(this.Session["sqlstatistic"]!=null)
+			string sqlStatistic=SchemaSessionFactory.Instance.GetSchemaSession(Request["Type"]).SqlStatistic;
+			if(sqlStatistic!="")
 			{
-				statistic=this.Session["sqlstatistic"].ToString();
+				statistic=sqlStatistic;
 			}
 			if(statistic!=null)
 			{

@@ -194,7 +194,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             int next = maxCode.Length == 0 ? 1 : int.Parse(maxCode.Substring(maxCode.Length - 4)) + 1;
             string newCode = (parentCode == null ? string.Empty : parentCode + ".") + next.ToString("0000");
             Guid id = Guid.NewGuid();
-            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, UnitID, Code, Name, IsPrincipal, ParentID, JobID, Type, Number_, Description, BeginDate, EndDate)"
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, UnitID, Code, Name, IsPrincipal, ParentID, JobID, Type, Number_, Description, ValidFrom, ValidTo)"
                 + " VALUES (@id, @unit, @code, @name, @principal, @parent, @job, @type, @number, @description, @begin, NULLIF(@end, '0001-01-01'::timestamp))",
                 DbUtils.MakeGuidInParam("id", id), DbUtils.MakeGuidInParam("unit", unitId), DbUtils.MakeNVarCharInParam("code", newCode, 80),
                 DbUtils.MakeNVarCharInParam("name", name, 200), DbUtils.MakeIntInParam("principal", principalType),

@@ -8,13 +8,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
     /// <summary>
     /// 年度人力资源规划（表HR_PositionPlan：职位在某年某月的规划编制数，PlanMonth 0为年初）与实际的对比。
     /// 每个职位13组数（年初、1至12月），每组7列：规划编制数；实际编制数（当时已设立、未撤销的职位的编制Number_，
-    /// 按职位的BeginDate、EndDate）；在编人数（在职职员占编制的任职）；任职人数（在职职员的任职，主职与兼职，不含借调）；
+    /// 按职位的ValidFrom、ValidTo）；在编人数（在职职员占编制的任职）；任职人数（在职职员的任职，主职与兼职，不含借调）；
     /// 实际人数（当时主职在该职位的在职人数，见EmpBaseInfoRpt.Headcount）；空缺（规划编制数－在编人数）；空缺（实际编制数－在编人数）。
     /// 年初的时点为上年末，各月为月末（本月为今天）；month以后的月份只有规划编制数，其余为空。
     /// </summary>
     internal class YearlyHRPlan
     {
-        private const string PositionSql = "SELECT p.ID, p.Code, p.Name, p.Number_, p.BeginDate, p.EndDate, p.UnitID, u.Code AS UnitCode, j.Name AS JobName,"
+        private const string PositionSql = "SELECT p.ID, p.Code, p.Name, p.Number_, p.ValidFrom, p.ValidTo, p.UnitID, u.Code AS UnitCode, j.Name AS JobName,"
             + " (SELECT count(*) FROM ORG_Position_Employee pe JOIN HM_Employees e ON e.EM_ID = pe.EmID"
             + " WHERE pe.PositionID = p.ID AND e.Status = 1 AND pe.IsBorrow = 0)::int AS Holders,"
             + " (SELECT count(*) FROM ORG_Position_Employee pe JOIN HM_Employees e ON e.EM_ID = pe.EmID"
@@ -78,8 +78,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         private int[] Figures(DataRow position)
         {
             int[] figures = new int[13 * 7];
-            DateTime begin = position["BeginDate"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(position["BeginDate"]);
-            DateTime end = position["EndDate"] == DBNull.Value ? DateTime.MaxValue : Convert.ToDateTime(position["EndDate"]);
+            DateTime begin = position["ValidFrom"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(position["ValidFrom"]);
+            DateTime end = position["ValidTo"] == DBNull.Value ? DateTime.MaxValue : Convert.ToDateTime(position["ValidTo"]);
             for (int m = 0; m <= 12; m++)
             {
                 int plan;
