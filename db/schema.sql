@@ -1335,3 +1335,12 @@ CREATE TABLE HM_EM_Attendance_Records (
     , AuditOperator uuid
     , IsReference smallint NOT NULL DEFAULT 0
 );
+
+-- 请假审批的业务信息（请假审批报表列出的请假）：请假的流程实例（ProcessInsID）、请假类别、起止时间
+CREATE TABLE Wf_bizInfo (
+    ID uuid PRIMARY KEY
+    , ProcessInsID uuid NOT NULL REFERENCES Wf_ProcessInstances (ID)
+    , VacationType varchar(100) NOT NULL DEFAULT ''
+    , BeginTime timestamp NOT NULL
+    , EndTime timestamp NOT NULL
+);

@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using Kingdee.ERP.HRMS.Base.Workflow;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Data;
 using Xunit;
 
 namespace HrWeb.Tests
@@ -749,6 +753,49 @@ namespace HrWeb.Tests
                 // 数据范围以外的考勤记录不列出
                 site.Login(Site.CreateUser("pw"), "pw");
                 Assert.Contains("alert(' 没有查询到考勤记录，请重新查询! ');", SubmitAttendance(site, "-1~~考勤公司!" + code, "4"));
+            }
+        }
+        #endregion
+
+        #region 请假审批报表
+        private class TestDbSetting : IDbSetting
+        {
+            public string ConnectionString
+            {
+                get { return Site.ConnectionString; }
+            }
+
+            public K3Version K3Version
+            {
+                get { return K3Version.Professional; }
+            }
+        }
+
+        [Fact]
+        public void LeaveApprovalReportShowsEachBillsStateApproversAndDays()
+        {
+            HRMSRuntime.DbSetting = new TestDbSetting();
+            string applicant = Site.CreateUser("pw"), approver = Site.CreateUser("pw");
+            Guid approverEmp = Site.EmployeeOf(approver);
+            Site.Sql("UPDATE HM_Employees SET Name = '审批人' || Code WHERE EM_ID = @p0", approverEmp);
+            Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 1)", approverEmp, Site.CreateOrg("请假公司", "经理"));
+            Guid process = Guid.NewGuid(), activity = Guid.NewGuid();
+            Site.Sql("INSERT INTO T_WF_defprocess (FProcessID, FName) VALUES (@p0, '请假流程')", process);
+            Site.Sql("INSERT INTO T_WF_defactivity (FActivityID, FProcessID, FName, FSeq) VALUES (@p0, @p1, '经理审批', 1)", activity, process);
+            Site.Sql("INSERT INTO T_WF_defparticipant (FActivityID, FParticipantType, FParticipantID) VALUES (@p0, 1, @p1)", activity, approverEmp);
+            ProcessInstance bill = ProcessFactory.Instance.GetProcess(process).CreateProcessInstance(Employee.GetEmployee(Site.EmployeeOf(applicant)), null);
+            bill.Start();
+            Site.Sql("INSERT INTO Wf_bizInfo (ID, ProcessInsID, VacationType, BeginTime, EndTime) VALUES (@p0, @p1, @p2, '2024-05-06', '2024-05-08')",
+                Guid.NewGuid(), bill.Id, "年假" + applicant);
+            using (Site site = new Site())
+            {
+                site.Login(applicant, "pw");
+                string report = site.GetText("/Report/VacationReport.aspx");
+                string row = Regex.Match(report, "<tr[^>]*>(?:(?!</tr>).)*年假" + applicant + "(?:(?!</tr>).)*</tr>", RegexOptions.Singleline).Value;
+                Assert.Contains("<td>2</td>", row);
+                Assert.Contains("<td>审批中</td>", row);
+                Assert.Contains("<ol type=\"1\"><li> 发起人<li> <b>审批人" + approver + " (人事部 )</b></ol>", row);
+                Assert.Contains("<td>" + applicant + "</td>", row);
             }
         }
         #endregion

@@ -153,7 +153,7 @@ namespace HrWebUIV92.Report
 			}
 			DateTime start = DbUtils.GetDateTimeValue(r["BeginTime"]);
 			DateTime end = DbUtils.GetDateTimeValue(r["EndTime"]);
-			return start.Subtract(end).TotalDays.ToString();
+			return end.Subtract(start).TotalDays.ToString();
 		}
 		protected string ShowStartor(object obj)
 		{

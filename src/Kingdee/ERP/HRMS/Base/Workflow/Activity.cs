@@ -12,6 +12,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
     public class Activity
     {
         private List<Participant> participants;
+        private Guid processId;
 
         public Guid ID { get; private set; }
 
@@ -42,9 +43,38 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                 Activity activity = new Activity();
                 activity.ID = DbUtils.GetGuidValue(row["FActivityID"]);
                 activity.Name = DbUtils.GetStringValue(row["FName"]);
+                activity.processId = processId;
                 activities.Add(activity);
             }
             return activities;
+        }
+
+        /// <summary>其后的活动：开始活动之后为第一个审批活动，审批活动之后为下一个，最后一个之后没有</summary>
+        public List<Activity> PostActivities
+        {
+            get
+            {
+                List<Activity> activities = Load(processId);
+                int index = ID == Guid.Empty ? -1 : activities.FindIndex(a => a.ID == ID);
+                List<Activity> post = new List<Activity>();
+                if (index + 1 < activities.Count)
+                {
+                    post.Add(activities[index + 1]);
+                }
+                return post;
+            }
+        }
+
+        /// <summary>流程的开始活动（开始节点的定义，ID为Guid.Empty）：参与者为发起人</summary>
+        internal static Activity CreateStart(Guid processId)
+        {
+            Activity start = new Activity();
+            start.ID = Guid.Empty;
+            start.Name = "开始";
+            start.processId = processId;
+            start.participants = new List<Participant>();
+            start.participants.Add(Participant.CreateOriginator());
+            return start;
         }
     }
 }

@@ -143,5 +143,41 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                 : state.StartsWith("closed.") ? ActivityInstanceState.Completed : ActivityInstanceState.Initial;
             return ai;
         }
+
+        /// <summary>是否已完成</summary>
+        public bool IsComplated
+        {
+            get { return State == ActivityInstanceState.Completed; }
+        }
+
+        /// <summary>活动的参与者在该流程实例中对应的用户（尚未分派时即将分派给的人）</summary>
+        public UserCollection PreActors
+        {
+            get
+            {
+                ProcessInstance processInstance = ProcessInstance;
+                UserCollection users = new UserCollection();
+                Activity activity = DefinitionId == Guid.Empty ? processInstance.Definition.StartActivity
+                    : processInstance.Definition.Activities.Find(a => a.ID == DefinitionId);
+                if (activity == null)
+                {
+                    return users;
+                }
+                List<Guid> assigned = new List<Guid>();
+                foreach (Participant participant in activity.Participants)
+                {
+                    foreach (Guid employeeId in participant.GetEmployeeIds(processInstance))
+                    {
+                        User user = employeeId == Guid.Empty || assigned.Contains(employeeId) ? null : User.GetUserByEmployee(employeeId);
+                        if (user != null)
+                        {
+                            assigned.Add(employeeId);
+                            users.Add(user);
+                        }
+                    }
+                }
+                return users;
+            }
+        }
     }
 }

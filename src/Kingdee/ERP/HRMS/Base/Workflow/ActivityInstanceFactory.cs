@@ -34,5 +34,20 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             DbUtils.RunSelectCommand(ActivityInstance.SelectSql + where, out dt, parameters);
             return dt.Rows.Count == 0 ? null : ActivityInstance.FromRow(dt.Rows[0]);
         }
+
+        /// <summary>流程实例的活动实例（activeOnly时只取未结束的），按建立的先后</summary>
+        internal ActivityInstanceCollection GetActivityInstances(Guid processInstanceId, bool activeOnly)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(ActivityInstance.SelectSql + "AND FProcessInstID = @process"
+                + (activeOnly ? " AND FState NOT LIKE 'closed.%'" : string.Empty) + " ORDER BY FCreationTime",
+                out dt, DbUtils.MakeGuidInParam("process", processInstanceId));
+            ActivityInstanceCollection list = new ActivityInstanceCollection();
+            foreach (DataRow row in dt.Rows)
+            {
+                list.Add(ActivityInstance.FromRow(row));
+            }
+            return list;
+        }
     }
 }

@@ -8,6 +8,8 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         Initial,
         /// <summary>打开：等待参与者处理</summary>
         Open,
-        Completed
+        Completed,
+        /// <summary>同Open</summary>
+        Active = Open
     }
 }

@@ -56,5 +56,13 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             }
             return ids;
         }
+
+        /// <summary>发起人（开始活动的参与者）</summary>
+        internal static Participant CreateOriginator()
+        {
+            Participant p = new Participant();
+            p.Type = ParticipantType.Originator;
+            return p;
+        }
     }
 }

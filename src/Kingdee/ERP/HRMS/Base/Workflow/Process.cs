@@ -78,5 +78,11 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             }
             return processes;
         }
+
+        /// <summary>开始活动（开始节点的定义，ID为Guid.Empty），其后为第一个审批活动</summary>
+        public Activity StartActivity
+        {
+            get { return Activity.CreateStart(ID); }
+        }
     }
 }

@@ -116,5 +116,25 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             pi.ProcessName = DbUtils.GetStringValue(row["ProcessName"]);
             return pi;
         }
+
+        /// <summary>流程实例的全部活动实例（含开始节点），按建立的先后</summary>
+        public ActivityInstanceCollection ActivityInstances
+        {
+            get { return ActivityInstanceFactory.Instance.GetActivityInstances(Id, false); }
+        }
+
+        /// <summary>该活动最近的实例，没有时为null</summary>
+        public ActivityInstance GetActivityInstance(Activity activity)
+        {
+            ActivityInstance found = null;
+            foreach (ActivityInstance ai in ActivityInstances)
+            {
+                if (ai.DefinitionId == activity.ID)
+                {
+                    found = ai;
+                }
+            }
+            return found;
+        }
     }
 }

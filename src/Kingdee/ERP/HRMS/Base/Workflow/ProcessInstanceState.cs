@@ -12,6 +12,8 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// <summary>不同意（退回）</summary>
         Terminated = 4,
         /// <summary>同意</summary>
-        Completed = 5
+        Completed = 5,
+        /// <summary>审批中（同Inprogress）</summary>
+        Running = Inprogress
     }
 }

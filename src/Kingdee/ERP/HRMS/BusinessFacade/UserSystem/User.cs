@@ -176,5 +176,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 connectString, out dt, DbUtils.MakeIntInParam("type", (int)UserTypeEnum.CCUser));
             return dt;
         }
+
+        /// <summary>用户对应职员的姓名，没有职员时为空串</summary>
+        public string EmployeeName
+        {
+            get
+            {
+                Employee owner = Owner;
+                return owner == null ? string.Empty : owner.Name;
+            }
+        }
     }
 }
