@@ -143,8 +143,8 @@ CREATE TABLE ORG_Position (
     , Description varchar(4000)
     , Duty text
     , Requirement text
-    , BeginDate timestamp
-    , EndDate timestamp
+    , ValidFrom timestamp
+    , ValidTo timestamp
     , GradeID uuid
 );
 
@@ -154,6 +154,7 @@ CREATE TABLE ORG_Position_Employee (
     , IsPrimary smallint NOT NULL DEFAULT 1
     , IsBorrow smallint NOT NULL DEFAULT 0
     , IsOccupy smallint NOT NULL DEFAULT 0
+    , IsIncludedInPositionSetting smallint NOT NULL DEFAULT 1
 );
 
 -- 功能权限（树）、角色组（GroupClass 0一般 1经理人 2CEO）、组的权限、用户所在的组
@@ -293,6 +294,14 @@ CREATE TABLE HM_EM_Contracts (
     , EM_ID uuid REFERENCES HM_Employees (EM_ID)
     , SignatureDate date
     , EndDate date
+    , ContractID uuid
+    , ContractCategoryID uuid
+    , ContractStatus uuid
+    , A_DelegatePerson uuid
+    , A_UnitID uuid
+    , FWorkContractType uuid
+    , FEndWorkContractReason uuid
+    , EndReason varchar(400) NOT NULL DEFAULT ''
 );
 
 CREATE TABLE HM_EM_ContractAccessory (
@@ -499,6 +508,7 @@ CREATE TABLE HM_EM_SkillInfo (
     , Name varchar(200) NOT NULL DEFAULT ''
     , SkillLevel varchar(50) NOT NULL DEFAULT ''
     , Remark varchar(400) NOT NULL DEFAULT ''
+    , IsDefaultSingletonValue smallint NOT NULL DEFAULT 0
 );
 
 -- 职员类别（试用、正式、实习…）
@@ -521,6 +531,7 @@ CREATE TABLE HM_EM_WorkInfo (
     , FIsReserved smallint NOT NULL DEFAULT 0
     , GroupEnterDate date
     , EnterType varchar(36)
+    , FIsReview smallint NOT NULL DEFAULT 0
 );
 
 -- 本公司任职历史
@@ -536,6 +547,9 @@ CREATE TABLE HM_EM_PositionHistory (
 CREATE TABLE HM_EmployeesAddInfo (
     ID uuid PRIMARY KEY
     , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , FCostCenterID uuid
+    , WorkAddress uuid
+    , OtherUnit uuid
 );
 
 -- 职员合同
@@ -1729,11 +1743,11 @@ CREATE TABLE HM_EM_Certificates (
     , EndDate date
 );
 
--- 职员与其主要职位、组织单元（预警规则的查询、显示字段与条件用）
+-- 职员与其主要职位、组织单元（预警规则的查询、显示字段与条件用）；报表的职员关系：每个职员一行（报表从它连接其它职员信息）
 CREATE VIEW v_report_relation AS
 SELECT e.EM_ID, e.Code AS empcode, e.Name AS employeename, e.EnglishName AS englishname, coalesce(u.Name, '') AS unitname,
     coalesce(p.Name, '') AS positionname, coalesce(u.FullName, '') AS unitfullname, coalesce(u.Code, '') AS unitcode,
-    u.ID AS UnitID, p.ID AS PositionID
+    u.ID AS UnitID, p.ID AS PositionID, e.Code, e.Name
 FROM HM_Employees e
 LEFT JOIN ORG_Position_Employee pe ON pe.EmID = e.EM_ID AND pe.IsPrimary = 1
 LEFT JOIN ORG_Position p ON p.ID = pe.PositionID
@@ -1868,13 +1882,18 @@ CREATE TABLE HM_EM_EnterType_Code (
     , Name varchar(100) NOT NULL DEFAULT ''
 );
 
--- 报表条件用的职员统计信息：性别、年龄（整岁）、最高学历、所在组织单元
+-- 报表条件用的职员统计信息：性别、年龄（整岁）、最高学历、所在组织单元；姓名、入职日期、职务（主职位的）、职称（最近获得的）
 CREATE VIEW v_report_statinfo AS
 SELECT e.EM_ID, e.Code, e.Name, s.SexType AS SexName,
     date_part('year', age(current_date, e.Birthday))::int AS Age,
     (SELECT c.Degree FROM HM_EM_Diploma d JOIN HM_EM_Degree_Code c ON c.ID = d.DegreeID WHERE d.EM_ID = e.EM_ID AND d.IsMain = 1 LIMIT 1) AS DiplomaName,
     (SELECT u.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Unit u ON u.ID = p.UnitID
-        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS UnitName
+        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS UnitName,
+    e.Name AS EmployeeName, (SELECT w.EnterDate FROM HM_EM_WorkInfo w WHERE w.EM_ID = e.EM_ID) AS EnterDate,
+    (SELECT j.Name FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID JOIN ORG_Job j ON j.ID = p.JobID
+        WHERE pe.EmID = e.EM_ID AND pe.IsPrimary = 1 LIMIT 1) AS JobName,
+    (SELECT sp.Name FROM HM_EM_Speciality_Employee se JOIN HM_EM_Speciality sp ON sp.ID = se.SpecialityID
+        WHERE se.EM_ID = e.EM_ID ORDER BY se.AwardDate DESC NULLS LAST LIMIT 1) AS Speciality
 FROM HM_Employees e LEFT JOIN HM_EM_Sex_Code s ON s.ID = e.Sex;
 
 -- 职员的变动记录：ChangeType 1入职 2转正 3离职（SubType 0辞职 1辞退） 4离退休 5调动 8在职转不在职 9不在职转在职
@@ -1889,4 +1908,193 @@ CREATE TABLE HM_EM_ChangeRecord (
     , FromPositionID uuid REFERENCES ORG_Position (ID)
     , ToPositionID uuid REFERENCES ORG_Position (ID)
     , ReasonCode varchar(50)
+);
+
+-- 内置报表第二部分（issue 13）-----------------------------------------------------------------
+-- 年度人力资源规划：职位在某年某月的规划编制数（PlanMonth 0为年初，1～12为各月）
+CREATE TABLE HR_PositionPlan (
+    PositionID uuid NOT NULL REFERENCES ORG_Position (ID)
+    , PlanYear int NOT NULL
+    , PlanMonth int NOT NULL
+    , PlanNumber int NOT NULL DEFAULT 0
+    , PRIMARY KEY (PositionID, PlanYear, PlanMonth)
+);
+
+-- 集团人力资源统计的结果：各组织单元（Unit_ID）各统计指标（Target_ID）在各期间（StaticStartTime至StaticEndTime）的值，
+-- Inpositiontype为人数类型（0全部 1主职 2兼职）；总人数指标（B67A0FE8-5DBA-4141-B011-6BF0427AD4E8）的时点数在
+-- HR_TS_TotalPersonsStaticData（StaticStartTime为时点：月末，当月为统计当天）
+CREATE TABLE HR_TS_StaticData (
+    Unit_ID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , Target_ID uuid NOT NULL
+    , StaticStartTime timestamp NOT NULL
+    , StaticEndTime timestamp NOT NULL
+    , Inpositiontype int NOT NULL DEFAULT 0
+    , Result float
+);
+
+CREATE TABLE HR_TS_TotalPersonsStaticData (
+    Unit_ID uuid NOT NULL REFERENCES ORG_Unit (ID)
+    , Target_ID uuid NOT NULL
+    , StaticStartTime timestamp NOT NULL
+    , StaticEndTime timestamp NOT NULL
+    , Inpositiontype int NOT NULL DEFAULT 0
+    , Result float
+);
+
+-- T-SQL的space(n)
+CREATE OR REPLACE FUNCTION space(integer) RETURNS text AS $$ SELECT repeat(' ', $1) $$ LANGUAGE sql IMMUTABLE;
+
+-- 职员明细表：每个任职一行。公司为任职所在组织单元本身或最近的上级公司（集团）；部门为任职所在的组织单元
+-- （它是公司或集团时为空）；EmpStatus为职员状态（1在职 2离职 3离退休 4不在职）；EmpReInPosType为返聘类型（不记录，为空）；
+-- TempTransferType：1借调调入（借调来的任职），0借调调出（另有借调任职的职员的主职），其余为空；IsPrimary为主职，
+-- IsInCountOfUnit、IsIncludedInUnitCount为占组织单元人数，IsIncludedInPositionSetting为占编制（这几列为布尔值，同T-SQL的bit与0、1比较）；
+-- StatusID为组织单元的状态；
+-- GroupServicePeriod为集团服务年限（按整月计，一位小数）
+CREATE VIEW HR_v_Report_EmployeeAllDetailInfo AS
+SELECT e.EM_ID::text AS EM_ID, e.Code, e.Name, e.Birthday, e.Status AS EmpStatus, NULL::int AS EmpReInPosType,
+    c.Code AS CompanyCode, c.Name AS CompanyName, c.OrderCode AS CompanyOrderCode,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.Code END AS DepartmentCode,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.Name END AS DepartmentName,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.OrderCode END AS DepartmentOrderCode,
+    u.Code AS EmUnitCode, u.StatusID, p.Code AS PositionCode, p.Name AS PositionName, j.Name AS JobName,
+    pe.IsPrimary = 1 AS IsPrimary, CASE WHEN pe.IsPrimary = 0 AND pe.IsBorrow = 0 THEN '1' ELSE '0' END AS IsPartTime,
+    pe.IsOccupy = 1 AS IsInCountOfUnit, pe.IsOccupy = 1 AS IsIncludedInUnitCount, pe.IsIncludedInPositionSetting = 1 AS IsIncludedInPositionSetting,
+    CASE WHEN pe.IsBorrow = 1 THEN 1
+        WHEN pe.IsPrimary = 1 AND EXISTS (SELECT 1 FROM ORG_Position_Employee b WHERE b.EmID = pe.EmID AND b.IsBorrow = 1) THEN 0 END AS TempTransferType,
+    w.EnterDate,
+    round((date_part('year', age(current_date, w.GroupEnterDate)) + date_part('month', age(current_date, w.GroupEnterDate)) / 12.0)::numeric, 1) AS GroupServicePeriod
+FROM ORG_Position_Employee pe
+JOIN HM_Employees e ON e.EM_ID = pe.EmID
+JOIN ORG_Position p ON p.ID = pe.PositionID
+JOIN ORG_Unit u ON u.ID = p.UnitID AND u.FrameworkID = (SELECT ID FROM ORG_Framework WHERE IsBase = 1 LIMIT 1)
+LEFT JOIN HM_EM_WorkInfo w ON w.EM_ID = e.EM_ID
+LEFT JOIN ORG_Job j ON j.ID = p.JobID
+LEFT JOIN LATERAL (SELECT a.Code, a.Name, a.OrderCode FROM ORG_Unit a WHERE a.FrameworkID = u.FrameworkID AND a.CategoryID IN (1, 2)
+    AND (u.Code = a.Code OR u.Code LIKE a.Code || '.%') ORDER BY length(a.Code) DESC LIMIT 1) c ON true;
+
+-- T-SQL的bit列与整数的比较（IsPrimary <> 1等）
+CREATE OR REPLACE FUNCTION bool_eq_int(boolean, integer) RETURNS boolean AS 'SELECT $1 = ($2 <> 0)' LANGUAGE sql IMMUTABLE;
+CREATE OR REPLACE FUNCTION bool_ne_int(boolean, integer) RETURNS boolean AS 'SELECT $1 <> ($2 <> 0)' LANGUAGE sql IMMUTABLE;
+CREATE OPERATOR = (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = bool_eq_int, NEGATOR = <>);
+CREATE OPERATOR <> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = bool_ne_int, NEGATOR = =);
+
+-- 入职单：LastServiceYears为以前在集团服务的年数（系统参数ServiceYearsLife为1时计入集团服务年限）
+CREATE TABLE Wf_biz_InPositionInfo (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , LastServiceYears numeric(6, 1)
+);
+
+-- 职员数据综合报表：每个任职一行（同HR_v_Report_EmployeeAllDetailInfo：公司、部门、是否主职），UnitCode为任职所在的组织单元的编码
+-- （小写：报表页面把整句SQL转成小写，原来在不区分大小写的SQL Server上比较），
+-- Status为职员状态，ReInPosType为返聘类型（不记录，为空），StatusID为组织单元的状态
+CREATE VIEW v_HR_ReportOrgPostionEmployee AS
+SELECT EM_ID, CompanyCode, CompanyName, CompanyOrderCode, DepartmentCode, DepartmentName, DepartmentOrderCode,
+    PositionCode, PositionName, IsPrimary, lower(EmUnitCode) AS UnitCode, EmpStatus AS Status, EmpReInPosType AS ReInPosType, StatusID
+FROM HR_v_Report_EmployeeAllDetailInfo;
+
+-- 职位类型任职年限：职员主职位的职位类型（基础资料HR_Base_Item）及担任本职位的年数（按整月计，一位小数）
+CREATE VIEW v_HR_PositionPropertyLongevity AS
+SELECT pe.EmID::text AS EM_ID, t.FName AS PositionPropertyName,
+    round((date_part('year', age(current_date, w.InPositionDate)) + date_part('month', age(current_date, w.InPositionDate)) / 12.0)::numeric, 1) AS Longevity
+FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID
+LEFT JOIN HR_Base_Item t ON t.FItemID::text = lower(p.Type)
+LEFT JOIN HM_EM_WorkInfo w ON w.EM_ID = pe.EmID
+WHERE pe.IsPrimary = 1;
+
+-- 报表可附加的职员多记录信息表（职员数据综合报表等的“附加信息表”）
+CREATE TABLE HR_RPT_MultiTable (
+    ReportName varchar(100) NOT NULL
+    , TableID uuid NOT NULL REFERENCES HRMS_Tables (ID)
+    , Sequence_ int NOT NULL DEFAULT 0
+    , PRIMARY KEY (ReportName, TableID)
+);
+
+-- 后备人才：职员（EM_ID）可接替的职位（PositionID），FTypeID为后备人才类别（基础资料HR_Base_Item中类别为
+-- 3C0BDBBB-26A5-42BE-977A-170B37621646的项目），FCredenceDate为认定日期
+CREATE TABLE HR_ReserveHuman (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , PositionID uuid NOT NULL REFERENCES ORG_Position (ID)
+    , FTypeID uuid
+    , FCredenceDate date
+);
+
+-- 后备人才综合报表：每条后备人才记录一行，公司、部门、职位、职务、UnitCode为可接替职位的；IsDefaultSingletonValue为1的是
+-- 每个职员最早认定的一条（不附加后备人才信息表时每人只列这一条），IsPrimary同它（按人统计）
+CREATE VIEW v_HR_ReserveHuman AS
+SELECT r.EM_ID::text AS EM_ID, r.FTypeID::text AS FTypeID, t.FName AS FTypeName, r.FCredenceDate,
+    r.PositionID::text AS PositionID, p.Code AS PositionCode, p.Name AS PositionName, p.JobID::text AS JobID, j.Name AS JobName,
+    u.Code AS UnitCode, c.Code AS CompanyCode, c.Name AS CompanyName, c.OrderCode AS CompanyOrderCode,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.Code END AS DepartmentCode,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.Name END AS DepartmentName,
+    CASE WHEN u.CategoryID IN (1, 2) THEN NULL ELSE u.OrderCode END AS DepartmentOrderCode,
+    (row_number() OVER (PARTITION BY r.EM_ID ORDER BY r.FCredenceDate, r.ID) = 1) AS IsPrimary,
+    (row_number() OVER (PARTITION BY r.EM_ID ORDER BY r.FCredenceDate, r.ID) = 1)::int AS IsDefaultSingletonValue
+FROM HR_ReserveHuman r
+JOIN ORG_Position p ON p.ID = r.PositionID
+JOIN ORG_Unit u ON u.ID = p.UnitID
+LEFT JOIN ORG_Job j ON j.ID = p.JobID
+LEFT JOIN HR_Base_Item t ON t.FItemID = r.FTypeID
+LEFT JOIN LATERAL (SELECT a.Code, a.Name, a.OrderCode FROM ORG_Unit a WHERE a.FrameworkID = u.FrameworkID AND a.CategoryID IN (1, 2)
+    AND (u.Code = a.Code OR u.Code LIKE a.Code || '.%') ORDER BY length(a.Code) DESC LIMIT 1) c ON true;
+
+-- 职员合同报表用到的：任职附加信息、职级（职务的级别）、公共代码（FCategoryTypeID为代码类别，FEnum为枚举值：
+-- 如是否类别36923DC7-D782-4A8E-AB5E-BB97F80D069B；合同状态等以FID引用）
+CREATE TABLE HM_EM_WorkAddInfo (
+    EM_ID uuid PRIMARY KEY REFERENCES HM_Employees (EM_ID)
+);
+
+CREATE TABLE ORG_JobClass (
+    ID uuid PRIMARY KEY
+    , JobID uuid REFERENCES ORG_Job (ID)
+    , Name varchar(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE HR_Base_PublicCode (
+    FID uuid PRIMARY KEY
+    , FCategoryTypeID uuid
+    , FEnum int
+    , FName varchar(200) NOT NULL DEFAULT ''
+);
+
+-- 工资：工资项目（FSequence为顺序）与发放结果（职员在FYear年第FPeriod期第FPutNo次发放的各项目金额）
+CREATE TABLE HR_PA_Item (
+    FItemID uuid PRIMARY KEY
+    , FName varchar(100) NOT NULL
+    , FSequence int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE HR_PA_Data (
+    EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , FYear int NOT NULL
+    , FPeriod int NOT NULL
+    , FPutNo int NOT NULL DEFAULT 1
+    , FItemID uuid NOT NULL REFERENCES HR_PA_Item (FItemID)
+    , FValue numeric(18, 2) NOT NULL DEFAULT 0
+    , PRIMARY KEY (EM_ID, FYear, FPeriod, FPutNo, FItemID)
+);
+
+-- 考勤记录：职员在BeginDate至EndDate的一条考勤（AttendanceType考勤类别，Days天数、Hours小时数），
+-- AuditStatus 1已审核 0未审核，AuditOperator审核人，IsReference是否已引用
+CREATE TABLE HM_EM_Attendance_Records (
+    ID uuid PRIMARY KEY
+    , EM_ID uuid NOT NULL REFERENCES HM_Employees (EM_ID)
+    , AttendanceType varchar(50) NOT NULL DEFAULT ''
+    , BeginDate timestamp NOT NULL
+    , EndDate timestamp NOT NULL
+    , Days numeric(6, 2) NOT NULL DEFAULT 0
+    , Hours float NOT NULL DEFAULT 0
+    , AuditStatus smallint NOT NULL DEFAULT 0
+    , AuditOperator uuid
+    , IsReference smallint NOT NULL DEFAULT 0
+);
+
+-- 请假审批的业务信息（请假审批报表列出的请假）：请假的流程实例（ProcessInsID）、请假类别、起止时间
+CREATE TABLE Wf_bizInfo (
+    ID uuid PRIMARY KEY
+    , ProcessInsID uuid NOT NULL REFERENCES Wf_ProcessInstances (ID)
+    , VacationType varchar(100) NOT NULL DEFAULT ''
+    , BeginTime timestamp NOT NULL
+    , EndTime timestamp NOT NULL
 );

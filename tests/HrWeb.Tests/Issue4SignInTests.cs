@@ -20,6 +20,8 @@ namespace HrWeb.Tests
     /// and deep links (HRRoute.aspx), the portal handshake, LoginACT/LoginStraight and the password
     /// sync service (K3DataEngineService.asmx).
     /// </summary>
+    // Both classes point the one mail-server setting (t_SystemProfile Notice SMTPADDRESS) at their own listener: never at the same time.
+    [Collection("MailServerSetting")]
     public class Issue4SignInTests
     {
         #region helpers

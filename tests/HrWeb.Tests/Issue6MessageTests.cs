@@ -15,6 +15,8 @@ using Xunit;
 namespace HrWeb.Tests
 {
     /// <summary>Messages and tasks: message centre, read, send, delete, recipient lists, feed service.</summary>
+    // Both classes point the one mail-server setting (t_SystemProfile Notice SMTPADDRESS) at their own listener: never at the same time.
+    [Collection("MailServerSetting")]
     public class Issue6MessageTests
     {
         private class TestDb : IDbSetting

@@ -11,9 +11,9 @@ using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 namespace HrWebUIV92.Report
 {
@@ -111,7 +111,7 @@ namespace HrWebUIV92.Report
                     }
                     else
                     {
-                        _dtSource = WebReport.GetYearlyHRPlanToPosition(this.StatYear, this.StatMonth, selectScopeCode,0);
+                        _dtSource = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetYearlyHRPlanToPosition(this.StatYear, this.StatMonth, selectScopeCode,0);
 
                         //构造行数
                         _rows = _dtSource.Rows.Count + 2;

@@ -13,6 +13,8 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
     {
         private List<Participant> participants;
 
+        private Guid processId;
+
         public Guid ID { get; private set; }
 
         public string Name { get; private set; }
@@ -43,6 +45,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                 activity.ID = DbUtils.GetGuidValue(row["FActivityID"]);
                 activity.Name = DbUtils.GetStringValue(row["FName"]);
                 activity.FinishMode = (AutomationMode)DbUtils.GetIntValue(row["FFinishMode"]);
+                activity.processId = processId;
                 activities.Add(activity);
             }
             if (activities.Count > 0)
@@ -66,16 +69,33 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// <summary>
         /// 流程的开始活动（开始节点，ID为Guid.Empty）：参与者为发起人，自动完成；流程没有审批活动时它也是最后一个活动
         /// </summary>
-        internal static Activity CreateStart(bool isEndActivity)
+        internal static Activity CreateStart(Guid processId, bool isEndActivity)
         {
             Activity start = new Activity();
             start.ID = Guid.Empty;
             start.Name = "开始";
             start.FinishMode = AutomationMode.AutoFinish;
             start.IsEndActivity = isEndActivity;
+            start.processId = processId;
             start.participants = new List<Participant>();
             start.participants.Add(Participant.CreateOriginator());
             return start;
+        }
+
+        /// <summary>其后的活动：开始活动之后为第一个审批活动，审批活动之后为下一个，最后一个之后没有</summary>
+        public List<Activity> PostActivities
+        {
+            get
+            {
+                List<Activity> activities = Load(processId);
+                int index = ID == Guid.Empty ? -1 : activities.FindIndex(a => a.ID == ID);
+                List<Activity> post = new List<Activity>();
+                if (index + 1 < activities.Count)
+                {
+                    post.Add(activities[index + 1]);
+                }
+                return post;
+            }
         }
     }
 }

@@ -340,5 +340,11 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             }
             return ids;
         }
+
+        /// <summary>是否已完成</summary>
+        public bool IsComplated
+        {
+            get { return State == ActivityInstanceState.Completed; }
+        }
     }
 }

@@ -90,7 +90,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// <summary>开始活动（开始节点的定义，ID为Guid.Empty）</summary>
         public Activity StartActivity
         {
-            get { return Activity.CreateStart(Activities.Count == 0); }
+            get { return Activity.CreateStart(ID, Activities.Count == 0); }
         }
 
         /// <summary>按ID取流程的活动：Guid.Empty为开始活动，不是该流程的活动时为null</summary>
