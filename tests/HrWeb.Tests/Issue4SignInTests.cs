@@ -128,7 +128,7 @@ namespace HrWeb.Tests
             string account = Site.CreateUser("old-pw");
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Task<string> mail = Task.Run(() => ReceiveOneMail(listener));
+            Task<string> mail = Task.Run(() => Site.ReceiveMail(listener, 1));
             foreach (string[] setting in new[] { new[] { "SMTPADDRESS", "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port }, new[] { "AdminEmail", "hr-admin@example.com" } })
             {
                 Site.Sql("INSERT INTO t_SystemProfile (FCategory, FKey, FValue) VALUES ('Notice', @p0, @p1) ON CONFLICT (FCategory, FKey) DO UPDATE SET FValue = EXCLUDED.FValue",
@@ -158,47 +158,6 @@ namespace HrWeb.Tests
             }
         }
 
-        /// <summary>A minimal SMTP server for one message; returns the client's lines.</summary>
-        private static string ReceiveOneMail(TcpListener listener)
-        {
-            using (TcpClient client = listener.AcceptTcpClient())
-            using (NetworkStream stream = client.GetStream())
-            using (StreamReader reader = new StreamReader(stream, Encoding.ASCII))
-            {
-                StringBuilder lines = new StringBuilder();
-                Action<string> reply = s => { byte[] b = Encoding.ASCII.GetBytes(s + "\r\n"); stream.Write(b, 0, b.Length); };
-                reply("220 localhost");
-                bool data = false;
-                string line;
-                while ((line = reader.ReadLine()) != null)
-                {
-                    lines.Append(line).Append("\r\n");
-                    if (data)
-                    {
-                        if (line == ".")
-                        {
-                            data = false;
-                            reply("250 OK");
-                        }
-                    }
-                    else if (line.StartsWith("DATA", StringComparison.OrdinalIgnoreCase))
-                    {
-                        data = true;
-                        reply("354 go on");
-                    }
-                    else if (line.StartsWith("QUIT", StringComparison.OrdinalIgnoreCase))
-                    {
-                        reply("221 bye");
-                        break;
-                    }
-                    else
-                    {
-                        reply("250 OK");
-                    }
-                }
-                return lines.ToString();
-            }
-        }
 
         [Fact]
         public void ForgottenPasswordIsRefusedForAdministratorsAndForAMismatch()

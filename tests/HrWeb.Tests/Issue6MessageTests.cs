@@ -178,7 +178,7 @@ namespace HrWeb.Tests
             string account = Site.CreateUser("pw"), first = Site.CreateUser("pw"), second = Site.CreateUser("pw");
             TcpListener smtp = new TcpListener(IPAddress.Loopback, 0);
             smtp.Start();
-            Task<string> mail = Task.Run(() => ReceiveMail(smtp, 2));
+            Task<string> mail = Task.Run(() => Site.ReceiveMail(smtp, 2));
             int port = ((IPEndPoint)smtp.LocalEndpoint).Port;
             Site.Sql("DELETE FROM t_SystemProfile WHERE FCategory = 'Notice'");
             Site.Sql("INSERT INTO t_SystemProfile (FCategory, FKey, FValue) VALUES ('Notice', 'SMTPADDRESS', @p0), ('Notice', 'AdminEmail', 'hr@example.com'), ('Notice', 'IsSendEmail', '1')",
@@ -220,57 +220,7 @@ namespace HrWeb.Tests
             }
         }
 
-        /// <summary>An SMTP server for the given number of connections: returns what the clients sent.</summary>
-        private static string ReceiveMail(TcpListener listener, int connections)
-        {
-            StringBuilder received = new StringBuilder();
-            for (int i = 0; i < connections; i++)
-            {
-                ReceiveOne(listener, received);
-            }
-            return received.ToString();
-        }
 
-        private static void ReceiveOne(TcpListener listener, StringBuilder received)
-        {
-            using (TcpClient client = listener.AcceptTcpClient())
-            using (NetworkStream stream = client.GetStream())
-            using (StreamReader reader = new StreamReader(stream, Encoding.ASCII))
-            using (StreamWriter writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" })
-            {
-                writer.WriteLine("220 localhost");
-                bool data = false;
-                string line;
-                while ((line = reader.ReadLine()) != null)
-                {
-                    received.AppendLine(line);
-                    if (data)
-                    {
-                        if (line == ".")
-                        {
-                            data = false;
-                            writer.WriteLine("250 queued");
-                        }
-                        continue;
-                    }
-                    string verb = line.Split(' ')[0].ToUpperInvariant();
-                    if (verb == "DATA")
-                    {
-                        data = true;
-                        writer.WriteLine("354 go on");
-                    }
-                    else if (verb == "QUIT")
-                    {
-                        writer.WriteLine("221 bye");
-                        break;
-                    }
-                    else
-                    {
-                        writer.WriteLine("250 ok");
-                    }
-                }
-            }
-        }
 
         [Fact]
         public void OlderSendFlowSendsTheMessageItIsGiven()

@@ -75,7 +75,7 @@ namespace HrWeb.Tests
             HRIndexMailSetting scheme = new HRIndexMailSetting((Guid)Site.Sql("SELECT ID FROM HR_IndexMailSetting WHERE SchemeName = @p0", name));
             TcpListener smtp = new TcpListener(IPAddress.Loopback, 0);
             smtp.Start();
-            Task<string> mail = Task.Run(() => ReceiveMail(smtp, 2));
+            Task<string> mail = Task.Run(() => Site.ReceiveMail(smtp, 2));
             try
             {
                 SetSmtp("127.0.0.1:" + ((IPEndPoint)smtp.LocalEndpoint).Port);
@@ -153,51 +153,5 @@ namespace HrWeb.Tests
             Assert.Equal(DateTime.MinValue, new HRIndexMailSetting(scheme.ID).LastSendDate);
         }
 
-        /// <summary>An SMTP server for the given number of connections: returns what the clients sent.</summary>
-        private static string ReceiveMail(TcpListener listener, int connections)
-        {
-            StringBuilder received = new StringBuilder();
-            for (int i = 0; i < connections; i++)
-            {
-                using (TcpClient client = listener.AcceptTcpClient())
-                using (NetworkStream stream = client.GetStream())
-                using (StreamReader reader = new StreamReader(stream, Encoding.ASCII))
-                using (StreamWriter writer = new StreamWriter(stream, Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" })
-                {
-                    writer.WriteLine("220 localhost");
-                    bool data = false;
-                    string line;
-                    while ((line = reader.ReadLine()) != null)
-                    {
-                        received.AppendLine(line);
-                        if (data)
-                        {
-                            if (line == ".")
-                            {
-                                data = false;
-                                writer.WriteLine("250 queued");
-                            }
-                            continue;
-                        }
-                        string verb = line.Split(' ')[0].ToUpperInvariant();
-                        if (verb == "DATA")
-                        {
-                            data = true;
-                            writer.WriteLine("354 go on");
-                        }
-                        else if (verb == "QUIT")
-                        {
-                            writer.WriteLine("221 bye");
-                            break;
-                        }
-                        else
-                        {
-                            writer.WriteLine("250 ok");
-                        }
-                    }
-                }
-            }
-            return received.ToString();
-        }
     }
 }

@@ -159,6 +159,53 @@ namespace HrWeb.Tests
             return (Guid)Sql("SELECT FEmpID FROM HRMS_Users WHERE Account = @p0", account);
         }
 
+        /// <summary>A minimal SMTP server for the given number of connections; returns the clients' lines.</summary>
+        public static string ReceiveMail(System.Net.Sockets.TcpListener listener, int connections)
+        {
+            System.Text.StringBuilder received = new System.Text.StringBuilder();
+            for (int i = 0; i < connections; i++)
+            {
+                using (System.Net.Sockets.TcpClient client = listener.AcceptTcpClient())
+                using (System.Net.Sockets.NetworkStream stream = client.GetStream())
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(stream, System.Text.Encoding.ASCII))
+                using (System.IO.StreamWriter writer = new System.IO.StreamWriter(stream, System.Text.Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" })
+                {
+                    writer.WriteLine("220 localhost");
+                    bool data = false;
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        received.Append(line).Append("\r\n");
+                        if (data)
+                        {
+                            if (line == ".")
+                            {
+                                data = false;
+                                writer.WriteLine("250 queued");
+                            }
+                            continue;
+                        }
+                        string verb = line.Split(' ')[0].ToUpperInvariant();
+                        if (verb == "DATA")
+                        {
+                            data = true;
+                            writer.WriteLine("354 go on");
+                        }
+                        else if (verb == "QUIT")
+                        {
+                            writer.WriteLine("221 bye");
+                            break;
+                        }
+                        else
+                        {
+                            writer.WriteLine("250 ok");
+                        }
+                    }
+                }
+            }
+            return received.ToString();
+        }
+
         public void Dispose()
         {
             client.Dispose();
