@@ -9,6 +9,8 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
 
+using static HrWeb.Tests.ReportPages;
+
 namespace HrWeb.Tests
 {
     /// <summary>
@@ -78,36 +80,8 @@ namespace HrWeb.Tests
             }
         }
 
-        private static Dictionary<string, string> Form(params string[] fields)
-        {
-            Dictionary<string, string> form = new Dictionary<string, string>();
-            for (int i = 0; i + 1 < fields.Length; i += 2)
-            {
-                form[fields[i]] = fields[i + 1];
-            }
-            return form;
-        }
 
-        /// <summary>Submits a report's condition page with the advanced conditions and statistic mode its frames write; returns where it sends the user.</summary>
-        private static string Submit(Site site, string filter, string advance, string statMode)
-        {
-            string page = site.GetText(filter);
-            HttpResponseMessage submitted = site.PostBack(filter, page, Form("__EVENTTARGET", "lbsubmit", "__EVENTARGUMENT", "",
-                "hdAdvance", WebUtility.UrlEncode(advance), "hdStatMode", WebUtility.UrlEncode(statMode)));
-            Assert.Equal(HttpStatusCode.Found, submitted.StatusCode);
-            return submitted.Headers.Location.ToString();
-        }
 
-        /// <summary>The grid rows the result page writes as document.dict.rowdata[n] = '...'.</summary>
-        private static List<string> Rows(string page)
-        {
-            List<string> rows = new List<string>();
-            foreach (Match m in Regex.Matches(page, @"document\.dict\.rowdata\[\d+\] = '([^']*)';"))
-            {
-                rows.Add(m.Groups[1].Value);
-            }
-            return rows;
-        }
 
         #region 任职人数分类统计
         private const string UnitPermission = "ED7ED9CA-C831-40DC-AA11-491EA14F91C4";
