@@ -92,7 +92,7 @@ namespace HrWebUIV92
 				// message body, and url is the relative path for the task. Example with code
 				// "0101": url becomes
 				// "OrganizationalManage/PositionPlanManage.aspx?UnitCode=0101&ProcessInstanceId=<guid>&InitiatorId=<guid>".
-				string content = System.Environment.MachineName;
+				string content = HRMSRuntime.DbSetting.MachineName;
 				content += "/OrganizationalManage/PositionPlanManage.aspx?UnitCode=" + code;
 				content += "&ProcessInstanceId=" + processInstance.Id.ToString();
 				content += "&InitiatorId=" + WebUtils.CurrentUser.ID;

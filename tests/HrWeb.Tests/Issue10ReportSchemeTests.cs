@@ -22,19 +22,6 @@ namespace HrWeb.Tests
         private const string Root = "BDC25650-8BDE-1698-BA8C-169888169888";
         private const string FilterPage = "/Public/ReportFilter.aspx?IsReport=true&Type=EmployeeDetailInfo&xmlpath=../XML/FilterReport.xml&path=../Report/EmployeeDetailInfoStat.aspx";
 
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString
-            {
-                get { return Site.ConnectionString; }
-            }
-
-            public K3Version K3Version
-            {
-                get { return K3Version.Professional; }
-            }
-        }
-
         public Issue10ReportSchemeTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();

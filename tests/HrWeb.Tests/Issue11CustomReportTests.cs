@@ -22,13 +22,6 @@ namespace HrWeb.Tests
         private const string ReportsDir = "ca19c5a9-7ff8-43a4-9d4e-26b3bddd13bc";
         private const string PrintsDir = "9550955c-6e7d-47b7-8fbf-ea62570d5a3e";
 
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString { get { return Site.ConnectionString; } }
-
-            public K3Version K3Version { get { return K3Version.Professional; } }
-        }
-
         public Issue11CustomReportTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();

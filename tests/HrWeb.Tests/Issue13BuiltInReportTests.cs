@@ -732,19 +732,6 @@ namespace HrWeb.Tests
         #endregion
 
         #region 请假审批报表
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString
-            {
-                get { return Site.ConnectionString; }
-            }
-
-            public K3Version K3Version
-            {
-                get { return K3Version.Professional; }
-            }
-        }
-
         [Fact]
         public void LeaveApprovalReportShowsEachBillsStateApproversAndDays()
         {

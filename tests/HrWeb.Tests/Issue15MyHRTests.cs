@@ -23,14 +23,6 @@ namespace HrWeb.Tests
         /// <summary>The function permission whose data range limits My HR (team, counts).</summary>
         private static readonly Guid MyHRRight = new Guid("2D5ED1DD-13EC-4A99-937C-C73C0323E79C");
 
-        /// <summary>The database of the site, for the classes called directly.</summary>
-        private class TestDb : IDbSetting
-        {
-            public string ConnectionString { get { return Site.ConnectionString; } }
-
-            public K3Version K3Version { get { return K3Version.Professional; } }
-        }
-
         /// <summary>
         /// A manager (user with an employee) in a new company's department, with two subordinates in
         /// positions under his, and the company as the data range of My HR.
@@ -139,7 +131,7 @@ namespace HrWeb.Tests
             }
 
             // The indicator list is behind the licence check: what it shows, called directly.
-            HRMSRuntime.DbSetting = new TestDb();
+            HRMSRuntime.DbSetting = new TestDbSetting();
             DataTable targets;
             DataTable dt = UserGrantManager.GetUserAllGrantedSchemaDetailInfo(team.Manager, out targets);
             Assert.Equal(1, dt.Rows.Count);
@@ -175,7 +167,7 @@ namespace HrWeb.Tests
             }
 
             // The team page is behind the licence check: the photo list it shows, called directly.
-            HRMSRuntime.DbSetting = new TestDb();
+            HRMSRuntime.DbSetting = new TestDbSetting();
             DataTable photos = new MyTeam().GetPhotoList(team.User.ToString(), new[] { team.Code });
             Assert.Equal("张一" + team.Tag, photos.Rows[0]["EmpName"]);
             Assert.Equal(0, photos.Rows[0]["isShowPic"]);

@@ -321,19 +321,6 @@ namespace HrWeb.Tests
             }
         }
 
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString
-            {
-                get { return Site.ConnectionString; }
-            }
-
-            public K3Version K3Version
-            {
-                get { return K3Version.Professional; }
-            }
-        }
-
         [Fact]
         public void RunInTransactionUndoesEverythingWhenTheActionFails()
         {

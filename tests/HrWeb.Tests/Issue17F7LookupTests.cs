@@ -19,13 +19,6 @@ namespace HrWeb.Tests
         /// <summary>The organisation framework of the F7 tree (F7Tree._frameworkId).</summary>
         private const string Framework = "efd9de08-df92-48c9-9ad4-adfdbf66af2b";
 
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString { get { return Site.ConnectionString; } }
-
-            public K3Version K3Version { get { return K3Version.Professional; } }
-        }
-
         /// <summary>A group with a department in the F7 framework; the department has a position held by 张三 and 李四.</summary>
         private class Org
         {

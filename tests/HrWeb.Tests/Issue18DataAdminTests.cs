@@ -30,13 +30,6 @@ namespace HrWeb.Tests
     {
         private readonly List<string> databases = new List<string>();
 
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString { get { return Site.ConnectionString; } }
-
-            public K3Version K3Version { get { return K3Version.Professional; } }
-        }
-
         public Issue18BackupTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();

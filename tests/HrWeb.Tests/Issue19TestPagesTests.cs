@@ -14,13 +14,6 @@ namespace HrWeb.Tests
     /// <summary>Test pages, the chart test and the rules they rest on (issue 19).</summary>
     public class Issue19TestPagesTests
     {
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString { get { return Site.ConnectionString; } }
-
-            public K3Version K3Version { get { return K3Version.Professional; } }
-        }
-
         private static Site LoggedIn()
         {
             Site site = new Site();

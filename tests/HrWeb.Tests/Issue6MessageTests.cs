@@ -19,17 +19,10 @@ namespace HrWeb.Tests
     [Collection("MailServerSetting")]
     public class Issue6MessageTests
     {
-        private class TestDb : IDbSetting
-        {
-            public string ConnectionString { get { return Site.ConnectionString; } }
-
-            public K3Version K3Version { get { return K3Version.Professional; } }
-        }
-
         static Issue6MessageTests()
         {
             // Tasks are created, as the workflow will create them, through Message in this process.
-            HRMSRuntime.DbSetting = new TestDb();
+            HRMSRuntime.DbSetting = new TestDbSetting();
         }
 
         private static Guid UserId(string account)

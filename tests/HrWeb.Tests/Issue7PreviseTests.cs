@@ -31,17 +31,10 @@ namespace HrWeb.Tests
         private const string Certificate = "C5E30888-D1F0-4372-9688-7435598B7B11";
         private const string TypeClass = "C4C847A4-E239-40DD-AA8E-0424BFE64CE8";
 
-        private class TestDb : IDbSetting
-        {
-            public string ConnectionString { get { return Site.ConnectionString; } }
-
-            public K3Version K3Version { get { return K3Version.Professional; } }
-        }
-
         static Issue7PreviseTests()
         {
             // Rules are run here as the site's scheduler runs them: through the classes, on this database.
-            HRMSRuntime.DbSetting = new TestDb();
+            HRMSRuntime.DbSetting = new TestDbSetting();
         }
 
         internal static Guid UserId(string account)

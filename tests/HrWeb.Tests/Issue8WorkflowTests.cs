@@ -18,19 +18,6 @@ namespace HrWeb.Tests
     /// </summary>
     public class Issue8WorkflowTests
     {
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString
-            {
-                get { return Site.ConnectionString; }
-            }
-
-            public K3Version K3Version
-            {
-                get { return K3Version.Professional; }
-            }
-        }
-
         static Issue8WorkflowTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();

@@ -19,19 +19,6 @@ namespace HrWeb.Tests
     /// </summary>
     public class Issue9ApprovalTests
     {
-        private class TestDbSetting : IDbSetting
-        {
-            public string ConnectionString
-            {
-                get { return Site.ConnectionString; }
-            }
-
-            public K3Version K3Version
-            {
-                get { return K3Version.Professional; }
-            }
-        }
-
         static Issue9ApprovalTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();

@@ -211,4 +211,23 @@ namespace HrWeb.Tests
             client.Dispose();
         }
     }
+
+    /// <summary>Points the application's classes called directly (HRMSRuntime.DbSetting) at the site's database.</summary>
+    public class TestDbSetting : Kingdee.ERP.HRMS.Data.IDbSetting
+    {
+        public string ConnectionString
+        {
+            get { return Site.ConnectionString; }
+        }
+
+        public Kingdee.ERP.HRMS.Data.K3Version K3Version
+        {
+            get { return Kingdee.ERP.HRMS.Data.K3Version.Professional; }
+        }
+
+        public string MachineName
+        {
+            get { return "127.0.0.1"; }
+        }
+    }
 }

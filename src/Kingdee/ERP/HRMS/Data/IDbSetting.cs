@@ -8,5 +8,8 @@ namespace Kingdee.ERP.HRMS.Data
         string ConnectionString { get; }
 
         K3Version K3Version { get; }
+
+        /// <summary>本机名：消息正文里链接的前缀</summary>
+        string MachineName { get; }
     }
 }

@@ -37,5 +37,10 @@ namespace Kingdee.ERP.HRMS.Data
         {
             get { return Common.HRMSRuntime.K3Version; }
         }
+
+        public string MachineName
+        {
+            get { return System.Environment.MachineName; }
+        }
     }
 }
