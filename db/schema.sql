@@ -223,7 +223,7 @@ CREATE TABLE HR_Company (
     , Password varchar(64) NOT NULL
 );
 
--- 宿主平台（K/3）的用户（UserInfo）：FPassword为SHA-256(用户名 + ':' + 密码)的十六进制
+-- 宿主平台的用户（UserInfo）：FPassword为SHA-256(用户名 + ':' + 密码)的十六进制
 CREATE TABLE t_User (
     FUserID int PRIMARY KEY
     , FName varchar(80) NOT NULL UNIQUE
@@ -321,7 +321,7 @@ CREATE TABLE HR_PaTypeScheme (
     SchemeID uuid NOT NULL
 );
 
--- 职员档案（issue 14）------------------------------------------------------------------
+-- 职员档案------------------------------------------------------------------
 -- 部门所属公司（组织单元CategoryID 4部门）
 CREATE TABLE ORG_Department (
     UnitID uuid PRIMARY KEY REFERENCES ORG_Unit (ID)
@@ -604,7 +604,7 @@ CREATE TABLE HR_LedgerSetup (
     , PRIMARY KEY (FUserID, FURL)
 );
 
--- 选择器与组织树（issue 16）-------------------------------------------------------------
+-- 选择器与组织树-------------------------------------------------------------
 -- 基础代码：证件类别、离职原因、离职类型、学历、退休类型（血型、民族见上）
 CREATE TABLE HM_EM_CertificateClass (
     ID uuid PRIMARY KEY
@@ -800,7 +800,7 @@ CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = tsql_concat);
 -- T-SQL的LEN：不计尾部空格的长度
 CREATE OR REPLACE FUNCTION len(text) RETURNS integer AS $$ SELECT length(rtrim($1)) $$ LANGUAGE sql IMMUTABLE;
 
--- 消息与任务（issue 6）------------------------------------------------------------------
+-- 消息与任务------------------------------------------------------------------
 -- 公共临时数据（个人偏好等：FSourceID为职员ID，FType为类别）
 CREATE TABLE HR_Pub_TmpDataStore (
     FID uuid PRIMARY KEY
@@ -892,7 +892,7 @@ CREATE OPERATOR = (LEFTARG = text, RIGHTARG = uuid, FUNCTION = text_eq_uuid, COM
 CREATE OPERATOR <> (LEFTARG = uuid, RIGHTARG = text, FUNCTION = uuid_ne_text, COMMUTATOR = <>, NEGATOR = =);
 CREATE OPERATOR <> (LEFTARG = text, RIGHTARG = uuid, FUNCTION = text_ne_uuid, COMMUTATOR = <>, NEGATOR = =);
 
--- 报表方案（issue 10）------------------------------------------------------------------
+-- 报表方案------------------------------------------------------------------
 -- 报表方案（查询方案）：ReportName为报表（查询）类型，OwnerID为维护者用户，
 -- SchemeType见FilterSchemeType；Content为方案内容（Schema XML），三段XML为条件编辑器的条件、排序、显示项目
 CREATE TABLE HR_RPT_Schema (
@@ -1010,7 +1010,7 @@ CREATE TABLE HR_RPT_WebReport (
     , CreateTime timestamp NOT NULL DEFAULT now()
 );
 
--- My HR（issue 15）------------------------------------------------------------------
+-- My HR------------------------------------------------------------------
 -- 员工类别（任职信息的Type_；也是F7的基础资料代码表，如用工性质：FItemID、FNumber、FName…）
 CREATE TABLE HM_EM_WorkType (
     ID int UNIQUE
@@ -1119,7 +1119,7 @@ CREATE OR REPLACE FUNCTION year(timestamp) RETURNS int AS $$ SELECT extract(year
 CREATE OR REPLACE FUNCTION month(timestamp) RETURNS int AS $$ SELECT extract(month FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
 CREATE OR REPLACE FUNCTION day(timestamp) RETURNS int AS $$ SELECT extract(day FROM $1)::int $$ LANGUAGE sql IMMUTABLE;
 
--- 工作流（issue 8）---------------------------------------------------------------------
+-- 工作流---------------------------------------------------------------------
 -- 流程定义的分类和流程包
 CREATE TABLE T_WF_defcategory (
     FCategoryID uuid PRIMARY KEY
@@ -1562,7 +1562,7 @@ CREATE TABLE RC_InterviewScore (
     , Seq int NOT NULL
 );
 
--- F7选择框与收藏夹（issue 17）------------------------------------------------------------
+-- F7选择框与收藏夹------------------------------------------------------------
 -- 基础资料的类别（HR_Base_Item.FClassID）
 CREATE TABLE HR_Base_ItemClass (
     FClassID uuid PRIMARY KEY
@@ -1734,7 +1734,7 @@ CREATE TABLE HR_RPT_HrdbXml (
 
 CREATE OR REPLACE FUNCTION newid() RETURNS uuid LANGUAGE sql AS 'SELECT gen_random_uuid()';
 
--- 预警规则与人力指标邮件（issue 7）------------------------------------------------------
+-- 预警规则与人力指标邮件------------------------------------------------------
 -- 职员的证件（证件类别见HM_EM_CertificateClass）
 CREATE TABLE HM_EM_Certificates (
     ID uuid PRIMARY KEY
@@ -1766,8 +1766,7 @@ INSERT INTO HR_MS_PreviseProject (ID, Name, IsSystem, SortIndex) VALUES
     ('6B2E0C9A-3D57-4F1B-8A64-2C9E71D0B5F3', '合同到期预警', 1, 2),
     ('C5E30888-D1F0-4372-9688-7435598B7B11', '证件到期预警', 1, 3),
     ('49147766-3FAA-4574-BFD7-43379E692E98', '离退休预警', 1, 4),
-    ('A8D4F2C6-915E-4B7A-B3C0-6E2F58D1A947', '试用期满预警', 1, 5),
-    ('D2F74236-22CD-4BEE-9F57-EB8EB7C1BC5C', '自定义预警', 0, 6);
+    ('D2F74236-22CD-4BEE-9F57-EB8EB7C1BC5C', '自定义预警', 0, 5);
 
 -- 预警规则（单位：0日 1周 2月 3季度 4年）；JobID为计划服务中执行规则的任务
 CREATE TABLE HR_MS_PreviseRule (
@@ -1875,7 +1874,7 @@ CREATE TABLE HR_IndexMailSendDate (
     , SendDate date NOT NULL
 );
 
--- 内置报表（issue 12）-----------------------------------------------------------------------
+-- 内置报表-----------------------------------------------------------------------
 -- 入职类型（社会招聘、校园招聘…）
 CREATE TABLE HM_EM_EnterType_Code (
     ID varchar(36) PRIMARY KEY
@@ -1910,7 +1909,7 @@ CREATE TABLE HM_EM_ChangeRecord (
     , ReasonCode varchar(50)
 );
 
--- 内置报表第二部分（issue 13）-----------------------------------------------------------------
+-- 内置报表第二部分-----------------------------------------------------------------
 -- 年度人力资源规划：职位在某年某月的规划编制数（PlanMonth 0为年初，1～12为各月）
 CREATE TABLE HR_PositionPlan (
     PositionID uuid NOT NULL REFERENCES ORG_Position (ID)

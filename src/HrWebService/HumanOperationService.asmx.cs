@@ -110,7 +110,7 @@ namespace HrWebService
 
 
             CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userAccount);
-            if (CurrentUser.IsStop)
+            if (CurrentUser.IsStop == 1)
             {
                 throw new System.Web.Services.Protocols.SoapException("当前用户已经被停用，不能再执行业务操作!", SoapException.ServerFaultCode);
             }

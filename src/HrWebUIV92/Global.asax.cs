@@ -38,10 +38,18 @@ namespace HrWebUIV92
             try
             {
                 SimpleSchedulerService.Instance.Init();
+            }
+            catch { }
+            // 预警规则和人力指标邮件的任务放回计划服务；失败时记入日志
+            try
+            {
                 Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.PreviseRule.ScheduleAll();
                 Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.HRIndexMailSetting.ScheduleAll();
             }
-            catch { }
+            catch (Exception exc)
+            {
+                LogProxy.Error(string.Format(HRResource.GetResource("系统出现异常：{0}", "009020054808"), exc.Message), exc);
+            }
         }
 
         private K3Version GetK3Version()

@@ -27,7 +27,6 @@ namespace HrWeb.Tests
         internal const string Contract = "6B2E0C9A-3D57-4F1B-8A64-2C9E71D0B5F3";
         private const string Birthday = "0F026F0D-704C-434E-B76C-1083362EA8F9";
         private const string Retire = "49147766-3FAA-4574-BFD7-43379E692E98";
-        private const string Probation = "A8D4F2C6-915E-4B7A-B3C0-6E2F58D1A947";
         private const string Certificate = "C5E30888-D1F0-4372-9688-7435598B7B11";
         private const string TypeClass = "C4C847A4-E239-40DD-AA8E-0424BFE64CE8";
 
@@ -259,7 +258,7 @@ namespace HrWeb.Tests
         }
 
         [Fact]
-        public void RetirementProbationAndCertificateRulesFindTheirEmployees()
+        public void RetirementAndCertificateRulesFindTheirEmployees()
         {
             string hr = Site.CreateUser("pw");
             Guid dept;
@@ -269,7 +268,6 @@ namespace HrWeb.Tests
             NewEmployee("小王", position, DateTime.Today.AddYears(-40), 1);
             Guid woman = NewEmployee("刘姐", position, DateTime.Today.AddYears(-56).AddDays(-1), 2);
             Guid trainee = NewEmployee("新人", position);
-            Site.Sql("INSERT INTO HM_EM_WorkInfo (EM_ID, Type_, ProbationTerm, EnterDate) VALUES (@p0, 2, 6, @p1)", trainee, DateTime.Today.AddMonths(-6).AddDays(3));
             Guid passport = Guid.NewGuid(), visa = Guid.NewGuid();
             Site.Sql("INSERT INTO HM_EM_CertificateClass (ID, FName) VALUES (@p0, '护照'), (@p1, '签证')", passport, visa);
             Site.Sql("INSERT INTO HM_EM_Certificates (ID, EM_ID, CertificateClassID, EndDate) VALUES (@p0, @p1, @p2, @p3), (@p4, @p5, @p6, @p3)",
@@ -290,10 +288,6 @@ namespace HrWeb.Tests
             Assert.Contains("刘姐", age);
             Assert.Contains("老张", age);
             Assert.DoesNotContain("小王", age);
-
-            Run(PreviseRule.Create(new Guid(Probation), "试用" + tag, "", dept.ToString(), recipients, false, 1, 1, DateTime.Today, Guid.Empty, "", "",
-                Guid.Empty, Guid.Empty, 1, 0, 0, 0, ""));
-            Assert.Contains("新人", Message(hr, "试用" + tag));
 
             Run(PreviseRule.Create(new Guid(Certificate), "证件" + tag, "", dept.ToString(), recipients, visa.ToString(), false, 1, 1, DateTime.Today,
                 Guid.Empty, "", "", Guid.Empty, Guid.Empty, 1, 0, 0, 0, ""));

@@ -16,6 +16,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
+using Table = System.Web.UI.WebControls.Table;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.Human;
 using Kingdee.ERP.HRMS.WebUI;
@@ -37,8 +38,8 @@ namespace HrWebUIV92.MessageCenter
         protected HtmlGenericControl RequirementApplicationImage;
         protected HtmlImage IMG1;
         protected HtmlGenericControl RequirementTempDeptImage;
-        protected System.Web.UI.WebControls.Table DefaultTable;
-        protected System.Web.UI.WebControls.Table tbAtsFlowCel;
+        protected Table DefaultTable;
+        protected Table tbAtsFlowCel;
         protected HtmlGenericControl HrPlanManage;
         Employee curEmp = null; //当前员工对象
 

@@ -34,11 +34,6 @@ namespace MindFusion.WebChart
             get { return boxes; }
         }
 
-        public List<Arrow> Arrows
-        {
-            get { return arrows; }
-        }
-
         public Color BackColor { get; set; }
 
         public SmoothingMode AntiAlias { get; set; }

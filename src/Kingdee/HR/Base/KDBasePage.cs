@@ -30,9 +30,11 @@ namespace Kingdee.HR.Base
                 return dt;
             };
             // 工作流引擎的客户端按SQL取流程实例时经DbUtils访问数据库
-            WfClient.ExecuteScalar = delegate(string sql)
+            WfClient.Select = delegate(string sql, string value)
             {
-                return DbUtils.RunScalarCommand(sql);
+                DataTable dt;
+                DbUtils.RunSelectCommand(sql, out dt, DbUtils.MakeVarCharInParam("p", value, 36));
+                return dt;
             };
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the host platform's (Kingdee BOS) database kind, Kingdee.BOS.SystemFramework.DB.
+// Stand-in for the host platform's database kind, Kingdee.BOS.SystemFramework.DB.
 // The callers only take its default value.
 namespace Kingdee.BOS.SystemFramework
 {

@@ -1,4 +1,4 @@
-// Stand-in for the host platform's (Kingdee BOS) description of the employee a connection works for,
+// Stand-in for the host platform's description of the employee a connection works for,
 // Kingdee.BOS.SystemFramework.EmployeeDistributeInfo.
 namespace Kingdee.BOS.SystemFramework
 {

@@ -1,4 +1,4 @@
-// Stand-in for the host platform's (Kingdee BOS) connection description, Kingdee.BOS.SystemFramework.KDConnectionInfo:
+// Stand-in for the host platform's connection description, Kingdee.BOS.SystemFramework.KDConnectionInfo:
 // the connection string of an account set with the culture, user and organisation it is used for, and the
 // connection of the workflow repository. Plain values; nothing connects here.
 using System.Globalization;

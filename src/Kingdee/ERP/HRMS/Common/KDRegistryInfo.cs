@@ -4,7 +4,7 @@ using Microsoft.Win32;
 namespace Kingdee.ERP.HRMS.Common
 {
     /// <summary>
-    /// 本机（HKEY_LOCAL_MACHINE）的金蝶注册表键：标准版（K3Version.STD）的键在同名键的KSE子键下，如Global读的WebConfig\KSE
+    /// 本机（HKEY_LOCAL_MACHINE）的本程序注册表键：标准版（K3Version.STD）的键在同名键的KSE子键下，如Global读的WebConfig\KSE
     /// </summary>
     public class KDRegistryInfo
     {

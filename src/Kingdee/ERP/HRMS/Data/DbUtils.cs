@@ -393,7 +393,7 @@ namespace Kingdee.ERP.HRMS.Data
 
         public static int GetIntValue(object value)
         {
-            return value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
+            return GetInt32Value(value);
         }
 
         public static bool GetBoolValue(object value)

@@ -76,6 +76,12 @@ namespace Kingdee.ERP.HRMS.WebUI
         /// <summary>当前用户对该功能权限的数据范围：组织单元编码（前缀），不重复、不互相包含</summary>
         public static string[] GetPermissionCode(Guid permissionId)
         {
+            return GetRangeCodes(permissionId);
+        }
+
+        /// <summary>数据范围的组织单元编码（前缀），不重复、不互相包含；permissionId为空时为用户所在的全部角色组的数据范围</summary>
+        private static string[] GetRangeCodes(Guid? permissionId)
+        {
             User user = CurrentUser;
             if (user == null)
             {
@@ -89,8 +95,8 @@ namespace Kingdee.ERP.HRMS.WebUI
             else
             {
                 DbUtils.RunSelectCommand("SELECT DISTINCT r.UnitCode AS Code FROM HRMS_RightGroupRanges r JOIN HRMS_UserRightGroups ug ON ug.GroupID = r.GroupID"
-                    + " WHERE ug.UserID = @user AND r.PermissionID = @permission ORDER BY Code",
-                    out dt, DbUtils.MakeGuidInParam("user", user.ID), DbUtils.MakeGuidInParam("permission", permissionId));
+                    + " WHERE ug.UserID = @user" + (permissionId.HasValue ? " AND r.PermissionID = @permission" : "") + " ORDER BY Code",
+                    out dt, DbUtils.MakeGuidInParam("user", user.ID), DbUtils.MakeGuidInParam("permission", permissionId.GetValueOrDefault()));
             }
             List<string> codes = new List<string>();
             foreach (DataRow row in dt.Rows)
@@ -143,34 +149,11 @@ namespace Kingdee.ERP.HRMS.WebUI
         /// </summary>
         public static string GetPermissionCode(Guid[] permissionIds)
         {
-            List<string> codes = new List<string>();
             if (permissionIds.Length == 0)
             {
-                User user = CurrentUser;
-                if (user == null)
-                {
-                    return string.Empty;
-                }
-                DataTable dt;
-                if (user.UserType == UserTypeEnum.Admin)
-                {
-                    DbUtils.RunSelectCommand("SELECT Code FROM ORG_Unit WHERE ParentID IS NULL AND StatusID = 1 ORDER BY Code", out dt);
-                }
-                else
-                {
-                    DbUtils.RunSelectCommand("SELECT DISTINCT r.UnitCode AS Code FROM HRMS_RightGroupRanges r JOIN HRMS_UserRightGroups ug ON ug.GroupID = r.GroupID"
-                        + " WHERE ug.UserID = @user ORDER BY Code", out dt, DbUtils.MakeGuidInParam("user", user.ID));
-                }
-                foreach (DataRow row in dt.Rows)
-                {
-                    string code = row["Code"].ToString();
-                    if (!codes.Exists(c => code.StartsWith(c)))
-                    {
-                        codes.Add(code);
-                    }
-                }
-                return string.Join(",", codes.ToArray());
+                return string.Join(",", GetRangeCodes(null));
             }
+            List<string> codes = new List<string>();
             foreach (Guid permissionId in permissionIds)
             {
                 foreach (string code in GetPermissionCode(permissionId))

@@ -24,10 +24,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <summary>全部类别，按名称排列</summary>
         public static ArrayList GetAllCategories()
         {
-            DataTable dt;
-            DbUtils.RunSelectCommand("SELECT ID, Name FROM HM_EM_Speciality_Category ORDER BY Name", out dt);
             ArrayList list = new ArrayList();
-            foreach (DataRow row in dt.Rows)
+            foreach (DataRow row in GetAllCategoriesDataFormat().Rows)
             {
                 list.Add(new SpecialCategory(DbUtils.GetGuidValue(row["ID"]), DbUtils.GetStringValue(row["Name"])));
             }

@@ -6,7 +6,7 @@ using Kingdee.ERP.HRMS.Data;
 namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 {
     /// <summary>
-    /// 预警项目（表HR_MS_PreviseProject）：内置预警（IsSystem 1：生日祝福、合同到期、证件到期、离退休、试用期满）各有其预警规则，
+    /// 预警项目（表HR_MS_PreviseProject）：内置预警（IsSystem 1：生日祝福、合同到期、证件到期、离退休）各有其预警规则，
     /// 自定义预警（CustomProjectID）的规则另有其业务表和字段（PreviseRuleCustom）
     /// </summary>
     [Serializable]
@@ -22,8 +22,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
         public static readonly Guid CertificateProjectID = new Guid("C5E30888-D1F0-4372-9688-7435598B7B11");
         /// <summary>离退休</summary>
         public static readonly Guid RetireProjectID = new Guid("49147766-3FAA-4574-BFD7-43379E692E98");
-        /// <summary>试用期满</summary>
-        public static readonly Guid ProbationProjectID = new Guid("A8D4F2C6-915E-4B7A-B3C0-6E2F58D1A947");
 
         private const string SelectSql = "SELECT ID, Name FROM HR_MS_PreviseProject ";
 

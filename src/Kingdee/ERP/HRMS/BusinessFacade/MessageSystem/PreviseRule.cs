@@ -630,12 +630,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                     parameters.Add(DbUtils.MakeIntInParam("age", RetirePreviseAge));
                 }
             }
-            else if (ProjectID == PreviseProject.ProbationProjectID)
-            {
-                sql = "SELECT v_report_relation.*, d.PreviseDate FROM v_report_relation JOIN HM_EM_WorkInfo w ON w.EM_ID = v_report_relation.EM_ID"
-                    + " CROSS JOIN LATERAL (SELECT coalesce(w.InDueDate, (w.EnterDate + make_interval(months => w.ProbationTerm))::date) AS PreviseDate) d"
-                    + " WHERE w.Type_ = 2 AND d.PreviseDate BETWEEN @from AND @to";
-            }
             else
             {
                 throw new Exception("预警项目没有内置的预警：" + ProjectID);

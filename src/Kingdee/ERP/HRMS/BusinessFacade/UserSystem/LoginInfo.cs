@@ -88,7 +88,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 {
                     return Fail(HRResource.GetResource("用户名或密码错误！", ""));
                 }
-                if (user.IsStop)
+                if (user.IsStop == 1)
                 {
                     return Fail(HRResource.GetResource("该用户已被禁用，不能登录！", ""));
                 }

@@ -34,7 +34,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 
         public int K3UserID { get; private set; }
 
-        public bool IsStop { get; private set; }
+        public int IsStop { get; private set; }
 
         public LoginMustEditPWDType LoginMustEditPWD { get; private set; }
 
@@ -92,7 +92,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             user.UserType = (UserTypeEnum)DbUtils.GetIntValue(row["UserType"]);
             user.EmployeeID = DbUtils.GetGuidValue(row["FEmpID"]);
             user.K3UserID = DbUtils.GetIntValue(row["K3UserID"]);
-            user.IsStop = DbUtils.GetBoolValue(row["IsStop"]);
+            user.IsStop = DbUtils.GetInt32Value(row["IsStop"]);
             user.LoginMustEditPWD = (LoginMustEditPWDType)DbUtils.GetIntValue(row["LoginMustEditPWD"]);
             user.PWDDeadStatus = (PWDDeadEnum)DbUtils.GetIntValue(row["PWDDeadStatus"]);
             user.PWDExpiredDays = DbUtils.GetIntValue(row["PWDExpiredDays"]);
@@ -102,9 +102,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>密码的保存形式</summary>
         public static string HashPassword(Guid userId, string password)
         {
+            return HashPassword(userId.ToString(), password);
+        }
+
+        /// <summary>密码的保存形式：SHA-256(salt + ':' + 密码)的十六进制（小写）</summary>
+        public static string HashPassword(string salt, string password)
+        {
             using (SHA256 sha = SHA256.Create())
             {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(userId.ToString() + ":" + (password ?? string.Empty)));
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(salt + ":" + (password ?? string.Empty)));
                 StringBuilder sb = new StringBuilder();
                 foreach (byte b in hash)
                 {

@@ -1,12 +1,10 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 {
     /// <summary>
-    /// 宿主平台（K/3）的用户：用户表t_User在账套数据库中，按用户名（FName）对应HR用户的账号。
+    /// 宿主平台的用户：用户表t_User在账套数据库中，按用户名（FName）对应HR用户的账号。
     /// 密码以SHA-256(用户名 + ':' + 密码)的十六进制保存。
     /// </summary>
     public class UserInfo
@@ -25,17 +23,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         {
             Kingdee.K3.K3ConnectString props = new Kingdee.K3.K3ConnectString(k3Props);
             DbUtils.RunCommand("UPDATE t_User SET FPassword = @pwd WHERE FName = @name", props["ConnectString"],
-                DbUtils.MakeVarCharInParam("pwd", Hash(userName, password), 64),
+                DbUtils.MakeVarCharInParam("pwd", User.HashPassword(userName, password), 64),
                 DbUtils.MakeNVarCharInParam("name", userName, 80));
-        }
-
-        private static string Hash(string userName, string password)
-        {
-            using (SHA256 sha = SHA256.Create())
-            {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(userName + ":" + (password ?? string.Empty)));
-                return BitConverter.ToString(hash).Replace("-", string.Empty).ToLower();
-            }
         }
     }
 }

@@ -198,13 +198,9 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
             {
                 return HRResource.GetResource("公司编号不存在！", "");
             }
-            using (System.Security.Cryptography.SHA256 sha = System.Security.Cryptography.SHA256.Create())
+            if (!string.Equals(Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.HashPassword(companyNumber, companyPassword), saved.ToString(), StringComparison.OrdinalIgnoreCase))
             {
-                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(companyNumber + ":" + (companyPassword ?? string.Empty)));
-                if (!string.Equals(BitConverter.ToString(hash).Replace("-", string.Empty), saved.ToString(), StringComparison.OrdinalIgnoreCase))
-                {
-                    return HRResource.GetResource("公司密码错误！", "");
-                }
+                return HRResource.GetResource("公司密码错误！", "");
             }
             return string.Empty;
         }
