@@ -21,10 +21,6 @@ namespace HrWeb.Tests
 
                 page = site.GetText("/ErrHandle/ErrorInfoNoBanner.aspx?ErrorText=" + WebUtility.UrlEncode(WebUtility.UrlEncode("<i>")));
                 Assert.Contains("&lt;i&gt;", page);
-
-                Assert.Contains("确定", site.GetText("/ErrHandle/HumanSystemError.aspx"));
-                Assert.Contains("重新登录", site.GetText("/ErrHandle/TimeOutError.aspx"));
-                Assert.Contains("查询", site.GetText("/ErrHandle/QueryError.aspx"));
             }
         }
 

@@ -336,20 +336,12 @@ namespace HrWeb.Tests
         public void CompanyTreeShowsTheGroupsAndCompaniesOfTheUsersRange()
         {
             string account = Site.CreateUser("pw");
-            object fw = Site.Sql("SELECT ID FROM ORG_Framework WHERE IsBase = 1");
-            if (fw == null)
-            {
-                fw = Guid.NewGuid();
-                Site.Sql("INSERT INTO ORG_Framework (ID, Name, IsBase) VALUES (@p0, '基本架构', 1)", fw);
-            }
-            Guid group = Guid.NewGuid(), company = Guid.NewGuid(), right = Guid.NewGuid();
-            string code = "T" + group.ToString("N").Substring(0, 4);
-            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, '华东集团', 1)", group, fw, code);
-            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, '上海公司', 2), (@p4, @p1, @p0, @p5, '财务部', 3)",
-                company, fw, group, code + ".0001", Guid.NewGuid(), code + ".0002");
-            Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '报表')", right);
-            Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) VALUES (@p0, @p1)", UserOf(account), right);
-            Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, '8E786925-EC61-46ED-A4E4-532394E9C558', @p1)", right, code);
+            object fw = Site.BaseFramework();
+            string code = "T" + Guid.NewGuid().ToString("N").Substring(0, 4);
+            Guid group = Site.CreateUnit(fw, null, code, "华东集团", 1);
+            Site.CreateUnit(fw, group, code + ".0001", "上海公司", 2);
+            Site.CreateUnit(fw, group, code + ".0002", "财务部", 3);
+            Site.GrantRanges(account, code, "8E786925-EC61-46ED-A4E4-532394E9C558");
             using (Site site = new Site())
             {
                 site.Login(account, "pw");

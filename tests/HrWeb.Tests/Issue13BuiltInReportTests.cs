@@ -29,32 +29,14 @@ namespace HrWeb.Tests
             public Org(params string[] permissions)
             {
                 Code = "R" + Guid.NewGuid().ToString("N").Substring(0, 7).ToUpper();
-                object fw = Site.Sql("SELECT ID FROM ORG_Framework WHERE IsBase = 1");
-                if (fw == null)
-                {
-                    fw = Guid.NewGuid();
-                    Site.Sql("INSERT INTO ORG_Framework (ID, Name, IsBase) VALUES (@p0, '基本架构', 1)", fw);
-                }
-                Company = Unit(fw, null, Code, Code + "公司", 2);
-                A = Unit(fw, Company, Code + ".0001", "销售部", 4);
-                A1 = Unit(fw, A, Code + ".0001.0001", "华东组", 4);
-                B = Unit(fw, Company, Code + ".0002", "研发部", 4);
+                object fw = Site.BaseFramework();
+                Company = Site.CreateUnit(fw, null, Code, Code + "公司", 2);
+                A = Site.CreateUnit(fw, Company, Code + ".0001", "销售部", 4);
+                A1 = Site.CreateUnit(fw, A, Code + ".0001.0001", "华东组", 4);
+                B = Site.CreateUnit(fw, Company, Code + ".0002", "研发部", 4);
                 Account = Site.CreateUser("pw");
                 Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 1)", Site.EmployeeOf(Account), Site.CreateOrg("集团总部", "人事专员"));
-                Guid group = Guid.NewGuid();
-                Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '报表')", group);
-                Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) SELECT ID, @p0 FROM HRMS_Users WHERE Account = @p1", group, Account);
-                foreach (string permission in permissions)
-                {
-                    Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, @p1, @p2)", group, new Guid(permission), Code);
-                }
-            }
-
-            private static Guid Unit(object fw, object parent, string code, string name, int category)
-            {
-                Guid id = Guid.NewGuid();
-                Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, @p3, @p4, @p5)", id, fw, parent, code, name, category);
-                return id;
+                Site.GrantRanges(Account, Code, permissions);
             }
 
             public Guid Position(Guid unit, string name, int number)
@@ -705,10 +687,7 @@ namespace HrWeb.Tests
                     Guid.NewGuid(), r[0], r[1], DateTime.Parse((string)r[2]), DateTime.Parse((string)r[3]), r[4], (short)(int)r[5]);
             }
             string account = Site.CreateUser("pw");
-            Guid group = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '考勤')", group);
-            Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) SELECT ID, @p0 FROM HRMS_Users WHERE Account = @p1", group, account);
-            Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, 'BE3F31B5-ABBD-40A2-976A-CACC15C200DB', @p1)", group, code);
+            Site.GrantRanges(account, code, "BE3F31B5-ABBD-40A2-976A-CACC15C200DB");
             using (Site site = new Site())
             {
                 site.Login(account, "pw");

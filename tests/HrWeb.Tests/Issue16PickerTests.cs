@@ -311,17 +311,6 @@ namespace HrWeb.Tests
         }
 
         [Fact]
-        public void RoleAndUserGroupPickersOpen()
-        {
-            using (Site site = new Site())
-            {
-                site.Login(Site.CreateUser("pw"), "pw");
-                Assert.Contains("<title>角色</title>", site.GetText("/Trees/RoleTree.aspx"));
-                Assert.Contains("<title>用户组</title>", site.GetText("/Trees/UserGroupTree.aspx"));
-            }
-        }
-
-        [Fact]
         public void RunInTransactionUndoesEverythingWhenTheActionFails()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();

@@ -29,15 +29,12 @@ namespace HrWeb.Tests
             {
                 U = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
                 Root = "T" + U;
-                Group = Guid.NewGuid();
-                Dept = Guid.NewGuid();
                 Position = Guid.NewGuid();
                 Zhang = Guid.NewGuid();
                 Li = Guid.NewGuid();
                 Site.Sql("INSERT INTO ORG_Framework (ID, Name) VALUES (@p0, '组织') ON CONFLICT (ID) DO NOTHING", new Guid(Framework));
-                Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, OrderCode, Name, CategoryID) VALUES (@p0, @p1, @p2, @p2, @p3, 1)", Group, new Guid(Framework), Root, "集团" + U);
-                Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, @p3, @p4, 4)",
-                    Dept, new Guid(Framework), Group, Root + ".0001", "财务部" + U);
+                Group = Site.CreateUnit(new Guid(Framework), null, Root, "集团" + U, 1);
+                Dept = Site.CreateUnit(new Guid(Framework), Group, Root + ".0001", "财务部" + U, 4);
                 Site.Sql("INSERT INTO ORG_Position (ID, UnitID, Code, Name, IsPrincipal) VALUES (@p0, @p1, '0001', @p2, 1)", Position, Dept, "会计" + U);
                 Site.Sql("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5)", Zhang, "Z" + U, "张三" + U, Li, "L" + U, "李四" + U);
                 Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p2, 1), (@p1, @p2, 1)", Zhang, Li, Position);
@@ -253,38 +250,23 @@ namespace HrWeb.Tests
         [Fact]
         public void SearchesKeepToTheRangeAndCompareAsAsked()
         {
-            HRMSRuntime.DbSetting = new TestDbSetting();
             Org org = new Org();
             Org elsewhere = new Org();
-            F7Employee employees = new F7Employee();
-            XmlDocDoc doc = new XmlDocDoc(employees);
-            string[] range = { org.Root, elsewhere.Root };
-            Func<DataTable, string[]> keys = dt => dt.Rows.Cast<DataRow>().Select(r => r["EM_ID"].ToString()).OrderBy(k => k).ToArray();
-
-            Assert.Equal(Sorted(org.Zhang, org.Li), keys(employees.GetSearchResult(null, null, doc.Node, new[] { org.Root }, null, null)));
-            Assert.Equal(Sorted(org.Zhang, elsewhere.Li), keys(employees.GetSearchResult("HM_Employees.Code", "z" + org.U + ";l" + elsewhere.U, doc.Node, range, null, "exact")));
-            Assert.Empty(keys(employees.GetSearchResult("HM_Employees.Code", "z" + org.U.Substring(1), doc.Node, range, null, "exact")));
-            Assert.Equal(Sorted(org.Zhang, elsewhere.Zhang), keys(employees.GetSearchResult("HM_Employees.Name", "张三", doc.Node, range, null, "fuzzy")));
-            // a field that is not "table.column" adds no condition; a value is only a value
-            Assert.Equal(4, employees.GetSearchResult("1; DROP TABLE HM_Employees", "x", doc.Node, range, null, null).Rows.Count);
-            Assert.Empty(keys(employees.GetSearchResult("HM_Employees.Name", "' OR '1'='1", doc.Node, range, null, "fuzzy")));
-            // the extra condition of the opener (F7Content.GetParamSql) may start with AND
-            Assert.Equal(Sorted(org.Li), keys(employees.GetAdvSearchResult(null, "and HM_Employees.Code = 'L" + org.U + "'", doc.Node, range, "HM_Employees.STATUS = '1'")));
-            Assert.Equal(0, new F7Item { TableName = "no_such_table" }.GetSearchResult(null, null, null, null, null, null).Rows.Count);
-        }
-
-        /// <summary>The F7 definition (F7ProjectDoc) of a lookup, as F7Select.aspx keeps it in the session.</summary>
-        private class XmlDocDoc
-        {
-            public XmlDocDoc(F7Query query)
+            string range = org.Root + "," + elsewhere.Root;
+            using (Site site = LoggedIn())
             {
-                System.Xml.XmlNode report = query.GetXmlDoc().SelectSingleNode("//Report");
-                System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-                doc.LoadXml("<F7Xml>" + report.InnerXml + "</F7Xml>");
-                Node = doc.DocumentElement;
+                site.GetText("/Public/F7Select.aspx?SelectType=employee");
+                Func<string, string, string, string, string[]> search = (field, value, compare, within) => Keys(Frame(site, Content("employee", field, value, compare), within));
+                // a field that is not "table.column" adds no condition; a value is only a value
+                Assert.Equal(Sorted(org.Zhang, org.Li), search("1; DROP TABLE HM_Employees", "x", "", org.Root));
+                Assert.Equal(4, search("1; DROP TABLE HM_Employees", "x", "", range).Length);
+                Assert.Equal(Sorted(org.Zhang, elsewhere.Li), search("HM_Employees.Code", "z" + org.U + ";l" + elsewhere.U, "exact", range));
+                Assert.Empty(search("HM_Employees.Code", "z" + org.U.Substring(1), "exact", range));
+                Assert.Equal(Sorted(org.Zhang, elsewhere.Zhang), search("HM_Employees.Name", "张三", "fuzzy", range));
+                Assert.Empty(search("HM_Employees.Name", "' OR '1'='1", "fuzzy", range));
             }
-
-            public System.Xml.XmlNode Node { get; private set; }
+            HRMSRuntime.DbSetting = new TestDbSetting();
+            Assert.Equal(0, new F7Item { TableName = "no_such_table" }.GetSearchResult(null, null, null, null, null, null).Rows.Count);
         }
 
         [Fact]

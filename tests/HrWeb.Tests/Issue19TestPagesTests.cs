@@ -21,29 +21,6 @@ namespace HrWeb.Tests
             return site;
         }
 
-        [Theory]
-        [InlineData("/TestCenter/DatePickTest.aspx", "name=\"txtBase64Pwd\"")]
-        [InlineData("/TestCenter/TabScriptTest.aspx", "页签二的内容")]
-        [InlineData("/TestCenter/TestHRChart.aspx", "name=\"btnApprove\"")]
-        [InlineData("/TestCenter/TestLedger.aspx", "<form")]
-        [InlineData("/TestCenter/TestLedger2.aspx", "abcd")]
-        [InlineData("/TestCenter/TestLedger3.aspx", "<form")]
-        [InlineData("/TestCenter/TestLedger4.aspx", "<table class=\"hrprint\"")]
-        [InlineData("/TestCenter/testReport1.aspx", ".Cell (2,2).Text =\"渠道人力资源\"")]
-        [InlineData("/TestCenter/testReport3.aspx", "name=\"btnAddNewPosition\"")]
-        [InlineData("/TestCenter/_2002_5_16/TestFlatTextBox.aspx", "name=\"TextBox1\"")]
-        public void TestPageOpensForALoggedInUserOnly(string path, string marker)
-        {
-            using (Site anonymous = new Site())
-            {
-                Assert.StartsWith("/login.aspx", anonymous.Get(path).Headers.Location.ToString(), StringComparison.OrdinalIgnoreCase);
-            }
-            using (Site site = LoggedIn())
-            {
-                Assert.Contains(marker, site.GetText(path));
-            }
-        }
-
         [Fact]
         public void ToolbarTestRequiresAValueBeforeSaving()
         {

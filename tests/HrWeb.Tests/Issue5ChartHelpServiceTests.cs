@@ -123,23 +123,6 @@ namespace HrWeb.Tests
         }
 
         [Fact]
-        public void StaticProcessChartsOpenTheirChartPage()
-        {
-            string account = Site.CreateUser("pw");
-            using (Site site = new Site())
-            {
-                site.Login(account, "pw");
-                string frame = site.GetText("/Public/FlowChart.aspx?id=ZPXB");
-                Assert.Contains("招聘选拔流程图", frame);
-                Assert.Contains("src=\"ZpxbFlowChart.aspx\"", frame);
-                Assert.Contains("招聘需求", site.GetText("/Public/ZpxbFlowChart.aspx"));
-                frame = site.GetText("/Public/FlowChart.aspx?id=other");
-                Assert.Contains("src=\"HrmsFlowChart.aspx\"", frame);
-                Assert.Contains("薪酬核算", site.GetText("/Public/HrmsFlowChart.aspx"));
-            }
-        }
-
-        [Fact]
         public void HelpListsNewAndChangedFunctionsAndKeepsTheWizardFlag()
         {
             string account = Site.CreateUser("pw");

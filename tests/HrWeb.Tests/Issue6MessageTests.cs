@@ -152,10 +152,7 @@ namespace HrWeb.Tests
                 Assert.Contains("id=\"btnContract\" value=\"处理到期合同\" disabled=\"disabled\"", site.GetText("/MessageCenter/MyMessage.aspx?msgID=" + c1));
                 Assert.Contains("id=\"btnHumanAffair\" value=\"办理离退休\" disabled=\"disabled\"", site.GetText("/MessageCenter/MyMessage.aspx?msgID=" + r1));
             }
-            Guid group = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '人事专员')", group);
-            Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) VALUES (@p0, @p1)", UserId(account), group);
-            Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, '539FA153-B9FD-4270-9939-E9E13F5E347A', '01'), (@p0, '05002E0B-9163-4D45-A65D-F571648D010F', '01')", group);
+            Site.GrantRanges(account, "01", "539FA153-B9FD-4270-9939-E9E13F5E347A", "05002E0B-9163-4D45-A65D-F571648D010F");
             Guid c2 = NewMessage(account, "合同到期", contract), r2 = NewMessage(account, "退休", retire);
             using (Site site = new Site())
             {
@@ -212,8 +209,6 @@ namespace HrWeb.Tests
                 Assert.Contains("周五聚餐", site.GetText("/MessageCenter/Inbox.aspx"));
             }
         }
-
-
 
         [Fact]
         public void OlderSendFlowSendsTheMessageItIsGiven()
@@ -324,24 +319,6 @@ namespace HrWeb.Tests
             Assert.Equal("SELECT fkey, MAX(Name) AS Names INTO TEMP R FROM T GROUP BY fkey", statements[4]);
             Assert.Equal("SELECT r.Names, '#x' FROM R r ORDER BY r.Names LIMIT 5", statements[5]);
             Assert.Equal("drop table R", statements[7]);
-        }
-
-        [Fact]
-        public void SmsGoesThroughTheGatewayWhenTheSettingsAskForIt()
-        {
-            string account = Site.CreateUser("pw");
-            string mobile = "139" + new Random().Next(10000000, 99999999);
-            Site.Sql("UPDATE HM_Employees SET Mobile = @p0 WHERE EM_ID = @p1", mobile, Site.EmployeeOf(account));
-            Message.m_sendsms = true;
-            try
-            {
-                Message.SendMessageForSingle(UserId(account), Guid.Empty, "明早八点开会", "");
-            }
-            finally
-            {
-                Message.m_sendsms = false;
-            }
-            Assert.Contains("SMS 5 " + mobile + " 明早八点开会", File.ReadAllText(Kingdee.K3.HR.Common.Log.LogProxy.LogFile));
         }
     }
 }

@@ -42,7 +42,7 @@ namespace HrWeb.Tests
             Guid dept;
             string code;
             Guid position = Issue7PreviseTests.Org(out dept, out code);
-            Issue7PreviseTests.GrantRange(hr, code);
+            Site.GrantRanges(hr, code, Issue7PreviseTests.PreviseRange);
             Guid longer = Issue7PreviseTests.NewEmployee("长试用", position), shorter = Issue7PreviseTests.NewEmployee("短试用", position);
             Site.Sql("INSERT INTO HM_EM_WorkInfo (EM_ID, Type_, ProbationTerm) VALUES (@p0, 2, 6), (@p1, 2, 3)", longer, shorter);
             Guid employeeField, monthsField, dateField;

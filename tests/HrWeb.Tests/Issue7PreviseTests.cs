@@ -28,6 +28,7 @@ namespace HrWeb.Tests
         private const string Birthday = "0F026F0D-704C-434E-B76C-1083362EA8F9";
         private const string Retire = "49147766-3FAA-4574-BFD7-43379E692E98";
         private const string Certificate = "C5E30888-D1F0-4372-9688-7435598B7B11";
+        internal const string PreviseRange = "2F980784-4DC4-4570-8034-80030DA9602E";
         private const string TypeClass = "C4C847A4-E239-40DD-AA8E-0424BFE64CE8";
 
         static Issue7PreviseTests()
@@ -51,14 +52,6 @@ namespace HrWeb.Tests
         }
 
         /// <summary>The user sees the alert rules (and picks people) of the units under the code.</summary>
-        internal static void GrantRange(string account, string code)
-        {
-            Guid group = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '人事专员')", group);
-            Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) VALUES (@p0, @p1)", UserId(account), group);
-            Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, '2F980784-4DC4-4570-8034-80030DA9602E', @p1)", group, code);
-        }
-
         internal static Guid NewEmployee(string name, Guid position, DateTime? birthday = null, int sex = 1)
         {
             Guid id = Guid.NewGuid();
@@ -117,7 +110,7 @@ namespace HrWeb.Tests
             Guid dept;
             string code;
             Guid position = Org(out dept, out code);
-            GrantRange(hr, code);
+            Site.GrantRanges(hr, code, PreviseRange);
             Guid wang = NewEmployee("王五", position), zhao = NewEmployee("赵六", position);
             ContractEnds(wang, DateTime.Today.AddDays(10));
             ContractEnds(zhao, DateTime.Today.AddDays(90));
@@ -155,8 +148,8 @@ namespace HrWeb.Tests
             Guid dept;
             string code;
             Org(out dept, out code);
-            GrantRange(hr, code);
-            GrantRange(other, "X" + code);
+            Site.GrantRanges(hr, code, PreviseRange);
+            Site.GrantRanges(other, "X" + code, PreviseRange);
             string name = "生日" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (Site site = new Site())
             {

@@ -73,7 +73,13 @@ namespace HrWeb.Tests
             {
                 form[f.Key] = f.Value;
             }
-            return client.PostAsync(BaseUrl + path, new FormUrlEncodedContent(form)).Result;
+            // Mono's FormUrlEncodedContent refuses long values (a large view state): the body is encoded here.
+            List<string> pairs = new List<string>();
+            foreach (KeyValuePair<string, string> f in form)
+            {
+                pairs.Add(System.Web.HttpUtility.UrlEncode(f.Key) + "=" + System.Web.HttpUtility.UrlEncode(f.Value));
+            }
+            return client.PostAsync(BaseUrl + path, new StringContent(string.Join("&", pairs), System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
         }
 
         /// <summary>Logs in on /Login.aspx with the first account set; returns the response to the post.</summary>
@@ -139,18 +145,47 @@ namespace HrWeb.Tests
         /// </summary>
         public static Guid CreateOrg(string companyName, string positionName)
         {
+            object fw = BaseFramework();
+            Guid position = Guid.NewGuid();
+            string code = position.ToString("N").Substring(0, 6);
+            Guid company = CreateUnit(fw, null, code, companyName, 2);
+            Guid dept = CreateUnit(fw, company, code + "01", "人事部", 4);
+            Sql("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (@p0, @p1, @p2)", position, dept, positionName);
+            return position;
+        }
+
+        /// <summary>The base framework (IsBase 1), created when there is none.</summary>
+        public static object BaseFramework()
+        {
             object fw = Sql("SELECT ID FROM ORG_Framework WHERE IsBase = 1");
             if (fw == null)
             {
                 fw = Guid.NewGuid();
                 Sql("INSERT INTO ORG_Framework (ID, Name, IsBase) VALUES (@p0, '基本架构', 1)", fw);
             }
-            Guid company = Guid.NewGuid(), dept = Guid.NewGuid(), position = Guid.NewGuid();
-            string code = company.ToString("N").Substring(0, 6);
-            Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, 2)", company, fw, code, companyName);
-            Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, '人事部', 4)", dept, fw, company, code + "01");
-            Sql("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (@p0, @p1, @p2)", position, dept, positionName);
-            return position;
+            return fw;
+        }
+
+        /// <summary>An org unit of the framework (its order code is its code); returns its ID.</summary>
+        public static Guid CreateUnit(object framework, object parent, string code, string name, int category)
+        {
+            Guid id = Guid.NewGuid();
+            Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, @p3, @p4, @p5)",
+                id, framework, parent, code, name, category);
+            return id;
+        }
+
+        /// <summary>Gives the user a right group whose data range for each permission is the unit code; returns the group's ID.</summary>
+        public static Guid GrantRanges(string account, string unitCode, params string[] permissions)
+        {
+            Guid group = Guid.NewGuid();
+            Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '数据范围')", group);
+            Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) SELECT ID, @p0 FROM HRMS_Users WHERE Account = @p1", group, account);
+            foreach (string permission in permissions)
+            {
+                Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, @p1, @p2)", group, new Guid(permission), unitCode);
+            }
+            return group;
         }
 
         /// <summary>The employee of a user (created by CreateUser).</summary>
