@@ -7,10 +7,10 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks
     /// </summary>
     public class KDEnvirment
     {
-        /// <summary>从程序集文件assemblyDll创建类clsName的实例，args为构造函数的参数</summary>
+        /// <summary>从程序集文件assemblyDll创建类clsName的实例，args为构造函数的参数（路径中的“\”按本机的路径分隔符）</summary>
         public static object _CreateInstance(string assemblyDll, string clsName, object[] args)
         {
-            Assembly assembly = Assembly.LoadFrom(assemblyDll);
+            Assembly assembly = Assembly.LoadFrom(assemblyDll.Replace('\\', System.IO.Path.DirectorySeparatorChar));
             return assembly.CreateInstance(clsName, false, BindingFlags.Public | BindingFlags.Instance, null, args, null, null);
         }
 
