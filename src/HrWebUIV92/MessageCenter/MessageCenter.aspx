@@ -11,6 +11,12 @@
         x.open("GET", "MessageCenter.aspx?source=read&itemid=" + id, false);
         x.send(null);
     }
+    // 标为已读：勾选的各项经f_read标为已读，再回发刷新列表
+    function f_readChecked() {
+        var boxes = document.getElementsByName("chkItem");
+        for (var i = 0; i < boxes.length; i++) { if (boxes[i].checked) { f_read(boxes[i].value); } }
+        return true;
+    }
     if (document.getElementById && "<%= hdAllowRefresh.Value %>" == "true") {
         window.onfocus = function () { document.getElementById("lbSearch").click(); };
     }
@@ -27,7 +33,7 @@
         </div>
         <asp:RadioButtonList ID="ReadStatus" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" />
         <asp:CheckBox ID="AllowRefresh" runat="server" AutoPostBack="true" />
-        <asp:LinkButton ID="lbRead" runat="server">标为已读</asp:LinkButton>
+        <asp:LinkButton ID="lbRead" runat="server" OnClientClick="return f_readChecked();">标为已读</asp:LinkButton>
         <asp:LinkButton ID="lbSearch" runat="server">刷新</asp:LinkButton>
         <a href="SearchMessage.aspx">查找</a>
         <kd:KDGrid ID="dgItemList" runat="server">
