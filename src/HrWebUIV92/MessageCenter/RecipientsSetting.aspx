@@ -13,13 +13,26 @@
         f.hdParam.value = ids.join(",");
         f.submit();
     }
+    // 添加收件人：职员F7返回选定的职员，其ID（逗号分隔）写到hdEmIDs后回发
+    function f_add() {
+        var url = "../Public/F7Select.aspx?SelectType=employee&AllowMultiSelect=true&CustomRootItemData=" + encodeURIComponent("<%= HttpUtility.JavaScriptStringEncode(RangesCode) %>");
+        var add = function (picked) {
+            if (!picked || picked.length == 0) { return; }
+            var ids = [];
+            for (var i = 0; i < picked.length; i++) { ids.push(picked[i].id); }
+            document.getElementById("hdEmIDs").value = ids.join(",");
+            __doPostBack("lbnInsertRecipients", "");
+        };
+        if (window.showModalDialog) { add(window.showModalDialog(url)); } else { window.f7Picked = add; window.open(url, "f7"); }
+        return false;
+    }
 </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <input type="hidden" id="hdSolutionID" runat="server" />
         <input type="hidden" id="hdEmIDs" runat="server" />
-        <asp:LinkButton ID="lbnInsertRecipients" runat="server">添加收件人</asp:LinkButton>
+        <asp:LinkButton ID="lbnInsertRecipients" runat="server" OnClientClick="return f_add();">添加收件人</asp:LinkButton>
         <a href="javascript:f_remove()">删除收件人</a>
         <kd:KDGrid ID="dgItemList" runat="server">
             <Columns>
