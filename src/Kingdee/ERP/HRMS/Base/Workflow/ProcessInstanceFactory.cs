@@ -89,13 +89,14 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 
         /// <summary>
         /// 业务的已提交的流程实例，新的在前，每行为流程实例（ID、DefinitionID、InitiatorEmID、State、CreationTime、Status审批结果文字、
-        /// EmployeeName和PositionName发起人及其主要职位）连同其业务表bizTable（为null时不连）的一行（按业务表的ProcessInstanceID）。
+        /// EmployeeName发起人）连同其业务表bizTable的一行（按业务表的ProcessInstanceID，其列保持原名，如PositionName）；
+        /// bizTable为null时不连，PositionName为发起人的主要职位。
         /// filter不为空时为筛选页（WorkflowExcute/ProcessInstanceFilter.aspx）给出的查询，只取其结果中的流程实例（其Id列）
         /// </summary>
         public DataTable GetProcessInstanceList(Guid serviceId, string bizTable, string filter)
         {
             bool joined = !string.IsNullOrEmpty(bizTable);
-            return GetList(serviceId, joined ? ", b.*" : string.Empty, joined ? " JOIN " + bizTable + " b ON b.ProcessInstanceID = p.ID" : string.Empty, filter);
+            return GetList(serviceId, joined ? ", b.*" : InitiatorPosition, joined ? " JOIN " + bizTable + " b ON b.ProcessInstanceID = p.ID" : string.Empty, filter);
         }
 
         /// <summary>
@@ -104,14 +105,17 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// </summary>
         internal DataTable GetServiceDataInstanceList(Guid serviceId, string dataTable, string columns, string filter)
         {
-            return GetList(serviceId, ", " + columns, " LEFT JOIN Wf_ServiceData s ON s.ProcessInstanceID = p.ID LEFT JOIN " + dataTable + " b ON b.ID = s.DataID", filter);
+            return GetList(serviceId, InitiatorPosition + ", " + columns, " LEFT JOIN Wf_ServiceData s ON s.ProcessInstanceID = p.ID LEFT JOIN " + dataTable + " b ON b.ID = s.DataID", filter);
         }
+
+        /// <summary>发起人的主要职位（列PositionName）</summary>
+        private const string InitiatorPosition = ", (SELECT po.Name FROM ORG_Position_Employee pe JOIN ORG_Position po ON po.ID = pe.PositionID"
+            + " WHERE pe.EmID = p.InitiatorEmID AND pe.IsPrimary = 1 LIMIT 1) AS PositionName";
 
         private static DataTable GetList(Guid serviceId, string bizColumns, string bizJoin, string filter)
         {
             string sql = "SELECT p.ID, p.DefinitionID, p.InitiatorEmID, p.FProcessEmpID, p.State, p.CreationTime, e.Name AS InitiatorName, d.FName AS ProcessName,"
-                + " e.Name AS EmployeeName, (SELECT po.Name FROM ORG_Position_Employee pe JOIN ORG_Position po ON po.ID = pe.PositionID"
-                + " WHERE pe.EmID = p.InitiatorEmID AND pe.IsPrimary = 1 LIMIT 1) AS PositionName"
+                + " e.Name AS EmployeeName"
                 + bizColumns
                 + " FROM Wf_ProcessInstances p JOIN T_WF_defprocess d ON d.FProcessID = p.DefinitionID LEFT JOIN HM_Employees e ON e.EM_ID = p.InitiatorEmID"
                 + bizJoin + " WHERE d.FServiceID = @service AND p.State <> 0";
