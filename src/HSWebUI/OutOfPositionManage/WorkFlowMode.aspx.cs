@@ -22,6 +22,7 @@ namespace HSWebUI.OutOfPositionManage
         {
             this.PrepareResources(this.GetType());
             MyBanner1.text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("请选择走人事事务,还是工作流", "009020035948");
+            IsWorkflow = rdbWorkflow.Checked ? 1 : 0;
         }
 
         private void rdbHuman_CheckedChanged(object sender, EventArgs e)
@@ -35,8 +36,8 @@ namespace HSWebUI.OutOfPositionManage
         }
 
         /// <summary>
-        /// 0 means HR transaction, 1 means workflow. It is set only on a postback where a radio
-        /// button's checked state changed; otherwise it keeps the int default of 0.
+        /// 0 means HR transaction, 1 means workflow: it follows the checked radio button on every
+        /// request, the posted choice included.
         /// </summary>
         protected int IsWorkflow;
 
