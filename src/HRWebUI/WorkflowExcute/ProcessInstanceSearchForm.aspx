@@ -12,14 +12,26 @@ function f_search() {
     }
     document.getElementById('frmList').src = 'ProcessInstanceSearchList.aspx?' + query.join('&');
 }
+// 职员F7（数据范围为RangesCode的组织单元）：把选定职员的ID与姓名填到idId、nameId
+function f_pickEmployee(idId, nameId) {
+    var url = '../Public/F7Select.aspx?SelectType=employee&AllowMultiSelect=false&CustomRootItemData='
+        + encodeURIComponent(document.getElementById('RangesCode').value);
+    var picked = window.showModalDialog ? window.showModalDialog(url) : null;
+    if (picked && picked.length > 0) {
+        document.getElementById(idId).value = picked[0].id;
+        document.getElementById(nameId).value = picked[0].text;
+    }
+}
 </script>
 </head>
 <body>
     <form id="form1" runat="server">
         <input type="hidden" id="RangesCode" value="<%= RangesCode %>" />
         流程 <input type="text" id="ProcessId" />
-        发起人 <input type="text" id="StartActorId" />
-        审批人 <input type="text" id="CheckActorId" />
+        发起人 <input type="text" id="StartActorName" readonly="readonly" /><input type="hidden" id="StartActorId" />
+        <a href="#" onclick="f_pickEmployee('StartActorId', 'StartActorName'); return false;">选择</a>
+        审批人 <input type="text" id="CheckActorName" readonly="readonly" /><input type="hidden" id="CheckActorId" />
+        <a href="#" onclick="f_pickEmployee('CheckActorId', 'CheckActorName'); return false;">选择</a>
         <input type="button" value="查询" onclick="f_search()" />
     </form>
     <iframe id="frmList" name="frmList" style="width:100%;height:520px" frameborder="0"></iframe>
