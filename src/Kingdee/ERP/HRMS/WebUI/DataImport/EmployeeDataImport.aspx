@@ -7,11 +7,12 @@
     <meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
     <title>导入数据</title>
     <script type="text/javascript">
-        // 为职员设主职位：psinfo为“职员ID,职员姓名,,职位ID”，再提交lbsubmit
+        // 为职员设主职位：在职位F7中选定职位，psinfo为“职员ID,职员姓名,,职位ID”，再提交lbsubmit
         function choosePosition(empId, empName) {
-            var posId = window.prompt("请输入“" + empName + "”的主职位的ID：", "");
-            if (!posId) { return; }
-            document.getElementById("psinfo").value = empId + "," + empName + ",," + posId;
+            var url = "../Public/F7Select.aspx?SelectType=position&AllowMultiSelect=false";
+            var picked = window.showModalDialog ? window.showModalDialog(url) : null;
+            if (!picked || picked.length == 0) { return; }
+            document.getElementById("psinfo").value = empId + "," + empName + ",," + picked[0].id;
             __doPostBack("lbsubmit", "");
         }
     </script>
