@@ -742,6 +742,8 @@ namespace HrWebUIV92
                 login.SetCookie("hr");
                 Response.Cookies["UserID"].Value = user.ID.ToString();
                 Response.Cookies["UserAccount"].Value = Server.UrlEncode(strUserName);
+                //记住本次登录的账套
+                Response.Cookies["hrdbid2"].Value = strAcctID;
                 string strReturnUrl = Request.QueryString["ReturnUrl"];
 
 

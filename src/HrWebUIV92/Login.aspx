@@ -16,6 +16,32 @@
         function SetLanguage(sel) {
             document.getElementById("hdLanguageType").value = sel.value;
         }
+        // 集成账号登录：门户把通行证放在登录页地址的passport参数里；登录前向Public/VerifyPassport.aspx
+        // 验证它（所选账套经cookie hrdbid2传过去），把答复的K/3用户填进hdK3User
+        function VerifyPassport() {
+            var mode = document.querySelector("input[name=rbLoginMode]:checked");
+            if (!mode || mode.value != "<%= LoginFromPassport %>") {
+                return true;
+            }
+            var m = /[?&]passport=([^&]*)/i.exec(location.search);
+            var passport = m ? decodeURIComponent(m[1].replace(/\+/g, " ")) : "";
+            passport = passport.replace(/=/g, "*equal*").replace(/&/g, "*and*").replace(/\+/g, "*plus*");
+            document.cookie = "hrdbid2=" + document.getElementById("ddlDatabases").value + "; path=/";
+            var xhr = new XMLHttpRequest();
+            xhr.open("GET", "Public/VerifyPassport.aspx?passport=" + encodeURIComponent(passport), false);
+            xhr.send(null);
+            var answer = xhr.responseText.split("*sp*");
+            if (xhr.status != 200 || answer[0] == "") {
+                ShowMessage("登录失败", "当前用户未通过单点登录验证，无法访问HR Web平台！");
+                return false;
+            }
+            document.getElementById("hdK3User").value = answer[0];
+            var userName = document.getElementById("txtUserName");
+            if (userName.value == "") {
+                userName.value = answer.length > 1 && answer[1] != "" ? answer[1] : answer[0];
+            }
+            return true;
+        }
     </script>
 </head>
 <body>
@@ -43,12 +69,14 @@
         <asp:LinkButton ID="lbRefreshDataSource" runat="server">刷新账套</asp:LinkButton>
         <asp:LinkButton ID="lbReset" runat="server">重置</asp:LinkButton>
         <asp:LinkButton ID="lbRefresh" runat="server" Visible="false" />
+        <% if ("1".Equals(ViewState["IsResetPassword"])) { %>
         <fieldset>
             <legend>取回密码</legend>
             身份ID <asp:TextBox ID="txtUniqueNum" runat="server" />
             邮箱 <asp:TextBox ID="txtBackEmail" runat="server" />
             <input type="submit" id="imageBackPwd" runat="server" />
         </fieldset>
+        <% } %>
         <input type="hidden" id="txtWorkstation" runat="server" />
         <input type="hidden" id="hdLanguageType" runat="server" value="zh-CHS" />
         <input type="hidden" id="hdLoginCmpNumber" runat="server" />
@@ -62,6 +90,7 @@
             var PassportServerURL = "<%= PassportServerURL %>";
             var ImageURL = "<%= GetImageURL() %>";
             <asp:Literal ID="ltscript" runat="server" />
+            document.getElementById("Image1").onclick = VerifyPassport;
         </script>
     </form>
 </body>
