@@ -438,7 +438,7 @@ namespace HRWebUI.Report
                     filterUrl = "../Public/ReportFilter.aspx?IsReport=true&Type=EmployeeDetailInfo&xmlpath=../XML/FilterReport.xml&path=../Report/EmployeeDetailInfoStat.aspx&URL=../Report/WebReport_Main.aspx?ReportType=2&ShowTabs=1,2,3,4,5";
                     break;
                 case "CustomEmpDetailInfo":
-                    filterUrl = "../Public/ReportFilter.aspx?IsReport=true&Type=CustomEmpDetailInfo&path=../Report/CustomEmpDetailInfo.aspx&URL=../Report/WebReport_Main.aspx?ReportType=2&ShowTabs=1,2,3,4,5";
+                    filterUrl = "../Public/ReportFilter.aspx?IsReport=true&Type=CustomEmpDetailInfo&path=../Report/CustomEmpDetailInfo.aspx%3fType%3dCustomEmpDetailInfo&URL=../Report/WebReport_Main.aspx?ReportType=2&ShowTabs=1,2,3,4,5";
                     filterUrl += "&IsNeedCheckPermission=true";
                     break;
                 case "EmpContractReport":
