@@ -1,8 +1,25 @@
--- What a fresh installation needs to log in: the account-set list and the administrator
--- (account administrator, empty password).
+-- What a fresh installation needs: the account-set list and the administrator (account administrator,
+-- empty password) to log in, and the catalogue rows the program names by ID.
 INSERT INTO HR_Account (ID, Number, Name, DbName) VALUES (1, '001', '人力资源账套', current_database());
 
 INSERT INTO t_SystemProfile (FCategory, FKey, FValue) VALUES ('HR', 'DBVersion', '9.2'), ('HR', 'DBHasBeenUsed', '1');
 
 INSERT INTO HRMS_Users (ID, Account, Name, Password, UserType, K3UserID)
 VALUES ('00000000-0000-0000-0000-000000000001', 'administrator', '系统管理员', '9a6776fdf654172ad59fb0d275f0cc3c47b5145e3dfba7f01db7638e811a3646', 1, 16394);
+
+-- The information tables the employee dossier names by ID (base information, additional information,
+-- contracts: Report/EmployeeBaseInfo.aspx, Report/HRpactTermRemind.aspx) with their fields.
+INSERT INTO HRMS_Tables (ID, Name, sys_table_name, Category) VALUES
+    ('F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '基本信息', 'HM_Employees', 'Human.Employee'),
+    ('66BB2DD9-05EA-4E0D-9592-11FC78D99F77', '附加信息', 'HM_EmployeesAddInfo', 'Human.Employee'),
+    ('95526CA7-4FDB-4584-9138-BC7715938274', '合同', 'HM_EM_Contracts', 'Human.Employee');
+
+INSERT INTO HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Category, Sequence_) VALUES
+    (gen_random_uuid(), 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '员工', 'EM_ID', 'uniqueidentifier', '', 1),
+    (gen_random_uuid(), 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '姓名', 'Name', 'nvarchar', '', 2),
+    (gen_random_uuid(), 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '性别', 'Sex', 'int', '', 3),
+    (gen_random_uuid(), 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '出生日期', 'Birthday', 'datetime', '', 4),
+    (gen_random_uuid(), '66BB2DD9-05EA-4E0D-9592-11FC78D99F77', '员工', 'EM_ID', 'uniqueidentifier', '', 1),
+    (gen_random_uuid(), '95526CA7-4FDB-4584-9138-BC7715938274', '员工', 'EM_ID', 'uniqueidentifier', '', 1),
+    (gen_random_uuid(), '95526CA7-4FDB-4584-9138-BC7715938274', '签订日期', 'SignatureDate', 'datetime', '个人信息查看字段', 2),
+    (gen_random_uuid(), '95526CA7-4FDB-4584-9138-BC7715938274', '到期日期', 'EndDate', 'datetime', '个人信息查看字段', 3);

@@ -23,31 +23,23 @@ namespace HrWeb.Tests
         /// <summary>The information tables and fields of the catalogue the dossier shows.</summary>
         private static void SeedCatalogue()
         {
-            if ((long)Site.Sql("SELECT count(*) FROM HRMS_Tables WHERE ID = @p0", new Guid(BaseTable)) > 0)
+            if ((long)Site.Sql("SELECT count(*) FROM HRMS_Tables WHERE ID = @p0", new Guid(SkillTable)) > 0)
             {
                 return;
             }
             Site.Sql(@"INSERT INTO HRMS_Tables (ID, Name, sys_table_name, Category) VALUES
-                (@p0, '基本信息', 'HM_Employees', 'Human.Employee'), (@p1, '附加信息', 'HM_EmployeesAddInfo', 'Human.Employee'),
-                (@p2, '合同', 'HM_EM_Contracts', 'Human.Employee'), (@p3, '职员技能', 'HM_EM_SkillInfo', 'Human.Employee'),
+                (@p3, '职员技能', 'HM_EM_SkillInfo', 'Human.Employee'),
                 (@p4, '性别', 'HM_EM_Sex_Code', 'Code')",
                 new Guid(BaseTable), new Guid(AddInfoTable), new Guid(ContractTable), new Guid(SkillTable), new Guid(SexTable));
             Guid sexId = new Guid("5A1D2C3B-0000-4000-8000-00000000B001"), sexName = new Guid("5A1D2C3B-0000-4000-8000-00000000B002");
             Site.Sql(@"INSERT INTO HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, RefFieldID, RefShowFieldID, InputType, Category, Sequence_) VALUES
                 (@p5, @p4, 'ID', 'ID', 'int', NULL, NULL, '', '', 1), (@p6, @p4, '性别', 'SexType', 'nvarchar', NULL, NULL, '', '', 2),
-                (gen_random_uuid(), @p0, '员工', 'EM_ID', 'uniqueidentifier', NULL, NULL, '', '', 1),
-                (gen_random_uuid(), @p0, '姓名', 'Name', 'nvarchar', NULL, NULL, '', '', 2),
-                (gen_random_uuid(), @p0, '性别', 'Sex', 'int', @p5, @p6, '', '', 3),
-                (gen_random_uuid(), @p0, '出生日期', 'Birthday', 'datetime', NULL, NULL, '', '', 4),
-                (gen_random_uuid(), @p1, '员工', 'EM_ID', 'uniqueidentifier', NULL, NULL, '', '', 1),
-                (gen_random_uuid(), @p2, '员工', 'EM_ID', 'uniqueidentifier', NULL, NULL, '', '', 1),
-                (gen_random_uuid(), @p2, '签订日期', 'SignatureDate', 'datetime', NULL, NULL, '', '个人信息查看字段', 2),
-                (gen_random_uuid(), @p2, '到期日期', 'EndDate', 'datetime', NULL, NULL, '', '个人信息查看字段', 3),
                 (gen_random_uuid(), @p3, 'ID', 'ID', 'uniqueidentifier', NULL, NULL, '', '', 1),
                 (gen_random_uuid(), @p3, '员工', 'EM_ID', 'uniqueidentifier', NULL, NULL, '', '', 2),
                 (gen_random_uuid(), @p3, '技能名称', 'Name', 'nvarchar', NULL, NULL, '', '', 3),
                 (gen_random_uuid(), @p3, '备注', 'Remark', 'nvarchar', NULL, NULL, '隐藏', '', 4)",
                 new Guid(BaseTable), new Guid(AddInfoTable), new Guid(ContractTable), new Guid(SkillTable), new Guid(SexTable), sexId, sexName);
+            Site.Sql("UPDATE HRMS_Fields SET RefFieldID = @p1, RefShowFieldID = @p2 WHERE TableID = @p0 AND sys_field_name_ = 'Sex'", new Guid(BaseTable), sexId, sexName);
             Site.Sql("INSERT INTO HM_EM_Sex_Code (ID, SexType) VALUES (1, '男'), (2, '女') ON CONFLICT (ID) DO NOTHING");
         }
 
