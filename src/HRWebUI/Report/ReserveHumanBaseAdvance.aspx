@@ -13,9 +13,9 @@
                 + '~' + el('hdPositionID').value + '~' + el('txtRelayPosition').value + '~' + el('hdJobID').value + '~' + el('txtRelayJob').value
                 + '~' + el('unitcode').value + '~' + el('txtUnit').value);
         }
-        // 后备人才类别：基础资料的选择器（多选），节点为类别项目
+        // 后备人才类别：列出该类基础资料项目的F7选择框（多选）
         function pickCategory() {
-            var url = '../Trees/PublicBaseItemTree.aspx?FItemClassID=3C0BDBBB-26A5-42BE-977A-170B37621646';
+            var url = '../Public/F7Select.aspx?SelectType=hrbaseitem&AllowMultiSelect=true&InParam=3C0BDBBB-26A5-42BE-977A-170B37621646';
             var picked = window.showModalDialog ? window.showModalDialog(url) : null;
             if (picked) {
                 var ids = [], names = [];

@@ -544,6 +544,10 @@ namespace HrWebUIV92.Public
                               "FNumber",
                              "FNumber"
                         );
+                        dgItemList.RegisteRequireGenerateAttribute(
+                              "name",
+                             "FName"
+                        );
                         break;
                     case "customprevisetype":
                         dgItemList.RegisteRequireGenerateAttribute(

@@ -6,19 +6,13 @@
     <script type="text/javascript" src="ReportLedger.js"></script>
     <script type="text/javascript">
         function f_close() { window.close(); }
+        // 组织单元选择器的根：本报表（年度人力资源规划表）的数据范围
+        var rangesCode = '<%= Kingdee.ERP.HRMS.WebUI.WebUtils.GetPermissionCodeString(new System.Guid("9CC68CEC-194B-4D4E-ABF7-85AF00AE1D7F")) %>';
         function el(id) { return document.getElementById(id); }
         // 统计：类型（Unit按组织单元，Position按职位）|组织单元编码|名称|统计级次，回发lbSave
         function stat() {
             el('hdCondition').value = (el('rbPosition').checked ? 'Position' : 'Unit') + '|' + el('txtUnitCode').value + '|' + el('txtUnitName').value + '|' + el('ddlLevel').value;
             __doPostBack('lbSave', '');
-        }
-        function pick() {
-            var url = '../Trees/OrganizationalUnitTree.aspx?frameworkid=<%= Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID %>';
-            var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-            if (picked && picked.length > 0) {
-                var data = (picked[0].data || '').split('~');
-                el('txtUnitCode').value = data[2]; el('txtUnitName').value = data[0];
-            }
         }
     </script>
 </head>
@@ -30,7 +24,7 @@
             <input type="radio" id="rbUnit" name="statType" <%= _statType != "Position" ? "checked=\"checked\"" : "" %> />按组织单元
             <input type="radio" id="rbPosition" name="statType" <%= _statType == "Position" ? "checked=\"checked\"" : "" %> />按职位
             组织单元：<input type="text" id="txtUnitName" readonly="readonly" /><input type="hidden" id="txtUnitCode" value="<%= UnitCode %>" />
-            <a href="#" onclick="pick(); return false;">选择</a>
+            <a href="#" onclick="pickUnit(rangesCode, 'txtUnitCode', 'txtUnitName'); return false;">选择</a>
             统计级次：<select id="ddlLevel"><option>1</option><option selected="selected">2</option><option>3</option><option>4</option><option>5</option></select>
             <a href="#" onclick="stat(); return false;">统计</a><asp:LinkButton ID="lbSave" runat="server" />
         </div>
