@@ -12,6 +12,7 @@
         <uc1:framebase ID="MyBanner1" runat="server" />
         <input type="hidden" id="hdKDFTitle" runat="server" />
         <div class="noprint"><a href="#" onclick="window.print(); return false;">打印</a></div>
+        <a href="#" onclick="ledgerPageSetup('HRWebUI.Report.EmpContractReport'); return false;">页面设置</a>
         <table id="ledger" class="ledger"></table>
         <script type="text/javascript">
             <asp:Literal ID="ltscript" runat="server" />

@@ -8,6 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <div><asp:Literal ID="ltTitle" runat="server" /></div>
+        <a href="#" onclick="ledgerPageSetup('HRWebUI.Report.EmpCountByWeightRpt'); return false;">页面设置</a>
         <table id="ledger" class="ledger"></table>
         <script type="text/javascript">
             <asp:Literal ID="ltblob" runat="server" />

@@ -10,6 +10,7 @@
     <form id="form1" runat="server">
         <uc1:framebase ID="banReportName" runat="server" />
         <div><%= ReportInfo %></div>
+        <a href="#" onclick="ledgerPageSetup('HRWebUI.Report.EmployeeSalaryView'); return false;">页面设置</a>
         <table id="ledger" class="ledger"></table>
         <script type="text/javascript">
             <asp:Literal ID="ltscript" runat="server" />

@@ -10,6 +10,7 @@
     <form id="form1" runat="server">
         <uc1:framebase ID="MyBanner1" runat="server" />
         <div><asp:Literal ID="ltTitle" runat="server" /></div>
+        <a href="#" onclick="ledgerPageSetup('HRWebUI.Report.PositionSettingForPositionInfo'); return false;">页面设置</a>
         <table id="ledger" class="ledger"></table>
         <script type="text/javascript">
             <asp:Literal ID="ltblob" runat="server" />

@@ -9,6 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <uc1:framebase ID="MyBanner1" runat="server" />
+        <a href="#" onclick="ledgerPageSetup('HRWebUI.Report.ReserveHumanBaseInfo'); return false;">页面设置</a>
         <table id="ledger" class="ledger"></table>
         <script type="text/javascript">
             var rangesCode = '<%= RangesCode %>';

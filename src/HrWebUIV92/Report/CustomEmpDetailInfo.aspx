@@ -13,6 +13,7 @@
         <%-- 职员套打：打印报表（标题取hdKDFTitle） --%>
         <input type="hidden" id="hdKDFTitle" runat="server" />
         <div class="noprint"><a href="#" onclick="document.title = document.getElementById('hdKDFTitle').value; window.print(); return false;">打印</a></div>
+        <a href="#" onclick="ledgerPageSetup('HrWebUIV92.Report.CustomEmpDetailInfo'); return false;">页面设置</a>
         <table id="ledger" class="ledger"></table>
         <script type="text/javascript">
             <asp:Literal ID="ltscript" runat="server" />

@@ -9,6 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <uc1:framebase ID="MyBanner1" runat="server" />
+        <a href="#" onclick="ledgerPageSetup('HrWebUIV92.Report.EmployeeDetailInfoStat'); return false;">页面设置</a>
         <table id="ledger" class="ledger"></table>
         <script type="text/javascript">
             <asp:Literal ID="ltscript" runat="server" />

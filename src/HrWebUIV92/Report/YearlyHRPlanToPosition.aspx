@@ -9,6 +9,7 @@
     <form id="form1" runat="server">
         <input type="hidden" id="unitcode" runat="server" /><input type="hidden" id="statLevel" runat="server" />
         <div>统计年度：<%= StatYear %>年（到<%= StatMonth %>月）；每月依次为规划编制数、实际编制数、在编人数、任职人数、实际人数、空缺（与规划编制数比较）、空缺（与实际编制数比较），第一组为年初</div>
+        <a href="#" onclick="ledgerPageSetup('HrWebUIV92.Report.YearlyHRPlanToPosition'); return false;">页面设置</a>
         <table id="ledger" class="ledger"></table>
         <script type="text/javascript">
             <asp:Literal ID="ltblob" runat="server" />

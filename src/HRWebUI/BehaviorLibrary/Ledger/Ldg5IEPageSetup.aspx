@@ -2,10 +2,13 @@
 <%@ Register TagPrefix="kd" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Stubs" %>
 <!DOCTYPE html>
 <html>
-<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>页面设置</title></head>
+<head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>页面设置</title>
+    <script type="text/javascript" src="../../Report/ReportLedger.js"></script>
+</head>
 <body>
     <form id="form1" runat="server">
-        <select id="lstSchema" size="8"></select>
+        <select id="lstSchema" size="8" onchange="loadSchema()"></select>
+        <div id="lstColumns"></div>
         方案名称：<input type="text" id="txtName" />
         <input type="button" value="保存" onclick="saveSchema('save')" />
         <input type="button" value="修改" onclick="saveSchema('update')" />
@@ -13,15 +16,57 @@
         <input type="button" value="设为默认" onclick="saveSchema('savedefault')" />
         <input type="button" value="设为公共" onclick="saveSchema('setpublic')" />
         <input type="button" value="取消公共" onclick="saveSchema('cancelpublic')" />
-        <kd:KDErpButton ID="btnOk" runat="server" OnClientClick="window.close();return false;" />
-        <kd:KDErpButton ID="btnCancel" runat="server" OnClientClick="window.close();return false;" />
+        <kd:KDErpButton ID="btnOk" runat="server" OnClientClick="return closeSetup(settings);" />
+        <kd:KDErpButton ID="btnCancel" runat="server" OnClientClick="return closeSetup(null);" />
     </form>
     <script type="text/javascript">
         var reportURL = '<%= HttpUtility.JavaScriptStringEncode(ReportURL) %>';
         var isCCUser = '<%= IsCCUser %>';
         var schemaString = '<%= HttpUtility.JavaScriptStringEncode(SchemaString) %>';
-        // 台账页面传来的设置：{ XmlMain: 列设置, XmlElse: 其它设置 }
+        // 台账页面（Report/ReportLedger.js，设置的格式亦见其中）传来的设置：{ XmlMain: 各列的标题, XmlElse: 隐藏的列 }；勾选的列为显示的列
         var settings = window.dialogArguments || window.opener && window.opener.ledgerSettings || { XmlMain: '', XmlElse: '' };
+
+        function showColumns() {
+            var hidden = ledgerHidden(settings.XmlElse), columns = ledgerColumns(settings.XmlMain), box = document.getElementById('lstColumns');
+            box.innerHTML = '';
+            for (var i = 0; i < columns.length; i++) {
+                var label = document.createElement('label'), check = document.createElement('input');
+                check.type = 'checkbox';
+                check.value = i;
+                check.checked = hidden.indexOf(String(i)) < 0;
+                check.onclick = readColumns;
+                label.appendChild(check);
+                label.appendChild(document.createTextNode(columns[i]));
+                box.appendChild(label);
+            }
+        }
+
+        function readColumns() {
+            var checks = document.getElementById('lstColumns').getElementsByTagName('input'), hidden = [];
+            for (var i = 0; i < checks.length; i++) {
+                if (!checks[i].checked) hidden.push(checks[i].value);
+            }
+            settings.XmlElse = ledgerElse(hidden);
+        }
+
+        // 选中的方案：其设置（FXmlMain||…~~FXmlElse||…）的隐藏列
+        function loadSchema() {
+            var list = document.getElementById('lstSchema');
+            var text = post('GetSchemeByID', { ItemID: list.options[list.selectedIndex].value });
+            var pos = text.indexOf('~~FXmlElse||');
+            if (pos < 0) return;
+            settings.XmlElse = text.substring(pos + 12);
+            document.getElementById('txtName').value = list.options[list.selectedIndex].getAttribute('name');
+            showColumns();
+        }
+
+        // 确定：把设置交给台账页面（模式窗口的returnValue，或打开者的ledgerApply）
+        function closeSetup(value) {
+            window.returnValue = value;
+            if (value && !window.dialogArguments && window.opener && window.opener.ledgerApply) window.opener.ledgerApply(value);
+            window.close();
+            return false;
+        }
 
         function fillSchemas(text) {
             var list = document.getElementById('lstSchema');
@@ -35,7 +80,9 @@
                     var kv = pairs[j].split('||');
                     item[kv[0]] = kv[1];
                 }
-                list.options.add(new Option(item.FName + (item.FIsAll == '1' ? '(公共)' : ''), item.FItemID));
+                var option = new Option(item.FName + (item.FIsAll == '1' ? '(公共)' : ''), item.FItemID);
+                option.setAttribute('name', item.FName);
+                list.options.add(option);
             }
         }
 
@@ -70,6 +117,7 @@
 
         <asp:Literal ID="lstScript" runat="server" />
         fillSchemas(schemaString);
+        showColumns();
     </script>
 </body>
 </html>
