@@ -6,6 +6,12 @@
     <script type="text/javascript">
         var parentId = '<%= parentId %>';
         function RepClsIDAndOpenWindow(url) { window.open(url.replace('{PaClsTypeID}', '0'), '_blank'); }
+        // 把选中的方案设为可分配方案（归入查询方案分配类别）
+        function setAssign() {
+            var id = document.getElementById('hdSchemaId').value;
+            if (!id) { alert('请先选择方案！'); return; }
+            window.open('SetSchemeAssign.aspx?SchemeID=' + id, '_blank', 'width=560,height=420');
+        }
     </script>
 </head>
 <body>
@@ -15,6 +21,7 @@
         <asp:LinkButton ID="lbReportDetail" runat="server">详细条件查询</asp:LinkButton>
         <asp:LinkButton ID="lbRadioChanged" runat="server" />
         <a href="SchemeSort.aspx?parentId=<%= parentId %>" target="_blank">方案排序</a>
+        <a href="#" onclick="setAssign(); return false;">设为可分配方案</a>
         <input type="hidden" id="hdSchemaId" runat="server" />
         <input type="hidden" id="availHeight" runat="server" value="600" />
         <input type="hidden" id="availWidth" runat="server" value="800" />

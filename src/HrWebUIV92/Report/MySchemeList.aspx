@@ -6,6 +6,20 @@
     <script type="text/javascript">
         var parentId = '<%= parentId %>', ownerId = '<%= ownerId %>', isFav = '<%= isFav %>', emid = '<%= emid %>', parentCode = '<%= parentCode %>';
         function RepClsIDAndOpenWindow(url) { window.open(url.replace('{PaClsTypeID}', '<%= paClsTypeID %>'), '_blank'); }
+        // 方案的对话框（带选中的方案与拥有者）：模式窗口返回true时刷新列表，没有模式窗口时在新窗口中打开
+        function schemeDialog(page, needScheme) {
+            var id = document.getElementById('hdSchemaId').value;
+            if (needScheme && !id) { alert('请先选择方案！'); return; }
+            var url = page + (page.indexOf('?') < 0 ? '?' : '&') + 'schemaId=' + id + '&ownerId=' + ownerId;
+            if (!window.showModalDialog) window.open(url, '_blank', 'width=560,height=420');
+            else if (window.showModalDialog(url)) location.href = location.href;
+        }
+        // 删除拥有者：选出要从方案拿掉的员工
+        function deleteOwners() {
+            if (!document.getElementById('hdSchemaId').value) { alert('请先选择方案！'); return; }
+            var picked = window.showModalDialog ? window.showModalDialog('../Public/F7Select.aspx?SelectType=employee&AllowMultiSelect=true') : null;
+            if (picked && picked.length > 0) schemeDialog('SchemaOwnerDelete.aspx?DeleteItemsID=' + picked.map(function (p) { return p.id; }).join(','), true);
+        }
     </script>
 </head>
 <body>
@@ -14,6 +28,12 @@
         <asp:LinkButton ID="lbWizard" runat="server">打开报表</asp:LinkButton>
         <asp:LinkButton ID="lbReportDetail" runat="server">详细条件查询</asp:LinkButton>
         <asp:LinkButton ID="lbRadioChanged" runat="server" />
+        <a href="#" onclick="schemeDialog('SetFavSchemeType.aspx', true); return false;">设定个人收藏夹类别</a>
+        <a href="#" onclick="schemeDialog('SchemaOwnerAdd.aspx', true); return false;">添加拥有者</a>
+        <a href="#" onclick="deleteOwners(); return false;">删除拥有者</a>
+        <a href="#" onclick="schemeDialog('SchemaMove.aspx', true); return false;">方案转移</a>
+        <a href="#" onclick="schemeDialog('SchemeSort.aspx?parentId=' + parentId, false); return false;">方案排序</a>
+        <a href="MOtherSchemeType.aspx?PaClsTypeID=<%= paClsTypeID %>" target="_parent">维护其它用户的个人收藏夹类别</a>
         <input type="hidden" id="hdSchemaId" runat="server" />
         <input type="hidden" id="hdRadio" runat="server" />
         <input type="hidden" id="availHeight" runat="server" value="600" />

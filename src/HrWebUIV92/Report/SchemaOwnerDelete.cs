@@ -61,6 +61,10 @@ namespace HrWebUIV92.Report
                     if ((itemID != null) && (itemID != string.Empty))
                     {
                         ISchemaOwners schemaOwner = SchemaOwnersManager.Instance.GetISchemaOwners(schema, new Guid(itemID));
+                        if (schemaOwner == null)
+                        {
+                            continue;
+                        }
                         if (ltDeleteItemInfo.Text != "")
                         {
                             ltDeleteItemInfo.Text += ",";

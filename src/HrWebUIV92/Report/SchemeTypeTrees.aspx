@@ -4,12 +4,13 @@
 <!DOCTYPE html>
 <html>
 <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>查询方案分配类别</title>
+    <script type="text/javascript" src="../Trees/TreePicker.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <kdg:KDTreeView ID="kdTreeView" runat="server" />
-        <kd:KDErpButton ID="imgBtn1" runat="server" OnClientClick="window.close();return false;" />
-        <kd:KDErpButton ID="imgBtn2" runat="server" OnClientClick="window.close();return false;" />
+        <kd:KDErpButton ID="imgBtn1" runat="server" OnClientClick="return treePick('kdTreeView');" />
+        <kd:KDErpButton ID="imgBtn2" runat="server" OnClientClick="return treeCancel();" />
     </form>
 </body>
 </html>
