@@ -73,7 +73,13 @@ namespace HrWeb.Tests
             {
                 form[f.Key] = f.Value;
             }
-            return client.PostAsync(BaseUrl + path, new FormUrlEncodedContent(form)).Result;
+            // FormUrlEncodedContent refuses values over 65519 characters (a large view state)
+            List<string> pairs = new List<string>();
+            foreach (KeyValuePair<string, string> f in form)
+            {
+                pairs.Add(WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value));
+            }
+            return client.PostAsync(BaseUrl + path, new StringContent(string.Join("&", pairs), System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
         }
 
         /// <summary>Logs in on /Login.aspx with the first account set; returns the response to the post.</summary>
