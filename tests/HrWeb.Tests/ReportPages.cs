@@ -6,7 +6,7 @@ using Xunit;
 
 namespace HrWeb.Tests
 {
-    /// <summary>Driving the built-in reports' condition and result pages (issues 12 and 13).</summary>
+    /// <summary>Driving the built-in reports' condition and result pages.</summary>
     public static class ReportPages
     {
         public static Dictionary<string, string> Form(params string[] fields)

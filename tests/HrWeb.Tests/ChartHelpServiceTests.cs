@@ -15,7 +15,7 @@ namespace HrWeb.Tests
     /// about and service information, the client helpers (ClientGetData, GetAnyValueFromServer)
     /// and the download, dialog and form pages.
     /// </summary>
-    public class Issue5ChartHelpServiceTests
+    public class ChartHelpServiceTests
     {
         private const string WorkbenchModule = "2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38";
 

@@ -22,7 +22,7 @@ namespace HrWeb.Tests
     /// </summary>
     // Both classes point the one mail-server setting (t_SystemProfile Notice SMTPADDRESS) at their own listener: never at the same time.
     [Collection("MailServerSetting")]
-    public class Issue4SignInTests
+    public class SignInTests
     {
         #region helpers
         private static string Message(string page)

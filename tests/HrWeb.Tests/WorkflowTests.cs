@@ -14,11 +14,11 @@ namespace HrWeb.Tests
 {
     /// <summary>
     /// Workflow: employee self-service applications, my process instances, unsubmitted bills,
-    /// approval-opinion rights and the HR-transaction-or-workflow choice (issue 8).
+    /// approval-opinion rights and the HR-transaction-or-workflow choice.
     /// </summary>
-    public class Issue8WorkflowTests
+    public class WorkflowTests
     {
-        static Issue8WorkflowTests()
+        static WorkflowTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();
         }

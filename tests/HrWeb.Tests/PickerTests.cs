@@ -11,7 +11,7 @@ using Xunit;
 namespace HrWeb.Tests
 {
     /// <summary>The pickers (Trees/*.aspx): base-data code trees, organisation trees, role and user-group trees.</summary>
-    public class Issue16PickerTests
+    public class PickerTests
     {
         private static string Uniq()
         {

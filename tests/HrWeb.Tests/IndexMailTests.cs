@@ -12,8 +12,8 @@ using Xunit;
 namespace HrWeb.Tests
 {
     /// <summary>Scheduled HR-indicator mail: mail schemes, their recipients, sending now and on their days.</summary>
-    [Collection("Issue7")]
-    public class Issue7IndexMailTests
+    [Collection("AlertMail")]
+    public class IndexMailTests
     {
         /// <summary>A recipient's grid (Kdxgrid2) row: the employee in the first cell's tag, the salutation in the sixth cell.</summary>
         private static string RecipientRows(Guid employee, string title)

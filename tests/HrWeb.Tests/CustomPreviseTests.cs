@@ -9,8 +9,8 @@ using Xunit;
 namespace HrWeb.Tests
 {
     /// <summary>Custom early-warning rules: rule types and their owners, rules on an information table, recipients.</summary>
-    [Collection("Issue7")]
-    public class Issue7CustomPreviseTests
+    [Collection("AlertMail")]
+    public class CustomPreviseTests
     {
         private const string TypeClass = "C4C847A4-E239-40DD-AA8E-0424BFE64CE8";
 
@@ -41,9 +41,9 @@ namespace HrWeb.Tests
             string hr = Site.CreateUser("pw"), owner = Site.CreateUser("pw");
             Guid dept;
             string code;
-            Guid position = Issue7PreviseTests.Org(out dept, out code);
-            Site.GrantRanges(hr, code, Issue7PreviseTests.PreviseRange);
-            Guid longer = Issue7PreviseTests.NewEmployee("长试用", position), shorter = Issue7PreviseTests.NewEmployee("短试用", position);
+            Guid position = PreviseTests.Org(out dept, out code);
+            Site.GrantRanges(hr, code, PreviseTests.PreviseRange);
+            Guid longer = PreviseTests.NewEmployee("长试用", position), shorter = PreviseTests.NewEmployee("短试用", position);
             Site.Sql("INSERT INTO HM_EM_WorkInfo (EM_ID, Type_, ProbationTerm) VALUES (@p0, 2, 6), (@p1, 2, 3)", longer, shorter);
             Guid employeeField, monthsField, dateField;
             Guid table = WorkInfoTable(out employeeField, out monthsField, out dateField);
@@ -92,11 +92,11 @@ namespace HrWeb.Tests
                 PostXml(site, "/MessageCenter/ClientGetData.aspx?source=zjyyz&type=employee&customRuleID=" + custom, Site.EmployeeOf(owner).ToString());
                 Assert.Contains(owner, site.GetText(owners));
 
-                Assert.Equal("1", Issue7PreviseTests.Test(site, Site.Sql("SELECT JobID FROM HR_MS_PreviseRule WHERE ID = @p0", rule).ToString()));
-                string body = Issue7PreviseTests.Message(hr, name);
+                Assert.Equal("1", PreviseTests.Test(site, Site.Sql("SELECT JobID FROM HR_MS_PreviseRule WHERE ID = @p0", rule).ToString()));
+                string body = PreviseTests.Message(hr, name);
                 Assert.Contains("<td>姓名</td><td>试用期</td></tr><tr class='DataRow'><td>长试用</td><td>6</td></tr>", body);
                 Assert.DoesNotContain("短试用", body);
-                Assert.Contains("长试用", Issue7PreviseTests.Message(owner, name));
+                Assert.Contains("长试用", PreviseTests.Message(owner, name));
 
                 PostXml(site, "/MessageCenter/ClientGetData.aspx?source=scyyz&customRuleID=" + custom, Site.EmployeeOf(owner).ToString());
                 Assert.DoesNotContain(owner, site.GetText(owners));
@@ -151,8 +151,8 @@ namespace HrWeb.Tests
             string hr = Site.CreateUser("pw");
             Guid dept;
             string code;
-            Guid position = Issue7PreviseTests.Org(out dept, out code);
-            Guid soon = Issue7PreviseTests.NewEmployee("下周入职", position), later = Issue7PreviseTests.NewEmployee("下月入职", position);
+            Guid position = PreviseTests.Org(out dept, out code);
+            Guid soon = PreviseTests.NewEmployee("下周入职", position), later = PreviseTests.NewEmployee("下月入职", position);
             Site.Sql("INSERT INTO HM_EM_WorkInfo (EM_ID, EnterDate) VALUES (@p0, @p1), (@p2, @p3)", soon, DateTime.Today.AddDays(6), later, DateTime.Today.AddDays(40));
             Guid employeeField, monthsField, dateField;
             Guid table = WorkInfoTable(out employeeField, out monthsField, out dateField);
@@ -163,7 +163,7 @@ namespace HrWeb.Tests
             rule.SaveWithTrans(new Guid("D2F74236-22CD-4BEE-9F57-EB8EB7C1BC5C"), name, "", dept.ToString(), Site.EmployeeOf(hr).ToString(), false, 1, 1, DateTime.Today,
                 Guid.Empty, "", "", Guid.Empty, Guid.Empty, 1, 0, 0, 0, "KD01", "");
             new PreviseRuleJob().Execute(Kingdee.ERP.HRMS.Common.Schedule.SimpleSchedulerService.Instance.GetJob(PreviseRule.GetPreviseRule(rule.RuleID).JobID));
-            string body = Issue7PreviseTests.Message(hr, name);
+            string body = PreviseTests.Message(hr, name);
             Assert.Contains("<td>职员代码</td><td>入职日期</td><td>入职日期</td>", body);
             Assert.Contains(DateTime.Today.AddDays(6).ToString("yyyy-MM-dd"), body);
             Assert.DoesNotContain(DateTime.Today.AddDays(40).ToString("yyyy-MM-dd"), body);

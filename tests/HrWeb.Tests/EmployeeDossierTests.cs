@@ -11,7 +11,7 @@ namespace HrWeb.Tests
     /// The employee dossier (Report/EmpBaseInfo.aspx and its tabs, the read-only forms), today's
     /// birthdays as XML, and the ledger page setup with its column schemes.
     /// </summary>
-    public class Issue14EmployeeDossierTests
+    public class EmployeeDossierTests
     {
         private const string BaseTable = "F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F";
         private const string AddInfoTable = "66BB2DD9-05EA-4E0D-9592-11FC78D99F77";

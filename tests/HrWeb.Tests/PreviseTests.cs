@@ -12,17 +12,17 @@ using Xunit;
 namespace HrWeb.Tests
 {
     /// <summary>
-    /// The issue 7 tests change the SMTP setting every mail sender reads and send alerts that go out by mail when mail is on:
+    /// The alert and indicator-mail tests change the SMTP setting every mail sender reads and send alerts that go out by mail when mail is on:
     /// they run alone, after the others.
     /// </summary>
-    [CollectionDefinition("Issue7", DisableParallelization = true)]
-    public class Issue7Collection
+    [CollectionDefinition("AlertMail", DisableParallelization = true)]
+    public class AlertMailCollection
     {
     }
 
     /// <summary>Early-warning rules: built-in and custom rules, their pages, their scheduled runs.</summary>
-    [Collection("Issue7")]
-    public class Issue7PreviseTests
+    [Collection("AlertMail")]
+    public class PreviseTests
     {
         internal const string Contract = "6B2E0C9A-3D57-4F1B-8A64-2C9E71D0B5F3";
         private const string Birthday = "0F026F0D-704C-434E-B76C-1083362EA8F9";
@@ -31,7 +31,7 @@ namespace HrWeb.Tests
         internal const string PreviseRange = "2F980784-4DC4-4570-8034-80030DA9602E";
         private const string TypeClass = "C4C847A4-E239-40DD-AA8E-0424BFE64CE8";
 
-        static Issue7PreviseTests()
+        static PreviseTests()
         {
             // Rules are run here as the site's scheduler runs them: through the classes, on this database.
             HRMSRuntime.DbSetting = new TestDbSetting();

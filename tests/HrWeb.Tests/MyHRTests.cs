@@ -18,7 +18,7 @@ namespace HrWeb.Tests
     /// My HR for managers (home, indicators, team, search, a subordinate's details and plans) and
     /// personal shortcuts with their web service.
     /// </summary>
-    public class Issue15MyHRTests
+    public class MyHRTests
     {
         /// <summary>The function permission whose data range limits My HR (team, counts).</summary>
         private static readonly Guid MyHRRight = new Guid("2D5ED1DD-13EC-4A99-937C-C73C0323E79C");

@@ -14,12 +14,12 @@ using static HrWeb.Tests.ReportPages;
 namespace HrWeb.Tests
 {
     /// <summary>
-    /// Built-in reports, part 2 (issue 13). Each test builds an organisation of its own: a company
+    /// Built-in detail and establishment reports. Each test builds an organisation of its own: a company
     /// (code "C"), departments A ("C.0001", with A1 "C.0001.0001") and B ("C.0002"), and a user whose
     /// data range is the company for the report's permission (the user works in another company);
     /// the figures are checked by hand.
     /// </summary>
-    public class Issue13BuiltInReportTests
+    public class DetailReportTests
     {
         private class Org
         {

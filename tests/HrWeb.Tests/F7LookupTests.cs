@@ -14,7 +14,7 @@ using Xunit;
 namespace HrWeb.Tests
 {
     /// <summary>F7 lookup dialogs (Public/F7Select.aspx and its frames) and saved lookups (favourites, groups).</summary>
-    public class Issue17F7LookupTests
+    public class F7LookupTests
     {
         /// <summary>The organisation framework of the F7 tree (F7Tree._frameworkId).</summary>
         private const string Framework = "efd9de08-df92-48c9-9ad4-adfdbf66af2b";

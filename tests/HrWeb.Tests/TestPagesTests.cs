@@ -11,8 +11,8 @@ using Xunit;
 
 namespace HrWeb.Tests
 {
-    /// <summary>Test pages, the chart test and the rules they rest on (issue 19).</summary>
-    public class Issue19TestPagesTests
+    /// <summary>Test pages, the chart test and the rules they rest on.</summary>
+    public class TestPagesTests
     {
         private static Site LoggedIn()
         {

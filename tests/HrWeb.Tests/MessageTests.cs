@@ -17,9 +17,9 @@ namespace HrWeb.Tests
     /// <summary>Messages and tasks: message centre, read, send, delete, recipient lists, feed service.</summary>
     // Both classes point the one mail-server setting (t_SystemProfile Notice SMTPADDRESS) at their own listener: never at the same time.
     [Collection("MailServerSetting")]
-    public class Issue6MessageTests
+    public class MessageTests
     {
-        static Issue6MessageTests()
+        static MessageTests()
         {
             // Tasks are created, as the workflow will create them, through Message in this process.
             HRMSRuntime.DbSetting = new TestDbSetting();

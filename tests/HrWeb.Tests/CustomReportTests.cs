@@ -15,14 +15,14 @@ using Xunit;
 namespace HrWeb.Tests
 {
     /// <summary>
-    /// Custom reports and prints: module list, designer list, designer frame, data dictionary, advanced filter, delete (issue 11).
+    /// Custom reports and prints: module list, designer list, designer frame, data dictionary, advanced filter, delete.
     /// </summary>
-    public class Issue11CustomReportTests
+    public class CustomReportTests
     {
         private const string ReportsDir = "ca19c5a9-7ff8-43a4-9d4e-26b3bddd13bc";
         private const string PrintsDir = "9550955c-6e7d-47b7-8fbf-ea62570d5a3e";
 
-        public Issue11CustomReportTests()
+        public CustomReportTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();
         }

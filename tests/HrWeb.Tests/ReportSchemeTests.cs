@@ -15,14 +15,14 @@ namespace HrWeb.Tests
 {
     /// <summary>
     /// Report schemes: my reports, the condition editor, organising and assigning schemes, history and
-    /// statistical-analysis reports, group sites (issue 10).
+    /// statistical-analysis reports, group sites.
     /// </summary>
-    public class Issue10ReportSchemeTests
+    public class ReportSchemeTests
     {
         private const string Root = "BDC25650-8BDE-1698-BA8C-169888169888";
         private const string FilterPage = "/Public/ReportFilter.aspx?IsReport=true&Type=EmployeeDetailInfo&xmlpath=../XML/FilterReport.xml&path=../Report/EmployeeDetailInfoStat.aspx";
 
-        public Issue10ReportSchemeTests()
+        public ReportSchemeTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();
         }

@@ -15,11 +15,11 @@ namespace HrWeb.Tests
 {
     /// <summary>
     /// Approval records (HR affairs, recruitment, training, custom business), the recruitment interview
-    /// workflow, WorkflowWebUtils' starts and callbacks, and the HR-affairs batch service (issue 9).
+    /// workflow, WorkflowWebUtils' starts and callbacks, and the HR-affairs batch service.
     /// </summary>
-    public class Issue9ApprovalTests
+    public class ApprovalTests
     {
-        static Issue9ApprovalTests()
+        static ApprovalTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();
             // Transactions read their settings once; under Mono that fails while a page's context is current.

@@ -19,18 +19,18 @@ namespace HrWeb.Tests
     /// A backup is a copy made with the account set's database as template, which needs that no
     /// other session is connected to it: these tests run alone, after the others.
     /// </summary>
-    [CollectionDefinition("Issue18Backups", DisableParallelization = true)]
-    public class Issue18BackupCollection
+    [CollectionDefinition("Backups", DisableParallelization = true)]
+    public class BackupCollection
     {
     }
 
-    /// <summary>Backups and history (issue 18): wizard, switch into a backup and back, delete.</summary>
-    [Collection("Issue18Backups")]
-    public class Issue18BackupTests : IDisposable
+    /// <summary>Backups and history: wizard, switch into a backup and back, delete.</summary>
+    [Collection("Backups")]
+    public class BackupTests : IDisposable
     {
         private readonly List<string> databases = new List<string>();
 
-        public Issue18BackupTests()
+        public BackupTests()
         {
             HRMSRuntime.DbSetting = new TestDbSetting();
         }
@@ -235,8 +235,8 @@ namespace HrWeb.Tests
         }
     }
 
-    /// <summary>Employee import from a workbook and attachments (issue 18).</summary>
-    public class Issue18ImportAttachmentTests
+    /// <summary>Employee import from a workbook and attachments.</summary>
+    public class ImportAttachmentTests
     {
         /// <summary>A workbook (xlsx) with one sheet of text cells.</summary>
         private static string Workbook(string sheet, params string[][] rows)
