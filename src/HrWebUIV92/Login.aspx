@@ -17,7 +17,7 @@
             document.getElementById("hdLanguageType").value = sel.value;
         }
         // 集成账号登录：门户把通行证放在登录页地址的passport参数里；登录前向Public/VerifyPassport.aspx
-        // 验证它（所选账套经cookie hrdbid2传过去），把答复的K/3用户填进hdK3User
+        // 验证它（所选账套经cookie hrdbid2传过去），把答复的宿主平台用户填进hdK3User
         function VerifyPassport() {
             var mode = document.querySelector("input[name=rbLoginMode]:checked");
             if (!mode || mode.value != "<%= LoginFromPassport %>") {
