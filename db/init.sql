@@ -27,3 +27,12 @@ INSERT INTO HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Category,
     (gen_random_uuid(), '95526CA7-4FDB-4584-9138-BC7715938274', '员工', 'EM_ID', 'uniqueidentifier', '', 1),
     (gen_random_uuid(), '95526CA7-4FDB-4584-9138-BC7715938274', '签订日期', 'SignatureDate', 'datetime', '个人信息查看字段', 2),
     (gen_random_uuid(), '95526CA7-4FDB-4584-9138-BC7715938274', '到期日期', 'EndDate', 'datetime', '个人信息查看字段', 3);
+
+-- 程序按ID检查的功能权限：我的工作台（NavMenuSubSys、Default），各审批记录页（WorkflowExcute下的BizMainInfoList、
+-- RecruitMainInfo、TrainMainInfoList、CustomBizInfoList）
+INSERT INTO HRMS_Rights (ID, TreeLevel, Name) VALUES
+    ('2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38', 1, '我的工作台'),
+    ('60036620-0F1B-4090-8112-47940DF3052D', 1, '人事业务审批记录'),
+    ('03cdd5bc-cc98-4eef-a5c6-6ebff567fb39', 1, '招聘审批记录'),
+    ('2DA8B8B1-B8C4-40C6-83FB-051441C5992D', 1, '培训审批记录'),
+    ('02149009-7546-4DC5-873B-CFA9E2AADF5B', 1, '自定义业务审批记录');

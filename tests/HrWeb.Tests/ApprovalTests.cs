@@ -44,7 +44,6 @@ namespace HrWeb.Tests
         private static void Grant(string account, string right)
         {
             Guid group = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_Rights (ID, Name) VALUES (@p0, '审批记录') ON CONFLICT DO NOTHING", new Guid(right));
             Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '人事专员')", group);
             Site.Sql("INSERT INTO HRMS_RightGroupRights (GroupID, RightID) VALUES (@p0, @p1)", group, new Guid(right));
             Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) VALUES (@p0, @p1)", UserOf(account), group);

@@ -43,7 +43,6 @@ namespace HrWeb.Tests
         {
             string account = Site.CreateUser("pw");
             Guid group = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_Rights (ID, TreeLevel, Name) VALUES (@p0, 1, '我的工作台') ON CONFLICT (ID) DO NOTHING", new Guid(WorkbenchModule));
             Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '员工')", group);
             Site.Sql("INSERT INTO HRMS_RightGroupRights (GroupID, RightID) VALUES (@p0, @p1)", group, new Guid(WorkbenchModule));
             Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) VALUES (@p0, @p1)", UserId(account), group);
