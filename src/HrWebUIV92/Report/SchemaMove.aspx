@@ -14,7 +14,7 @@
         <asp:RequiredFieldValidator ID="rfvEmployee" runat="server" ControlToValidate="txtEmployeeName" EnableClientScript="false" Display="Dynamic" />
         <kd:KDErpButton ID="imgBtnSure" runat="server" />
         <kd:KDErpButton ID="btn_cancel_1" runat="server" OnClientClick="window.close();return false;" />
-        <script type="text/javascript"><asp:Literal ID="ltscript" runat="server" /> window.returnValue = pageReturnValue;</script>
+        <script type="text/javascript"><asp:Literal ID="ltscript" runat="server" /> window.returnValue = pageReturnValue; if (pageReturnValue && window.opener && window.opener.f7Picked) window.opener.f7Picked(pageReturnValue);</script>
     </form>
 </body>
 </html>

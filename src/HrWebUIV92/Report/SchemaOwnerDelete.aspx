@@ -10,7 +10,7 @@
         确实要删除拥有者：<asp:Literal ID="ltDeleteItemInfo" runat="server" />？
         <kd:KDErpButton ID="imgBtnSure" runat="server" />
         <kd:KDErpButton ID="imgHightLevel" runat="server" OnClientClick="return false;" />
-        <script type="text/javascript"><asp:Literal ID="ltscript" runat="server" /> window.returnValue = m_dictReturn;</script>
+        <script type="text/javascript"><asp:Literal ID="ltscript" runat="server" /> window.returnValue = m_dictReturn; if (m_dictReturn && window.opener && window.opener.f7Picked) window.opener.f7Picked(m_dictReturn);</script>
     </form>
 </body>
 </html>

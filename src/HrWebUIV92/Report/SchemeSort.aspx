@@ -36,7 +36,7 @@
         <input type="hidden" id="hdSelectedRowID" runat="server" />
         <a href="#" onclick="moveRow(-1); return false;">上移</a> <a href="#" onclick="moveRow(1); return false;">下移</a>
         <asp:LinkButton ID="lbsave" runat="server">保存</asp:LinkButton>
-        <script type="text/javascript">onTextChange(''); <asp:Literal ID="ltScript" runat="server" /> window.returnValue = rtnValue;</script>
+        <script type="text/javascript">onTextChange(''); <asp:Literal ID="ltScript" runat="server" /> window.returnValue = rtnValue; if (rtnValue && window.opener && window.opener.f7Picked) window.opener.f7Picked(rtnValue);</script>
     </form>
 </body>
 </html>

@@ -16,7 +16,7 @@
         <asp:Label ID="lblStatus" runat="server" />
         <kd:KDErpButton ID="imgBtnOk" runat="server" />
         <kd:KDErpButton ID="imgBtn2" runat="server" OnClientClick="window.close();return false;" />
-        <script type="text/javascript"><asp:Literal ID="ltScript" runat="server" /> window.returnValue = pageReturnValue;</script>
+        <script type="text/javascript"><asp:Literal ID="ltScript" runat="server" /> window.returnValue = pageReturnValue; if (pageReturnValue && window.opener && window.opener.f7Picked) window.opener.f7Picked(pageReturnValue);</script>
     </form>
 </body>
 </html>

@@ -1,6 +1,6 @@
 // 选择器页面的树：点选节点文字为选中该节点；“确定”把所选的节点（有勾选框时为勾选的节点）返回给
-// 打开本窗口的页面（window.returnValue：{ id, text, data } 的数组，取自节点的nodeid、文字和nodedata），
-// “取消”返回null；两者都关闭窗口。
+// 打开本窗口的页面（window.returnValue：{ id, text, data } 的数组，取自节点的nodeid、文字和nodedata；
+// 以window.open打开时交给打开者的f7Picked），“取消”返回null；两者都关闭窗口。
 document.onclick = function (e) {
     var target = (e || window.event).target;
     if (target.tagName != "SPAN" || target.parentNode.tagName != "LI") {
@@ -44,6 +44,9 @@ function treePick(treeId) {
         items.push({ id: nodes[k].getAttribute("nodeid"), text: treeNodeText(nodes[k]), data: nodes[k].getAttribute("nodedata") });
     }
     window.returnValue = items;
+    if (window.opener && window.opener.f7Picked) {
+        window.opener.f7Picked(items);
+    }
     window.close();
     return false;
 }

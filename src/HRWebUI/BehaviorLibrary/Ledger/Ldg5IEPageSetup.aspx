@@ -60,10 +60,10 @@
             showColumns();
         }
 
-        // 确定：把设置交给台账页面（模式窗口的returnValue，或打开者的ledgerApply）
+        // 确定：把设置交给台账页面（模式窗口的returnValue，或打开者的f7Picked）
         function closeSetup(value) {
             window.returnValue = value;
-            if (value && !window.dialogArguments && window.opener && window.opener.ledgerApply) window.opener.ledgerApply(value);
+            if (value && !window.dialogArguments && window.opener && window.opener.f7Picked) window.opener.f7Picked(value);
             window.close();
             return false;
         }
