@@ -14,13 +14,14 @@
                 + '~' + el('rbnEmp').checked + '!' + el('txtEmpName').value + '!' + el('hdEmpId').value + '~version:<%= CurrentVersion %>');
         }
         function pick(url, nameId, idId) {
-            var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-            if (picked) {
+            var fill = function (picked) {
+                if (!picked) return;
                 var ids = [], names = [];
                 for (var i = 0; i < picked.length; i++) { ids.push(picked[i].id); names.push(picked[i].text); }
                 el(idId).value = ids.join(','); el(nameId).value = names.join(',');
                 saveCondition();
-            }
+            };
+            if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
         }
         window.onload = function () { saveCondition(); document.forms[0].onclick = saveCondition; document.forms[0].onchange = saveCondition; };
     </script>

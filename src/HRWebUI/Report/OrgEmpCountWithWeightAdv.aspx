@@ -14,8 +14,8 @@
         }
         function pick() {
             var url = '../Trees/OrganizationalUnitTree.aspx?frameworkid=<%= Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID %>';
-            var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-            if (picked) {
+            var fill = function (picked) {
+                if (!picked) return;
                 var codes = [], names = [];
                 for (var i = 0; i < picked.length; i++) {
                     var data = (picked[i].data || '').split('~');
@@ -23,7 +23,8 @@
                 }
                 el('unitcode').value = codes.join(','); el('txtOrgUnit').value = names.join(',');
                 saveCondition();
-            }
+            };
+            if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
         }
         window.onload = function () {
             var today = new Date();

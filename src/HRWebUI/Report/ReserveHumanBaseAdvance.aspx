@@ -16,13 +16,14 @@
         // 后备人才类别：列出该类基础资料项目的F7选择框（多选）
         function pickCategory() {
             var url = '../Public/F7Select.aspx?SelectType=hrbaseitem&AllowMultiSelect=true&InParam=3C0BDBBB-26A5-42BE-977A-170B37621646';
-            var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-            if (picked) {
+            var fill = function (picked) {
+                if (!picked) return;
                 var ids = [], names = [];
                 for (var i = 0; i < picked.length; i++) { ids.push(picked[i].id); names.push(picked[i].text); }
                 el('hdCategoryID').value = ids.join(','); el('txtReserveHumanCategory').value = names.join(',');
                 saveCondition();
-            }
+            };
+            if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
         }
         window.onload = function () {
             saveCondition(); document.forms[0].onclick = saveCondition; document.forms[0].onchange = saveCondition;

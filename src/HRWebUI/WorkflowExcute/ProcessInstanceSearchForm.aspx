@@ -16,11 +16,13 @@ function f_search() {
 function f_pickEmployee(idId, nameId) {
     var url = '../Public/F7Select.aspx?SelectType=employee&AllowMultiSelect=false&CustomRootItemData='
         + encodeURIComponent(document.getElementById('RangesCode').value);
-    var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-    if (picked && picked.length > 0) {
-        document.getElementById(idId).value = picked[0].id;
-        document.getElementById(nameId).value = picked[0].text;
-    }
+    var fill = function (picked) {
+        if (picked && picked.length > 0) {
+            document.getElementById(idId).value = picked[0].id;
+            document.getElementById(nameId).value = picked[0].text;
+        }
+    };
+    if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, "f7"); }
 }
 </script>
 </head>

@@ -22,13 +22,14 @@
         // 组织单元：选择器返回的节点数据为“名称~ID~编码~类别”，记下编码（含下级）
         function pick() {
             var url = '../Trees/OrganizationalUnitTree.aspx?Range=all&CompanyCode=' + rangesCode.split(',')[0];
-            var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-            if (picked) {
+            var fill = function (picked) {
+                if (!picked) return;
                 var codes = [], names = [];
                 for (var i = 0; i < picked.length; i++) { var d = (picked[i].data || '').split('~'); codes.push(d[2]); names.push(d[0]); }
                 el('hdunitid').value = codes.join(','); el('txtUnitName').value = names.join(',');
                 saveCondition();
-            }
+            };
+            if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
         }
         window.onload = function () {
             el('txtDate').value = el('hdDate').value; el('txtDate1').value = el('hdDate1').value;

@@ -6,19 +6,20 @@
     <script type="text/javascript">
         var parentId = '<%= parentId %>', ownerId = '<%= ownerId %>', isFav = '<%= isFav %>', emid = '<%= emid %>', parentCode = '<%= parentCode %>';
         function RepClsIDAndOpenWindow(url) { window.open(url.replace('{PaClsTypeID}', '<%= paClsTypeID %>'), '_blank'); }
-        // 方案的对话框（带选中的方案与拥有者）：模式窗口返回true时刷新列表，没有模式窗口时在新窗口中打开
+        // 方案的对话框（带选中的方案与拥有者）：返回true时刷新列表（没有模式窗口时在新窗口中打开，由它交给f7Picked）
         function schemeDialog(page, needScheme) {
             var id = document.getElementById('hdSchemaId').value;
             if (needScheme && !id) { alert('请先选择方案！'); return; }
             var url = page + (page.indexOf('?') < 0 ? '?' : '&') + 'schemaId=' + id + '&ownerId=' + ownerId;
-            if (!window.showModalDialog) window.open(url, '_blank', 'width=560,height=420');
-            else if (window.showModalDialog(url)) location.href = location.href;
+            var reload = function (saved) { if (saved) location.href = location.href; };
+            if (window.showModalDialog) { reload(window.showModalDialog(url)); } else { window.f7Picked = reload; window.open(url, '_blank', 'width=560,height=420'); }
         }
-        // 删除拥有者：选出要从方案拿掉的员工
+        // 删除拥有者：选出要从方案拿掉的员工（选择窗口调用remove时，相对地址会按选择窗口的页面解析，故带上本页的路径）
         function deleteOwners() {
             if (!document.getElementById('hdSchemaId').value) { alert('请先选择方案！'); return; }
-            var picked = window.showModalDialog ? window.showModalDialog('../Public/F7Select.aspx?SelectType=employee&AllowMultiSelect=true') : null;
-            if (picked && picked.length > 0) schemeDialog('SchemaOwnerDelete.aspx?DeleteItemsID=' + picked.map(function (p) { return p.id; }).join(','), true);
+            var url = '../Public/F7Select.aspx?SelectType=employee&AllowMultiSelect=true';
+            var remove = function (picked) { if (picked && picked.length > 0) schemeDialog(location.pathname.replace(/[^\/]*$/, '') + 'SchemaOwnerDelete.aspx?DeleteItemsID=' + picked.map(function (p) { return p.id; }).join(','), true); };
+            if (window.showModalDialog) { remove(window.showModalDialog(url)); } else { window.f7Picked = remove; window.open(url, 'f7'); }
         }
     </script>
 </head>

@@ -2,7 +2,8 @@
 // ledgerDraw 把报表页写出的 document.dict.rowdata（每行以“|”分隔）画成表格，表头为 title（以“|”分隔），只画前 cols 列；
 // pickUnit 打开组织单元选择器（Trees/OrganizationalUnitTree.aspx，节点数据为“名称~ID~编码~类别”），把所选单元的编码和名称填到两个字段；
 // toParent 把条件页（条件查询页中的框架）拼好的值写到条件查询页的隐藏字段（hdAdvance、hdStatMode）；
-// pickItem 打开选择器，把所选第一项的ID和文字填到两个字段；
+// pickItem 打开选择器，把所选第一项的ID和文字填到两个字段（再调用可选的 done）；
+// 选择器以模式窗口打开，没有模式窗口时以新窗口打开，由它把所选交给本页的 f7Picked；
 // 页面设置：表格的设置为 { XmlMain: 各列的标题（<Columns><Column>标题</Column>…</Columns>，ledgerColumns 读出）,
 // XmlElse: 隐藏的列（<Hidden>列号,…</Hidden>，ledgerHidden 读出、ledgerElse 写成）}，
 // 报表页写出的默认方案 blobString 即其 XmlElse；ledgerPageSetup 以表格的设置打开 BehaviorLibrary/Ledger/Ldg5IEPageSetup.aspx
@@ -60,32 +61,32 @@ function ledgerPageSetup(url) {
     }
     window.ledgerSettings = { XmlMain: main + '</Columns>', XmlElse: ledgerElse(ledger.hidden) };
     var page = '../BehaviorLibrary/Ledger/Ldg5IEPageSetup.aspx?URL=' + encodeURIComponent(url);
-    if (window.showModalDialog) {
-        var picked = window.showModalDialog(page, window.ledgerSettings);
-        if (picked) ledgerApply(picked);
-    } else {
-        window.open(page, '_blank', 'width=520,height=420');
-    }
+    var apply = function (picked) { if (picked) ledgerApply(picked); };
+    if (window.showModalDialog) { apply(window.showModalDialog(page, window.ledgerSettings)); } else { window.f7Picked = apply; window.open(page, '_blank', 'width=520,height=420'); }
 }
 
 function pickUnit(rootCode, codeId, nameId) {
     var url = '../Trees/OrganizationalUnitTree.aspx?Range=all&CompanyCode=' + encodeURIComponent(rootCode.split(',')[0]);
-    var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-    if (picked && picked.length > 0) {
-        var data = (picked[0].data || '').split('~');
-        document.getElementById(codeId).value = data[2] || '';
-        document.getElementById(nameId).value = data[0] || picked[0].text;
-        if (window.saveCondition) saveCondition();
-    }
+    var fill = function (picked) {
+        if (picked && picked.length > 0) {
+            var data = (picked[0].data || '').split('~');
+            document.getElementById(codeId).value = data[2] || '';
+            document.getElementById(nameId).value = data[0] || picked[0].text;
+            if (window.saveCondition) saveCondition();
+        }
+    };
+    if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
 }
 
-function pickItem(url, idField, textField) {
-    var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-    if (picked && picked.length > 0) {
-        document.getElementById(idField).value = picked[0].id;
-        document.getElementById(textField).value = picked[0].text;
-    }
-    return picked;
+function pickItem(url, idField, textField, done) {
+    var fill = function (picked) {
+        if (picked && picked.length > 0) {
+            document.getElementById(idField).value = picked[0].id;
+            document.getElementById(textField).value = picked[0].text;
+            if (done) done(picked);
+        }
+    };
+    if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
 }
 
 function toParent(fieldId, value) {

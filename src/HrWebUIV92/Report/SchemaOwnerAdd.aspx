@@ -10,10 +10,12 @@
         function pickOwner() {
             var kinds = ['employee', 'position', 'orgunit'];
             var url = '../Public/F7Select.aspx?SelectType=' + kinds[document.getElementById('ddlType').value] + '&CustomRootItemData=' + encodeURIComponent(rangesCode);
-            if (pickItem(url, 'hdOwnerID', 'txtOwnerName') && document.getElementById('hdTypeID')) {
-                document.getElementById('hdTypeID').value = '';
-                document.getElementById('txtFavTypeName').value = '';
-            }
+            pickItem(url, 'hdOwnerID', 'txtOwnerName', function () {
+                if (document.getElementById('hdTypeID')) {
+                    document.getElementById('hdTypeID').value = '';
+                    document.getElementById('txtFavTypeName').value = '';
+                }
+            });
         }
         // 员工拥有者的个人收藏夹类别
         function pickFavType() {
@@ -39,7 +41,7 @@
         <asp:LinkButton ID="lbSure" runat="server" />
         <kd:KDErpButton ID="btnSure" runat="server" OnClientClick="__doPostBack('lbSure', '');return false;" />
         <kd:KDErpButton ID="btnCancel" runat="server" OnClientClick="window.close();return false;" />
-        <script type="text/javascript"><asp:Literal ID="ltscript" runat="server" /> window.returnValue = pageReturnValue;</script>
+        <script type="text/javascript"><asp:Literal ID="ltscript" runat="server" /> window.returnValue = pageReturnValue; if (pageReturnValue && window.opener && window.opener.f7Picked) window.opener.f7Picked(pageReturnValue);</script>
     </form>
 </body>
 </html>

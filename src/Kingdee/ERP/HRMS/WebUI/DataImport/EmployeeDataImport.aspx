@@ -10,10 +10,12 @@
         // 为职员设主职位：在职位F7中选定职位，psinfo为“职员ID,职员姓名,,职位ID”，再提交lbsubmit
         function choosePosition(empId, empName) {
             var url = "../Public/F7Select.aspx?SelectType=position&AllowMultiSelect=false";
-            var picked = window.showModalDialog ? window.showModalDialog(url) : null;
-            if (!picked || picked.length == 0) { return; }
-            document.getElementById("psinfo").value = empId + "," + empName + ",," + picked[0].id;
-            __doPostBack("lbsubmit", "");
+            var set = function (picked) {
+                if (!picked || picked.length == 0) { return; }
+                document.getElementById("psinfo").value = empId + "," + empName + ",," + picked[0].id;
+                __doPostBack("lbsubmit", "");
+            };
+            if (window.showModalDialog) { set(window.showModalDialog(url)); } else { window.f7Picked = set; window.open(url, "f7"); }
         }
     </script>
 </head>
