@@ -21,7 +21,7 @@
                 el(idId).value = ids.join(','); el(nameId).value = names.join(',');
                 saveCondition();
             };
-            if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
+            openPicker(url, fill);
         }
         window.onload = function () { saveCondition(); document.forms[0].onclick = saveCondition; document.forms[0].onchange = saveCondition; };
     </script>

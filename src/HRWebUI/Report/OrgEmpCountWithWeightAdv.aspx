@@ -24,7 +24,7 @@
                 el('unitcode').value = codes.join(','); el('txtOrgUnit').value = names.join(',');
                 saveCondition();
             };
-            if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
+            openPicker(url, fill);
         }
         window.onload = function () {
             var today = new Date();

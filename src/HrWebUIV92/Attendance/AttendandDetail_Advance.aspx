@@ -29,7 +29,7 @@
                 el('hdunitid').value = codes.join(','); el('txtUnitName').value = names.join(',');
                 saveCondition();
             };
-            if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
+            openPicker(url, fill);
         }
         window.onload = function () {
             el('txtDate').value = el('hdDate').value; el('txtDate1').value = el('hdDate1').value;

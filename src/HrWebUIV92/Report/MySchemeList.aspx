@@ -3,6 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head><meta http-equiv="Content-Type" content="text/html; charset=utf-8" /><title>报表查询方案</title>
+    <script type="text/javascript" src="ReportLedger.js"></script>
     <script type="text/javascript">
         var parentId = '<%= parentId %>', ownerId = '<%= ownerId %>', isFav = '<%= isFav %>', emid = '<%= emid %>', parentCode = '<%= parentCode %>';
         function RepClsIDAndOpenWindow(url) { window.open(url.replace('{PaClsTypeID}', '<%= paClsTypeID %>'), '_blank'); }
@@ -12,14 +13,14 @@
             if (needScheme && !id) { alert('请先选择方案！'); return; }
             var url = page + (page.indexOf('?') < 0 ? '?' : '&') + 'schemaId=' + id + '&ownerId=' + ownerId;
             var reload = function (saved) { if (saved) location.href = location.href; };
-            if (window.showModalDialog) { reload(window.showModalDialog(url)); } else { window.f7Picked = reload; window.open(url, '_blank', 'width=560,height=420'); }
+            openPicker(url, reload, null, 'width=560,height=420');
         }
         // 删除拥有者：选出要从方案拿掉的员工（选择窗口调用remove时，相对地址会按选择窗口的页面解析，故带上本页的路径）
         function deleteOwners() {
             if (!document.getElementById('hdSchemaId').value) { alert('请先选择方案！'); return; }
             var url = '../Public/F7Select.aspx?SelectType=employee&AllowMultiSelect=true';
             var remove = function (picked) { if (picked && picked.length > 0) schemeDialog(location.pathname.replace(/[^\/]*$/, '') + 'SchemaOwnerDelete.aspx?DeleteItemsID=' + picked.map(function (p) { return p.id; }).join(','), true); };
-            if (window.showModalDialog) { remove(window.showModalDialog(url)); } else { window.f7Picked = remove; window.open(url, 'f7'); }
+            openPicker(url, remove);
         }
     </script>
 </head>

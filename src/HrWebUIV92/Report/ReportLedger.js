@@ -3,7 +3,7 @@
 // pickUnit 打开组织单元选择器（Trees/OrganizationalUnitTree.aspx，节点数据为“名称~ID~编码~类别”），把所选单元的编码和名称填到两个字段；
 // toParent 把条件页（条件查询页中的框架）拼好的值写到条件查询页的隐藏字段（hdAdvance、hdStatMode）；
 // pickItem 打开选择器，把所选第一项的ID和文字填到两个字段（再调用可选的 done）；
-// 选择器以模式窗口打开，没有模式窗口时以新窗口打开，由它把所选交给本页的 f7Picked；
+// openPicker 打开选择器：以模式窗口打开，没有模式窗口时以新窗口打开，由它把所选交给本页的 f7Picked，所选交给 done；
 // 页面设置：表格的设置为 { XmlMain: 各列的标题（<Columns><Column>标题</Column>…</Columns>，ledgerColumns 读出）,
 // XmlElse: 隐藏的列（<Hidden>列号,…</Hidden>，ledgerHidden 读出、ledgerElse 写成）}，
 // 报表页写出的默认方案 blobString 即其 XmlElse；ledgerPageSetup 以表格的设置打开 BehaviorLibrary/Ledger/Ldg5IEPageSetup.aspx
@@ -62,7 +62,16 @@ function ledgerPageSetup(url) {
     window.ledgerSettings = { XmlMain: main + '</Columns>', XmlElse: ledgerElse(ledger.hidden) };
     var page = '../BehaviorLibrary/Ledger/Ldg5IEPageSetup.aspx?URL=' + encodeURIComponent(url);
     var apply = function (picked) { if (picked) ledgerApply(picked); };
-    if (window.showModalDialog) { apply(window.showModalDialog(page, window.ledgerSettings)); } else { window.f7Picked = apply; window.open(page, '_blank', 'width=520,height=420'); }
+    openPicker(page, apply, window.ledgerSettings, 'width=520,height=420');
+}
+
+function openPicker(url, done, args, features) {
+    if (window.showModalDialog) {
+        done(window.showModalDialog(url, args));
+    } else {
+        window.f7Picked = done;
+        window.open(url, features ? '_blank' : 'f7', features);
+    }
 }
 
 function pickUnit(rootCode, codeId, nameId) {
@@ -75,7 +84,7 @@ function pickUnit(rootCode, codeId, nameId) {
             if (window.saveCondition) saveCondition();
         }
     };
-    if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
+    openPicker(url, fill);
 }
 
 function pickItem(url, idField, textField, done) {
@@ -86,7 +95,7 @@ function pickItem(url, idField, textField, done) {
             if (done) done(picked);
         }
     };
-    if (window.showModalDialog) { fill(window.showModalDialog(url)); } else { window.f7Picked = fill; window.open(url, 'f7'); }
+    openPicker(url, fill);
 }
 
 function toParent(fieldId, value) {
