@@ -1,35 +1,16 @@
 using System.Collections;
-using System.Data;
-using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
 {
     /// <summary>
     /// 素质指标级别（表CP_CompetencyLevel）：序号FIndex、代码Code、名称Name
     /// </summary>
-    public class CompetencyLevel
+    public class CompetencyLevel : CompetencyCodeItem
     {
-        public int FIndex { get; private set; }
-
-        public string Code { get; private set; }
-
-        public string Name { get; private set; }
-
         /// <summary>全部素质指标级别，按序号排列</summary>
         public static ArrayList List()
         {
-            DataTable dt;
-            DbUtils.RunSelectCommand("SELECT FIndex, Code, Name FROM CP_CompetencyLevel ORDER BY FIndex", out dt);
-            ArrayList list = new ArrayList();
-            foreach (DataRow row in dt.Rows)
-            {
-                CompetencyLevel item = new CompetencyLevel();
-                item.FIndex = DbUtils.GetIntValue(row["FIndex"]);
-                item.Code = DbUtils.GetStringValue(row["Code"]);
-                item.Name = DbUtils.GetStringValue(row["Name"]);
-                list.Add(item);
-            }
-            return list;
+            return Load<CompetencyLevel>("CP_CompetencyLevel");
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
     /// <summary>
     /// 招聘计划（表RC_RecruitPlan；Status为审批状态，见ApproveStatus，2为已审批通过）
     /// </summary>
-    public class RecruitPlan
+    public class RecruitPlan : ServiceDataRecord
     {
         /// <summary>
         /// 审批通过的招聘计划（ID、Name），按名称排列：planIds中有计划ID时只取这些计划。
@@ -41,35 +41,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         /// <summary>招聘计划审批的业务</summary>
         public static readonly Guid ServiceID = new Guid("063CC463-F5B4-4865-ADD7-963206A57EE8");
 
-        private readonly Guid id;
-
         /// <summary>按ID取招聘计划；没有时抛出异常</summary>
         public RecruitPlan(Guid id)
+            : base(id, "RC_RecruitPlan", "Status", "招聘计划")
         {
-            DataTable dt;
-            DbUtils.RunSelectCommand("SELECT Name, Status, ApproveDate FROM RC_RecruitPlan WHERE ID = @id", out dt, DbUtils.MakeGuidInParam("id", id));
-            if (dt.Rows.Count == 0)
-            {
-                throw new ArgumentException("招聘计划不存在：" + id);
-            }
-            this.id = id;
-            Name = DbUtils.GetStringValue(dt.Rows[0]["Name"]);
-            ApproveStatus = DbUtils.GetIntValue(dt.Rows[0]["Status"]);
-            ApproveDate = DbUtils.GetDateTimeValue(dt.Rows[0]["ApproveDate"]);
         }
 
-        public string Name { get; private set; }
-
-        public int ApproveStatus { get; set; }
-
-        public DateTime ApproveDate { get; set; }
-
-        /// <summary>保存审批状态和审批日期</summary>
-        public void Save()
+        public int ApproveStatus
         {
-            DbUtils.RunCommand("UPDATE RC_RecruitPlan SET Status = @status, ApproveDate = NULLIF(@date, @min) WHERE ID = @id",
-                DbUtils.MakeIntInParam("status", ApproveStatus), DbUtils.MakeDateTimeInParam("date", ApproveDate),
-                DbUtils.MakeDateTimeInParam("min", DateTime.MinValue), DbUtils.MakeGuidInParam("id", id));
+            get { return Status; }
+            set { Status = value; }
         }
 
         /// <summary>
