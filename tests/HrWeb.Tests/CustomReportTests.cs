@@ -105,7 +105,6 @@ namespace HrWeb.Tests
             Guid notGranted = Report(Guid.Empty, "未授权报表" + account, 0, 0, 1, "");
             Guid unpublished = Report(Guid.Empty, "未发布报表" + account, 0, 0, 0, "");
             Guid builtIn = new Guid("9EEC379B-C320-438B-8F5F-DD7D979144CF");
-            Site.Sql("INSERT INTO HRMS_Rights (ID, ParentID, TreeLevel, Name, IsReport) VALUES (@p0, '8E786925-EC61-46ED-A4E4-532394E9C558', 2, '员工基本信息', 1) ON CONFLICT (ID) DO NOTHING", builtIn);
             foreach (Guid id in new[] { granted, notGranted, unpublished })
             {
                 Site.Sql("INSERT INTO HRMS_Rights (ID, ParentID, TreeLevel, Name, IsReport) VALUES (@p0, @p1, 2, 'r', 1)", id, new Guid(ReportsDir));

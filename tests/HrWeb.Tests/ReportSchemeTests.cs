@@ -400,5 +400,45 @@ namespace HrWeb.Tests
             Assert.True(FilterSchema.CanBeDelete(mine.ToString(), user.ToString()));
             Assert.False(FilterSchema.CanBeDelete(given.ToString(), user.ToString()));
         }
+
+        [Fact]
+        public void SchemesCreatedOnAConditionPageAreListedSortedOpenedAndAssignedFromTheSchemeLists()
+        {
+            string account = Site.CreateUser("pw");
+            Guid first, second;
+            string mine = "/Report/MySchemeList.aspx?isfav=0&type=0&parentid=" + Root, all = "/Report/ManagerSchemeList.aspx";
+            using (Site site = new Site())
+            {
+                site.Login(account, "pw");
+                string page = site.GetText(FilterPage);
+                Dictionary<string, string> form = Click("lbSchemeNew", "hdQueryName", "方案一" + account, "constr", "$$", "hdStatMode", "0");
+                first = new Guid(Regex.Match(Site.Text(site.PostBack(FilterPage, page, form)), "eID=\"([^\"]*)\" isSelected=\"true\"").Groups[1].Value);
+                form["hdQueryName"] = "方案二" + account;
+                second = new Guid(Regex.Match(Site.Text(site.PostBack(FilterPage, page, form)), "eID=\"([^\"]*)\" isSelected=\"true\"").Groups[1].Value);
+
+                string sort = site.GetText("/Report/SchemeSort.aspx?parentId=" + Root);
+                site.PostBack("/Report/SchemeSort.aspx?parentId=" + Root, sort, Click("lbsave", "sortValue", second + "!" + first));
+                string list = site.GetText(mine);
+                Assert.True(list.IndexOf("方案二" + account) < list.IndexOf("方案一" + account));
+                Assert.Contains("window.open('../Report/EmployeeDetailInfoStat.aspx?SchemaId=" + first + "&type=EmployeeDetailInfo'",
+                    Script(Site.Text(site.PostBack(mine, list, Click("lbWizard", "hdSchemaId", first.ToString())))));
+            }
+            using (Site site = new Site())
+            {
+                site.Login("administrator", "");
+                string list = site.GetText(all);
+                Assert.Contains("方案一" + account, list);
+                Assert.Contains("../Public/ReportFilter.aspx?IsReport=true&Type=EmployeeDetailInfo",
+                    Script(Site.Text(site.PostBack(all, list, Click("lbReportDetail", "hdSchemaId", second.ToString())))));
+                string assign = site.GetText("/Report/SetSchemeAssign.aspx?SchemeID=" + second);
+                Assert.Contains("此方案已成功设置为可分配方案", Script(Site.Text(site.PostBack("/Report/SetSchemeAssign.aspx?SchemeID=" + second, assign,
+                    new Dictionary<string, string> { { "hdCategoryID", Root }, { "imgBtnOk", "确定" } }))));
+                Assert.Equal(1L, Site.Sql("SELECT count(*) FROM HR_RPT_CategorySchemes WHERE SchemeID = @p0", second));
+            }
+
+            Guid rule = Guid.NewGuid();
+            FilterSchema.CreateSchema(rule, UserOf(account), "预警条件", "PreviseAdvSearch", false, false, false, "<Schema/>", "", "", "");
+            Assert.Equal(0L, Site.Sql("SELECT count(*) FROM HR_RPT_CategorySchemes WHERE SchemeID = @p0", rule));
+        }
     }
 }

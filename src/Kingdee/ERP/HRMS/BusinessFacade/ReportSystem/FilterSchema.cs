@@ -27,6 +27,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             + " OR (o.OwnerType = 2 AND EXISTS (SELECT 1 FROM ORG_Position_Employee pe JOIN ORG_Position p ON p.ID = pe.PositionID"
             + " JOIN ORG_Unit pu ON pu.ID = p.UnitID JOIN ORG_Unit u ON u.ID = o.OwnerID WHERE pe.EmID = @emp AND pu.Code LIKE u.Code || '%'))))";
 
+        /// <summary>报表统一分类的根类别</summary>
+        private static readonly Guid UniformCategoryRootID = new Guid("BDC25650-8BDE-1698-BA8C-169888169888");
+
         private string conditionsXML;
         private string sortsXML;
         private string projectsXML;
@@ -161,11 +164,26 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         public static void CreateSchema(Guid id, Guid userId, string name, string reportName, bool isDefault, bool isStraightShow, bool isSystem,
             string content, string conditions, string sorts, string projects)
         {
-            CreateSchema(id, userId, name, reportName, isDefault, isStraightShow, isSystem, content, conditions, sorts, projects, string.Empty);
+            Insert(id, userId, name, reportName, isDefault, isStraightShow, isSystem, content, conditions, sorts, projects, string.Empty);
         }
 
-        /// <summary>新建方案，parseSql为由条件解析出的SQL</summary>
+        /// <summary>
+        /// 新建报表的条件方案，parseSql为由条件解析出的SQL；方案归入报表统一分类的根类别（如SchemaOwnerAdd对没有类别的方案），
+        /// 方案列表（MySchemeList、ManagerSchemeList）由此列出它
+        /// </summary>
         public static void CreateSchema(Guid id, Guid userId, string name, string reportName, bool isDefault, bool isStraightShow, bool isSystem,
+            string content, string conditions, string sorts, string projects, string parseSql)
+        {
+            Insert(id, userId, name, reportName, isDefault, isStraightShow, isSystem, content, conditions, sorts, projects, parseSql);
+            CategorySchemes categorySchemes = new CategorySchemes();
+            categorySchemes.ID = Guid.NewGuid();
+            categorySchemes.SchemeID = id;
+            categorySchemes.CategoryID = UniformCategoryRootID;
+            categorySchemes.SortCode = CategorySchemes.GetMaxSortCode(UniformCategoryRootID);
+            categorySchemes.Save();
+        }
+
+        private static void Insert(Guid id, Guid userId, string name, string reportName, bool isDefault, bool isStraightShow, bool isSystem,
             string content, string conditions, string sorts, string projects, string parseSql)
         {
             DbUtils.RunCommand("INSERT INTO HR_RPT_Schema (ID, Name, ReportName, OwnerID, SchemeType, Content, ConditionsXML, SortsXML, ProjectsXML, ParseSql)"
