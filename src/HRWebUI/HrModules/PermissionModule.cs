@@ -74,11 +74,6 @@ namespace HRWebUI.HrModules
 				{
 					return;
 				}
-				// 不用会话的处理程序（静态文件，如页面引入的行为文件.htc）没有会话，不是页面，不作检查
-				if(context.Session == null)
-				{
-					return;
-				}
 				
 				string connString=(string)context.Session["ConnectionString"];
 				if(connString!=null && connString!=string.Empty)
