@@ -42,12 +42,13 @@ namespace HrWeb.Tests
         public void MenuEntersTheWorkbenchChartAndTheRefusedLicenceLogsOff()
         {
             string account = Site.CreateUser("pw");
-            Guid group = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '员工')", group);
-            Site.Sql("INSERT INTO HRMS_RightGroupRights (GroupID, RightID) VALUES (@p0, @p1)", group, new Guid(WorkbenchModule));
-            Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) VALUES (@p0, @p1)", UserId(account), group);
-            Site.Sql("INSERT INTO HRMS_ModuleFlowChart (ID, MenuID, Name, Content, IsReleased) VALUES (@p0, @p1, '工作台', @p2, 1)", Guid.NewGuid(), new Guid(WorkbenchModule),
-                "<FlowChart><Box Id=\"a\" Left=\"0\" Top=\"0\" Width=\"100\" Height=\"40\" Text=\"请假\" /><Box Id=\"b\" Left=\"160\" Top=\"0\" Width=\"100\" Height=\"40\" Text=\"审批\" /><Arrow Origin=\"a\" Destination=\"b\" /></FlowChart>");
+            Guid module = Guid.NewGuid(), item = Guid.NewGuid();
+            Site.Sql("INSERT INTO HRMS_Rights (ID, TreeLevel, Name) VALUES (@p0, 1, '薪酬核算')", module);
+            Site.Sql("INSERT INTO HRMS_Rights (ID, ParentID, TreeLevel, Name) VALUES (@p0, @p1, 2, '工资发放')", item, module);
+            Site.Sql("INSERT INTO HRMS_RightGroupRights (GroupID, RightID) VALUES (@p0, @p1), (@p0, @p2), (@p0, @p3)", Site.GrantRanges(account, null), new Guid(WorkbenchModule), module, item);
+            Site.Sql("INSERT INTO HRMS_ModuleFlowChart (ID, MenuID, Name, Content, IsReleased) VALUES (@p0, @p1, '工作台', @p2, 1), (@p3, @p4, '薪酬核算', @p5, 1)", Guid.NewGuid(), new Guid(WorkbenchModule),
+                "<FlowChart><Box Id=\"a\" Left=\"0\" Top=\"0\" Width=\"100\" Height=\"40\" Text=\"请假\" /><Box Id=\"b\" Left=\"160\" Top=\"0\" Width=\"100\" Height=\"40\" Text=\"审批\" /><Arrow Origin=\"a\" Destination=\"b\" /></FlowChart>",
+                Guid.NewGuid(), module, "<FlowChart><Box Id=\"a\" Left=\"0\" Top=\"0\" Width=\"100\" Height=\"40\" Text=\"算薪\" /></FlowChart>");
             using (Site site = new Site())
             {
                 site.Login(account, "pw");
@@ -55,6 +56,15 @@ namespace HrWeb.Tests
                 string entry = Regex.Match(menu, "hdDefaultURL = '(ModuleChart[^']*)'").Groups[1].Value;
                 Assert.Equal("ModuleChart.aspx?ModuleID=" + WorkbenchModule + "&type=WDGZT", entry);
                 Assert.Equal("true", site.GetText("/Public/ClientGetData.aspx?source=GetSystemMenu&menuId=" + WorkbenchModule));
+
+                // What the menu's script asks before opening another module's title or entry, and the chart it opens (no licence asked).
+                string title = Regex.Match(menu, "addTitle\\(sortIndex,'薪酬核算','([^']+)'").Groups[1].Value;
+                string itemId = Regex.Match(menu, "addItem\\(sortIndex,'工资发放','([^']+)'").Groups[1].Value;
+                Assert.Equal("false", site.GetText("/Public/ClientGetData.aspx?source=GetSystemMenu&menuId=" + itemId));
+                Assert.Equal("", site.GetText("/Public/ClientGetData.aspx?source=SaveMenuId&menuId=" + title));
+                string chart = site.GetText("/ModuleChart.aspx?ModuleID=" + title + "&type=MODULE");
+                Assert.Contains("src=\"./ModuleImage.aspx?ChartId=" + module + "&type=MODULE\"", chart);
+                Assert.DoesNotContain("Logoff.aspx", chart);
 
                 string page = site.GetText("/" + entry);
                 string message = WebUtility.UrlEncode("没有检测到合法的许可，不能使用该功能。(gr)");

@@ -165,6 +165,8 @@ namespace HrWeb.Tests
             Guid table = Table("设计用表", "t_design_" + account);
             Field(table, "姓名", "Name", "nvarchar");
             string name = "设计报表" + account;
+            string fixedFormat = "<Report><Cell table=\"t_design_" + account + "\" field=\"Name\" /></Report>";
+            Guid id;
             using (Site site = new Site())
             {
                 site.Login(account, "pw");
@@ -173,21 +175,23 @@ namespace HrWeb.Tests
                 string frame = site.GetText("/Report/WebReportFrame.aspx");
                 string rs = Site.Text(site.PostBack("/Report/WebReportFrame.aspx", frame, Click("lbnCreateRsXml", "strSql", "SELECT Code, Name FROM HM_Employees WHERE Code = '" + account + "'", "TypeNum", "2")));
                 Assert.Equal("parent.f_setRsXmlSrc(2);", Script(rs));
-                string rsXml = site.GetText(new Uri(Hidden(rs, "rsXmlSrc")).AbsolutePath);
+                string rsPath = new Uri(Hidden(rs, "rsXmlSrc")).AbsolutePath;
+                string rsXml = site.GetText(rsPath);
                 Assert.Contains("<s:AttributeType name=\"code\"", rsXml);
                 Assert.Contains("<z:row code=\"" + account + "\" name=\"" + account + "\" />", rsXml);
+                site.PostBack("/Report/WebReportFrame.aspx", rs, Click("lbnDeleteRsXml"));
+                Assert.Equal(HttpStatusCode.NotFound, site.Get(rsPath).StatusCode);
                 string none = Site.Text(site.PostBack("/Report/WebReportFrame.aspx", frame, Click("lbnCreateRsXml", "strSql", "SELECT Code FROM HM_Employees WHERE 1 = 0")));
                 Assert.Contains("没有符合要求的结果", Script(none));
 
                 string saved = Site.Text(site.PostBack("/Report/WebReportFrame.aspx", frame, Click("lbnSaveFormatXml", "reportName", name + "|3",
                     "formatXml", "<Report><Cell table=\"t_design_" + account + "\" field=\"Code\" /></Report>")));
                 Assert.Equal(name, Hidden(saved, "CurrReportName"));
-                Guid id = WebReport.GetReportId(name, 0);
+                id = WebReport.GetReportId(name, 0);
                 Assert.Equal(new object[] { 3, UserOf(account), 0 }, new[] { Site.Sql("SELECT ReportType FROM HR_RPT_WebReport WHERE ID = @p0", id),
                     Site.Sql("SELECT OwnerID FROM HR_RPT_WebReport WHERE ID = @p0", id), Site.Sql("SELECT IsIssued FROM HR_RPT_WebReport WHERE ID = @p0", id) });
 
                 Assert.Contains("引用表/字段t_design_" + account + ".Code不存在", Script(Site.Text(site.PostBack("/Report/WebReportFrame.aspx", saved, Click("lbnIssueReport", "reportName", name)))));
-                string fixedFormat = "<Report><Cell table=\"t_design_" + account + "\" field=\"Name\" /></Report>";
                 Assert.Contains("报表保存成功", Script(Site.Text(site.PostBack("/Report/WebReportFrame.aspx", saved, Click("lbnCoverSaveFormatXml", "formatXml", fixedFormat)))));
                 Assert.Contains(name + "发布成功", Script(Site.Text(site.PostBack("/Report/WebReportFrame.aspx", saved, Click("lbnIssueReport", "reportName", name)))));
                 Assert.Equal(1, Site.Sql("SELECT IsIssued FROM HR_RPT_WebReport WHERE ID = @p0", id));
@@ -200,6 +204,11 @@ namespace HrWeb.Tests
             {
                 other.Login(Site.CreateUser("pw"), "pw");
                 string frame = other.GetText("/Report/WebReportFrame.aspx");
+                // Another user opens the report to view it: the saved format, without the design tools.
+                string view = Site.Text(other.PostBack("/Report/WebReportFrame.aspx", frame, Click("lbnGetFormatXml", "reportId", id.ToString(), "userType", "1")));
+                Assert.Equal("parent.getFormatXmlForUser();", Script(view));
+                Assert.Equal(name, Hidden(view, "CurrReportName"));
+                Assert.Equal(fixedFormat, Hidden(view, "formatXml"));
                 string refused = Site.Text(other.PostBack("/Report/WebReportFrame.aspx", frame, Click("lbnCoverSaveFormatXml", "CurrReportName", name, "formatXml", "<Report/>")));
                 Assert.Contains("您不是该报表的所有者", Script(refused));
                 Assert.NotEqual("<Report/>", Site.Sql("SELECT Contents FROM HR_RPT_WebReport WHERE Name = @p0", name));

@@ -284,7 +284,7 @@ namespace HrWeb.Tests
                 new[] { "李四" + tag, "", "" },
                 new[] { "", "", "" });
             string account = Site.CreateUser("pw");
-            Guid position = Site.CreateOrg("导入测试公司" + tag, "会计");
+            Guid position = Site.CreateOrg("导入测试公司" + tag, "会计" + tag, Site.LookupFramework());
             try
             {
                 using (Site site = new Site())
@@ -303,7 +303,11 @@ namespace HrWeb.Tests
                     Assert.Equal("110101199001011234", Site.Sql("SELECT IDCardID FROM HM_Employees WHERE Name = @p0", "张三" + tag));
 
                     Guid emp = (Guid)Site.Sql("SELECT EM_ID FROM HM_Employees WHERE Name = @p0", "张三" + tag);
-                    Dictionary<string, string> assign = new Dictionary<string, string> { { "psinfo", emp + ",张三" + tag + ",," + position }, { "__EVENTTARGET", "lbsubmit" } };
+                    // The primary position is picked in the position lookup.
+                    site.GetText("/Public/F7Select.aspx?SelectType=position&AllowMultiSelect=false");
+                    string[] picked = Site.LookupKeys(site.LookupFrame("/Public/F7Content.aspx?type=position&searchType=fuzzy&InParam=&displayField=&Field=ORG_Position.Name&Compare=fuzzy&FieldValue=会计" + tag, ""));
+                    Assert.Equal(new[] { position.ToString() }, picked);
+                    Dictionary<string, string> assign = new Dictionary<string, string> { { "psinfo", emp + ",张三" + tag + ",," + picked[0] }, { "__EVENTTARGET", "lbsubmit" } };
                     string set = Site.Text(site.PostBack(path, imported, assign));
                     Assert.Contains("var message = '设职成功！'", set);
                     Assert.DoesNotContain("<td>张三" + tag + "</td>", set);

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using System.Text;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
 
@@ -247,22 +246,6 @@ namespace HrWeb.Tests
             }
         }
 
-        private static string PostLedger(Site site, string xml)
-        {
-            using (HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = site.Cookies, AllowAutoRedirect = false }))
-            {
-                HttpResponseMessage response = client.PostAsync(Site.BaseUrl + "/BehaviorLibrary/Ledger/Ldg5IEPageSave.aspx", new StringContent(xml, Encoding.UTF8, "text/xml")).Result;
-                Site.Assert200(response, "Ldg5IEPageSave");
-                return Site.Text(response);
-            }
-        }
-
-        private static string Ope(string type, string url, string itemId = "", string name = "", string main = "", string other = "")
-        {
-            return "<Root><OpeType>" + type + "</OpeType><URL>" + url + "</URL><ItemID>" + itemId + "</ItemID><Name>" + WebUtility.HtmlEncode(name)
-                + "</Name><XmlMain>" + WebUtility.HtmlEncode(main) + "</XmlMain><XmlElse>" + WebUtility.HtmlEncode(other) + "</XmlElse></Root>";
-        }
-
         [Fact]
         public void UserSavesSchemesSetsDefaultAndSharesThem()
         {
@@ -273,27 +256,27 @@ namespace HrWeb.Tests
             {
                 site.Login(account, "pw");
                 Assert.Contains("var reportURL = '" + url + "'", site.GetText("/BehaviorLibrary/Ledger/Ldg5IEPageSetup.aspx?URL=" + url));
-                Assert.Equal("", PostLedger(site, Ope("save", url, name: "按部门", main: "<cols>部门,人数</cols>", other: "<page>A4</page>")));
-                Assert.Equal("", PostLedger(site, Ope("save", url, name: "按职位", main: "<cols>职位</cols>", other: "<page>A3</page>")));
-                Assert.Equal("方案名称重复！", PostLedger(site, Ope("save", url, name: "按部门")));
+                Assert.Equal("", site.LedgerSave("save", url, name: "按部门", main: "<cols>部门,人数</cols>", other: "<page>A4</page>"));
+                Assert.Equal("", site.LedgerSave("save", url, name: "按职位", main: "<cols>职位</cols>", other: "<page>A3</page>"));
+                Assert.Equal("方案名称重复！", site.LedgerSave("save", url, name: "按部门"));
 
-                string list = PostLedger(site, Ope("getschemalist", url));
+                string list = site.LedgerSave("getschemalist", url);
                 string id = System.Text.RegularExpressions.Regex.Match(list, @"FItemID\|\|(\d+)~~FName\|\|按部门~~FIsAll\|\|0").Groups[1].Value;
                 string second = System.Text.RegularExpressions.Regex.Match(list, @"FItemID\|\|(\d+)~~FName\|\|按职位").Groups[1].Value;
                 Assert.NotEqual("", id);
-                Assert.Equal("FXmlMain||<cols>部门,人数</cols>~~FXmlElse||<page>A4</page>", PostLedger(site, Ope("GetSchemeByID", url, id)));
+                Assert.Equal("FXmlMain||<cols>部门,人数</cols>~~FXmlElse||<page>A4</page>", site.LedgerSave("GetSchemeByID", url, id));
 
-                Assert.Equal("True", PostLedger(site, Ope("savedefault", url, id, "按部门", "<cols>部门</cols>", "<page>A4横向</page>")));
+                Assert.Equal("True", site.LedgerSave("savedefault", url, id, "按部门", "<cols>部门</cols>", "<page>A4横向</page>"));
                 Guid owner = Site.EmployeeOf(account);
                 Assert.Equal("<page>A4横向</page>", Site.Sql("SELECT FXmlElse FROM HR_LedgerSetup WHERE FUserID = @p0 AND FURL = @p1", owner, url));
-                Assert.Equal("命名重复，该方案名称已经存在。", PostLedger(site, Ope("update", url, second, "按部门")));
-                Assert.Equal("", PostLedger(site, Ope("setpublic", url, id)));
+                Assert.Equal("命名重复，该方案名称已经存在。", site.LedgerSave("update", url, second, "按部门"));
+                Assert.Equal("", site.LedgerSave("setpublic", url, id));
                 Assert.Contains("按部门~~FIsAll||1", site.GetText("/BehaviorLibrary/Ledger/Ldg5IEPageSetup.aspx?URL=" + url));
             }
             using (Site site = new Site())
             {
                 site.Login(colleague, "pw");
-                string list = PostLedger(site, Ope("getschemalist", url));
+                string list = site.LedgerSave("getschemalist", url);
                 Assert.Contains("按部门~~FIsAll||1", list);
                 Assert.DoesNotContain("按职位", list);
             }
@@ -301,10 +284,10 @@ namespace HrWeb.Tests
             {
                 site.Login(account, "pw");
                 string id = Site.Sql("SELECT FItemID FROM HR_PageSetSchema WHERE FURL = @p0 AND FName = '按部门'", url).ToString();
-                Assert.Equal("", PostLedger(site, Ope("delete", url, id)));
+                Assert.Equal("", site.LedgerSave("delete", url, id));
                 Assert.Equal(0L, Site.Sql("SELECT count(*) FROM HR_LedgerSetup WHERE FURL = @p0", url));
-                Assert.Equal("False", PostLedger(site, Ope("savedefault", url, id)));
-                Assert.Equal("SQL语句执行错误，删除方案失败！", PostLedger(site, Ope("delete", url, id)));
+                Assert.Equal("False", site.LedgerSave("savedefault", url, id));
+                Assert.Equal("SQL语句执行错误，删除方案失败！", site.LedgerSave("delete", url, id));
             }
         }
 

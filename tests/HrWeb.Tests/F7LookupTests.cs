@@ -16,9 +16,6 @@ namespace HrWeb.Tests
     /// <summary>F7 lookup dialogs (Public/F7Select.aspx and its frames) and saved lookups (favourites, groups).</summary>
     public class F7LookupTests
     {
-        /// <summary>The organisation framework of the F7 tree (F7Tree._frameworkId).</summary>
-        private const string Framework = "efd9de08-df92-48c9-9ad4-adfdbf66af2b";
-
         /// <summary>A group with a department in the F7 framework; the department has a position held by 张三 and 李四.</summary>
         private class Org
         {
@@ -32,9 +29,9 @@ namespace HrWeb.Tests
                 Position = Guid.NewGuid();
                 Zhang = Guid.NewGuid();
                 Li = Guid.NewGuid();
-                Site.Sql("INSERT INTO ORG_Framework (ID, Name) VALUES (@p0, '组织') ON CONFLICT (ID) DO NOTHING", new Guid(Framework));
-                Group = Site.CreateUnit(new Guid(Framework), null, Root, "集团" + U, 1);
-                Dept = Site.CreateUnit(new Guid(Framework), Group, Root + ".0001", "财务部" + U, 4);
+                Guid fw = Site.LookupFramework();
+                Group = Site.CreateUnit(fw, null, Root, "集团" + U, 1);
+                Dept = Site.CreateUnit(fw, Group, Root + ".0001", "财务部" + U, 4);
                 Site.Sql("INSERT INTO ORG_Position (ID, UnitID, Code, Name, IsPrincipal) VALUES (@p0, @p1, '0001', @p2, 1)", Position, Dept, "会计" + U);
                 Site.Sql("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (@p0, @p1, @p2), (@p3, @p4, @p5)", Zhang, "Z" + U, "张三" + U, Li, "L" + U, "李四" + U);
                 Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p2, 1), (@p1, @p2, 1)", Zhang, Li, Position);
@@ -54,20 +51,6 @@ namespace HrWeb.Tests
             HttpResponseMessage response = PostXml(site, path, xml);
             Site.Assert200(response, path);
             return Site.Text(response);
-        }
-
-        /// <summary>Opens a frame of the lookup as F7Select.aspx does: a form post with the data range (hdParam).</summary>
-        private static string Frame(Site site, string path, string range)
-        {
-            HttpResponseMessage response = site.PostBack(path, string.Empty, new Dictionary<string, string> { { "hdParam", range } });
-            Site.Assert200(response, path);
-            return Site.Text(response);
-        }
-
-        /// <summary>The keys (DataKeyField) of the result rows of a lookup grid.</summary>
-        private static string[] Keys(string page)
-        {
-            return Regex.Matches(page, "<tr[^>]* key=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(k => k).ToArray();
         }
 
         private static string[] Sorted(params Guid[] ids)
@@ -105,20 +88,20 @@ namespace HrWeb.Tests
                 Assert.Contains("<title>职员查询</title>", select);
                 Assert.Contains("allowMultiSelect: true", select);
                 string treeQuery = Regex.Match(select, "treeQuery: \"([^\"]*)\"").Groups[1].Value;
-                Assert.Contains("职员维护", Frame(site, "/Public/F7Toolbar.aspx?SelectType=employee", org.Root));
-                Assert.Contains("<option value=\"HM_Employees.Name\">姓名</option>", Frame(site, "/Public/F7Tree.aspx?" + treeQuery, org.Root));
+                Assert.Contains("职员维护", site.LookupFrame("/Public/F7Toolbar.aspx?SelectType=employee", org.Root));
+                Assert.Contains("<option value=\"HM_Employees.Name\">姓名</option>", site.LookupFrame("/Public/F7Tree.aspx?" + treeQuery, org.Root));
 
                 // the tree of the range, fetched by the tree page's script
                 string tree = PostXmlText(site, "/Public/F7Tree.aspx?" + treeQuery + "&postdata=true", "<root>" + org.Root + "</root>");
                 Assert.Contains("NodeData=\"ORG_Unit.Code~4~财务部" + org.U + "~" + org.Dept + "~" + org.Root + ".0001\"", tree);
 
                 // a click on the department lists its people, with the data the opener gets back
-                string people = Frame(site, Content("employee", "ORG_Unit.Code", org.Root + ".0001", ""), org.Root);
-                Assert.Equal(Sorted(org.Zhang, org.Li), Keys(people));
+                string people = site.LookupFrame(Content("employee", "ORG_Unit.Code", org.Root + ".0001", ""), org.Root);
+                Assert.Equal(Sorted(org.Zhang, org.Li), Site.LookupKeys(people));
                 Assert.Matches("<tr positionId=\"" + org.Position + "\" empCode=\"Z" + org.U + "\" key=\"" + org.Zhang + "\">\\s*<td>张三" + org.U + "</td>", people);
 
                 // the quick search: a part of the name
-                Assert.Equal(Sorted(org.Li), Keys(Frame(site, Content("employee", "HM_Employees.Name", "四" + org.U, "fuzzy", "fuzzy"), org.Root)));
+                Assert.Equal(Sorted(org.Li), Site.LookupKeys(site.LookupFrame(Content("employee", "HM_Employees.Name", "四" + org.U, "fuzzy", "fuzzy"), org.Root)));
             }
         }
 
@@ -129,10 +112,10 @@ namespace HrWeb.Tests
             using (Site site = LoggedIn())
             {
                 site.GetText("/Public/F7Select.aspx?SelectType=employee&CustomRootItemData=" + org.Root);
-                Assert.Contains("showName=&quot;姓名&quot;", Frame(site, "/Public/F7Advance.aspx?Type=employee", org.Root));
+                Assert.Contains("showName=&quot;姓名&quot;", site.LookupFrame("/Public/F7Advance.aspx?Type=employee", org.Root));
                 PostXmlText(site, "/Public/ClientGetData.aspx?source=SetF7ConditionSource", "<root><F7Condition>HM_Employees.Code = 'L"
                     + org.U + "'</F7Condition><F7ConditionFields>0,HM_Employees,Code</F7ConditionFields></root>");
-                Assert.Equal(Sorted(org.Li), Keys(Frame(site, "/Public/F7Content.aspx?type=employee&searchType=adv&InParam=&displayField=", org.Root)));
+                Assert.Equal(Sorted(org.Li), Site.LookupKeys(site.LookupFrame("/Public/F7Content.aspx?type=employee&searchType=adv&InParam=&displayField=", org.Root)));
             }
         }
 
@@ -167,7 +150,7 @@ namespace HrWeb.Tests
                     + "&newItemID=" + folder + "&OldItemID=root"));
                 string tree = site.GetText("/Public/F7SchemaTree.aspx?type=employee&GroupType=Schema&IsShowDetail=true");
                 Assert.Matches("nodedata=\"每天~Folder~01\"><img[^>]*><span>常用\\[01\\]</span><ul>\\s*<li nodeid=\"" + schema + "\" nodedata=\"tree~Detail\"><img[^>]*><span>会计们</span>", tree);
-                Assert.Equal(Sorted(org.Zhang, org.Li), Keys(Frame(site, "/Public/F7Content.aspx?type=employee&InParam=&displayField=&schemaID=" + schema, org.Root)));
+                Assert.Equal(Sorted(org.Zhang, org.Li), Site.LookupKeys(site.LookupFrame("/Public/F7Content.aspx?type=employee&InParam=&displayField=&schemaID=" + schema, org.Root)));
 
                 // the folder goes, its search returns to the root; then the search goes
                 Assert.Equal("true", site.GetText("/Public/GetDataForClient.aspx?source=DeleteItem&ItemID=" + folder));
@@ -190,7 +173,7 @@ namespace HrWeb.Tests
                 Assert.Equal("true", PostXmlText(site, "/Public/GetDataForClient.aspx?source=SaveSchemaItem&FName=g&FItemID=root&FItemClassKey=employee_F7_Group&searchType=group",
                     Favourite("group", "", "", "HM_Employees.EM_ID IN ('" + org.Li + "')")));
                 object group = Site.Sql("SELECT s.ID FROM HR_RPT_Schema s JOIN HRMS_Users u ON u.ID = s.OwnerID WHERE u.Account = @p0", account);
-                Assert.Equal(Sorted(org.Li), Keys(Frame(site, "/Public/F7SearchResult.aspx?type=employee&schemaID=" + group, org.Root)));
+                Assert.Equal(Sorted(org.Li), Site.LookupKeys(site.LookupFrame("/Public/F7SearchResult.aspx?type=employee&schemaID=" + group, org.Root)));
                 Assert.Contains("<span>我的群组</span>", site.GetText("/Public/F7SchemaTree.aspx?type=employee&GroupType=Group&IsShowDetail=true"));
             }
         }
@@ -211,19 +194,19 @@ namespace HrWeb.Tests
             {
                 // jobs: the tree of job systems, a click on the category
                 site.GetText("/Public/F7Select.aspx?SelectType=job&CustomRootItemData=KD01");
-                Assert.Matches("nodedata=\"ORG_Jobcategory.ID\"[^>]*><span>管理类" + u, Frame(site, "/Public/F7Tree.aspx?ShowType=OrgUnit,Position&ShowLevel=3&SelectType=job", "KD01"));
-                Assert.Equal(Sorted(job), Keys(Frame(site, Content("job", "ORG_Jobcategory.ID", category.ToString(), ""), "KD01")));
+                Assert.Matches("nodedata=\"ORG_Jobcategory.ID\"[^>]*><span>管理类" + u, site.LookupFrame("/Public/F7Tree.aspx?ShowType=OrgUnit,Position&ShowLevel=3&SelectType=job", "KD01"));
+                Assert.Equal(Sorted(job), Site.LookupKeys(site.LookupFrame(Content("job", "ORG_Jobcategory.ID", category.ToString(), ""), "KD01")));
 
                 // public codes: fields from XMLF7/F7PublicCodeXML.xml, items of the class given as InParam
                 site.GetText("/Public/F7Select.aspx?SelectType=pubcode&CustomRootItemData=10&InParam=" + cls + "&xmlpath=../XMLF7/F7PublicCodeXML.xml");
-                Assert.Contains("<span>入职方式" + u + "</span>", Frame(site, "/Public/F7Tree.aspx?ShowType=OrgUnit,Position&ShowLevel=3&SelectType=pubcode&InParam=" + cls, "10"));
-                string codes = Frame(site, Content("pubcode", "", "", "", "tree", cls.ToString()), "10");
-                Assert.Equal(Sorted(item), Keys(codes));
+                Assert.Contains("<span>入职方式" + u + "</span>", site.LookupFrame("/Public/F7Tree.aspx?ShowType=OrgUnit,Position&ShowLevel=3&SelectType=pubcode&InParam=" + cls, "10"));
+                string codes = site.LookupFrame(Content("pubcode", "", "", "", "tree", cls.ToString()), "10");
+                Assert.Equal(Sorted(item), Site.LookupKeys(codes));
                 Assert.Matches("<tr key=\"" + item + "\">\\s*<td>01</td><td>校招" + u + "</td>", codes);
 
                 // a code table (fitem): the tree's node field HR_Base_Item.FNumber names the table's code
                 site.GetText("/Public/F7Select.aspx?SelectType=HM_EM_WorkType&CustomRootItemData=KD01");
-                Assert.Equal(Sorted(workType), Keys(Frame(site, Content("HM_EM_WorkType", "HR_Base_Item.FNumber", u, ""), "KD01")));
+                Assert.Equal(Sorted(workType), Site.LookupKeys(site.LookupFrame(Content("HM_EM_WorkType", "HR_Base_Item.FNumber", u, ""), "KD01")));
             }
         }
 
@@ -231,19 +214,17 @@ namespace HrWeb.Tests
         public void UnitObjectivesOfAPositionOfferTheSiblingUnits()
         {
             Org org = new Org();
-            Guid other = Guid.NewGuid(), objective = Guid.NewGuid();
-            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, @p3, @p4, 4)",
-                other, new Guid(Framework), org.Group, org.Root + ".0002", "人事部" + org.U);
+            Guid other = Site.CreateUnit(Site.LookupFramework(), org.Group, org.Root + ".0002", "人事部" + org.U, 4), objective = Guid.NewGuid();
             Site.Sql("INSERT INTO AP_Objective (ID, PerformerID, Content, FLevel) VALUES (@p0, @p1, @p2, 1)", objective, other, "招聘" + org.U);
             string inParam = org.Dept + ",1";
             using (Site site = LoggedIn())
             {
                 site.GetText("/Public/F7Select.aspx?SelectType=unitobjective&CustomRootItemData=" + org.Root + "&InParam=" + inParam);
                 // T-SQL "LIKE + column + '%'": unary plus on text
-                string tree = Frame(site, "/Public/F7Tree.aspx?ShowType=OrgUnit,Position&ShowLevel=3&SelectType=unitobjective&InParam=" + inParam, org.Root);
+                string tree = site.LookupFrame("/Public/F7Tree.aspx?ShowType=OrgUnit,Position&ShowLevel=3&SelectType=unitobjective&InParam=" + inParam, org.Root);
                 Assert.Contains("nodeid=\"" + other + "\" nodedata=\"AP_Objective.PerformerID\"><span>人事部" + org.U, tree);
                 Assert.DoesNotContain("<span>财务部", tree);
-                Assert.Equal(Sorted(objective), Keys(Frame(site, Content("unitobjective", "AP_Objective.PerformerID", other.ToString(), "", "tree", inParam), org.Root)));
+                Assert.Equal(Sorted(objective), Site.LookupKeys(site.LookupFrame(Content("unitobjective", "AP_Objective.PerformerID", other.ToString(), "", "tree", inParam), org.Root)));
             }
         }
 
@@ -256,7 +237,7 @@ namespace HrWeb.Tests
             using (Site site = LoggedIn())
             {
                 site.GetText("/Public/F7Select.aspx?SelectType=employee");
-                Func<string, string, string, string, string[]> search = (field, value, compare, within) => Keys(Frame(site, Content("employee", field, value, compare), within));
+                Func<string, string, string, string, string[]> search = (field, value, compare, within) => Site.LookupKeys(site.LookupFrame(Content("employee", field, value, compare), within));
                 // a field that is not "table.column" adds no condition; a value is only a value
                 Assert.Equal(Sorted(org.Zhang, org.Li), search("1; DROP TABLE HM_Employees", "x", "", org.Root));
                 Assert.Equal(4, search("1; DROP TABLE HM_Employees", "x", "", range).Length);

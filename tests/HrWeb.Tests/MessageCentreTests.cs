@@ -6,7 +6,7 @@ using Xunit;
 
 namespace HrWeb.Tests
 {
-    /// <summary>Message centre: the unread-messages tab (host message plug-in), marking tasks read, the alert tree's welcome page.</summary>
+    /// <summary>Message centre: the unread-messages tab (host message plug-in).</summary>
     public class MessageCentreTests
     {
         private static Guid NewItem(string to, string subject, int msgType, int isRead)
@@ -50,37 +50,6 @@ namespace HrWeb.Tests
                 Assert.Contains("未读消息(<span id=\"unreadmsg\">1</span>)", all);
                 Assert.Contains("旧的通知", all);
                 Assert.Contains("季度考核安排", all);
-            }
-        }
-
-        [Fact]
-        public void TickedTasksAreMarkedRead()
-        {
-            string account = Site.CreateUser("pw");
-            Guid first = NewItem(account, "审批甲", 1, 0), second = NewItem(account, "审批乙", 1, 0), kept = NewItem(account, "审批丙", 1, 0);
-            using (Site site = new Site())
-            {
-                site.Login(account, "pw");
-                string path = "/MessageCenter/MessageCenter.aspx?FirstLoad=true", page = site.GetText(path);
-                // The button's script reads each ticked item through the page's read call, then posts back.
-                Assert.Equal("1", site.GetText("/MessageCenter/MessageCenter.aspx?source=read&itemid=" + first));
-                Assert.Equal("1", site.GetText("/MessageCenter/MessageCenter.aspx?source=read&itemid=" + second));
-                Assert.Equal("0", site.GetText("/MessageCenter/MessageCenter.aspx?source=read&itemid=" + first));
-                string marked = Site.Text(site.PostBack(path, page, new Dictionary<string, string> { { "__EVENTTARGET", "lbRead" }, { "ReadStatus", "0" } }));
-                Assert.Equal(1, Regex.Matches(marked, "tbtn_xfunread").Count);
-                Assert.Equal(0, Convert.ToInt32(Site.Sql("SELECT IsRead FROM MS_Message WHERE ID = @p0", kept)));
-            }
-        }
-
-        [Fact]
-        public void BuiltInAlertNodeOpensTheWelcomePage()
-        {
-            string account = Site.CreateUser("pw");
-            using (Site site = new Site())
-            {
-                site.Login(account, "pw");
-                string tree = site.GetText("/MessageCenter/PreviseLeftTree.aspx");
-                Assert.Contains("欢迎", site.GetText("/MessageCenter/" + Href(tree, "内置预警").Substring("../MessageCenter/".Length)));
             }
         }
     }

@@ -59,17 +59,24 @@ namespace HrWeb.Tests
                 Assert.Contains("未读消息(<span id=\"unreadmsg\">1</span>)", page);
                 Assert.Contains("../OrganizationalManage/PositionPlanManage.aspx?UnitCode=01&amp;msgid=" + task, page);
                 Assert.Contains(sender, page);
+                Assert.Contains("tbtn_xfunread.gif", page);
                 Assert.DoesNotContain("已办的审批", page);
 
                 string dealt = Site.Text(site.PostBack(path, page, new Dictionary<string, string> { { "__EVENTTARGET", "ReadStatus_1" }, { "ReadStatus", "1" } }));
                 Assert.Contains("已办的审批", dealt);
                 Assert.DoesNotContain("请审批年度人力规划", dealt);
 
+                // The 标为已读 button's script reads each ticked task through the page's read call: "1" when it was unread.
                 Assert.Equal("1", site.GetText("/MessageCenter/MessageCenter.aspx?source=read&itemid=" + task));
+                Assert.Equal("0", site.GetText("/MessageCenter/MessageCenter.aspx?source=read&itemid=" + task));
                 Assert.Equal(1, Convert.ToInt32(Site.Sql("SELECT IsRead FROM MS_Message WHERE ID = @p0", task)));
+                Assert.Equal(0, Convert.ToInt32(Site.Sql("SELECT IsRead FROM MS_Message WHERE ID = @p0", done)));
 
                 site.PostBack(path, page, new Dictionary<string, string> { { "__EVENTTARGET", "AllowRefresh" }, { "AllowRefresh", "on" }, { "ReadStatus", "0" } });
-                Assert.Contains("id=\"AllowRefresh\" type=\"checkbox\" name=\"AllowRefresh\" checked=\"checked\"", site.GetText(path));
+                string refreshed = site.GetText(path);
+                Assert.Contains("id=\"AllowRefresh\" type=\"checkbox\" name=\"AllowRefresh\" checked=\"checked\"", refreshed);
+                Assert.Contains("tbtn_xfread.gif", refreshed);
+                Assert.DoesNotContain("tbtn_xfunread.gif", refreshed);
                 Assert.Equal("true", Site.Sql("SELECT FValue FROM HR_Pub_TmpDataStore WHERE FSourceID = @p0 AND FType = 'MyMessageRefresh'",
                     Site.EmployeeOf(account).ToString()));
             }

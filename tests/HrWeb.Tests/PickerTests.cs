@@ -32,14 +32,6 @@ namespace HrWeb.Tests
             return account;
         }
 
-        private static Guid Unit(object framework, object parent, string code, string name, int category)
-        {
-            Guid id = Guid.NewGuid();
-            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) VALUES (@p0, @p1, @p2, @p3, @p3, @p4, @p5)",
-                id, framework, parent, code, name, category);
-            return id;
-        }
-
         private static Guid Position(Guid unit, string code, string name, int principal, object parent)
         {
             Guid id = Guid.NewGuid();
@@ -54,13 +46,6 @@ namespace HrWeb.Tests
             Site.Sql("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (@p0, @p1, @p1)", id, name);
             Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 1)", id, position);
             return id;
-        }
-
-        /// <summary>The base framework (Site.CreateOrg makes it when missing).</summary>
-        private static object BaseFramework()
-        {
-            Site.CreateOrg("基本架构公司", "岗位");
-            return Site.Sql("SELECT ID FROM ORG_Framework WHERE IsBase = 1 LIMIT 1");
         }
 
         private static Guid NewFramework()
@@ -110,8 +95,8 @@ namespace HrWeb.Tests
         public void CodePickersKeepToTheUsersDataRanges()
         {
             string u = Uniq();
-            object fw = BaseFramework();
-            Guid inside = Unit(fw, null, "I" + u, "范围内", 2), outside = Unit(fw, null, "O" + u, "范围外", 2);
+            object fw = Site.BaseFramework();
+            Guid inside = Site.CreateUnit(fw, null, "I" + u, "范围内", 2), outside = Site.CreateUnit(fw, null, "O" + u, "范围外", 2);
             Guid onProbation = Employee("试用" + u, Position(inside, "0001", "岗", 1, null));
             Guid elsewhere = Employee("别处" + u, Position(outside, "0001", "岗", 1, null));
             Guid applied = Employee("已申请" + u, Position(inside, "0002", "岗", 1, null));
@@ -178,9 +163,9 @@ namespace HrWeb.Tests
         {
             string u = Uniq();
             Guid fw = NewFramework();
-            Guid group = Unit(fw, null, "KD01", "集团" + u, 1);
-            Guid company = Unit(fw, group, "KD01.0001", "公司" + u, 2);
-            Guid dept = Unit(fw, company, "KD01.0001.0001", "部门" + u, 4);
+            Guid group = Site.CreateUnit(fw, null, "KD01", "集团" + u, 1);
+            Guid company = Site.CreateUnit(fw, group, "KD01.0001", "公司" + u, 2);
+            Guid dept = Site.CreateUnit(fw, company, "KD01.0001.0001", "部门" + u, 4);
             Guid head = Position(dept, "0001", "经理" + u, 1, null);
             Guid clerk = Position(dept, "0001.0001", "专员" + u, 0, head);
             Guid emp = Employee("员工" + u, clerk);
@@ -204,12 +189,12 @@ namespace HrWeb.Tests
         {
             string u = Uniq();
             Guid fw = NewFramework();
-            Guid group = Unit(fw, null, "KD01", "集团" + u, 1);
-            Guid source = Unit(fw, group, "KD01.0001", "来源" + u, 2);
-            Guid dept = Unit(fw, source, "KD01.0001.0001", "部门" + u, 4);
+            Guid group = Site.CreateUnit(fw, null, "KD01", "集团" + u, 1);
+            Guid source = Site.CreateUnit(fw, group, "KD01.0001", "来源" + u, 2);
+            Guid dept = Site.CreateUnit(fw, source, "KD01.0001.0001", "部门" + u, 4);
             Guid head = Position(dept, "0001", "经理" + u, 1, null);
             Position(dept, "0001.0001", "专员" + u, 0, head);
-            Guid target = Unit(fw, group, "KD01.0002", "目标" + u, 2);
+            Guid target = Site.CreateUnit(fw, group, "KD01.0002", "目标" + u, 2);
             Guid targetHead = Position(target, "0001", "总经理" + u, 1, null);
             string account = UserWithRanges("203D5E11-F06B-4EA2-8835-1638C341E534", "KD01.0001");
             string url = "/Trees/SelectTree.aspx?ShowType=OrgUnit&SelectType=OrgUnit&AllowMultiSelect=true&ShowLevel=3&FrameworkId=" + fw
@@ -241,11 +226,11 @@ namespace HrWeb.Tests
         {
             string u = Uniq();
             Guid fw = NewFramework();
-            Guid group = Unit(fw, null, "KD01", "集团" + u, 1);
-            Guid source = Unit(fw, group, "KD01.0001", "来源" + u, 2);
+            Guid group = Site.CreateUnit(fw, null, "KD01", "集团" + u, 1);
+            Guid source = Site.CreateUnit(fw, group, "KD01.0001", "来源" + u, 2);
             Guid boss = Position(source, "0001", "主管" + u, 1, null);
             Guid aide = Position(source, "0001.0001", "助理" + u, 0, boss);
-            Guid target = Unit(fw, group, "KD01.0002", "目标" + u, 2);
+            Guid target = Site.CreateUnit(fw, group, "KD01.0002", "目标" + u, 2);
             Guid targetHead = Position(target, "0001", "总经理" + u, 1, null);
             string account = UserWithRanges("CE990C5C-0939-4C44-9942-1BC7BFBC6F70", "KD01.0001");
             string url = "/Trees/SelectTree.aspx?ShowType=OrgUnit,Position&SelectType=Position&ShowLevel=4&FrameworkId=" + fw
@@ -270,14 +255,13 @@ namespace HrWeb.Tests
         public void PositionTreeForOAShowsTheOAFrameworkToThreeLevels()
         {
             string u = Uniq();
-            Guid fw = new Guid("efd9de08-df92-48c9-9ad4-adfdbf66af2b");
-            Site.Sql("INSERT INTO ORG_Framework (ID, Name) VALUES (@p0, 'OA') ON CONFLICT (ID) DO NOTHING", fw);
+            Guid fw = Site.LookupFramework();
             if (Site.Sql("SELECT ID FROM ORG_Unit WHERE FrameworkID = @p0 AND Code = 'KD01'", fw) == null)
             {
-                Unit(fw, null, "KD01", "OA总部", 1);
+                Site.CreateUnit(fw, null, "KD01", "OA总部", 1);
             }
             string code = "KD01." + new Random().Next(1000, 10000);
-            Guid dept = Unit(fw, Site.Sql("SELECT ID FROM ORG_Unit WHERE FrameworkID = @p0 AND Code = 'KD01'", fw), code, "行政" + u, 4);
+            Guid dept = Site.CreateUnit(fw, Site.Sql("SELECT ID FROM ORG_Unit WHERE FrameworkID = @p0 AND Code = 'KD01'", fw), code, "行政" + u, 4);
             Guid head = Position(dept, "0001", "行政经理" + u, 1, null);
             using (Site site = new Site())
             {
@@ -292,11 +276,11 @@ namespace HrWeb.Tests
         public void OrganizationalUnitTreeShowsTheCompanyOfARangeDepartmentWithoutItsSubCompanies()
         {
             string u = Uniq();
-            object fw = BaseFramework();
-            Guid company = Unit(fw, null, "Q" + u, "公司" + u, 2);
-            Guid dept = Unit(fw, company, "Q" + u + ".0001", "部门" + u, 4);
-            Guid sub = Unit(fw, company, "Q" + u + ".0002", "子公司" + u, 2);
-            Unit(fw, sub, "Q" + u + ".0002.0001", "子部门" + u, 4);
+            object fw = Site.BaseFramework();
+            Guid company = Site.CreateUnit(fw, null, "Q" + u, "公司" + u, 2);
+            Guid dept = Site.CreateUnit(fw, company, "Q" + u + ".0001", "部门" + u, 4);
+            Guid sub = Site.CreateUnit(fw, company, "Q" + u + ".0002", "子公司" + u, 2);
+            Site.CreateUnit(fw, sub, "Q" + u + ".0002.0001", "子部门" + u, 4);
             string account = UserWithRanges("7D4A06F5-0E99-4FC1-87B0-F8CA88532238", "Q" + u + ".0001");
             using (Site site = new Site())
             {

@@ -31,10 +31,7 @@ namespace HrWeb.Tests
                 Site.Sql("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (@p0, @p1, @p2)", employee, code + i, names[i]);
                 Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 1)", employee, position);
             }
-            Guid group = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '报表')", group);
-            Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) VALUES (@p0, @p1)", user, group);
-            Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, '38101A2E-ECCB-45F9-80CC-8F746CE09CF7', @p1)", group, code);
+            Site.GrantRanges(account, code, "38101A2E-ECCB-45F9-80CC-8F746CE09CF7");
             Guid listed = Guid.NewGuid();
             FilterSchema.CreateSchema(listed, user, "全部职员", "CustomEmpDetailInfo", false, false, false, "<Schema/>", "", "", "");
             Site.Sql("INSERT INTO HR_RPT_CategorySchemes (ID, CategoryID, SchemeID, SortCode) VALUES (@p0, 'BDC25650-8BDE-1698-BA8C-169888169888', @p1, 1)", Guid.NewGuid(), listed);
@@ -49,10 +46,6 @@ namespace HrWeb.Tests
                 string opened = Site.Text(site.PostBack(listPath, site.GetText(listPath), Form("__EVENTTARGET", "lbReportDetail", "__EVENTARGUMENT", "", "hdSchemaId", listed.ToString())));
                 string filter = "/Public/" + Regex.Match(opened, @"window\.open\('\.\./Public/([^']*)'").Groups[1].Value;
                 string page = site.GetText(filter);
-                HttpResponseMessage behaviour = site.Get(new Uri(new Uri(Site.BaseUrl + "/Public/"), Regex.Match(page, "IMPLEMENTATION=\"([^\"]*\\.htc)\"").Groups[1].Value).AbsolutePath);
-                Assert.Equal(HttpStatusCode.OK, behaviour.StatusCode);
-                Assert.Contains("PUBLIC:COMPONENT tagName=\"KDFilterProjects\"", Site.Text(behaviour));
-
                 var form = Form("__EVENTTARGET", "lbSchemeNew", "__EVENTARGUMENT", "", "hdQueryName", "姓张的职员",
                     "constr", condition + "$" + sort + "$" + project, "hdWhere", WebUtility.UrlEncode(condition), "hdSort", WebUtility.UrlEncode(sort),
                     "hdSelect", WebUtility.UrlEncode(project), "hdStatMode", "0",

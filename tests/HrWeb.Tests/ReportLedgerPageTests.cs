@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -19,16 +17,10 @@ namespace HrWeb.Tests
         private static string Range(int userType, out string account)
         {
             string code = "L" + Guid.NewGuid().ToString("N").Substring(0, 6).ToUpper();
-            Site.CreateOrg(code + "总部", "规划员");
-            object fw = Site.Sql("SELECT ID FROM ORG_Framework WHERE IsBase = 1");
-            Guid company = Guid.NewGuid();
-            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, OrderCode, Name, CategoryID) VALUES (@p0, @p1, @p2, @p2, @p3, 2)", company, fw, code, code + "公司");
-            Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) VALUES (gen_random_uuid(), @p0, @p1, @p2, @p2, '规划部', 4)", fw, company, code + ".0001");
+            object fw = Site.BaseFramework();
+            Site.CreateUnit(fw, Site.CreateUnit(fw, null, code, code + "公司", 2), code + ".0001", "规划部", 4);
             account = Site.CreateUser("pw", userType);
-            Guid group = Guid.NewGuid();
-            Site.Sql("INSERT INTO HRMS_RightGroups (ID, Name) VALUES (@p0, '规划表')", group);
-            Site.Sql("INSERT INTO HRMS_UserRightGroups (UserID, GroupID) SELECT ID, @p0 FROM HRMS_Users WHERE Account = @p1", group, account);
-            Site.Sql("INSERT INTO HRMS_RightGroupRanges (GroupID, PermissionID, UnitCode) VALUES (@p0, @p1, @p2)", group, new Guid(PlanPermission), code);
+            Site.GrantRanges(account, code, PlanPermission);
             return code;
         }
 
@@ -72,12 +64,9 @@ namespace HrWeb.Tests
             string code = Range(2, out account);
             const string url = "HrWebUIV92.Report.YearlyHRPlanToDept";
             using (Site site = new Site())
-            using (HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = site.Cookies }))
             {
                 site.Login(account, "pw");
-                Func<string, string, string> save = (type, id) => Site.Text(client.PostAsync(Site.BaseUrl + "/BehaviorLibrary/Ledger/Ldg5IEPageSave.aspx", new StringContent(
-                    "<Root><OpeType>" + type + "</OpeType><URL>" + url + "</URL><ItemID>" + id + "</ItemID><Name>精简</Name><XmlMain>&lt;Columns/&gt;</XmlMain>"
-                    + "<XmlElse>&lt;Hidden&gt;1,2&lt;/Hidden&gt;</XmlElse></Root>", Encoding.UTF8, "text/xml")).Result);
+                Func<string, string, string> save = (type, id) => site.LedgerSave(type, url, id, "精简", "<Columns/>", "<Hidden>1,2</Hidden>");
                 save("save", "");
                 string item = Regex.Match(site.GetText("/BehaviorLibrary/Ledger/Ldg5IEPageSetup.aspx?URL=" + url), "FItemID\\|\\|(\\d+)~~FName\\|\\|精简").Groups[1].Value;
                 Assert.Equal("True", save("savedefault", item));

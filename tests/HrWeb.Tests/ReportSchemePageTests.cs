@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace HrWeb.Tests
 {
-    /// <summary>
-    /// The scheme list pages and the dialogs they open for the chosen scheme, with the pickers that fill
-    /// the dialogs' hidden fields.
-    /// </summary>
+    /// <summary>The scheme list pages' dialogs: removing the owners picked for a scheme.</summary>
     public class ReportSchemePageTests
     {
         private const string Root = "BDC25650-8BDE-1698-BA8C-169888169888";
@@ -20,31 +16,6 @@ namespace HrWeb.Tests
                 id, name, account);
             Site.Sql("INSERT INTO HR_RPT_CategorySchemes (ID, CategoryID, SchemeID, SortCode) VALUES (gen_random_uuid(), @p0, @p1, 1)", new Guid(Root), id);
             return id;
-        }
-
-        private static string ScriptVar(string page, string name)
-        {
-            return Regex.Match(page, name + " = '([^']*)'").Groups[1].Value;
-        }
-
-        [Fact]
-        public void MyReportsFileTheChosenSchemeInTheCategoryItsPickerHandsBack()
-        {
-            string account = Site.CreateUser("pw");
-            Guid scheme = Scheme(account, "丁方案");
-            using (Site site = new Site())
-            {
-                site.Login(account, "pw");
-                string list = site.GetText("/Report/MySchemeList.aspx?isfav=0&type=0&parentid=" + Root);
-                Assert.Contains("value=\"" + scheme + "\"", list);
-                string dialogPath = "/Report/SetFavSchemeType.aspx?schemaId=" + scheme + "&ownerId=" + ScriptVar(list, "ownerId");
-                string dialog = site.GetText(dialogPath);
-                string tree = site.GetText("/Report/SchemeFavTypeTrees.aspx?action=set&ownerid=" + ScriptVar(dialog, "ownerId"));
-                string often = Regex.Match(tree, "nodeid=\"([^\"]*)\"[^>]*>\\s*<span>常用报表").Groups[1].Value;
-                string done = Site.Text(site.PostBack(dialogPath, dialog, new Dictionary<string, string> { { "hdCategoryID", often }, { "imgBtnOk", "确定" } }));
-                Assert.Contains("pageReturnValue=true", done);
-                Assert.Equal(1L, Site.Sql("SELECT count(*) FROM HR_RPT_CategorySchemes WHERE SchemeID = @p0 AND CategoryID = @p1", scheme, new Guid(often)));
-            }
         }
 
         [Fact]

@@ -203,13 +203,18 @@ namespace HrWeb.Tests
             using (Site site = new Site())
             {
                 site.Login(account, "pw");
-                string tree = site.GetText("/Report/SchemeFavTypeTrees.aspx?action=set&ownerid=" + user);
-                Assert.Contains("常用报表", tree);
-                string often = Site.Sql("SELECT ID FROM HR_RPT_SchemeType WHERE OwnerID = @p0 AND Code = '0001.0001'", user).ToString();
+                // The list opens the favourites dialog for the chosen scheme and its owner; the dialog's picker opens that owner's category tree.
+                string list = site.GetText("/Report/MySchemeList.aspx?isfav=0&type=0&parentid=" + Root);
+                Assert.Contains("value=\"" + first + "\"", list);
+                string favPath = "/Report/SetFavSchemeType.aspx?schemaId=" + first + "&ownerId=" + Regex.Match(list, "ownerId = '([^']*)'").Groups[1].Value;
+                string fav = site.GetText(favPath);
+                string tree = site.GetText("/Report/SchemeFavTypeTrees.aspx?action=set&ownerid=" + Regex.Match(fav, "ownerId = '([^']*)'").Groups[1].Value);
+                string often = Regex.Match(tree, "nodeid=\"([^\"]*)\"[^>]*>\\s*<span>常用报表").Groups[1].Value;
+                Assert.Equal(Site.Sql("SELECT ID FROM HR_RPT_SchemeType WHERE OwnerID = @p0 AND Code = '0001.0001'", user).ToString(), often);
 
-                string fav = site.GetText("/Report/SetFavSchemeType.aspx?schemaId=" + first);
-                Assert.Contains("pageReturnValue=true", Script(Site.Text(site.PostBack("/Report/SetFavSchemeType.aspx?schemaId=" + first, fav,
+                Assert.Contains("pageReturnValue=true", Script(Site.Text(site.PostBack(favPath, fav,
                     new Dictionary<string, string> { { "hdCategoryID", often }, { "imgBtnOk", "确定" } }))));
+                Assert.Equal(1L, Site.Sql("SELECT count(*) FROM HR_RPT_CategorySchemes WHERE SchemeID = @p0 AND CategoryID = @p1", first, new Guid(often)));
                 Assert.Contains("甲方案", site.GetText("/Report/MySchemeList.aspx?isfav=1&type=1&parentid=" + often));
 
                 site.GetText("/Report/SchemeFavTypeTrees.aspx?ownerid=" + colleagueEmployee);

@@ -265,8 +265,11 @@ namespace HrWeb.Tests
             string account = Site.CreateUser("pw");
             using (Site site = new Site())
             {
+                string ask = "/Public/VerifyPassport.aspx?passport=Username*equal*" + account + "*and*Time*equal*1";
+                // No account set known yet (no session, no cookie): the passport is not taken.
+                Assert.Equal("*sp*", site.GetText(ask));
                 site.Cookies.Add(new Uri(Site.BaseUrl), new Cookie("hrdbid2", "1"));
-                Assert.Equal(account + "*sp*" + account, site.GetText("/Public/VerifyPassport.aspx?passport=Username*equal*" + account + "*and*Time*equal*1"));
+                Assert.Equal(account + "*sp*" + account, site.GetText(ask));
                 Assert.Equal("*sp*", site.GetText("/Public/VerifyPassport.aspx?passport=garbage"));
 
                 // from=passport without a passport in the session: the page waits for one, posted back to it

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -82,6 +83,30 @@ namespace HrWeb.Tests
             return client.PostAsync(BaseUrl + path, new StringContent(string.Join("&", pairs), System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
         }
 
+        /// <summary>Opens a frame of an F7 lookup as F7Select.aspx does: a form post with the data range (hdParam).</summary>
+        public string LookupFrame(string path, string range)
+        {
+            HttpResponseMessage response = PostBack(path, string.Empty, new Dictionary<string, string> { { "hdParam", range } });
+            Assert200(response, path);
+            return Text(response);
+        }
+
+        /// <summary>The keys (DataKeyField) of the result rows of a lookup grid, sorted.</summary>
+        public static string[] LookupKeys(string page)
+        {
+            return Regex.Matches(page, "<tr[^>]* key=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(k => k).ToArray();
+        }
+
+        /// <summary>Posts an operation of the ledger grid's page setup to Ldg5IEPageSave.aspx, as its script does; returns the answer.</summary>
+        public string LedgerSave(string type, string url, string itemId = "", string name = "", string main = "", string other = "")
+        {
+            string xml = "<Root><OpeType>" + type + "</OpeType><URL>" + url + "</URL><ItemID>" + itemId + "</ItemID><Name>" + WebUtility.HtmlEncode(name)
+                + "</Name><XmlMain>" + WebUtility.HtmlEncode(main) + "</XmlMain><XmlElse>" + WebUtility.HtmlEncode(other) + "</XmlElse></Root>";
+            HttpResponseMessage response = client.PostAsync(BaseUrl + "/BehaviorLibrary/Ledger/Ldg5IEPageSave.aspx", new StringContent(xml, System.Text.Encoding.UTF8, "text/xml")).Result;
+            Assert200(response, "Ldg5IEPageSave");
+            return Text(response);
+        }
+
         /// <summary>Logs in on /Login.aspx with the first account set; returns the response to the post.</summary>
         public HttpResponseMessage Login(string user, string password)
         {
@@ -140,12 +165,12 @@ namespace HrWeb.Tests
         }
 
         /// <summary>
-        /// A company (category 2) with a department (3) under it in a base framework, and a position
-        /// in the department; returns the position ID.
+        /// A company (category 2) with a department (3) under it in the given framework (the base framework
+        /// when none is given), and a position in the department; returns the position ID.
         /// </summary>
-        public static Guid CreateOrg(string companyName, string positionName)
+        public static Guid CreateOrg(string companyName, string positionName, object framework = null)
         {
-            object fw = BaseFramework();
+            object fw = framework ?? BaseFramework();
             Guid position = Guid.NewGuid();
             string code = position.ToString("N").Substring(0, 6);
             Guid company = CreateUnit(fw, null, code, companyName, 2);
@@ -163,6 +188,14 @@ namespace HrWeb.Tests
                 fw = Guid.NewGuid();
                 Sql("INSERT INTO ORG_Framework (ID, Name, IsBase) VALUES (@p0, '基本架构', 1)", fw);
             }
+            return fw;
+        }
+
+        /// <summary>The organisation framework of the F7 lookups and trees (F7Manager.FrameworkID), created when there is none.</summary>
+        public static Guid LookupFramework()
+        {
+            Guid fw = new Guid("efd9de08-df92-48c9-9ad4-adfdbf66af2b");
+            Sql("INSERT INTO ORG_Framework (ID, Name) VALUES (@p0, '组织') ON CONFLICT (ID) DO NOTHING", fw);
             return fw;
         }
 

@@ -224,9 +224,8 @@ namespace HrWeb.Tests
         [Fact]
         public void TreeViewTestShowsTheUnitsAndEmployeesBelowTheGroup()
         {
-            Guid framework = new Guid("efd9de08-df92-48c9-9ad4-adfdbf66af2b"), unit = Guid.NewGuid(), position = Guid.NewGuid();
+            Guid framework = Site.LookupFramework(), unit = Guid.NewGuid(), position = Guid.NewGuid();
             string u = unit.ToString("N").Substring(0, 4);
-            Site.Sql("INSERT INTO ORG_Framework (ID, Name) VALUES (@p0, '示例架构') ON CONFLICT (ID) DO NOTHING", framework);
             Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, Code, OrderCode, Name, CategoryID) SELECT @p0, @p1, 'KD01', 'KD01', '示例集团', 1"
                 + " WHERE NOT EXISTS (SELECT 1 FROM ORG_Unit WHERE FrameworkID = @p1 AND Code = 'KD01')", Guid.NewGuid(), framework);
             Site.Sql("INSERT INTO ORG_Unit (ID, FrameworkID, ParentID, Code, OrderCode, Name, CategoryID) SELECT @p0, @p1, ID, @p2, @p2, @p3, 2"
