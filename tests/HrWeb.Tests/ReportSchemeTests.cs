@@ -51,6 +51,12 @@ namespace HrWeb.Tests
             return m.Count == 0 ? string.Empty : m[m.Count - 1].Groups[1].Value;
         }
 
+        /// <summary>The scheme the condition page shows as chosen (after 新建 or 另存为).</summary>
+        private static Guid SelectedScheme(string page)
+        {
+            return new Guid(Regex.Match(page, "eID=\"([^\"]*)\" isSelected=\"true\"").Groups[1].Value);
+        }
+
         private static Dictionary<string, string> Click(string target, params string[] fields)
         {
             Dictionary<string, string> form = new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", "" } };
@@ -126,7 +132,7 @@ namespace HrWeb.Tests
 
                 form["__EVENTTARGET"] = "lbSchemeNew";
                 string created = Site.Text(site.PostBack(FilterPage, page, form));
-                Guid id = new Guid(Regex.Match(created, "eID=\"([^\"]*)\" isSelected=\"true\"").Groups[1].Value);
+                Guid id = SelectedScheme(created);
                 Assert.Contains("value=\"张\"", created);
                 FilterSchema schema = new FilterSchema(id);
                 Assert.Equal("EmployeeDetailInfo", schema.ReportName);
@@ -417,9 +423,9 @@ namespace HrWeb.Tests
                 site.Login(account, "pw");
                 string page = site.GetText(FilterPage);
                 Dictionary<string, string> form = Click("lbSchemeNew", "hdQueryName", "方案一" + account, "constr", "$$", "hdStatMode", "0");
-                first = new Guid(Regex.Match(Site.Text(site.PostBack(FilterPage, page, form)), "eID=\"([^\"]*)\" isSelected=\"true\"").Groups[1].Value);
+                first = SelectedScheme(Site.Text(site.PostBack(FilterPage, page, form)));
                 form["hdQueryName"] = "方案二" + account;
-                second = new Guid(Regex.Match(Site.Text(site.PostBack(FilterPage, page, form)), "eID=\"([^\"]*)\" isSelected=\"true\"").Groups[1].Value);
+                second = SelectedScheme(Site.Text(site.PostBack(FilterPage, page, form)));
 
                 string sort = site.GetText("/Report/SchemeSort.aspx?parentId=" + Root);
                 site.PostBack("/Report/SchemeSort.aspx?parentId=" + Root, sort, Click("lbsave", "sortValue", second + "!" + first));
