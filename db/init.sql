@@ -13,6 +13,7 @@ INSERT INTO HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType)
 VALUES ('cba47b2b-cac6-45d3-bd10-eb5bc7850b3c', '6b0f3d52-8a41-4c57-9e2d-1f7c0a9b4e63', '组织单元名称', 'Name', 'nvarchar');
 
 -- 职员档案按ID引用的信息表（基本信息、附加信息、合同：Report/EmployeeBaseInfo.aspx、Report/HRpactTermRemind.aspx）及其字段
+-- （姓名字段：我的HR的职员查询MyHR/MyHRSearchList.aspx按它的ID查职员姓名）
 INSERT INTO HRMS_Tables (ID, Name, sys_table_name, Category) VALUES
     ('F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '基本信息', 'HM_Employees', 'Human.Employee'),
     ('66BB2DD9-05EA-4E0D-9592-11FC78D99F77', '附加信息', 'HM_EmployeesAddInfo', 'Human.Employee'),
@@ -20,7 +21,7 @@ INSERT INTO HRMS_Tables (ID, Name, sys_table_name, Category) VALUES
 
 INSERT INTO HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Category, Sequence_) VALUES
     (gen_random_uuid(), 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '员工', 'EM_ID', 'uniqueidentifier', '', 1),
-    (gen_random_uuid(), 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '姓名', 'Name', 'nvarchar', '', 2),
+    ('CB25FACB-5849-47AB-8142-CDD91F1FA3A3', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '姓名', 'Name', 'nvarchar', '', 2),
     (gen_random_uuid(), 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '性别', 'Sex', 'int', '', 3),
     (gen_random_uuid(), 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '出生日期', 'Birthday', 'datetime', '', 4),
     (gen_random_uuid(), '66BB2DD9-05EA-4E0D-9592-11FC78D99F77', '员工', 'EM_ID', 'uniqueidentifier', '', 1),

@@ -41,6 +41,8 @@ namespace HrWebUIV92 {
             }
             // The alerts and the menu contain Chinese text, so the response is sent as GB2312.
             Response.ContentEncoding = Encoding.GetEncoding("GB2312");
+            // Mono names no charset unless Charset is set; the early alerts carry no meta tag.
+            Response.Charset = Response.ContentEncoding.WebName;
             String userName = System.Web.HttpContext.Current.User.Identity.Name;
             _user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userName);
             // IsEmpUser starts as true and is only cleared here, so it reflects the user type, not

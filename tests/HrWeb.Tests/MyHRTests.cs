@@ -23,6 +23,9 @@ namespace HrWeb.Tests
         /// <summary>The function permission whose data range limits My HR (team, counts).</summary>
         private static readonly Guid MyHRRight = new Guid("2D5ED1DD-13EC-4A99-937C-C73C0323E79C");
 
+        /// <summary>The 姓名 field of HM_Employees, which My HR's 职员查询 searches by.</summary>
+        private const string EmployeeNameField = "CB25FACB-5849-47AB-8142-CDD91F1FA3A3";
+
         /// <summary>
         /// A manager (user with an employee) in a new company's department, with two subordinates in
         /// positions under his, and the company as the data range of My HR.
@@ -210,11 +213,10 @@ namespace HrWeb.Tests
             using (Site site = new Site())
             {
                 site.Login(team.Account, "pw");
-                string found = site.GetText("/MyHR/MyHRSearchList.aspx?type=employee&nodetype=search&id=C.NAME&nodecode="
-                    + WebUtility.UrlEncode("专员" + team.Tag) + range);
-                Assert.Contains("张一" + team.Tag, found);
-                Assert.Contains("薪酬专员" + team.Tag, found);
-                Assert.DoesNotContain("经理" + team.Tag, found);
+                string found = site.GetText("/MyHR/MyHRSearchList.aspx?type=employee&nodetype=search&id=" + EmployeeNameField + "&nodecode="
+                    + WebUtility.UrlEncode("一" + team.Tag) + range);
+                Assert.Contains("招聘专员" + team.Tag, found);
+                Assert.DoesNotContain("李二" + team.Tag, found);
 
                 found = site.GetText("/MyHR/MyHRSearchList.aspx?type=employee&nodetype=search&id=" + email + "&nodecode="
                     + WebUtility.UrlEncode("李二" + team.Tag + "@") + range);

@@ -57,7 +57,8 @@ namespace HrWeb.Tests
             {
                 site.Login(account, "pw");
                 Assert.Contains("var pwdExpiredDays = 5;", site.GetText("/Default.aspx"));
-                Assert.Contains("您没有被授予查看该公司数据的权限", site.GetText("/NavMenuSubSys.aspx"));
+                // Read with the charset the response names, UTF-8 when none, as the menu frame does.
+                Assert.Contains("您没有被授予查看该公司数据的权限", site.Get("/NavMenuSubSys.aspx").Content.ReadAsStringAsync().Result);
             }
             using (Site site = new Site())
             {

@@ -6,8 +6,8 @@
     var emid = '<%= _EMID %>';
     var openType = '<%= _OpenType %>';
     var permissionRange = '<%= _permissionRange %>';
-    // 按关键字查询：职员按C.NAME，组织单元按组织单元名称字段（HRMS_Fields）
-    var searchIds = { employee: 'C.NAME', orgunit: 'CBA47B2B-CAC6-45D3-BD10-EB5BC7850B3C' };
+    // 按关键字查询：职员按姓名字段，组织单元按组织单元名称字段（HRMS_Fields）
+    var searchIds = { employee: 'CB25FACB-5849-47AB-8142-CDD91F1FA3A3', orgunit: 'CBA47B2B-CAC6-45D3-BD10-EB5BC7850B3C' };
     function f_Search(type) {
         window.open('MyHRSearchList.aspx?type=' + type + '&nodetype=search&id=' + searchIds[type] + '&nodecode='
             + encodeURIComponent(document.getElementById('txtKey').value) + '&CustomRootItemData=' + permissionRange + '&InParam=');
