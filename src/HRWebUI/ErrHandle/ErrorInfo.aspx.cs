@@ -26,7 +26,7 @@ namespace HRWebUI.ErrHandle
             this.MyBanner1.text = HRResource.GetResource("页面提示", "009020036625");
             if (!IsPostBack)
             {
-                lbErr.Text = "&nbsp;&nbsp;&nbsp;&nbsp;" + Server.UrlDecode(Request["ErrorText"].ToString());
+                lbErr.Text = "&nbsp;&nbsp;&nbsp;&nbsp;" + Server.HtmlEncode(Server.UrlDecode(Request["ErrorText"].ToString()));
             }
         }
         #endregion
