@@ -41,6 +41,19 @@ namespace HRWebUI.HrModules
 			return PageAccess;
 		}
 
+		private static string XPathLiteral(string value)
+		{
+			if(value.IndexOf('\'') == -1)
+			{
+				return "'" + value + "'";
+			}
+			if(value.IndexOf('"') == -1)
+			{
+				return "\"" + value + "\"";
+			}
+			return "concat('" + value.Replace("'", "',\"'\",'") + "')";
+		}
+
 		public void Init(HttpApplication app)
 		{
 			app.PreRequestHandlerExecute+=new EventHandler(On_PreRequestHandlerExecute);
@@ -63,11 +76,11 @@ namespace HRWebUI.HrModules
 			if(request.Path.IndexOf(".asmx") == -1)
 			{
                 //从XML文件匹配URL
-                string appPath=request.ApplicationPath+"/";
-				string PageUrl=request.Path.ToLower().Replace(appPath.ToLower(),string.Empty);
+                string appPath=request.ApplicationPath.TrimEnd('/')+"/";
+				string PageUrl=request.Path.ToLower().StartsWith(appPath.ToLower())?request.Path.ToLower().Substring(appPath.Length):request.Path.ToLower();
 
 
-                string strXpath="descendant::AllowPages[PageUrl='"+PageUrl+"']";
+                string strXpath="descendant::AllowPages[PageUrl="+XPathLiteral(PageUrl)+"]";
                 XmlDocument PageAccess=GetPermissionXml(context);
                 XmlNode nodeFindPage=PageAccess.SelectSingleNode(strXpath);
 				if(nodeFindPage!=null)
@@ -114,7 +127,7 @@ namespace HRWebUI.HrModules
 					LogProxy.SetThreadContextProperties("dbstr", Regex.Replace(context.Session["ConnectionString"].ToString().Replace("Provider=SQLOLEDB.1;", ""), @"(?i)(Password|Pwd)\s*=[^;]*;?", string.Empty));
 					LogProxy.SetThreadContextProperties("clientip", context.Session["HrClientIP"].ToString());
 					LogProxy.SetThreadContextProperties("clientname", context.Session["HrClientName"].ToString());
-					strXpath="descendant::Page[Url='"+PageUrl+"']";
+					strXpath="descendant::Page[Url="+XPathLiteral(PageUrl)+"]";
 					XmlNode node=PageAccess.SelectSingleNode(strXpath);
 					if(node!=null)
 					{
