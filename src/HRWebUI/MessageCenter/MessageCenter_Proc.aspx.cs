@@ -3,6 +3,7 @@ namespace HRWebUI.MessageCenter
     using System;
     using System.Data;
     using System.Text;
+    using System.Text.RegularExpressions;
     using System.Web;
     using System.Web.UI;
     using System.Web.UI.WebControls;
@@ -159,7 +160,8 @@ namespace HRWebUI.MessageCenter
                     sqlExt + " AND " + filterItems[0];
                 if (!this.chkFilter.Checked)
                 {
-                    sqlOrder = filterItems[1] == "" ?
+                    sqlOrder = filterItems[1] == "" || !Regex.IsMatch(filterItems[1],
+                        @"^\s*[\w\.\[\]]+(\s+(ASC|DESC))?(\s*,\s*[\w\.\[\]]+(\s+(ASC|DESC))?)*\s*$", RegexOptions.IgnoreCase) ?
                         sqlOrder : " ORDER BY " + filterItems[1];
                 }
             }
