@@ -138,6 +138,12 @@ namespace HrWeb.Tests
             using (Site site = new Site())
             {
                 site.Login(hr, "pw");
+                // A taken number keeps the dialog open with the warning.
+                string create = "/MessageCenter/PreviseCustomNewType.aspx?FItemClassID=" + classId;
+                string taken = Site.Text(site.PostBack(create, site.GetText(create), new Dictionary<string, string>
+                    { { "__EVENTTARGET", "lbsubmit" }, { "txtTypeName", "考勤3" + number }, { "txtTypeNumber", number + "Z" } }));
+                Assert.Contains("已经存在", taken);
+                Assert.DoesNotContain("m_dictReturn=true", taken);
                 Assert.Contains("顾问", site.GetText("/MessageCenter/PresiveCustomTypeOwner.aspx?ItemID=" + parent));
                 Guid ownerRow = (Guid)Site.Sql("SELECT ID FROM HR_MS_PresiveCustomTypeOwner WHERE ItemID = @p0 AND OwnerType = 'position'", parent);
                 PostXml(site, "/MessageCenter/ClientGetData.aspx?source=DelOwner", ownerRow.ToString());

@@ -210,6 +210,7 @@ namespace HRWebUI.MessageCenter
 					if(Result.ToLower().Trim()=="true")
 					{
 						this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(),ShowMessage.ShowMsg("warn","",HRResource.GetResource("操作失败","009020035601"),Result));
+						return;
 					}
 				}
 				else
@@ -220,6 +221,7 @@ namespace HRWebUI.MessageCenter
 			catch
 			{
 				this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(),ShowMessage.ShowMsg("warn","",HRResource.GetResource("操作失败","009020035601"),Result));
+				return;
 			}
 			//关闭窗口
 
