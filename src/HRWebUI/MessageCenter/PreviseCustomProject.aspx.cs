@@ -450,6 +450,7 @@ namespace HRWebUI.MessageCenter
                 {
                     // Selected fields are recorded into the projection XML under the current table
                     // id. Both branches append the same item.
+                    cheSelect.Checked = true;
                     if (strXML.ToString() == "")
                     {
                         strXML.Append("<item>" + "<tableid>" + this.hdTableId.Value + "</tableid>" + "<fieldid>" + fieldId + "</fieldid>" + "</item>");
