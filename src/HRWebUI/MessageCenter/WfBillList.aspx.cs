@@ -230,8 +230,9 @@ namespace HRWebUI.MessageCenter
 			if (parameters.Count == 0)
 				return;
 
-			string strSQL = @"DELETE FROM Wf_ProcessInstances WHERE ID IN ({0})";
+			string strSQL = @"DELETE FROM Wf_ProcessInstances WHERE ID IN ({0}) AND InitiatorEmID = ?";
 			strSQL = string.Format(strSQL ,placeholders);
+			parameters.Add(DbUtils.MakeGuidInParam("InitiatorEmID", WebUtils.CurrentEmployee.ID));
 			DbUtils.RunCommand(strSQL, parameters.ToArray());
 		}
 
