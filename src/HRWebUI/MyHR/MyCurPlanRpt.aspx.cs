@@ -47,7 +47,7 @@ namespace HRWebUI.MyHR
 				_argStr=string.Format(_argStr,_EMID,"2");
                 Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam team = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
 				_dt=team.GetMyCurPlan(_argStr);
-				_myLeaders=team.GetMyLeavers(_argStr);
+				_myLeaders=Server.HtmlEncode(team.GetMyLeavers(_argStr));
 				getHtmlValue(_dt);
 				
 			}
