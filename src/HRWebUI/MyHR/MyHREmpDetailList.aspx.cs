@@ -111,14 +111,14 @@ namespace HRWebUI.MyHR
             }
             DataRow[] emidArr = dt.Select("EM_ID='" + id + "'");
             attFile += "<a style=\"COLOR: Navy;cursor:hand; TEXT-DECORATION: underline\" onclick=\"javascript:f_OpenDetail(" +
-              flag.ToString() + ",\'" + id + "\')\">" + Name + "</a>&nbsp;";
+              flag.ToString() + ",\'" + id + "\')\">" + HttpUtility.HtmlEncode(Name) + "</a>&nbsp;";
             if (flag != 0)
             {               
                 foreach (DataRow dr in emidArr)
                 {
                     attFile += HRResource.GetResource("兼", "009020036014")
                         + "<a style=\"COLOR: Navy;cursor:hand; TEXT-DECORATION: underline\" onclick=\"javascript:f_OpenDetail(" +
-                         flag.ToString() + ",\'" + dr[idFld].ToString() + "\')\">" + dr[nameFld].ToString() + "</a>&nbsp;";
+                         flag.ToString() + ",\'" + dr[idFld].ToString() + "\')\">" + HttpUtility.HtmlEncode(dr[nameFld].ToString()) + "</a>&nbsp;";
                 }               
             }           
             return attFile;
@@ -139,14 +139,14 @@ namespace HRWebUI.MyHR
                 flag = 1;
             }
             attFile += "<a style=\"COLOR: Navy;cursor:hand; TEXT-DECORATION: underline\" onclick=\"javascript:f_OpenDetail(" +
-              flag.ToString() + ",\'" + id + "\')\">" + Name + "</a>&nbsp;";
+              flag.ToString() + ",\'" + id + "\')\">" + HttpUtility.HtmlEncode(Name) + "</a>&nbsp;";
             if (flag != 0)
             {
                 foreach (DataRow dr in dt.Rows)
                 {                    
                     attFile += HRResource.GetResource("兼", "009020036014")
                         + "<a style=\"COLOR: Navy;cursor:hand; TEXT-DECORATION: underline\" onclick=\"javascript:f_OpenDetail(" +
-                         flag.ToString() + ",\'" + dr[idFld].ToString() + "\')\">" + dr[nameFld].ToString() + "</a>&nbsp;";
+                         flag.ToString() + ",\'" + dr[idFld].ToString() + "\')\">" + HttpUtility.HtmlEncode(dr[nameFld].ToString()) + "</a>&nbsp;";
                 }
             }
             return attFile;
