@@ -979,7 +979,7 @@ using Kingdee.ERP.HRMS.Common;
 
 							if (strDic[1] != "")
 							{
-								arrStrOrg[1] = arrStrOrg[1] + strDic[1] + " ,";
+								arrStrOrg[1] = arrStrOrg[1] + strDic[1] + " ";
 							}
 						}
 					}
@@ -1014,7 +1014,7 @@ using Kingdee.ERP.HRMS.Common;
 
 							if (strDic[1] != "")
 							{
-								arrStr[1] = arrStr[1] + strDic[1] + " ,";
+								arrStr[1] = arrStr[1] + strDic[1] + " ";
 							}
 						}
 					}
@@ -1049,7 +1049,7 @@ using Kingdee.ERP.HRMS.Common;
 
 							if (strDic[1] != "")
 							{
-								arrStrE[1] = arrStrE[1] + strDic[1] + " ,";
+								arrStrE[1] = arrStrE[1] + strDic[1] + " ";
 							}
 						}
 					}
