@@ -268,7 +268,7 @@ namespace HRWebUI.MyHR
 						pos = getPartTimeTitle(pos, "PosName", dtPartTimeInfo, isPrimary);
 						unit = getPartTimeTitle(unit, "UnitName", dtPartTimeInfo, isPrimary);
 						
-						sb.Append("Label" + (i + 1) + "1.title='" + name + "';" );
+						sb.Append("Label" + (i + 1) + "1.title='" + HttpUtility.JavaScriptStringEncode(name) + "';" );
 						sb.Append("Label" + (i + 1) + "2.title='" + pos + "';" );
 						sb.Append("Label" + (i + 1) + "3.title='" + unit + "';" );
 					}
@@ -312,11 +312,11 @@ namespace HRWebUI.MyHR
 					sb.Append("<a href='javascript:f_EmployeeClick(\"" + flID + "\")'>");
 					if (limitLen)
 					{
-						sb.Append(getShortName(PrimaryValue));
+						sb.Append(HttpUtility.HtmlEncode(getShortName(PrimaryValue)));
 					}
 					else
 					{
-						sb.Append(PrimaryValue);
+						sb.Append(HttpUtility.HtmlEncode(PrimaryValue));
 					}
 					sb.Append("</a><br>");
 				}
@@ -325,11 +325,11 @@ namespace HRWebUI.MyHR
 					sb.Append("<a href='javascript:f_PosClick(\"" + flID + "\")'>");
 					if (limitLen)
 					{
-						sb.Append(getShortName(PrimaryValue));
+						sb.Append(HttpUtility.HtmlEncode(getShortName(PrimaryValue)));
 					}
 					else
 					{
-						sb.Append(PrimaryValue);
+						sb.Append(HttpUtility.HtmlEncode(PrimaryValue));
 					}
 					sb.Append("</a><br>");
 					if (posRows != null && posRows.Length != 0)
@@ -340,11 +340,11 @@ namespace HRWebUI.MyHR
 							sb.Append("<font style='color:black; TEXT-DECORATION:none;'>"+HRResource.GetResource("兼", "009020036014")+"</font><a href='javascript:f_PosClick(\"" + row["PosID"].ToString() + "\")'>");
 							if (limitLen)
 							{
-								sb.Append(getShortName(row[fldName].ToString()));
+								sb.Append(HttpUtility.HtmlEncode(getShortName(row[fldName].ToString())));
 							}
 							else
 							{
-								sb.Append(row[fldName].ToString());
+								sb.Append(HttpUtility.HtmlEncode(row[fldName].ToString()));
 							}
 							sb.Append("</a><br>");
 						}
@@ -355,11 +355,11 @@ namespace HRWebUI.MyHR
 					sb.Append("<a href='javascript:f_UnitClick(\"" + flID + "\")'>");
 					if (limitLen)
 					{
-						sb.Append(getShortName(PrimaryValue));
+						sb.Append(HttpUtility.HtmlEncode(getShortName(PrimaryValue)));
 					}
 					else
 					{
-						sb.Append(PrimaryValue);
+						sb.Append(HttpUtility.HtmlEncode(PrimaryValue));
 					}
 					sb.Append("</a><br>");
 					if (posRows != null && posRows.Length != 0)
@@ -369,11 +369,11 @@ namespace HRWebUI.MyHR
 							sb.Append("<a href='javascript:f_UnitClick(\"" + row["UnitID"].ToString() + "\")'>");
 							if (limitLen)
 							{
-								sb.Append(getShortName(row[fldName].ToString()));
+								sb.Append(HttpUtility.HtmlEncode(getShortName(row[fldName].ToString())));
 							}
 							else
 							{
-								sb.Append(row[fldName].ToString());
+								sb.Append(HttpUtility.HtmlEncode(row[fldName].ToString()));
 							}
 							sb.Append("</a><br>");
 						}
@@ -410,7 +410,7 @@ namespace HRWebUI.MyHR
 			{
 				if(isPrimary.ToLower()!="false")
 				{
-					sb.Append(PrimaryValue);
+					sb.Append(HttpUtility.JavaScriptStringEncode(PrimaryValue));
 				}
 
 				if (dt != null)
@@ -421,7 +421,7 @@ namespace HRWebUI.MyHR
 						{
 							sb.Append("(" + HRResource.GetResource("兼", "009020036014") + ")");
 						}
-						sb.Append(row[fldName].ToString());
+						sb.Append(HttpUtility.JavaScriptStringEncode(row[fldName].ToString()));
 						sb.Append("\\n ");
 					}
 				}
