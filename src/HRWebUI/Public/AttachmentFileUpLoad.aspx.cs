@@ -192,15 +192,32 @@ namespace HRWebUI.Public
         private void lbDelete_Click(object sender, System.EventArgs e)
         {
             string keys = this.selectedids.Value;
+            System.Data.DataTable dt = dgItemList_GetDatasource();
             foreach (string s in keys.Split(','))
             {
                 Guid id = new Guid(s);
+                if (!BelongsToSource(dt, id))
+                {
+                    continue;
+                }
                 PubAttachmentFile attFile = new PubAttachmentFile();
                 attFile.ID = id;
                 attFile.Delete();
             }
             this.dgItemList.DataBind();
             this.lblStatus.Text = "";
+        }
+
+        private bool BelongsToSource(System.Data.DataTable dt, Guid id)
+        {
+            foreach (System.Data.DataRow row in dt.Rows)
+            {
+                if (string.Equals(Convert.ToString(row["FID"]), id.ToString(), StringComparison.OrdinalIgnoreCase))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         #region Web Form Designer generated code
