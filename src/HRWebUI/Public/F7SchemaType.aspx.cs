@@ -120,6 +120,7 @@ namespace HRWebUI.Public
 
                 string script = ShowMessage.ShowMsg("warn", "", HRResource.GetResource("操作失败", "009020035601"), msg);
                 this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), script);
+                return;
             }
 
             txtSchemaTypeName.Text = "";
