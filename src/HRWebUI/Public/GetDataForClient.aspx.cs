@@ -278,7 +278,7 @@ namespace HRWebUI.Public
             bool flag = false;
             foreach (string range1 in strReportRange)
             {
-                if (range1 != null && range1 != string.Empty && employeeCode.IndexOf(range1) != -1)
+                if (range1 != null && range1 != string.Empty && employeeCode.StartsWith(range1, StringComparison.Ordinal))
                 {
                     flag = true;
                     break;
