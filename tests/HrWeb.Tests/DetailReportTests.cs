@@ -583,10 +583,12 @@ namespace HrWeb.Tests
                 Assert.Equal(2, rows.Count);
                 Assert.EndsWith("|E01|张三|销售部|三年期合同|执行中|", rows[0]);
                 Assert.EndsWith("|E02|李四|研发部|三年期合同|已终止|", rows[1]);
+                // 没有打开统计方式时统计方式为空
+                Assert.Equal(rows, Rows(SubmitContracts(site, category + "~1~false!!~false!!~version:2", "")));
 
                 // 只看已终止的合同；只看选定的职员
                 rows = Rows(SubmitContracts(site, "1~" + contract + "~false!!~false!!~version:2", "true~false~false~false~true~false~~"));
-                Assert.Equal(new[] { "1|" + li + "|" + rows[0].Split('|')[2] + "|E02|李四|研发部|三年期合同|已终止|" }, rows.ToArray());
+                Assert.Equal(new[] { "1|" + li + "|" + rows[0].Split('|')[2] + "|E02|李四|研发部|三年期合同|已终止||" }, rows.ToArray());
                 rows = Rows(SubmitContracts(site, "1~1~false!!~true!张三!" + zhang + "~version:2", "false~false~false~false~false~false~~"));
                 Assert.Single(rows);
                 Assert.EndsWith("|E01|张三|销售部|三年期合同|执行中|", rows[0]);

@@ -1311,7 +1311,7 @@ namespace HRWebUI.Report
             {
                 sb.Append("document.dict.rowdata[" + i.ToString() + "] = '");
                 sb.Append((i + 1).ToString() + "|");
-                sb.Append(GetRowData(i));
+                sb.Append(GetRowData(i).Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C").Replace(">", "\\x3E"));
                 sb.Append("';");
                 sb.Append("\n");
                 sb.Append("document.dict.rowid[" + i.ToString() + "] = " + i.ToString() + ";");
@@ -1595,7 +1595,7 @@ namespace HRWebUI.Report
             string data = "";
 
             string[] items = statType.Split('~');
-            if (items.Length > 0)
+            if (items.Length > 7)
             {
                 if (items[0].ToLower().Trim() == "true")
                 {
@@ -1649,7 +1649,7 @@ namespace HRWebUI.Report
 
                     if (bEndCheck || bSubEndCheck)
                     {
-                        select = select + ",s__HM_EM_Contracts.EndReason As '" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("终止/解除原因", "009020034561") + "' ";
+                        sb.Insert(select.Length, ",s__HM_EM_Contracts.EndReason As '" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("终止/解除原因", "009020034561") + "' ");
                     }
                     if (strStatus != string.Empty)
                     {
@@ -1738,7 +1738,7 @@ LEFT JOIN HR_Base_PublicCode s__hbpc5 ON s__hbpc5.FID = s__HM_EmployeesAddInfo.O
             strFromSql.Append(@"
 LEFT JOIN HR_Base_Item s__HR_Base_Item ON s__HR_Base_Item.FItemID=s__HM_EM_ContractInfo.CategoryID");
 
-            string strTables = @"[s__HM_EM_Contracts]|[s__HM_EM_ContractInfo]|[s__HM_Employees]|[HM_Employees1]|[s__HM_EmployeesAddInfo]|[s__HM_EM_SkillInfo]|[s__HM_EM_WorkInfo]|[s__HM_EM_WorkAddInfo]|[s__HM_EM_WorkType]|[s__ORG_JobClass]|[s__ORG_Job]|[s__ORG_Position_Employee]|[s__ORG_Position]|[s__ORG_Unit]|[s_OrgUnitA]|"
+            string strTables = @"[s__HM_EM_Contracts]|[s__HM_EM_ContractInfo]|[s__HM_Employees]|[HM_Employees1]|[s__HM_EmployeesAddInfo]|[s__HM_EM_SkillInfo]|[s__HM_EM_WorkInfo]|[s__HM_EM_WorkAddInfo]|[s__HM_EM_WorkType]|[s__ORG_JobClass]|[s__ORG_Job]|[s__ORG_Position_Employee]|[s__ORG_Position]|[s__ORG_Unit]|[s__OrgUnitA]|"
                 + @"[s__HR_Base_PublicCode]|[HR_Base_PublicCode1]|[s__hbpc]|[s__hbpc1]|[s__HR_Base_Item]|[s__HM_EM_Data]|[s__hbpc2]|[s__hbpc3][s__hbpc4][s__hbpc5]";
 
             strFromSql.Append(GetLeftJoinTable("Select", ref strTables));
