@@ -78,7 +78,7 @@ namespace HRWebUI.Report
                 string strEmpID = user.Owner.ID.ToString();
                 Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.LedgerSetup ledgerSetup = new Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.LedgerSetup();
                 string strResult = ledgerSetup.GetDefaultSchema(strEmpID, typeof(HRWebUI.Report.EmpContractReport).ToString());
-                ltscript.Text = "var blobString = \"" + strResult + "\";";
+                ltscript.Text = "var blobString = \"" + HttpUtility.JavaScriptStringEncode(strResult) + "\";";
             }
             else
                 ltscript.Text = " var blobString = \"\";";

@@ -110,7 +110,7 @@ namespace HRWebUI.Report
             /*default value*/
             xmlString = ledgerSetup.GetDefaultSchema(EmpID, typeof(EmployeeSalaryView).ToString());
             // Runs on every request, postbacks included, before the IsPostBack check.
-            ltscript.Text = "var blobString = \"" + xmlString + "\";";
+            ltscript.Text = "var blobString = \"" + EscapeScriptText(xmlString) + "\";";
 
             if (!IsPostBack)
             {

@@ -88,7 +88,7 @@ namespace HRWebUI.Report
                 string em_ID = user.Owner.ID.ToString();
                 LedgerSetup ledgerSetup = new LedgerSetup();
                 string defaultSchema = ledgerSetup.GetDefaultSchema(em_ID, typeof(PositionSettingForPositionInfo).ToString());
-                ltblob.Text = @" var blobString = """ + defaultSchema + @""";";
+                ltblob.Text = @" var blobString = """ + HttpUtility.JavaScriptStringEncode(defaultSchema) + @""";";
             }
             else
             {

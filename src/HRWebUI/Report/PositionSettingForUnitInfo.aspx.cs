@@ -103,7 +103,7 @@ namespace HRWebUI.Report
                 LedgerSetup ledger = new LedgerSetup();
                 string blobString = ledger.GetDefaultSchema(UserID, typeof(PositionSettingForPositionInfo).ToString());
 
-                ltblob.Text = " var blobString = \"" + blobString + "\";";
+                ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(blobString) + "\";";
             }
             else
             {

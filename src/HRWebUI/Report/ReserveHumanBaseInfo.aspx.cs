@@ -42,7 +42,7 @@ namespace HRWebUI.Report
 			
 			LedgerSetup filterSetup = new LedgerSetup();
             string as1 = filterSetup.GetDefaultSchema(aq,typeof(ReserveHumanBaseInfo).ToString());
-			ltscript.Text = "var blobString = \""+as1+"\";";
+			ltscript.Text = "var blobString = \""+HttpUtility.JavaScriptStringEncode(as1)+"\";";
 
             if (this.IsPostBack == false)
             {

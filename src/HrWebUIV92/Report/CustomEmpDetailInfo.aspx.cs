@@ -104,7 +104,7 @@ namespace HrWebUIV92.Report
                 string employeeID = user.Owner.ID.ToString();
                 LedgerSetup ls = new LedgerSetup();
                 string blobStr = ls.GetDefaultSchema(employeeID, typeof(CustomEmpDetailInfo).ToString());
-                this.ltscript.Text = "var blobString = \"" + blobStr + "\";";
+                this.ltscript.Text = "var blobString = \"" + HttpUtility.JavaScriptStringEncode(blobStr) + "\";";
             }
             else
             {

@@ -78,7 +78,7 @@ namespace HrWebUIV92.Report
             	string  rmID = currentUser.Owner.ID.ToString();
 	            LedgerSetup ls = new LedgerSetup();
 	            string calheadinfo = ls.GetDefaultSchema(rmID, typeof(EmpAmountStatByProc).ToString());
-	            ltblob.Text = " var blobString = \"" + calheadinfo + "\";";
+	            ltblob.Text = " var blobString = \"" + System.Web.HttpUtility.JavaScriptStringEncode(calheadinfo) + "\";";
             }
             else
             {

@@ -94,7 +94,7 @@ namespace HrWebUIV92.Report
 
                 LedgerSetup ls = new LedgerSetup();
                 string schema = ls.GetDefaultSchema(userId, typeof(EmpRedeployInfoByProc).ToString());
-                ltblob.Text = " var blobString = \"" + schema + "\";";
+                ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(schema) + "\";";
             }
             else
             {

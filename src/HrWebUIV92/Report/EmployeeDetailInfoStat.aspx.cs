@@ -141,7 +141,7 @@ namespace HrWebUIV92.Report
                     LedgerSetup ledgersetup = new LedgerSetup();
                     string strSchema;
                     strSchema = ledgersetup.GetDefaultSchema(strUserID, typeof(EmployeeDetailInfoStat).ToString());
-                    this.ltblob.Text = " var blobString = \"" + strSchema + "\";";
+                    this.ltblob.Text = " var blobString = \"" + System.Web.HttpUtility.JavaScriptStringEncode(strSchema) + "\";";
                 }
                 else
                 {

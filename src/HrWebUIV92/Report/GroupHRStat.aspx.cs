@@ -63,7 +63,7 @@ namespace HrWebUIV92.Report
                 string strUserID = user.Owner.ID.ToString();
                 LedgerSetup ls = new LedgerSetup();
                 string ret = ls.GetDefaultSchema(strUserID, typeof(GroupHRStat).ToString());
-                this.ltblob.Text = " var blobString = \"" + ret + "\";";
+                this.ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(ret) + "\";";
             }
             else
             {

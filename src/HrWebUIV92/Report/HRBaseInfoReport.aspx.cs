@@ -213,7 +213,7 @@ namespace HrWebUIV92.Report
                 string sOwner = user.Owner.ID.ToString();
                 LedgerSetup lsSetup = new LedgerSetup();
                 string rs = lsSetup.GetDefaultSchema(sOwner, typeof(HRBaseInfoReport).ToString());
-                this.ltblob.Text = " var blobString = \"" + rs + "\";";
+                this.ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(rs) + "\";";
             }
             else
             {

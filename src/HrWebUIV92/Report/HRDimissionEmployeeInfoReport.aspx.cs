@@ -326,7 +326,7 @@ namespace HrWebUIV92.Report
                 LedgerSetup ls = new LedgerSetup();
                 string schema = ls.GetDefaultSchema(ownerID, typeof(HRDimissionEmployeeInfoReport).ToString());
                 // The schema text is placed inside a double-quoted JavaScript string literal.
-                ltblob.Text = " var blobString = \"" + schema + "\";";
+                ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(schema) + "\";";
             }
             else
                 ltblob.Text = " var blobString = \"\";";

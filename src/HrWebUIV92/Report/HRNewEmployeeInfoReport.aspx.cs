@@ -270,7 +270,7 @@ namespace HrWebUIV92.Report
                 string strCompanyId = currUser.Owner.ID.ToString();
                 LedgerSetup ls = new LedgerSetup();
                 string blob = ls.GetDefaultSchema(strCompanyId, typeof(HRNewEmployeeInfoReport).ToString());
-                ltblob.Text = " var blobString = \"" + blob + "\";";
+                ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(blob) + "\";";
             }
             else
             {

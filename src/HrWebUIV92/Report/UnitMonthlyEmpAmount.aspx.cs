@@ -47,7 +47,7 @@ namespace HrWebUIV92.Report
 				LedgerSetup ledger = new LedgerSetup();
                 //生成报表的共有方法就是转入FormName参数，可以是菜单ID，也可以是报表类名称。
                 string blobString = ledger.GetDefaultSchema(currentUserID,typeof(UnitMonthlyEmpAmount).ToString()); 		
-				this.ltblob.Text = " var blobString = \"" + blobString + "\";";
+				this.ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(blobString) + "\";";
 			}
 			else
 			{

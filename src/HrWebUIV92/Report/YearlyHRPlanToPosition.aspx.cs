@@ -50,7 +50,7 @@ namespace HrWebUIV92.Report
                 string userId = user.Owner.ID.ToString();
                 LedgerSetup oSetup = new LedgerSetup();
                 string blobstr = oSetup.GetDefaultSchema(userId, typeof(YearlyHRPlanToPosition).ToString());
-                ltblob.Text = " var blobString = \"" + blobstr + "\";";
+                ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(blobstr) + "\";";
             }
             else
             {
