@@ -234,7 +234,7 @@ namespace HRWebUI.Report
                     strdatarowString.Append("|");
                 }
 
-                if (parameters[2].ToString().Trim() == "true")
+                if (parameters[2].ToString().ToLower().Trim() == "true")
                 {
                     columnValue = dt.Rows[i]["FPrimary"].ToString();
                     strdatarowString.Append(columnValue);
@@ -249,7 +249,7 @@ namespace HRWebUI.Report
                     strdatarowString.Append("|");
 
                 }
-                if (parameters[3].ToString().Trim() == "true")
+                if (parameters[3].ToString().ToLower().Trim() == "true")
                 {
                     columnValue = dt.Rows[i]["FPartTime"].ToString();
                     strdatarowString.Append(columnValue);
@@ -264,7 +264,7 @@ namespace HRWebUI.Report
                     strdatarowString.Append("|");
                 }
 
-                if (parameters[4].ToString().Trim() == "true")
+                if (parameters[4].ToString().ToLower().Trim() == "true")
                 {
                     columnValue = dt.Rows[i]["FTempTransferOut"].ToString();
                     strdatarowString.Append(columnValue);
@@ -279,7 +279,7 @@ namespace HRWebUI.Report
                     strdatarowString.Append("|");
                 }
 
-                if (parameters[5].ToString().Trim() == "true")
+                if (parameters[5].ToString().ToLower().Trim() == "true")
                 {
                     columnValue = dt.Rows[i]["FTempTransferIn"].ToString();
                     strdatarowString.Append(columnValue);
