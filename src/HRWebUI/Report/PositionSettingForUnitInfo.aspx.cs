@@ -299,7 +299,7 @@ namespace HRWebUI.Report
 
                 #region 汇总列的动态显示设置
 
-                if (advanceTagArray[2].ToString().Trim() == "true")
+                if (advanceTagArray[2].ToString().ToLower().Trim() == "true")
                 {
                     data = dt.Rows[rowIndex]["FPrimary"].ToString();
                     sb.Append(data);
@@ -312,7 +312,7 @@ namespace HRWebUI.Report
                     sb.Append("|");
                 }
 
-                if (advanceTagArray[3].ToString().Trim() == "true")
+                if (advanceTagArray[3].ToString().ToLower().Trim() == "true")
                 {
                     data = dt.Rows[rowIndex]["FPartTime"].ToString();
                     sb.Append(data);
@@ -325,7 +325,7 @@ namespace HRWebUI.Report
                     sb.Append("|");
                 }
 
-                if (advanceTagArray[4].ToString().Trim() == "true")
+                if (advanceTagArray[4].ToString().ToLower().Trim() == "true")
                 {
                     data = dt.Rows[rowIndex]["FTempTransferOut"].ToString();
                     sb.Append(data);
@@ -338,7 +338,7 @@ namespace HRWebUI.Report
                     sb.Append("|");
                 }
 
-                if (advanceTagArray[5].ToString().Trim() == "true")
+                if (advanceTagArray[5].ToString().ToLower().Trim() == "true")
                 {
                     data = dt.Rows[rowIndex]["FTempTransferIn"].ToString();
                     sb.Append(data);
