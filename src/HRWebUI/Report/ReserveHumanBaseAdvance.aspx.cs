@@ -145,7 +145,7 @@ namespace HRWebUI.Report
             this.unitcode.Value = cells[7];
             this.txtUnit.Text = cells[8];
             //设置多表头下列表名
-            for (int i = 0; i <= dt.Rows.Count; i++)
+            for (int i = 0; i < ddlMultiTables.Items.Count; i++)
             {
                 if (ddlMultiTables.Items[i].Value == cells[0].Trim())
                 {
@@ -235,7 +235,7 @@ namespace HRWebUI.Report
                         //设置多表头数据项
                         if (this.Session["SelectedMultiTable"] != null)
                         {
-                            for (int i = 0; i <= dt.Rows.Count; i++)
+                            for (int i = 0; i < ddlMultiTables.Items.Count; i++)
                             {
                                 if (ddlMultiTables.Items[i].Value == this.Session["SelectedMultiTable"].ToString())
                                 {
