@@ -78,6 +78,10 @@ namespace HrWebUIV92
             }
             string strSite = Context.Request.ApplicationPath;
             RegistryKey key1 = Registry.LocalMachine.OpenSubKey(key);
+            if (key1 == null)
+            {
+                return result;
+            }
             string strCrm = (string)(key1.GetValue(ValueNameCrmSite) ?? string.Empty);
             string strOpp = (string)(key1.GetValue(ValueNameEbosSite) ?? string.Empty);
             string strSrm = (string)(key1.GetValue(ValueNameEsrmSite) ?? string.Empty);
