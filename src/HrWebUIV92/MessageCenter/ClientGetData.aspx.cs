@@ -26,6 +26,7 @@ namespace HrWebUIV92.MessageCenter
 			{
 				case("zjyyz"):
 					XmlDocument xmldoc=new XmlDocument();
+					xmldoc.XmlResolver=null;
 					xmldoc.Load(Request.InputStream);
 					string ownerId=xmldoc.DocumentElement.InnerText;
 					string[] ownerIds=ownerId.Split(',');
@@ -80,6 +81,7 @@ namespace HrWebUIV92.MessageCenter
 					break;
 				case("scyyz"):
 					XmlDocument delxmldoc=new XmlDocument();
+					delxmldoc.XmlResolver=null;
 					delxmldoc.Load(Request.InputStream);
 					string delownerId=delxmldoc.DocumentElement.InnerText;
 					string[] delownerIds=delownerId.Split(',');
@@ -234,6 +236,7 @@ namespace HrWebUIV92.MessageCenter
 		private string InitSession(string type)
 		{
 			XmlDocument xmldoc=new XmlDocument();
+			xmldoc.XmlResolver=null;
 			xmldoc.Load(Request.InputStream);
 			string param=xmldoc.DocumentElement.InnerText;
 			if(param.Trim()=="")
@@ -280,6 +283,7 @@ namespace HrWebUIV92.MessageCenter
 		private string AddOwner()
 		{
 			XmlDocument xmldoc=new XmlDocument();
+			xmldoc.XmlResolver=null;
 			xmldoc.Load(Request.InputStream);
 			string ownerId=xmldoc.DocumentElement.InnerText;
 			string[] ownerIds=ownerId.Split(',');
@@ -333,6 +337,7 @@ namespace HrWebUIV92.MessageCenter
 		private string DelOwner()
 		{
 			XmlDocument xmldoc=new XmlDocument();
+			xmldoc.XmlResolver=null;
 			xmldoc.Load(Request.InputStream);
 			string ownerId = xmldoc.DocumentElement.InnerText;
 			try
@@ -421,6 +426,7 @@ namespace HrWebUIV92.MessageCenter
 		private string CheckRight()
 		{
 			XmlDocument xmldoc=new XmlDocument();
+			xmldoc.XmlResolver=null;
 			xmldoc.Load(Request.InputStream);
 			string ownerId = xmldoc.DocumentElement.InnerText;
 			string[] ownerIds = ownerId.Split(',');
