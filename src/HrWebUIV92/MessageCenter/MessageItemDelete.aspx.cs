@@ -47,7 +47,7 @@ namespace HrWebUIV92.MessageCenter
                             Message msg = new Message(new Guid(s[i]));
                             if (msg != null)
                             {
-                                items += num + ": " + msg.Subject + "<BR>";
+                                items += num + ": " + HttpUtility.HtmlEncode(msg.Subject) + "<BR>";
                             }
                         }
                         else
@@ -75,7 +75,6 @@ namespace HrWebUIV92.MessageCenter
         }
         protected override void OnInit(EventArgs e)
         {
-            InitializeComponent();
             base.OnInit(e);
         }
 
