@@ -32,7 +32,7 @@ using Kingdee.ERP.HRMS.Common;
             {
                 Guid id = new Guid((string)Request.Params["MessageID"]);
                 Message msg = new Message(id);
-                this.lttitle.Text = msg.Subject;
+                this.lttitle.Text = HttpUtility.HtmlEncode(msg.Subject);
                 User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(msg.SenderID);
                 if (user != null)
                 {
@@ -52,7 +52,7 @@ using Kingdee.ERP.HRMS.Common;
                 }
                 this.ltSentOn.Text = msg.RecDate.ToString();
                 this.ltrecipient.Text = msg.RecieverID.ToString();
-                this.ltSubject.Text = msg.Subject;
+                this.ltSubject.Text = HttpUtility.HtmlEncode(msg.Subject);
                 this.ltBody.Text = msg.Body;
             }
         }
