@@ -40,7 +40,7 @@ namespace HrWebUIV92.MessageCenter
                         PreviseRule report = PreviseRule.GetPreviseRule(new Guid(deleteID));
                         if (deleteDialogBox1.ltDeleteItemInfo.Text != "")
                             deleteDialogBox1.ltDeleteItemInfo.Text += ",";
-                        deleteDialogBox1.ltDeleteItemInfo.Text += report.Name;
+                        deleteDialogBox1.ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(report.Name);
                     }
 
                 }
