@@ -39,19 +39,19 @@ namespace HrWebUIV92.MessageCenter
                 {
                     if (ownerList[i] is Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee)
                     {
-                        sValue = sValue + ((Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee)ownerList[i]).Name +  HRResource.GetResource("（员工）","009020036534");
+                        sValue = sValue + HttpUtility.HtmlEncode(((Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee)ownerList[i]).Name) +  HRResource.GetResource("（员工）","009020036534");
                     }
                     else if (ownerList[i] is Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Position)
                     {
-                        sValue = sValue + ((Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Position)ownerList[i]).Name  + HRResource.GetResource("（职位）","009020036535");
+                        sValue = sValue + HttpUtility.HtmlEncode(((Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Position)ownerList[i]).Name)  + HRResource.GetResource("（职位）","009020036535");
                     }
                     else if (ownerList[i] is Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Job)
                     {
-                        sValue = sValue + ((Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Job)ownerList[i]).Name +  HRResource.GetResource("（职务）","009020036536");
+                        sValue = sValue + HttpUtility.HtmlEncode(((Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Job)ownerList[i]).Name) +  HRResource.GetResource("（职务）","009020036536");
                     }
                     else if (ownerList[i] is Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit)
                     {
-                        sValue = sValue + ((Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit)ownerList[i]).Name +  HRResource.GetResource("（组织单元）","009020036537");
+                        sValue = sValue + HttpUtility.HtmlEncode(((Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit)ownerList[i]).Name) +  HRResource.GetResource("（组织单元）","009020036537");
                     }
                     else
                     {
