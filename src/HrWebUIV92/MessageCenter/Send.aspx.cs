@@ -153,6 +153,10 @@ namespace HrWebUIV92.MessageCenter
             SaveMessage();
 
 			Guid msgId = GetMessageID();
+			if (msgId == Guid.Empty)
+			{
+				return;
+			}
 
 			Message msg = new Message(msgId);
 
