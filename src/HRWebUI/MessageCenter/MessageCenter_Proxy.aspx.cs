@@ -112,7 +112,7 @@ namespace HRWebUI.MessageCenter
 		{			
 			if(hdsql.Value.Length>0)
 			{
-				dgItemList.DataSourceExeSql = hdsql.Value;
+				dgItemList.DataSourceExeSql = Message.GetProxyTaskQuery(WebUtils.CurrentEmployee.ID, int.Parse(this.ReadStatus.SelectedItem.Value));
 			}
 			else
 			{

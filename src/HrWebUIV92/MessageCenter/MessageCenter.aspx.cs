@@ -138,7 +138,7 @@ namespace HrWebUIV92.MessageCenter
 		{
 			if (this.hdsql.Value.Length > 0)
             {
-                this.dgItemList.DataSourceExeSql = this.hdsql.Value;
+                this.dgItemList.DataSourceExeSql = Message.GetTaskQuery(new Guid(this.ConnectionInfo.UserID), int.Parse(this.ReadStatus.SelectedItem.Value));
             }
             else
             {

@@ -192,7 +192,7 @@ namespace HrWebUIV92.MessageCenter_Msg
             {
                 if (hdsql.Value.Length > 0)
                 {
-                    dgItemList.DataSourceExeSql = hdsql.Value;
+                    dgItemList.DataSourceExeSql = Message.GetMessageQuery(WebUtils.CurrentUser.ID, int.Parse(this.ReadStatus.SelectedItem.Value), LoginSystemEnum.HR);
                 }
                 else
                 {
