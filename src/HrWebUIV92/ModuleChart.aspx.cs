@@ -416,7 +416,7 @@ namespace HrWebUIV92
                     if (target != null)
                     {
                         target = target.Trim();
-                        if (target.StartsWith("HTTP://", true, System.Globalization.CultureInfo.InvariantCulture))
+                        if (target.StartsWith("HTTP://", true, System.Globalization.CultureInfo.InvariantCulture) || target.StartsWith("HTTPS://", true, System.Globalization.CultureInfo.InvariantCulture))
                         {
                             areaElem.SetAttribute("TARGET", boxTag.FTarget);
                         }
