@@ -287,7 +287,7 @@ namespace HrWebUIV92 {
 							content=content+addSubTitle(sortIndex,'", HRResource.GetResource("工作流设置", "009020033680"), @"','工作流设置','','stsz');		
 								content=content+addSubItem(sortIndex,'", HRResource.GetResource("业务类型管理", "009020033716"), @"','ywlxgl','','工作流设置');	
 								content=content+addSubItem(sortIndex,'", HRResource.GetResource("工作流管理", "009020033717"), @"','gzlgl','','工作流设置');	
-								content=content+addSubItem(sortIndex,'", HRResource.GetResource("工作流审批代理", "009020058537"), @"','WfProxy','','工作流审批代理');
+								content=content+addSubItem(sortIndex,'", HRResource.GetResource("工作流审批代理", "009020058537"), @"','WfProxy','','工作流设置');
 							content=content+addItem(sortIndex,'", HRResource.GetResource("数据备份", "009020033681"), @"','sjbf','','stsz');
 							content=content+addItem(sortIndex,'", HRResource.GetResource("日志管理", "009020033682"), @"','rzgl','','stsz');
 							content=content+addItem(sortIndex,'", HRResource.GetResource("自定义报表", "009020033683"), @"','zdybb','','stsz');
@@ -310,7 +310,7 @@ namespace HrWebUIV92 {
 							content=content+addSubTitle(sortIndex,'", HRResource.GetResource("工作流设置", "009020033680"), @"','工作流设置','','stsz');		
 								content=content+addSubItem(sortIndex,'", HRResource.GetResource("业务类型管理", "009020033716"), @"','ywlxgl','','工作流设置');	
 								content=content+addSubItem(sortIndex,'", HRResource.GetResource("工作流管理", "009020033717"), @"','gzlgl','','工作流设置');	
-								content=content+addSubItem(sortIndex,'", HRResource.GetResource("工作流审批代理", "009020058537"), @"','WfProxy','','工作流审批代理');
+								content=content+addSubItem(sortIndex,'", HRResource.GetResource("工作流审批代理", "009020058537"), @"','WfProxy','','工作流设置');
 							//content=content+addItem(sortIndex,'", HRResource.GetResource("日志管理", "009020033682"), @"','日志管理','','stsz');
 							content=content+addItem(sortIndex,'", HRResource.GetResource("自定义报表", "009020033683"), @"','zdybb','','stsz');
 							content=content+addItem(sortIndex,'", HRResource.GetResource("自定义套打", "009020033684"), @"','zdytd','','stsz');
