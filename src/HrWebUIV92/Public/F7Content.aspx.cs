@@ -8,6 +8,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Xml;
+using System.Text.RegularExpressions;
 
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.F7Search;
@@ -211,7 +212,8 @@ namespace HrWebUIV92.Public
 
 
                 ////////////////////////////////////////// 当外部有请求F7值得时候组建条件语句 ////////////////////////
-                if (Request["FieldValue"] != null && Request["Field"] != null)
+                if (Request["FieldValue"] != null && Request["Field"] != null
+                    && Regex.IsMatch(Request["Field"].ToString(), @"^[A-Za-z_][A-Za-z0-9_]*(\.[A-Za-z_][A-Za-z0-9_]*)*$"))
                 {
                     string fieldValue = Request["FieldValue"].ToString().Replace("'", "''");
                     string sqlw = Request["Field"].ToString() + " like '%" + fieldValue + "%'";
