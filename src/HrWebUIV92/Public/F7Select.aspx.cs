@@ -214,7 +214,7 @@ namespace HrWebUIV92.Public
                 UrlPramString = sb.ToString();
                 GetXmlAndSetToSession();
             }
-            catch { }
+            catch { throw; }
         }
         #endregion
 
