@@ -1218,7 +1218,7 @@ namespace HrWebUIV92.Public
                 treeNode.ID = "00000000-0000-0000-0000-000000000000";
                 kdtreeview.Nodes.Add(treeNode);
             }
-            for (int i = 0; i < unitTable.Rows.Count; i++)
+            for (int i = 0; unitTable != null && i < unitTable.Rows.Count; i++)
             {
                 KDTreeNode unitNode = new KDTreeNode();
                 unitNode.Text = unitTable.Rows[i]["Name"].ToString();
