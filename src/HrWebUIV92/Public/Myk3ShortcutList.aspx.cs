@@ -70,15 +70,23 @@ namespace HrWebUIV92.Public
                 }
 
                 string chr34 = "\\'"; //转换“
+                fname = EncodeForScript(fname);
+                ficon = EncodeForScript(ficon);
+                Url = EncodeForScript(Url);
                 result += "AInfo[" + index + "]=" + index + ";";//保存快捷方式对应索引号，图标样式以一维数组表格形式实现
                 result += "divFunc" + index + @".firstChild.rows[0].firstChild.innerHTML=""<IMG name=Icon" + index + " SysID=" + FSubSys + " itemID=" + itemID
                     + " index=" + index + " url=" + chr34 + Url + chr34
-                    + " Row=" + frow + " Col=" + fcol + " FName=" + fname + " code=" + code + " userDefined=" + userdefined
-                    + " icon=" + ficon + " IsIcon=Icon SRC=../images/" + ficon + " BORDER=0 alt="
-                    + fname + @" class=FuncIcon onmouseover=iconHover(); onmouseout=iconDefault();>"";";
+                    + " Row=" + frow + " Col=" + fcol + " FName=" + chr34 + fname + chr34 + " code=" + code + " userDefined=" + userdefined
+                    + " icon=" + chr34 + ficon + chr34 + " IsIcon=Icon SRC=" + chr34 + "../images/" + ficon + chr34 + " BORDER=0 alt=" + chr34
+                    + fname + chr34 + @" class=FuncIcon onmouseover=iconHover(); onmouseout=iconDefault();>"";";
                 result += @"divFunc" + index + @".firstChild.rows[1].firstChild.innerHTML='<span style=font-size:9pt>" + fname + @"</span>';";
             }
             return result;
+        }
+
+        private static string EncodeForScript(string s)
+        {
+            return HttpUtility.HtmlEncode(s).Replace("'", "&#39;").Replace("\\", "&#92;").Replace("\r", "&#13;").Replace("\n", "&#10;");
         }
 
         private DataTable CreateData()
