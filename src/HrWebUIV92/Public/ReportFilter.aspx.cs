@@ -386,14 +386,14 @@ namespace HrWebUIV92.Public
                     }
                     else
                     {
-                        sb.Append("<schitem title=\"" + sch.Name + "\" eID=\"" + sch.Id + "\" isSelected=\"false\"/>");
+                        sb.Append("<schitem title=\"" + HttpUtility.HtmlAttributeEncode(sch.Name) + "\" eID=\"" + sch.Id + "\" isSelected=\"false\"/>");
                     }
                 }
                 if (own != null) //如果是由用户选择方案
                 {
                     if (spec != null && own.Id != spec.Id)
                     {
-                        sb.Insert(0, "<schitem title=\"" + spec.Name + "\" eID=\"" + spec.Id + "\" isSelected=\"false\"/>");
+                        sb.Insert(0, "<schitem title=\"" + HttpUtility.HtmlAttributeEncode(spec.Name) + "\" eID=\"" + spec.Id + "\" isSelected=\"false\"/>");
                     }
                     if (own.SchemeType == FilterSchemeType.PublicPersonScheme)
                     {
@@ -404,14 +404,14 @@ namespace HrWebUIV92.Public
                         chkStraight.Checked = false;
                     }
 
-                    sb.Insert(0, "<schitem title=\"" + own.Name + "\" eID=\"" + own.Id + "\" isSelected=\"true\"/>");
+                    sb.Insert(0, "<schitem title=\"" + HttpUtility.HtmlAttributeEncode(own.Name) + "\" eID=\"" + own.Id + "\" isSelected=\"true\"/>");
                     hdQueryName.Value = own.Name;
                     hdSchemeID.Value = own.Id.ToString();
                 }
                 else if (spec != null)
                 {
 
-                    sb.Insert(0, "<schitem title=\"" + spec.Name + "\" eID=\"" + spec.Id + "\" isSelected=\"true\"/>");
+                    sb.Insert(0, "<schitem title=\"" + HttpUtility.HtmlAttributeEncode(spec.Name) + "\" eID=\"" + spec.Id + "\" isSelected=\"true\"/>");
 
                     hdQueryName.Value = spec.Name;
                     hdSchemeID.Value = spec.Id.ToString();
@@ -443,7 +443,7 @@ namespace HrWebUIV92.Public
                     FilterSchema fs = new FilterSchema(schemaid);
                     string highLevels = fs.HighLevels;
                     string[] obj_array = highLevels.Split('~');
-                    if (obj_array[2] != "")
+                    if (obj_array.Length > 2 && obj_array[2] != "")
                     {
                         if (obj_array[2] == "0")
                         {
@@ -453,6 +453,10 @@ namespace HrWebUIV92.Public
                         {
                             xmlDoc.Load(Server.MapPath("../XML/CompetencyMatchReportOther.xml"));
                         }
+                    }
+                    else
+                    {
+                        xmlDoc.Load(Server.MapPath("../XML/CompetencyMatchReport.xml"));
                     }
                 }
                 else
@@ -934,8 +938,19 @@ namespace HrWebUIV92.Public
                 schemaSession.SqlWhereAdvance = Server.UrlDecode(hdAdvance.Value);
                 schemaSession.SqlStatistic = Server.UrlDecode(hdStatMode.Value);
                 SchemaSessionFactory.Instance.SaveSchemaSession(Request["type"].ToLower(), schemaSession);
-                Response.Redirect(path,false);
+                if (IsLocalPath(path))
+                {
+                    Response.Redirect(path,false);
+                }
             }
+        }
+
+        private bool IsLocalPath(string path)
+        {
+            Uri target;
+            return Uri.TryCreate(Request.Url, path, out target)
+                && (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps)
+                && string.Equals(target.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
