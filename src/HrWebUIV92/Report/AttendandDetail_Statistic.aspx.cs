@@ -20,12 +20,15 @@ namespace HrWebUIV92.Report
 			base.PrepareResources(typeof(AttendandDetail_Statistic));
 			// The item values 0 to 4 match the saved schema's StatMode text. "By company" is
 			// preselected.
-			statMode.Items.Add(new ListItem( HRResource.GetResource("按公司统计","009020034247") ,"0"));
-			statMode.Items[0].Selected=true;
-			statMode.Items.Add(new ListItem( HRResource.GetResource("按部门统计","009020034248") ,"1"));
-			statMode.Items.Add(new ListItem( HRResource.GetResource("按员工统计","009020034249") ,"2"));
-			statMode.Items.Add(new ListItem( HRResource.GetResource("按考勤类别统计","009020034250") ,"3"));
-			statMode.Items.Add(new ListItem( HRResource.GetResource("不统计","009020034251") ,"4"));
+			if(statMode.Items.Count == 0)
+			{
+				statMode.Items.Add(new ListItem( HRResource.GetResource("按公司统计","009020034247") ,"0"));
+				statMode.Items[0].Selected=true;
+				statMode.Items.Add(new ListItem( HRResource.GetResource("按部门统计","009020034248") ,"1"));
+				statMode.Items.Add(new ListItem( HRResource.GetResource("按员工统计","009020034249") ,"2"));
+				statMode.Items.Add(new ListItem( HRResource.GetResource("按考勤类别统计","009020034250") ,"3"));
+				statMode.Items.Add(new ListItem( HRResource.GetResource("不统计","009020034251") ,"4"));
+			}
 
 			//存在ShcemaId
 			if(Request["SchemaId"] != null && Request["SchemaId"] != "")
