@@ -291,9 +291,9 @@ namespace HrWebUIV92.Report
             for (int i = 0; i < fieldss.Length; i++)
             {
                 builder.Append("<Variable table=\"TempTable\" field=\"");
-                builder.Append(fieldss[i]);
+                builder.Append(Server.HtmlEncode(fieldss[i]));
                 builder.Append("\" fieldName=\"");
-                builder.Append(fieldss[i]);
+                builder.Append(Server.HtmlEncode(fieldss[i]));
                 builder.Append("\" sort=\"ASC\" ></Variable>");
                 builder.Append("\n");
             }
