@@ -1709,6 +1709,8 @@ namespace HrWebUIV92.Report
 						strData = strData.Replace("\r", "");
 					}
 
+					strData = strData.Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C");
+
 					result = strData;
                     break;
 				}
@@ -1784,7 +1786,25 @@ namespace HrWebUIV92.Report
             }
             else
             {
-                strBf.Append(" AND (v_HR_ReportOrgPostionEmployee.UnitCode LIKE '" + EscapeSqlValue(strTemp[8].Trim()) + "%')");
+                string unitCode = strTemp[8].Trim();
+                if (unitCode != "")
+                {
+                    unitCode = FunctionUtils.getRangesIntesection(unitCode, m_ranges);
+                    if (unitCode == "")
+                    {
+                        unitCode = "NoRight";
+                    }
+                    strBf.Append(" AND (v_HR_ReportOrgPostionEmployee.UnitCode LIKE '" + EscapeSqlValue(unitCode) + "%')");
+                }
+                else
+                {
+                    strBf.Append(" AND (1 = 0");
+                    for (int i = 0; i < m_ranges.Length; i++)
+                    {
+                        strBf.Append(" OR v_HR_ReportOrgPostionEmployee.UnitCode LIKE '" + EscapeSqlValue(m_ranges[i]) + "%'");
+                    }
+                    strBf.Append(")");
+                }
             }
 
             // 入职时间范围
