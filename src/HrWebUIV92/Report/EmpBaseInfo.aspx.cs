@@ -172,7 +172,7 @@ namespace HrWebUIV92.Report
 				#region 数据权限
 				bool isdateRight=false;
 				DataTable myTable = BaseInfo.GetSysParamValue("EmpDataRight");
-				if ((myTable!= null)&(myTable.Rows.Count>0))
+				if ((myTable!= null)&&(myTable.Rows.Count>0))
 				{
 					isdateRight= ((myTable.Rows[0]["FValue"].ToString().ToLower().Trim()=="1")?true:false);
 				}
@@ -182,7 +182,8 @@ namespace HrWebUIV92.Report
 				{
 					DataTable MyTable  = new DataTable();
 					TableFactory tb = new TableFactory();
-					MyTable = tb.GetAlterateRightTables(currentUser.Owner.ID);
+					if(currentUser.Owner!=null)
+						MyTable = tb.GetAlterateRightTables(currentUser.Owner.ID);
 					for (int i=0;i<MyTable.Rows.Count;i++)
 					{
 						DataRow drow  = MyTable.Rows[i];
@@ -203,7 +204,7 @@ namespace HrWebUIV92.Report
 							}
 						}
 					}
-					MyTable=tb.GetRightTables(currentUser.Owner.ID);
+					MyTable=(currentUser.Owner!=null)?tb.GetRightTables(currentUser.Owner.ID):null;
 					if(MyTable!=null)
 					{
 						for (int i=0;i<MyTable.Rows.Count;i++)
