@@ -842,7 +842,7 @@ namespace HrWebUIV92.Report
             MergeCellSB.Append("\n");
 
             //Merge最后一行的表头
-            MergeCellSB.Append(".Merge.MergeCell " + (this.m_rows - 2) + ",1," + (this.m_rows - 2) + ",4");  //第m_rows行第一列到第四列
+            MergeCellSB.Append(".Merge.MergeCell " + this.m_rows + ",1," + this.m_rows + ",4");  //第m_rows行第一列到第四列
             MergeCellSB.Append("\n");
 
             // Same offset as the resignation rate: the group's last header position less 2 is the
