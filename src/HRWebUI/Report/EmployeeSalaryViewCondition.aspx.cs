@@ -145,9 +145,9 @@ namespace HRWebUI.Report
                     //检查当前责任人是否在当前报表可用范围
                     foreach (string userRangeCode in rangesCode)
                     {
-                        // This is a case-insensitive substring test, so a unit whose code contains
+                        // This is a case-insensitive prefix test, so a unit whose code starts with
                         // any permitted range code counts as within range.
-                        if (unitCode.ToUpper().IndexOf(userRangeCode.ToUpper()) != -1)
+                        if (unitCode.ToUpper().IndexOf(userRangeCode.ToUpper()) == 0)
                         {
                             isCurrentUnitRange = true;
                             break;

@@ -114,9 +114,9 @@ namespace HRWebUI.Report
                 bool isExist = false;
                 foreach (string range in ranges)
                 {
-                    // This is a substring match and ignores case: range "0102" accepts unit
+                    // This is a prefix match and ignores case: range "0102" accepts unit
                     // "010203". An empty unit code never matches a non-empty range.
-                    if (sUnitCode.ToUpper().IndexOf(range.ToUpper()) != -1)
+                    if (sUnitCode.ToUpper().IndexOf(range.ToUpper()) == 0)
                     {
                         isExist = true;
                         break;

@@ -136,7 +136,7 @@ namespace HRWebUI.Report
                 bool isUnitOk = false;
                 foreach (string tmp in ranges)
                 {
-                    if (unitcode.ToUpper().IndexOf(tmp.ToUpper()) != -1)
+                    if (unitcode.ToUpper().IndexOf(tmp.ToUpper()) == 0)
                     {
                         isUnitOk = true;
                         break;

@@ -213,7 +213,7 @@ namespace HRWebUI.Report
                         //如果权限里有默认单位，则显示默认单位，否则显示第一个单位
                         foreach (string s in rangCodes)
                         {
-                            if (currentUnitCode.ToUpper().IndexOf(s.ToUpper()) != -1)
+                            if (currentUnitCode.ToUpper().IndexOf(s.ToUpper()) == 0)
                             {
                                 blExist = true;
                                 break;

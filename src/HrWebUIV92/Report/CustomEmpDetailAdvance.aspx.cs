@@ -185,12 +185,12 @@ namespace HrWebUIV92.Report
                     ckb1.Checked = true;
                     bool downBoss = false;
                     this.ckbShowDeletedUnit.Checked = true;
-                    // The user's own unit is used when its code contains any permitted range code,
-                    // compared as a case-insensitive substring. Otherwise the first permitted
+                    // The user's own unit is used when its code starts with any permitted range code,
+                    // compared as a case-insensitive prefix. Otherwise the first permitted
                     // range is used.
                     foreach (string s in rangeNumbers)
                     {
-                        if (empCode.ToUpper().IndexOf(s.ToUpper()) != -1)
+                        if (empCode.ToUpper().IndexOf(s.ToUpper()) == 0)
                         {
                             downBoss = true;
                             break;

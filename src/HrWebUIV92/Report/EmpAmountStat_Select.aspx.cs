@@ -94,7 +94,7 @@ namespace HrWebUIV92.Report {
                     bool blCheck = false;
                     foreach (string strRanger in ranges)
                     {
-                        if (defaultUnitCode.ToUpper().IndexOf(strRanger.ToUpper()) != -1)
+                        if (defaultUnitCode.ToUpper().IndexOf(strRanger.ToUpper()) == 0)
                         {
                             blCheck = true;
                             break;

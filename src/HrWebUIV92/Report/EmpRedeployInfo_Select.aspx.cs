@@ -166,9 +166,9 @@ namespace HrWebUIV92.Report
                         bool isCurrentRange = false;
                         foreach (string userRangeCode in rangesCode)
                         {
-                            // This is a case-insensitive substring test. Unit "01.02.03" matches
-                            // range "01.02", and so does any code containing "01.02" anywhere.
-                            if (unitCode.ToUpper().IndexOf(userRangeCode.ToUpper()) != -1)
+                            // This is a case-insensitive prefix test. Unit "01.02.03" matches
+                            // range "01.02", and so does any code starting with "01.02".
+                            if (unitCode.ToUpper().IndexOf(userRangeCode.ToUpper()) == 0)
                             {
                                 isCurrentRange = true;
                                 break;
@@ -204,7 +204,7 @@ namespace HrWebUIV92.Report
                     bool isCurrentUnitRange = false;
                     foreach (string userRangeCode in rangesCode)
                     {
-                        if (unitCode.ToUpper().IndexOf(userRangeCode.ToUpper()) != -1)
+                        if (unitCode.ToUpper().IndexOf(userRangeCode.ToUpper()) == 0)
                         {
                             isCurrentUnitRange = true;
                             break;

@@ -154,7 +154,7 @@ namespace HrWebUIV92.Report {
                     } else {
                         bool isRight = false;
                         foreach (string s in m_ranges) {
-                            if (unitCode.ToUpper().IndexOf(s.ToUpper()) != -1) {
+                            if (unitCode.ToUpper().IndexOf(s.ToUpper()) == 0) {
                                 isRight = true;
                                 break;
                             }
@@ -176,7 +176,7 @@ namespace HrWebUIV92.Report {
                 } else {
                     bool isRight = false;
                     foreach (string s in m_ranges) {
-                        if (unitCode.ToUpper().IndexOf(s.ToUpper()) != -1) {
+                        if (unitCode.ToUpper().IndexOf(s.ToUpper()) == 0) {
                             isRight = true;
                             break;
                         }

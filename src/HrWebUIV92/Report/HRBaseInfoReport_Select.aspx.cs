@@ -206,12 +206,12 @@ namespace HrWebUIV92.Report
             cbxStructure.Checked = true;
 
             bool isMatch = false;
-            // The default unit is in scope when its code contains any permitted code, ignoring
-            // case; e.g. "KD0102" contains "KD01". ranges must be non-empty, which Page_Load
+            // The default unit is in scope when its code starts with any permitted code, ignoring
+            // case; e.g. "KD0102" starts with "KD01". ranges must be non-empty, which Page_Load
             // ensures before calling.
             foreach (string code in ranges)
             {
-                if (defalutRange.ToUpper().IndexOf(code.ToUpper()) != -1)
+                if (defalutRange.ToUpper().IndexOf(code.ToUpper()) == 0)
                 {
                     isMatch = true;
                     break;

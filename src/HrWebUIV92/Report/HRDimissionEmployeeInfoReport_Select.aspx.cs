@@ -181,7 +181,7 @@ namespace HrWebUIV92.Report
                         // case ended the request.
                         foreach (string code in rangesCodeArray)
                         {
-                            if (unitCode.ToUpper().IndexOf(code.ToUpper()) != -1)
+                            if (unitCode.ToUpper().IndexOf(code.ToUpper()) == 0)
                             {
                                 isMatch = true;
                                 break;
@@ -216,7 +216,7 @@ namespace HrWebUIV92.Report
                     bool isMatch = false;
                     foreach (string code in rangesCodeArray)
                     {
-                        if (unitCode.ToUpper().IndexOf(code.ToUpper()) != -1)
+                        if (unitCode.ToUpper().IndexOf(code.ToUpper()) == 0)
                         {
                             isMatch = true;
                             break;

@@ -159,10 +159,10 @@ namespace HrWebUIV92.Report
                         bool flag = false;
                         foreach (string str in strrange)
                         {
-                            // The match is a case-insensitive substring test, so permission code
+                            // The match is a case-insensitive prefix test, so permission code
                             // "01" accepts unit code "0102". With no match, the first permitted
                             // unit is used instead.
-                            if (strcode.ToUpper().IndexOf(str.ToUpper()) != -1)
+                            if (strcode.ToUpper().IndexOf(str.ToUpper()) == 0)
                             {
                                 flag = true;
                                 break;
@@ -190,7 +190,7 @@ namespace HrWebUIV92.Report
                     bool flag = false;
                     foreach (string str in strrange)
                     {
-                        if (strcode.ToUpper().IndexOf(str.ToUpper()) != -1)
+                        if (strcode.ToUpper().IndexOf(str.ToUpper()) == 0)
                         {
                             flag = true;
                             break;

@@ -107,7 +107,7 @@ namespace HrWebUIV92.Report
                     bool isInPower = false;
                     foreach (string str in rangeCodeTable)
                     {
-                        if (currentunitcode.ToUpper().IndexOf(str.ToUpper()) != -1)
+                        if (currentunitcode.ToUpper().IndexOf(str.ToUpper()) == 0)
                         {
                             isInPower = true;
                             break;
