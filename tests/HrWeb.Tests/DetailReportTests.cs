@@ -394,7 +394,7 @@ namespace HrWeb.Tests
                 List<string> rows = Rows(SubmitDetail(site, c, "0"));
                 Assert.Equal(4, rows.Count);
                 Assert.Contains(rows, r => r.EndsWith("|" + c + "|" + c + ".0001|" + c + "|" + c + ".0001|销售员|True|False||" + c + "公司|销售部|E01|张三|"));
-                Assert.Contains(rows, r => r.EndsWith("|" + c + ".0002|" + c + "|" + c + ".0002|工程师|False|False||" + c + "公司|研发部|E01|张三|"));
+                Assert.Contains(rows, r => r.EndsWith("|" + c + ".0002|" + c + "|" + c + ".0002|工程师|False|False||" + c + "公司|研发部|E01|张三[兼职]|"));
                 Assert.StartsWith("3|", rows[2]);
                 Assert.EndsWith("|组长|True|False||" + c + "公司|华东组|E03|王五|", rows[2]);
 

@@ -1292,7 +1292,7 @@ namespace HRWebUI.Report
         private bool IsSubUnit(string code, string nextCode)
         {
             string unitCode = code + ".";
-            return nextCode.IndexOf(unitCode) != -1;
+            return nextCode.StartsWith(unitCode);
         }
 
         private bool IsEqualLevelUnit(string code, string nextCode)

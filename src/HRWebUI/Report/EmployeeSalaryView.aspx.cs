@@ -697,14 +697,13 @@ namespace HRWebUI.Report
             return rows;
         }
         /// <summary>
-        /// True when nextCode contains code followed by a dot anywhere. For example, "01" matches
-        /// "01.03" and "01.03.02" but not "01" or "010.1". The search is not anchored to the start,
-        /// so "02.01.05" also matches "01".
+        /// True when nextCode starts with code followed by a dot. For example, "01" matches
+        /// "01.03" and "01.03.02" but not "01", "010.1" or "02.01.05".
         /// </summary>
         private bool IsSubUnit(string code, string nextCode)
         {
             string Code = code + ".";
-            return (!(nextCode.IndexOf(Code) == -1));
+            return nextCode.StartsWith(Code);
         }
         /// <summary>
         /// 获取不分统计的遍历JavaScript脚本

@@ -1368,7 +1368,7 @@ namespace HRWebUI.Report
 		private bool IsSubUnit(string code, string nextCode)
 		{
 			string subCode = code + ".";
-			return nextCode.IndexOf(subCode) != -1;
+			return nextCode.StartsWith(subCode);
 		}
 
 		private bool IsEqualLevelUnit(string code, string nextCode)

@@ -1587,7 +1587,7 @@ namespace HrWebUIV92.Report
 		private bool IsSubUnit(string code, string nextCode)
 		{
 			string code2 = code + ".";
-			return  (nextCode.IndexOf(code2) == -1) ? false : true;
+			return  nextCode.StartsWith(code2);
 		}
 
 		private bool IsEqualLevelUnit(string code, string nextCode)

@@ -1298,7 +1298,7 @@ namespace HrWebUIV92.Report
 		private bool IsSubUnit(string code, string nextCode)
 		{
             string tt = code + ".";
-            return (nextCode.IndexOf(tt) != -1);
+            return nextCode.StartsWith(tt);
 		}
 
 		//判断是否与某项为兄弟级单位
@@ -1322,7 +1322,7 @@ namespace HrWebUIV92.Report
 			{
 				sb.Append("document.dict.rowdata[" + i.ToString() + "] = '");
 				sb.Append((i+1).ToString()+"|");
-				sb.Append(GetRowData(i));
+				sb.Append(GetRowData(i).Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C"));
 				sb.Append("';");
 				sb.Append("\n");
 				sb.Append("document.dict.rowid[" + i.ToString() + "] = " + i.ToString() + ";");
@@ -1426,7 +1426,7 @@ namespace HrWebUIV92.Report
 					rowdata=rowdata+"|";
 				}
 			}
-			return rowdata;
+			return rowdata.Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C");
 		}
 
 		/// <summary>
@@ -1454,7 +1454,7 @@ namespace HrWebUIV92.Report
 			bool isTemp=false;
 			for(int i=0; i<m_dtSource.Columns.Count;i++)
 			{
-                if (this.strSortSelect.ToUpper().IndexOf(m_dtSource.Columns[i].ColumnName) < 0)
+                if (this.strSortSelect.ToUpper().IndexOf(m_dtSource.Columns[i].ColumnName.ToUpper()) < 0)
 				{
 					object objValue=m_dtSource.Rows[nRow][i];
 					string columnName=m_dtSource.Columns[i].ColumnName;
@@ -1478,7 +1478,7 @@ namespace HrWebUIV92.Report
 						{
 							isTemp = true;
 						}
-						if(i==10 && columnName.ToLower() == "temptransfertype")
+						if(i==8 && columnName.ToLower() == "temptransfertype")
 						{
 							if(objValue.Equals(System.DBNull.Value) && !isTemp)
 							{
