@@ -164,7 +164,7 @@ namespace HrWebUIV92.Report
                             MyTableCell.BorderWidth = new Unit("1px");
                             if (MyFieldValue.RefDisplayValue != null)
                             {
-                                MyTableCell.Text = MyFieldValue.RefDisplayValue.ToString();
+                                MyTableCell.Text = HttpUtility.HtmlEncode(MyFieldValue.RefDisplayValue.ToString());
                             }
                             else
                             {
@@ -203,7 +203,7 @@ namespace HrWebUIV92.Report
                             }
                             else
                             {
-                                MyTableCell.Text = tr[field.SysName].ToString();
+                                MyTableCell.Text = HttpUtility.HtmlEncode(tr[field.SysName].ToString());
                                
                             }
                             
