@@ -217,9 +217,9 @@ namespace HrWebUIV92.Report
 			ArrayList fromDateList = new ArrayList();
 			ArrayList toDtList = new ArrayList();
 			GetDateList(body[2],body[3],body[4],body[5],out fromDateList,out toDtList);
-			StringBuilder sbTempTable = new StringBuilder(@"IF exists (Select * From dbo.sysobjects Where name = 'MaxUnitList' )
-					Drop Table MaxUnitList
-					Select distinct Unit_ID into MaxUnitList From HR_TS_StaticData 
+			StringBuilder sbTempTable = new StringBuilder(@"IF OBJECT_ID('tempdb..#MaxUnitList') IS NOT NULL
+					Drop Table #MaxUnitList
+					Select distinct Unit_ID into #MaxUnitList From HR_TS_StaticData 
 					Where StaticStartTime >= '" + fromDt.ToShortDateString() + @"' And StaticEndTime <= '" + toDt.ToShortDateString() + @"' 
 					Union
 					Select distinct Unit_ID
@@ -230,7 +230,7 @@ namespace HrWebUIV92.Report
 			StringBuilder exeSql = sbTempTable;
             // @@IndexResult is replaced after the loop below, because that loop appends the joins
             // after this select and builds its columns at the same time.
-            exeSql.Append(@" Select A.Unit_ID,SPACE(2*(LEN(B.Code)/4-1 -" + IndexCode + ")) + B.Name As '" + HRResource.GetResource("组织单元名称", "009020034775") + @"' @@IndexResult From MaxUnitList A Inner Join Org_Unit B On A.Unit_ID = B.ID ");
+            exeSql.Append(@" Select A.Unit_ID,SPACE(2*(LEN(B.Code)/4-1 -" + IndexCode + ")) + B.Name As '" + HRResource.GetResource("组织单元名称", "009020034775") + @"' @@IndexResult From #MaxUnitList A Inner Join Org_Unit B On A.Unit_ID = B.ID ");
 
 			StringBuilder statistics = new StringBuilder(@"");
 			int idx=1;
@@ -339,8 +339,8 @@ namespace HrWebUIV92.Report
 			DbUtils.RunSelectCommand(exe,out dtbSource);
 
 			// The temporary table is dropped again once the result has been read.
-			string strClearSql = @"if exists (select * from dbo.sysobjects where name = 'MaxUnitList' )
-							Drop table MaxUnitList";
+			string strClearSql = @"if OBJECT_ID('tempdb..#MaxUnitList') is not null
+							Drop table #MaxUnitList";
 			DbUtils.RunCommand(strClearSql);
 
 			// Double and Decimal values are rounded to 4 places through format and parse, so

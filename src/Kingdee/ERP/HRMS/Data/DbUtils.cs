@@ -156,14 +156,15 @@ namespace Kingdee.ERP.HRMS.Data
         private static readonly Regex FromRegex = new Regex(@"\Gfrom\b", RegexOptions.IgnoreCase);
         private static readonly Regex AsStringAliasRegex = new Regex(@"\bas\s+'([^']*)'", RegexOptions.IgnoreCase);
         private static readonly Regex DropIfExistsRegex = new Regex(
-            @"\bif\s+exists\s*\(\s*select\s+\*\s+from\s+(?:dbo\.)?sysobjects\s+where\s+name\s*=\s*'(\w+)'\s*\)\s*drop\s+table\s+\1\b", RegexOptions.IgnoreCase);
+            @"\bif\s+(?:exists\s*\(\s*select\s+\*\s+from\s+(?:dbo\.)?sysobjects\s+where\s+name\s*=\s*'(\w+)'\s*\)|object_id\s*\(\s*'tempdb\.\.#(\w+)'\s*\)\s+is\s+not\s+null)\s*drop\s+table\s+(?:\1|#\2)\b",
+            RegexOptions.IgnoreCase);
         private static readonly Regex DropThenMoreRegex = new Regex(@"^\s*DROP TABLE IF EXISTS \w+\s+\S");
 
         /// <summary>
         /// 字符串以外的T-SQL写法改为PostgreSQL的：nvarchar类型为varchar；CONVERT(类型, 值[, 样式])为CAST(值 AS 类型)（样式不计，
         /// 日期即为ISO格式）；DATEPART(部分, 日期)的部分名写成字符串（函数datepart在db/schema.sql）；选择列表中的'别名' = 表达式
-        /// 与表达式 AS '别名'为表达式 AS "别名"；IF EXISTS (SELECT * FROM dbo.sysobjects WHERE name = '表') DROP TABLE 表为
-        /// DROP TABLE IF EXISTS 表（其后还有语句时按批处理，见TranslateBatch）；子查询的SELECT TOP n为结尾的LIMIT n
+        /// 与表达式 AS '别名'为表达式 AS "别名"；IF EXISTS (SELECT * FROM dbo.sysobjects WHERE name = '表') DROP TABLE 表与IF OBJECT_ID('tempdb..#表') IS NOT NULL
+        /// DROP TABLE #表为DROP TABLE IF EXISTS 表（其后还有语句时按批处理，见TranslateBatch）；子查询的SELECT TOP n为结尾的LIMIT n
         /// </summary>
         private static string RewriteExpressions(string sql)
         {
@@ -188,7 +189,7 @@ namespace Kingdee.ERP.HRMS.Data
                 sql = sql.Substring(0, match.Index) + match.Groups[1].Value + sql.Substring(start, end - start).TrimEnd()
                     + " AS \"" + match.Groups[2].Value + "\" " + sql.Substring(end).TrimStart();
             }
-            sql = DropIfExistsRegex.Replace(sql, "DROP TABLE IF EXISTS $1");
+            sql = DropIfExistsRegex.Replace(sql, "DROP TABLE IF EXISTS $1$2");
             while ((match = FirstOutsideStrings(AsStringAliasRegex, sql)) != null)
             {
                 sql = sql.Substring(0, match.Index) + "AS \"" + match.Groups[1].Value + "\"" + sql.Substring(match.Index + match.Length);
