@@ -284,7 +284,7 @@ namespace HrWebUIV92.Report
             {
                 cbxWorkPeriod.Checked = true;
             }
-            if (items.IndexOf("Service") != -1)
+            if (items.Replace("GroupService", "").IndexOf("Service") != -1)
             {
                 cbxService.Checked = true;
             }
@@ -304,7 +304,7 @@ namespace HrWebUIV92.Report
             {
                 cbxMarry.Checked = true;
             }
-            if (items.IndexOf("Speciality") != -1)
+            if (items.Replace("SpecialityLevel", "").IndexOf("Speciality") != -1)
             {
                 cbxSpeciality.Checked = true;
             }
