@@ -1423,6 +1423,7 @@ namespace HrWebUIV92.Report
                             m_currRow++;
                         }
                     }
+                    m_currRow++;
                 }
             }
             this.m_vbscript += sb1.ToString();
