@@ -288,7 +288,7 @@ namespace HrWebUIV92.Report
             {
                 cbxEnterType.Checked = true;
             }
-            if (items.IndexOf("Service") != -1)
+            if (items.Replace("GroupService", "").IndexOf("Service") != -1)
             {
                 cbxService.Checked = true;
             }
@@ -328,7 +328,7 @@ namespace HrWebUIV92.Report
             {
                 cbxMarry.Checked = true;
             }
-            if (items.IndexOf("Speciality") != -1)
+            if (items.Replace("SpecialityLevel", "").Replace("CodeSpecialityCategory", "").IndexOf("Speciality") != -1)
             {
                 cbxSpeciality.Checked = true;
             }
