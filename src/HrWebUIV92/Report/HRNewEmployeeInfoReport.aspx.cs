@@ -327,7 +327,7 @@ namespace HrWebUIV92.Report
             if (selected)
             {
                 string[] parms = conditions.Split('~');
-                jobsysId = parms[2];
+                jobsysId = parms[1];
             }
             return jobsysId;
         }
@@ -337,7 +337,7 @@ namespace HrWebUIV92.Report
             bool hasJobSystem = false;
 
             string[] conditionparms = conditions.Split('~');
-            string[] parms = conditionparms[1].Split('|');
+            string[] parms = conditionparms[0].Split('|');
 
             foreach (string tmp in parms)
             {
@@ -376,7 +376,7 @@ namespace HrWebUIV92.Report
                 }
             }
             // Substring(1) drops the separator placed before the first name.
-            return sb.ToString().Substring(1);
+            return sb.Length > 0 ? sb.ToString().Substring(1) : "";
         }
 
         /// <summary>
@@ -1555,6 +1555,7 @@ namespace HrWebUIV92.Report
                         }
 
                     }
+                    m_currRow++;
                 }
             }
 
