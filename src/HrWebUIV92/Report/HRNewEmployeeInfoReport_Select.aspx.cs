@@ -271,7 +271,7 @@ namespace HrWebUIV92.Report
             {
                 this.cbxMarry.Checked = true;
             }
-            if (items.IndexOf("Speciality") != -1)
+            if (items.Replace("SpecialityLevel", "").Replace("CodeSpecialityCategory", "").IndexOf("Speciality") != -1)
             {
                 this.cbxSpeciality.Checked = true;
             }
