@@ -206,7 +206,8 @@ namespace HrWebUIV92.Report
 		private void CheckLeaf()
 		{
 			CheckNode(favoriteTreeView.Nodes[0]);
-			CheckNode(treeview.Nodes[0]);
+			if(treeview.Nodes.Count > 0)
+				CheckNode(treeview.Nodes[0]);
 		}
 
 		private void CheckNode(KDTreeNode parentNode)
