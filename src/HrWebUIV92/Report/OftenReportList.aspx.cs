@@ -108,7 +108,7 @@ namespace HrWebUIV92.Report
                 string ReportName = CategorySchemes.GetSchemeReportName(id);
                 string url = "";
 
-                string features = "left=0,top=0,height=" + availHeight.Value + ",width=" + availWidth.Value + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
+                string features = "left=0,top=0,height=" + DigitsOnly(availHeight.Value) + ",width=" + DigitsOnly(availWidth.Value) + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
                 url = SchemeUrl.GetFilterUrl(ReportName);
 
                 if (url == null || url == "")
@@ -225,6 +225,19 @@ namespace HrWebUIV92.Report
         }
 
 
+        private static string DigitsOnly(string value)
+        {
+            if (value == null)
+                return "";
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in value)
+            {
+                if (char.IsDigit(c))
+                    sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
         private void click_lbWizard(object sender, System.EventArgs e)
         {
 
@@ -243,7 +256,7 @@ namespace HrWebUIV92.Report
                 url = GetUrl(schemaId);
 
 
-                features = "left=0,top=0,height=" + availHeight.Value + ",width=" + availWidth.Value + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
+                features = "left=0,top=0,height=" + DigitsOnly(availHeight.Value) + ",width=" + DigitsOnly(availWidth.Value) + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
                 if (url == null || url == "")
                 {
                     return;
@@ -258,7 +271,7 @@ namespace HrWebUIV92.Report
                 //说明是原始报表
                 string features1 = "width=800,height=600,status=no,toolbar=no,menubar=yes,location=no, scrollbars=yes, resizable=yes";
                 string title = HRResource.GetResource("查看报表详细资料", "009020034889");
-                string url1 = "../Report/StatAnalysisRptDetail.aspx?RptID=" + hdSchemaId.Value;
+                string url1 = "../Report/StatAnalysisRptDetail.aspx?RptID=" + HttpUtility.UrlEncode(hdSchemaId.Value).Replace("'", "%27");
                 ltscript.Text = "window.open('" + url1 + "','_blank','" + features1 + "')";
             }
         }
