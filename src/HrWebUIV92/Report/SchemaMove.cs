@@ -60,7 +60,7 @@ namespace HrWebUIV92.Report
             }
             else
             {
-                ownerId = this.Request["ownerId"].ToString();
+                ownerId = this.ConnectionInfo.UserID;
             } 
             
             ismyscheme = CategorySchemes.IsMyScheme(new Guid(schemaId), new Guid(ownerId));
@@ -105,6 +105,10 @@ namespace HrWebUIV92.Report
 
         private void imgBtnSure_Click(object sender, EventArgs e)
         {
+            if (!ismyscheme)
+            {
+                return;
+            }
             if ((hdEmployeeId.Value == null) || (hdEmployeeId.Value == string.Empty))
             {
                 ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("请选择员工", "009020034970") + "');";   
