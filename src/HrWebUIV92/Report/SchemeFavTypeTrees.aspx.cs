@@ -45,6 +45,7 @@ namespace HrWebUIV92.Report
             if (Request["ownerid"] == null || Request["ownerid"] == String.Empty)
             {
                 ownerId = ConnectionInfo.UserID;
+                userid = new Guid(ownerId);
             }
             else
             {
@@ -63,6 +64,7 @@ namespace HrWebUIV92.Report
                     Employee users = new Employee(new Guid(ownerId));
                     userid = users.userID;
                 }
+            }
                 DataTable dtFavType = SchemeTypeTree.GetFavSchemeTypeTreeDataTable(userid);
 
                 if (dtFavType.Rows.Count == 0)
@@ -74,7 +76,6 @@ namespace HrWebUIV92.Report
 
                 DataTable dtTypeTree = SchemeTypeTree.GetFavSchemeTypeTreeDataTable(userid);
                 InitTreeView(dtTypeTree);
-            }
         }
 
         #region 树形菜单结点生成
