@@ -128,13 +128,13 @@ namespace HrWebUIV92.Report
 				trcontent.Cells.Add(tdcontentxh);
 
 				TableCell tdcontentname = new TableCell();
-				tdcontentname.Text = dr["SchemaName"].ToString();
+				tdcontentname.Text = HttpUtility.HtmlEncode(dr["SchemaName"].ToString());
 				tdcontentname.Attributes.Add("align", "center");
 				tdcontentname.BorderWidth = System.Web.UI.WebControls.Unit.Parse("1px");
 				trcontent.Cells.Add(tdcontentname);
 
 				TableCell tablecontentproperty = new TableCell();
-				tablecontentproperty.Text = dr["Name"].ToString();
+				tablecontentproperty.Text = HttpUtility.HtmlEncode(dr["Name"].ToString());
 				tablecontentproperty.Attributes.Add("align", "center");
 				tablecontentproperty.BorderWidth = System.Web.UI.WebControls.Unit.Parse("1px");
 				trcontent.Cells.Add(tablecontentproperty);
