@@ -263,7 +263,7 @@ namespace HrWeb.Tests
                 site.Login("administrator", "");
                 string page = site.GetText("/Report/SetSchemeAssign.aspx?SchemeID=" + scheme);
                 Assert.Contains("可分配的方案", page);
-                Assert.Contains("设定个人收藏夹类别失败", Script(Site.Text(site.PostBack("/Report/SetSchemeAssign.aspx?SchemeID=" + scheme, page,
+                Assert.Contains("此方案已成功设置为可分配方案", Script(Site.Text(site.PostBack("/Report/SetSchemeAssign.aspx?SchemeID=" + scheme, page,
                     new Dictionary<string, string> { { "imgBtnOk", "确定" } }))));
                 Assert.Contains("此方案已成功设置为可分配方案", Script(Site.Text(site.PostBack("/Report/SetSchemeAssign.aspx?SchemeID=" + scheme, page,
                     new Dictionary<string, string> { { "hdCategoryID", Root }, { "imgBtnOk", "确定" } }))));

@@ -59,7 +59,7 @@ namespace HrWebUIV92.Report
 						schemes = new CategorySchemes();
 						schemes.ID = Guid.NewGuid();
 						schemes.SchemeID = new Guid(this.schemeID);
-						schemes.SortCode = CategorySchemes.GetMaxSortCode(new Guid(this.hdCategoryID.Value));
+						schemes.SortCode = CategorySchemes.GetMaxSortCode(this.hdCategoryID.Value != "" ? new Guid(this.hdCategoryID.Value) : new Guid(_rootId));
 					}
 					if (this.hdCategoryID.Value != "" && !(this.hdCategoryID.Value == Guid.Empty.ToString()))
 					{
