@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
@@ -158,6 +159,10 @@ namespace HrWebUIV92.Report
 		{
 			string rsXmlValue = rsXmlSrc.Value;
 			string rsXmlName = rsXmlValue.Substring(rsXmlValue.LastIndexOf("/") + 1,rsXmlValue.Length - rsXmlValue.LastIndexOf("/") - 1);
+			if (!Regex.IsMatch(rsXmlName, @"^\d+\.xml$"))
+			{
+				return;
+			}
 
 			string fileLocalPath =Context.Server.MapPath( rsXmlName);
 			if (System.IO.File.Exists(fileLocalPath))
