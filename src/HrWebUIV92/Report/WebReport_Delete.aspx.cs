@@ -69,7 +69,7 @@ namespace HrWebUIV92.Report
                         {
                             ids += ",";
                         }
-                        ids += rep.Name;
+                        ids += HttpUtility.HtmlEncode(rep.Name);
                     }
                     else
                     {
