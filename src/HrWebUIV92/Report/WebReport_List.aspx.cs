@@ -146,6 +146,8 @@ namespace HrWebUIV92.Report
 			if(this.reportId.Value != "" && this.reportId.Value != null)
 			{
 				Guid RID = new Guid(this.reportId.Value);
+				if (!this.IsReportInUserList(RID))
+					return;
 				string reportName = this.reportName.Value;
 				Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.ChangeReportName(RID,reportName);
                 this.KDGrid1.DataBind();
@@ -153,11 +155,27 @@ namespace HrWebUIV92.Report
 			}
 		}
 
+		private bool IsReportInUserList(Guid rid)
+		{
+			foreach (int isDefault in new int[] { 1, 0 })
+			{
+				foreach (DataRow row in this.GetDataSource(isDefault).Rows)
+				{
+					Guid id;
+					if (Guid.TryParse(Convert.ToString(row["ID"]), out id) && id == rid)
+						return true;
+				}
+			}
+			return false;
+		}
+
 		private void lbnIssueReport_Click(object sender, System.EventArgs e)
 		{
 			if(reportId.Value != "")
 			{
 				Guid RID = new Guid(reportId.Value);
+				if (!this.IsReportInUserList(RID))
+					return;
                 int issueStatus = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetReportIssueStatus(RID);
                 string reportName = Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.WebReport.GetReportName(RID);
                 if (issueStatus == 1)
