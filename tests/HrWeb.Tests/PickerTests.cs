@@ -181,6 +181,14 @@ namespace HrWeb.Tests
                 string shallow = site.GetText("/Trees/QuickTree.aspx?ShowType=OrgUnit&FrameworkId=" + fw + "&ShowLevel=2&SelectType=OrgUnit");
                 Assert.Matches("<span>公司" + u + "</span><ul>\\s*<li nodeid=\"voidId\" nodedata=\"@Void\">", shallow);
                 Assert.DoesNotContain("部门" + u, shallow);
+
+                // A custom root, given by code or by ID
+                Assert.Contains("nodedata=\"Employee~" + emp + "\"", site.GetText("/Trees/QuickTree.aspx?ShowType=OrgUnit,Employee&FrameworkId=" + fw
+                    + "&ShowLevel=7&SelectType=Employee&CustomRootItem=true&CustomRootItemData=KD01.0001"));
+                string byId = site.GetText("/Trees/QuickTree.aspx?ShowType=OrgUnit&FrameworkId=" + fw + "&ShowLevel=7&SelectType=OrgUnit"
+                    + "&CustomRootItem=true&CustomRootItemDataType=UniqueId&CustomRootItemData=" + company);
+                Assert.Contains("部门" + u, byId);
+                Assert.DoesNotContain("集团" + u, byId);
             }
         }
 

@@ -278,6 +278,10 @@ namespace HrWebUIV92.Trees
 
 			if (pramCustomRootItemDataType == "UniqueId")
 			{
+				if (_initOrgUnitData == null)
+				{
+					return pramCustomRootItemData;
+				}
 				DataRow[] dataRow = _initOrgUnitData.Select("ID = '" + pramCustomRootItemData + "'");
 				return (string)dataRow[0]["Code"];
 			}
@@ -428,6 +432,10 @@ namespace HrWebUIV92.Trees
                 sql = sql.Replace("@EMID", EscapeSqlValue(rootItemId));
                 sql = sql.Replace("@FrameWorkID", _frameworkId.ToString());
                 string code = (string) DbUtils.RunScalarCommand(sql);
+                if (code == null)
+                {
+                    return 0;
+                }
                 string[] codeLevel = code.Split('.');
                 if (codeLevel != null)
                 {
@@ -696,7 +704,6 @@ namespace HrWebUIV92.Trees
 														AND (FrameworkID = ?)
 										)
 								)
-						)
 					Order by C.Code
 				";
             }		
@@ -958,6 +965,11 @@ namespace HrWebUIV92.Trees
 						kdtreenode.ImageUrl = "../images/tree-task.gif";
 						kdtreenode.NodeData = "Position~" + (string) row["Name"] + "~" + row["ID"].ToString();
 						kdtreenode.CheckBox = _positionTreeNodeCheckBox;
+						if (_positionTreeNodeCheckBox
+							&& pramCheckedIdList != null && pramCheckedIdList.IndexOf(row["ID"].ToString())>= 0)
+						{
+							kdtreenode.Checked = true;
+						}
 						treeNode.Nodes.Add(kdtreenode);
                         if (_showLevel == currentLevel + 1)
                         {
