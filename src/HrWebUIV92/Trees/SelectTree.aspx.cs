@@ -338,8 +338,7 @@ namespace HrWebUIV92.Trees
             }
             if (pramCustomRootItemDataType == "UniqueId")
             {
-                DataRow[] dataRows = _initOrgUnitData.Select("ID = '" + pramCustomRootItemData + "'");
-                return (string)dataRows[0]["Code"];
+                return pramCustomRootItemData;
             }
             else
             {
@@ -495,6 +494,10 @@ namespace HrWebUIV92.Trees
                 strSQL = strSQL.Replace("@EMID", rootItemId.Replace("'", "''"));
                 strSQL = strSQL.Replace("@FrameWorkID", _frameworkId.ToString());
                 string tmpRootItemCode = (string)DbUtils.RunScalarCommand(strSQL);
+                if (tmpRootItemCode == null)
+                {
+                    return 0;
+                }
                 string[] tmpCodeStrings = tmpRootItemCode.Split('.');
                 if (tmpCodeStrings != null)
                 {
@@ -1063,6 +1066,10 @@ namespace HrWebUIV92.Trees
                         treeChild.ImageUrl = "../images/tree-task.gif";
                         treeChild.NodeData = "Position~" + (string)posRow["Name"] + "~" + posRow["ID"].ToString();
                         treeChild.CheckBox = true;
+                        if (this.pramCheckedIdList != null && pramCheckedIdList.IndexOf(posRow["ID"].ToString()) >= 0)
+                        {
+                            treeChild.Checked = true;
+                        }
                         treeNode.Nodes.Add(treeChild);
                         //下面两行代码起效果是优化树
                         if (_showLevel == currentLevel + 1)
@@ -1108,7 +1115,14 @@ namespace HrWebUIV92.Trees
             if (this.pramSelectType.ToLower().IndexOf("orgunit") >= 0)
             {
                 RunInTransactionDelegate del = new RunInTransactionDelegate(doCopyOrgnization);
-                inTransaction.Run(del);
+                try
+                {
+                    inTransaction.Run(del);
+                }
+                catch
+                {
+                    ltscript.Text = "pageReturnValue=false;";
+                }
             }
             else if (this.pramSelectType.ToLower().IndexOf("position") >= 0)
             {
@@ -1343,6 +1357,7 @@ namespace HrWebUIV92.Trees
             catch
             {
                 ltscript.Text = "pageReturnValue=false;";
+                throw;
             }
             finally
             {
@@ -1399,6 +1414,7 @@ namespace HrWebUIV92.Trees
 
             foreach (Position tmpPosition in tmpPositionCollection)
             {
+                jobID = Guid.Empty;
                 #region 复制岗位系列及岗位任职资格
                 //赋值岗位
                 if (tmpPosition.Job != null)
@@ -1530,6 +1546,7 @@ namespace HrWebUIV92.Trees
             foreach (DataRow posRow in positionTable.Rows)
             {
                 currPositionName = posRow["Name"].ToString();
+                jobID = Guid.Empty;
                 oldPositionID = new Guid(posRow["ID"].ToString());
                 string positionType = posRow["Type"].ToString();
                 CheckPositionName(siblingPositions, posRow["Name"].ToString(), ref currPositionName);
