@@ -133,7 +133,15 @@ namespace HrWebUIV92.Trees
 							//能反映，即可删除！
 							if((codes[j]+".").IndexOf(codeItem+".")==0)
 							{
-								codes[j]=codeItem;
+								if(hasFoundParentCode)
+								{
+									codes.RemoveAt(j);
+									j--;
+								}
+								else
+								{
+									codes[j]=codeItem;
+								}
 								hasFoundParentCode = true;
 							}
 							else if((codeItem+".").IndexOf(codes[j]+".")==0)
