@@ -231,9 +231,17 @@ namespace HrWebUIV92.WorkflowExcute
 		private void WindowClose(string sqlString)
 		{
 			this.ltscript.Text = "var tmp = new Array();\n";
-			this.ltscript.Text = this.ltscript.Text + "tmp[\"serviceid\"] = \"" + this.ddlServcieType.SelectedItem.Value + "\";\n";
-			this.ltscript.Text = this.ltscript.Text + "tmp[\"sqlstring\"] = \"" + sqlString + "\";\n";
+			this.ltscript.Text = this.ltscript.Text + "tmp[\"serviceid\"] = \"" + ProcessInstanceFilter.JsEncode(this.ddlServcieType.SelectedItem.Value) + "\";\n";
+			this.ltscript.Text = this.ltscript.Text + "tmp[\"sqlstring\"] = \"" + ProcessInstanceFilter.JsEncode(sqlString) + "\";\n";
 			this.ltscript.Text = this.ltscript.Text + " m_dictReturn = tmp;\n window.close();";
+		}
+		private static string JsEncode(string s)
+		{
+			if (s == null)
+			{
+				return string.Empty;
+			}
+			return s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3C").Replace(">", "\\x3E").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
 		}
 	}
 }
