@@ -381,9 +381,9 @@ namespace HrWebUIV92.WorkflowExcute
             {
                 return null;
             }
-            // Null when the initiator's employee record is not found.
+            // Null when the initiator's employee record is not found or has no primary position.
             Employee em = Employee.GetEmployee(DbUtils.GetGuidValue(dr["InitiatorEmId"]));
-            if (em == null)
+            if (em == null || em.PrimaryPosition == null)
                 return null;
             else
                 return em.PrimaryPosition.Name;

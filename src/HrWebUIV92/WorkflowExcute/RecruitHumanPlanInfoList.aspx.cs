@@ -217,8 +217,8 @@ namespace HrWebUIV92.WorkflowExcute
         }
 
         /// <summary>
-        /// Primary position of the request's initiator. Returns null when the row is null or no
-        /// employee matches InitiatorEmId.
+        /// Primary position of the request's initiator. Returns null when the row is null, no
+        /// employee matches InitiatorEmId, or the employee has no primary position.
         /// </summary>
         protected string ShowPosition(DataRow dr)
         {
@@ -228,7 +228,7 @@ namespace HrWebUIV92.WorkflowExcute
             }
 
             Employee employee = Employee.GetEmployee(DbUtils.GetGuidValue(dr["InitiatorEmId"]));
-            if (employee == null)
+            if (employee == null || employee.PrimaryPosition == null)
             {
                 return null;
             }

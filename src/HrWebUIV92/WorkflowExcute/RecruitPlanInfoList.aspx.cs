@@ -194,7 +194,7 @@ namespace HrWebUIV92.WorkflowExcute
             if (dr == null)
                 return null;
             Employee em = Employee.GetEmployee(DbUtils.GetGuidValue(dr["InitiatorEmId"]));
-            if (em == null)
+            if (em == null || em.PrimaryPosition == null)
             {
                 return null;
             }

@@ -253,7 +253,7 @@ namespace HrWebUIV92.WorkflowExcute
 			}
 
 			Employee emp = Employee.GetEmployee(DbUtils.GetGuidValue(dr["InitiatorEmId"]));
-			if(emp==null)
+			if(emp==null || emp.PrimaryPosition==null)
 			{
 				return null;
 			}

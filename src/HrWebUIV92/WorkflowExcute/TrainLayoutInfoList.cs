@@ -175,15 +175,15 @@ namespace HrWebUIV92.WorkflowExcute
 			return sb.ToString();
 		}
 		/// <summary>
-		/// Returns the initiator's primary position, or null when the row is null or no employee
-		/// matches InitiatorEmId.
+		/// Returns the initiator's primary position, or null when the row is null, no employee
+		/// matches InitiatorEmId, or the employee has no primary position.
 		/// </summary>
 		protected string ShowPosition(System.Data.DataRow dr)
 		{
             if (dr == null) return null;
 
             Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployee(Kingdee.ERP.HRMS.Data.DbUtils.GetGuidValue(dr["InitiatorEmId"]));
-            if (employee == null)
+            if (employee == null || employee.PrimaryPosition == null)
             {
                 return null;
             }
