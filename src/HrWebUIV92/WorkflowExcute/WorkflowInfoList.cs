@@ -199,11 +199,18 @@ namespace HrWebUIV92.WorkflowExcute
 			for (int i = 0; i < users.Count; i++)
 			{
 				Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee = users[i].Owner;
+				if (employee == null)
+				{
+					continue;
+				}
 				sb.Append("<li> ");
 				sb.Append(employee.Name);
-				sb.Append(" (" );
-				sb.Append(employee.OrganizationalUnit.Name);
-				sb.Append(" )");
+				if (employee.OrganizationalUnit != null)
+				{
+					sb.Append(" (" );
+					sb.Append(employee.OrganizationalUnit.Name);
+					sb.Append(" )");
+				}
 			}
 			sb.Append("</ol>");
 
