@@ -180,12 +180,12 @@ namespace HrWebUIV92
 			Guid activeGuid = GetOperationDataId(serviceName, Guid.Empty, dataId);
 			// Service data starts at status 1. It is set to 2 below only when the process has
 			// already completed.
-			ServiceData serviceData = ServiceDataFactory.Instance.CreateServiceData(processInstance, service, employee, beginTime, activityInstance.Definition.Name, 1, activeGuid);
+			ServiceData serviceData = ServiceDataFactory.Instance.CreateServiceData(processInstance, service, employee, beginTime, (activityInstance != null ? activityInstance.Definition.Name : processInstance.StartActivityInstance.Definition.Name), 1, activeGuid);
 
 			// 判断流程是否已经被完成。
 			if (processInstance.IsCompleted) {
 				// 人力资源系统中对相应业务状态的修改。
-				OnServiceProcessComplete(serviceName, dataId, processInstance.StartActivityInstance.Actors[0].ID, string.Empty);
+				OnServiceProcessComplete(service.ID.ToString(), dataId, processInstance.StartActivityInstance.Actors[0].ID, string.Empty);
 				serviceData.SetStatus(2);
 			} else {
 				foreach (WorkItem item in activityInstance.WorkItems) {
@@ -329,7 +329,7 @@ namespace HrWebUIV92
 			}
 
 			// 服务数据创建
-			ServiceData serviceData = ServiceDataFactory.Instance.CreateServiceData(processInstance, service, employee, beginTime, activityInstance.Definition.Name, 1, dataId);
+			ServiceData serviceData = ServiceDataFactory.Instance.CreateServiceData(processInstance, service, employee, beginTime, (activityInstance != null ? activityInstance.Definition.Name : processInstance.StartActivityInstance.Definition.Name), 1, dataId);
 
 			// 判断流程是否已经被完成。
 			if (processInstance.IsCompleted) {
