@@ -116,6 +116,11 @@ namespace WebUI
             }
 
             dgItemList.PageSize = pageSize;
+            Pair sortExpress = (Pair)this.ViewState["dgSortExpress"];
+            if (sortExpress != null)
+            {
+                __datasource.DefaultView.Sort = sortExpress.First.ToString() + " " + sortExpress.Second.ToString();
+            }
             dgItemList.DataSource = __datasource;
             pageCount = (__datasource.Rows.Count - 1) / pageSize;
 
@@ -308,7 +313,14 @@ namespace WebUI
         {
             //跳转至指定页
             int iCurrentPageIndex;
-            iCurrentPageIndex = int.Parse(this.txtPageIndex.Text);
+            try
+            {
+                iCurrentPageIndex = int.Parse(this.txtPageIndex.Text);
+            }
+            catch
+            {
+                iCurrentPageIndex = dgItemList.CurrentPageIndex + 1;
+            }
             iCurrentPageIndex--;
 
             if (iCurrentPageIndex < 0)
