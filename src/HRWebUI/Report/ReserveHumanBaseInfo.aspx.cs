@@ -42,7 +42,7 @@ namespace HRWebUI.Report
 			
 			LedgerSetup filterSetup = new LedgerSetup();
             string as1 = filterSetup.GetDefaultSchema(aq,typeof(ReserveHumanBaseInfo).ToString());
-			ltscript.Text = "var blobString = \""+as1+"\";";
+			ltscript.Text = "var blobString = \""+HttpUtility.JavaScriptStringEncode(as1)+"\";";
 
             if (this.IsPostBack == false)
             {
@@ -1368,7 +1368,7 @@ namespace HRWebUI.Report
 		private bool IsSubUnit(string code, string nextCode)
 		{
 			string subCode = code + ".";
-			return nextCode.IndexOf(subCode) != -1;
+			return nextCode.StartsWith(subCode);
 		}
 
 		private bool IsEqualLevelUnit(string code, string nextCode)

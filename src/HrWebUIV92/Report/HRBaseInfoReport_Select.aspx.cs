@@ -206,12 +206,12 @@ namespace HrWebUIV92.Report
             cbxStructure.Checked = true;
 
             bool isMatch = false;
-            // The default unit is in scope when its code contains any permitted code, ignoring
-            // case; e.g. "KD0102" contains "KD01". ranges must be non-empty, which Page_Load
+            // The default unit is in scope when its code starts with any permitted code, ignoring
+            // case; e.g. "KD0102" starts with "KD01". ranges must be non-empty, which Page_Load
             // ensures before calling.
             foreach (string code in ranges)
             {
-                if (defalutRange.ToUpper().IndexOf(code.ToUpper()) != -1)
+                if (defalutRange.ToUpper().IndexOf(code.ToUpper()) == 0)
                 {
                     isMatch = true;
                     break;
@@ -284,7 +284,7 @@ namespace HrWebUIV92.Report
             {
                 cbxWorkPeriod.Checked = true;
             }
-            if (items.IndexOf("Service") != -1)
+            if (items.Replace("GroupService", "").IndexOf("Service") != -1)
             {
                 cbxService.Checked = true;
             }
@@ -304,7 +304,7 @@ namespace HrWebUIV92.Report
             {
                 cbxMarry.Checked = true;
             }
-            if (items.IndexOf("Speciality") != -1)
+            if (items.Replace("SpecialityLevel", "").IndexOf("Speciality") != -1)
             {
                 cbxSpeciality.Checked = true;
             }

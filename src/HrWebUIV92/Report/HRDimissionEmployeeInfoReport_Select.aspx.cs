@@ -181,7 +181,7 @@ namespace HrWebUIV92.Report
                         // case ended the request.
                         foreach (string code in rangesCodeArray)
                         {
-                            if (unitCode.ToUpper().IndexOf(code.ToUpper()) != -1)
+                            if (unitCode.ToUpper().IndexOf(code.ToUpper()) == 0)
                             {
                                 isMatch = true;
                                 break;
@@ -216,7 +216,7 @@ namespace HrWebUIV92.Report
                     bool isMatch = false;
                     foreach (string code in rangesCodeArray)
                     {
-                        if (unitCode.ToUpper().IndexOf(code.ToUpper()) != -1)
+                        if (unitCode.ToUpper().IndexOf(code.ToUpper()) == 0)
                         {
                             isMatch = true;
                             break;
@@ -288,7 +288,7 @@ namespace HrWebUIV92.Report
             {
                 cbxEnterType.Checked = true;
             }
-            if (items.IndexOf("Service") != -1)
+            if (items.Replace("GroupService", "").IndexOf("Service") != -1)
             {
                 cbxService.Checked = true;
             }
@@ -328,7 +328,7 @@ namespace HrWebUIV92.Report
             {
                 cbxMarry.Checked = true;
             }
-            if (items.IndexOf("Speciality") != -1)
+            if (items.Replace("SpecialityLevel", "").Replace("CodeSpecialityCategory", "").IndexOf("Speciality") != -1)
             {
                 cbxSpeciality.Checked = true;
             }
