@@ -30,25 +30,25 @@ namespace HRWebUI.Report
             PrepareResources(typeof(ReserveHumanBaseInfo));
 
 			MyBanner1.text = HRResource.GetResource("后备人才综合报表","009020034962");
-			Employee al = WebUtils.CurrentEmployee;
+			Employee employee = WebUtils.CurrentEmployee;
 			
-			if(al == null)
+			if(employee == null)
 			{
 				ltscript.Text = "window.close();";	
 				return;
 			}
 			
-			string aq = al.ID.ToString();
+			string employeeId = employee.ID.ToString();
 			
-			LedgerSetup filterSetup = new LedgerSetup();
-            string as1 = filterSetup.GetDefaultSchema(aq,typeof(ReserveHumanBaseInfo).ToString());
-			ltscript.Text = "var blobString = \""+HttpUtility.JavaScriptStringEncode(as1)+"\";";
+			LedgerSetup ledgerSetup = new LedgerSetup();
+            string defaultSchema = ledgerSetup.GetDefaultSchema(employeeId,typeof(ReserveHumanBaseInfo).ToString());
+			ltscript.Text = "var blobString = \""+HttpUtility.JavaScriptStringEncode(defaultSchema)+"\";";
 
             if (this.IsPostBack == false)
             {
-                string[] ar = WebUtils.GetPermissionCode(new Guid("9CE07DB4-F2EF-4210-889B-38A1D58EAD7A"));
+                string[] permissionRanges = WebUtils.GetPermissionCode(new Guid("9CE07DB4-F2EF-4210-889B-38A1D58EAD7A"));
                 string empReserveHumanViewRangesCode = string.Empty;
-                foreach (string strRange in ar)
+                foreach (string strRange in permissionRanges)
                 {
                     if (empReserveHumanViewRangesCode != string.Empty)
                     {
@@ -68,8 +68,8 @@ namespace HRWebUI.Report
 				
 				if(m_dtSource == null)
 				{
-					string as2 = "<script>alert('" + HRResource.GetResource( "没有符合要求的结果，请重新查询！", "009020034557" ) + "'); window.close();</script>";
-					this.Response.Write(as2);
+					string noResultScript = "<script>alert('" + HRResource.GetResource( "没有符合要求的结果，请重新查询！", "009020034557" ) + "'); window.close();</script>";
+					this.Response.Write(noResultScript);
 					this.Response.End();
 				}
 				if(m_dtSource.Rows.Count > 0)
@@ -87,7 +87,7 @@ namespace HRWebUI.Report
 					else   // 按机构统计
 					{
   
-						if( !IsCompanyPermission(ar) )   //只有部门权限
+						if( !IsCompanyPermission(permissionRanges) )   //只有部门权限
 						{
 							m_javascript = GetJavascriptStringStatForDept(m_dtSource);
 						}
