@@ -2193,10 +2193,10 @@ namespace HrWebUIV92.Report
             bool bhasEmployeeAgesInfo = false;
             bool bhasEmployeeSexInfo = false;
             bool bhasEmployeeMarryInfo = false;
-            bool bhasd = false;
-            bool bhasf = false;
-            bool bhasg = false;
-            bool bhass = false;
+            bool bhasSpecialtyCtgyInfo = false;
+            bool bhasSpecialityInfo = false;
+            bool bhasSpecialityCategoryInfo = false;
+            bool bhasSpecialityLevelInfo = false;
             // Item keys are matched exactly and case-sensitively, "SepcialityCategory" spelling
             // included. Unknown keys are ignored.
             string[] sConds = conditions.Split(new char[] { '~' });
@@ -2242,7 +2242,7 @@ namespace HrWebUIV92.Report
                 }
                 if (strs == "CodeSpecialityCategory")
                 {
-                    bhasd = true;
+                    bhasSpecialtyCtgyInfo = true;
                 }
                 if (strs == "Age")
                 {
@@ -2258,15 +2258,15 @@ namespace HrWebUIV92.Report
                 }
                 if (strs == "Speciality")
                 {
-                    bhasf = true;
+                    bhasSpecialityInfo = true;
                 }
                 if (strs == "SepcialityCategory")
                 {
-                    bhasg = true;
+                    bhasSpecialityCategoryInfo = true;
                 }
                 if (strs == "SpecialityLevel")
                 {
-                    bhass = true;
+                    bhasSpecialityLevelInfo = true;
                 }
             }
             // GetSecondRowData has to run before any section. It fills m_spaceString, which every
@@ -2312,7 +2312,7 @@ namespace HrWebUIV92.Report
             {
                 sbOutPutJS.Append(GetWorkPeriodInfo());
             }
-            if (bhasd)
+            if (bhasSpecialtyCtgyInfo)
             {
                 sbOutPutJS.Append(this.GetSpecialtyCtgyInfo());
             }
@@ -2337,15 +2337,15 @@ namespace HrWebUIV92.Report
             {
                 sbOutPutJS.Append(GetEmployeeMarryInfo());
             }
-            if (bhasf)
+            if (bhasSpecialityInfo)
             {
                 sbOutPutJS.Append(GetSpecialityInfo());
             }
-            if (bhasg)
+            if (bhasSpecialityCategoryInfo)
             {
                 sbOutPutJS.Append(GetSpecialityCategoryInfo());
             }
-            if (bhass)
+            if (bhasSpecialityLevelInfo)
             {
                 sbOutPutJS.Append(GetSpecialityLevelInfo());
             }
