@@ -80,7 +80,7 @@ namespace HRWebUI.Report
 
                 #region 获取默认选择
 
-                Guid userId = Framework.BaseFramework.ID;
+                Guid frameworkId = Framework.BaseFramework.ID;
                 User user = KDBusinessFacade.UserSystem.User.GetUser(currentUserName);
                 string unitCode,unitName;
 
@@ -99,7 +99,7 @@ namespace HRWebUI.Report
                 }
                 else
                 {
-                    OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(userId, "KD01");
+                    OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(frameworkId, "KD01");
                     unitCode = org.Code;
                     unitName = org.Name; 
                 }
@@ -161,7 +161,7 @@ namespace HRWebUI.Report
                     }
                     else
                     {
-                        OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(userId, rangesCode[0]);
+                        OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(frameworkId, rangesCode[0]);
                         txtCompany.Text = org.Name;
                         unitcode.Value = rangesCode[0];
                     }

@@ -111,7 +111,7 @@ namespace HrWebUIV92.Report
                     this.ddlMultiTables.Items.Add(item);
                 }
 
-                Guid companyID = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID;
+                Guid frameworkId = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID;
                 Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
                 string empCode = "";
                 string empDept = "";
@@ -132,7 +132,7 @@ namespace HrWebUIV92.Report
                     }
                     else
                     {
-                        OrganizationalUnit ou = OrganizationalUnit.GetOrganizationalUnit(companyID, "KD01");
+                        OrganizationalUnit ou = OrganizationalUnit.GetOrganizationalUnit(frameworkId, "KD01");
                         empCode = ou.Code;
                         empDept = ou.Name;
                     }
@@ -204,7 +204,7 @@ namespace HrWebUIV92.Report
                     else
                     {
                         //从数据库中取出当前公司的组织层型
-                        OrganizationalUnit ou = OrganizationalUnit.GetOrganizationalUnit(companyID, rangeNumbers[0]);
+                        OrganizationalUnit ou = OrganizationalUnit.GetOrganizationalUnit(frameworkId, rangeNumbers[0]);
                         txtCompany.Text = ou.Name;
                         unitcode.Value = rangeNumbers[0];
 

@@ -89,7 +89,7 @@ namespace HrWebUIV92.Report
                 //报表字典转移2008-2-14
                 cbxShowDetail.Text = HRResource.GetResource("显示明细", "009020034637");
 
-                Guid userId = Framework.BaseFramework.ID;
+                Guid frameworkId = Framework.BaseFramework.ID;
                 string currentUserName=WebUtils.GetCurrentUserName();
                 User user = KDBusinessFacade.UserSystem.User.GetUser(currentUserName);
                 string unitCode = string.Empty;
@@ -112,7 +112,7 @@ namespace HrWebUIV92.Report
                     }
                     else
                     {
-                        OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(userId, "KD01");
+                        OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(frameworkId, "KD01");
                         unitCode = org.Code;
                         unitName = org.Name;
                     }
@@ -182,7 +182,7 @@ namespace HrWebUIV92.Report
                         }
                         else
                         {
-                            OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(userId, rangesCode[0]);
+                            OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(frameworkId, rangesCode[0]);
                             txtCompany.Text = org.Name;
                             unitcode.Value = rangesCode[0];
                         }
@@ -218,7 +218,7 @@ namespace HrWebUIV92.Report
                     }
                     else
                     {
-                        OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(userId, rangesCode[0]);
+                        OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(frameworkId, rangesCode[0]);
                         txtCompany.Text = org.Name;
                         unitcode.Value = rangesCode[0];
                     }

@@ -71,7 +71,7 @@ namespace HrWebUIV92.Report
 				//组织权限
 				string unitCode = string.Empty;
 				string unitName = string.Empty;
-				Guid orgUnitID = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID;
+				Guid frameworkId = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework.BaseFramework.ID;
 				Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user= Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(Kingdee.ERP.HRMS.WebUI.WebUtils.GetCurrentUserName());	// 获取当前用户
 				Employee emp = user.Owner;	// 获取当前用户员工对象
 				if (emp != null)
@@ -115,7 +115,7 @@ namespace HrWebUIV92.Report
 						}
 						else
 						{
-							OrganizationalUnit unit=OrganizationalUnit.GetOrganizationalUnit(orgUnitID,permissionCode[0]);
+							OrganizationalUnit unit=OrganizationalUnit.GetOrganizationalUnit(frameworkId,permissionCode[0]);
 							txtCompany.Text=unit.Name;
 							unitcode.Value=permissionCode[0];
 						}
@@ -149,7 +149,7 @@ namespace HrWebUIV92.Report
 					}
 					else
 					{
-						OrganizationalUnit unit=OrganizationalUnit.GetOrganizationalUnit(orgUnitID,permissionCode[0]);
+						OrganizationalUnit unit=OrganizationalUnit.GetOrganizationalUnit(frameworkId,permissionCode[0]);
 						txtCompany.Text=unit.Name;
 						unitcode.Value=permissionCode[0];
 					}
