@@ -148,20 +148,20 @@ namespace HrWebUIV92.Report
             }
 
             Guid schemaid = new Guid(this.hdSchemaId.Value);            
-            string SchemeID = CategorySchemes.GetSchemeReportName(schemaid);
-            string weekurl = SchemeUrl.GetFilterUrl(SchemeID);
+            string reportName = CategorySchemes.GetSchemeReportName(schemaid);
+            string reportUrl = SchemeUrl.GetFilterUrl(reportName);
             string str = "left=0,top=0,height=" + availHeight.Value + ",width=" + availWidth.Value + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
-            if (weekurl == null || weekurl == "")
+            if (reportUrl == null || reportUrl == "")
             {
                 ltscript.Text = "alert('" + HRResource.GetResource("此报表暂时不支持详细条件查询！", "009020034890") + "');";
                 return;
             }
-            if (weekurl.IndexOf("{PaClsTypeID}") > -1)
+            if (reportUrl.IndexOf("{PaClsTypeID}") > -1)
             {
-                ltscript.Text = "RepClsIDAndOpenWindow('" + JsEncode(weekurl) + "');";
+                ltscript.Text = "RepClsIDAndOpenWindow('" + JsEncode(reportUrl) + "');";
                 return;
             }
-            ltscript.Text = "window.open('" + JsEncode(weekurl) + "','_blank','" + JsEncode(str) + "')";
+            ltscript.Text = "window.open('" + JsEncode(reportUrl) + "','_blank','" + JsEncode(str) + "')";
         }
         #region 查看当前用户下所有详细资料
         /// <summary>
@@ -178,16 +178,16 @@ namespace HrWebUIV92.Report
                 {
                     FilterSchema f = new FilterSchema(iid);
                     string url = "";
-                    string rptid = f.ReportName;
+                    string reportName = f.ReportName;
                     //加上当前选中的报表名称选中报表的方案 在用于分析统计报表条件保存
-                    SchemeUrl.SetReportSession(f.Content, rptid);
-                    switch (rptid)
+                    SchemeUrl.SetReportSession(f.Content, reportName);
+                    switch (reportName)
                     {
                         case "TGFX":
-                            url = SchemeUrl.GetReportUrl(rptid, hdSchemaId.Value);
+                            url = SchemeUrl.GetReportUrl(reportName, hdSchemaId.Value);
                             break;
                         default:
-                            url = SchemeUrl.GetReportUrl(rptid, f.Id.ToString());
+                            url = SchemeUrl.GetReportUrl(reportName, f.Id.ToString());
                             break;
                     }
                     return url;
@@ -218,19 +218,19 @@ namespace HrWebUIV92.Report
             try
             {
                 Guid iid = new Guid(this.hdSchemaId.Value);
-                string weekurl = GetUrl(id);
+                string reportUrl = GetUrl(id);
                 string str = "left=0,top=0,height=" + availHeight.Value + ",width=" + availWidth.Value + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
-                if (weekurl == null || weekurl == "")
+                if (reportUrl == null || reportUrl == "")
                 {
                     ltscript.Text = "alert('" + HRResource.GetResource("此报表暂时不支持直接查询报表数据！", "009020034892") + "');";
                     return;
                 }
-                if (weekurl.IndexOf("{PaClsTypeID}") > -1)
+                if (reportUrl.IndexOf("{PaClsTypeID}") > -1)
                 {
-                    ltscript.Text = "RepClsIDAndOpenWindow('" + JsEncode(weekurl) + "');";
+                    ltscript.Text = "RepClsIDAndOpenWindow('" + JsEncode(reportUrl) + "');";
                     return;
                 }
-                ltscript.Text = "window.open('" + JsEncode(weekurl) + "','_blank','" + JsEncode(str) + "')";
+                ltscript.Text = "window.open('" + JsEncode(reportUrl) + "','_blank','" + JsEncode(str) + "')";
 
 
             }

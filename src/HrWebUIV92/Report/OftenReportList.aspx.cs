@@ -201,17 +201,17 @@ namespace HrWebUIV92.Report
                     FilterSchema fs = new FilterSchema(gid);
 
                     string _url = "";
-                    string RptType = fs.ReportName;
+                    string reportName = fs.ReportName;
                     //保存session
 
-                    SchemeUrl.SetReportSession(fs.Content, RptType);
-                    switch (RptType)
+                    SchemeUrl.SetReportSession(fs.Content, reportName);
+                    switch (reportName)
                     {
                         case "TGFX":
-                            _url = SchemeUrl.GetReportUrl(RptType, hdSchemaId.Value);
+                            _url = SchemeUrl.GetReportUrl(reportName, hdSchemaId.Value);
                             break;
                         default:
-                            _url = SchemeUrl.GetReportUrl(RptType, fs.Id.ToString());
+                            _url = SchemeUrl.GetReportUrl(reportName, fs.Id.ToString());
                             break;
                     }//end switch.
                     return _url;
