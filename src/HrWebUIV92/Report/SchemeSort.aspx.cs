@@ -84,7 +84,7 @@ namespace HrWebUIV92.Report
 			tr = null;
 			#endregion
 		}
-		private void GenerateTable(Guid positionid)
+		private void GenerateTable(Guid categoryId)
 		{		
 			#region 构造方案列表
 			this.BuildControlHeader();
