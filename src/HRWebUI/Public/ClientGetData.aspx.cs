@@ -44,7 +44,7 @@ namespace HRWebUI.Public
         {
             PrepareResources(typeof(ClientGetData));
             string returnStr = string.Empty;
-            int ticks = K3Log.LogStart(this);
+            int logId = K3Log.LogStart(this);
             switch (Request["source"])
             {
                 // 客户端操作
@@ -144,7 +144,7 @@ namespace HRWebUI.Public
                     break;
                
             }
-            K3Log.LogEnd(ticks, 0);
+            K3Log.LogEnd(logId, 0);
             Response.Clear();
             Response.Write(returnStr);            
             Response.End();

@@ -40,7 +40,7 @@ namespace HrWebUIV92.Report
 
             // The value from LogStart is needed by LogEnd. The Response.End branches below end the
             // request before LogEnd runs.
-            int methodBeginTime = SystemManager.K3Log.LogStart(this);
+            int logId = SystemManager.K3Log.LogStart(this);
             string userName = WebUtils.GetCurrentUserName();
             User user = User.GetUser(userName);
             // Only a super administrator gets the saved default schema for this report. Everyone
@@ -124,7 +124,7 @@ namespace HrWebUIV92.Report
 
             }
 
-            SystemManager.K3Log.LogEnd(methodBeginTime, 0);
+            SystemManager.K3Log.LogEnd(logId, 0);
         }
         #endregion
 
