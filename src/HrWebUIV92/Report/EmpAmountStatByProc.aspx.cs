@@ -75,10 +75,10 @@ namespace HrWebUIV92.Report
             // script.
             if (currentUser.UserType == UserTypeEnum.Person)
             {
-            	string  rmID = currentUser.Owner.ID.ToString();
+            	string  ownerId = currentUser.Owner.ID.ToString();
 	            LedgerSetup ls = new LedgerSetup();
-	            string calheadinfo = ls.GetDefaultSchema(rmID, typeof(EmpAmountStatByProc).ToString());
-	            ltblob.Text = " var blobString = \"" + System.Web.HttpUtility.JavaScriptStringEncode(calheadinfo) + "\";";
+	            string defaultSchema = ls.GetDefaultSchema(ownerId, typeof(EmpAmountStatByProc).ToString());
+	            ltblob.Text = " var blobString = \"" + System.Web.HttpUtility.JavaScriptStringEncode(defaultSchema) + "\";";
             }
             else
             {
@@ -170,12 +170,12 @@ namespace HrWebUIV92.Report
         private string itemAlignText;
 
         //根据前台传来的数据，得到相应的显示样式。
-        private void InitLedgerStyle(string advancePage)
+        private void InitLedgerStyle(string statMode)
         {
             // StatMode holds '~'-separated parts. Parts 1 to 4 are '|' lists of headers, fields,
             // widths and alignments, each prefixed with the serial and unit-name columns. For
             // example, part 2 "FA|FB" gives fieldText "FSerial|FUnitName|FA|FB".
-            string[] styles = advancePage.Split('~');
+            string[] styles = statMode.Split('~');
 
             headText = HRResource.GetResource("序号|组织单元|", "009020034380") + styles[1];
             fieldText = "FSerial|FUnitName|" + styles[2];

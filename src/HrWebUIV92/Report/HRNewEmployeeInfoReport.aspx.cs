@@ -267,9 +267,9 @@ namespace HrWebUIV92.Report
             Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User currUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(strUsername);
             if (currUser.UserType == UserTypeEnum.Personnel)
             {
-                string strCompanyId = currUser.Owner.ID.ToString();
+                string ownerId = currUser.Owner.ID.ToString();
                 LedgerSetup ls = new LedgerSetup();
-                string blob = ls.GetDefaultSchema(strCompanyId, typeof(HRNewEmployeeInfoReport).ToString());
+                string blob = ls.GetDefaultSchema(ownerId, typeof(HRNewEmployeeInfoReport).ToString());
                 ltblob.Text = " var blobString = \"" + HttpUtility.JavaScriptStringEncode(blob) + "\";";
             }
             else
