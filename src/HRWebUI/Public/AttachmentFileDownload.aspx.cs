@@ -16,10 +16,10 @@ namespace HRWebUI.Public
     {
         private void Page_Load(object sender, System.EventArgs e)
         {
-            string type = Request["FileID"];
-            if (type != null && type != "")
+            string fileId = Request["FileID"];
+            if (fileId != null && fileId != "")
             {
-                PubAttachmentFile af = new PubAttachmentFile(new Guid(type));
+                PubAttachmentFile af = new PubAttachmentFile(new Guid(fileId));
                 if (af != null)
                 {
                     Response.ContentType = af.ContentType;

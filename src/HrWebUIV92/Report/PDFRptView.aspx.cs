@@ -31,9 +31,9 @@ namespace HrWebUIV92.Report
 					historyRptName = Request["fieName"].ToString();
 					// fieName must be a Guid string, or the constructor throws.
 					Guid id = new Guid(historyRptName);
-					byte[] tem  = CategorySchemes.GetHistoryRptFileByID(id);
+					byte[] pdfBytes  = CategorySchemes.GetHistoryRptFileByID(id);
 				    // With no stored file, historyRptName keeps the bare id rather than a path.
-				    if(tem==null)
+				    if(pdfBytes==null)
 					{
 				    	return;
 					}
@@ -46,23 +46,23 @@ namespace HrWebUIV92.Report
 					{
 						// Each view deletes cached PDFs older than one day from HistoryRpt,
 						// leaving Readme.txt in place.
-						DateTime dtNow = DateTime.Now.AddDays(-1);
+						DateTime dateLimit = DateTime.Now.AddDays(-1);
 						//delete old file
 						foreach(FileInfo fi in fis)
 						{
-							if(fi.CreationTime<dtNow && fi.Name!="Readme.txt")
+							if(fi.CreationTime<dateLimit && fi.Name!="Readme.txt")
 							{
 								fi.Delete();
 							}
 						}
 					}
-					string url = filePath+"//"+id.ToString()+".pdf";
+					string pdfPath = filePath+"//"+id.ToString()+".pdf";
                     //判断该历史报表文件是否存在，如果不存在则生成文件
-					if(!File.Exists(url))
+					if(!File.Exists(pdfPath))
 					{
-                        using(FileStream fs = new FileInfo(url).OpenWrite())
+                        using(FileStream fs = new FileInfo(pdfPath).OpenWrite())
                         {
-                            fs.Write(tem,0,tem.Length);
+                            fs.Write(pdfBytes,0,pdfBytes.Length);
                             fs.Close();
                         }
 					}
