@@ -154,7 +154,7 @@ namespace HrWebUIV92.Report
             {
                 isUserRight = dt.Rows[0]["FValue"].ToString().ToLower().Trim() == "1" ? true : false;
             }
-            if (isUserRight && (int)BFCommon.SysManager.GetAdminType(userName) == -1 && tUser.UserType != BFCommon.UserTypeEnum.Employee)
+            if (isUserRight && BFCommon.SysManager.GetAdminType(userName) == BFCommon.AdminTypeEnum.Normal && tUser.UserType != BFCommon.UserTypeEnum.Employee)
             {
                 Dt11 = tableFactory.GetRightTables(tUser.Owner.ID);
             }
@@ -308,7 +308,7 @@ namespace HrWebUIV92.Report
             int m = 0;
 
 
-            if (isUserRight && (int)BFCommon.SysManager.GetAdminType(userName) == -1 && tUser.UserType != BFCommon.UserTypeEnum.Employee)
+            if (isUserRight && BFCommon.SysManager.GetAdminType(userName) == BFCommon.AdminTypeEnum.Normal && tUser.UserType != BFCommon.UserTypeEnum.Employee)
             {
                 Dt11 = tableFactory.GetAlterateRightTables(tUser.Owner.ID);
                 if (Dt11 == null || Dt11.Rows.Count <= 0)
