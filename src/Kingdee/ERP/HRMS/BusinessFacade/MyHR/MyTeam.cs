@@ -156,13 +156,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHR
         #endregion
 
         #region 模糊查找的个数
-        /// <summary>姓名或代码含arg、状态为isManageNow（以|分隔）之一、主职在数据范围内的职员个数</summary>
-        public string GetEmpCountByDark(string arg, string[] ranges, string isManageNow)
+        /// <summary>姓名或代码含arg、状态为statusCodes（以|分隔）之一、主职在数据范围内的职员个数</summary>
+        public string GetEmpCountByDark(string arg, string[] ranges, string statusCodes)
         {
             List<IDbDataParameter> parameters = new List<IDbDataParameter>();
             parameters.Add(DbUtils.MakeNVarCharInParam("arg", arg, 100));
             List<string> statuses = new List<string>();
-            foreach (string status in isManageNow.Split('|'))
+            foreach (string status in statusCodes.Split('|'))
             {
                 string name = "status" + statuses.Count;
                 statuses.Add("@" + name);

@@ -155,7 +155,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         }
 
         /// <summary>按报表的列序排出各单元行，加上比率与合计行</summary>
-        private static DataTable Layout(DataTable counts, int hireTypes, int types)
+        private static DataTable Layout(DataTable counts, int hireTypeCount, int typeCount)
         {
             DataTable dt = new DataTable();
             dt.Columns.Add("FLevel", typeof(string));
@@ -165,16 +165,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             dt.Columns.Add("FMnemonic", typeof(string));
             dt.Columns.Add("FSubCount", typeof(int));
             List<string> names = new List<string>();
-            for (int i = 0; i < hireTypes; i++)
+            for (int i = 0; i < hireTypeCount; i++)
             {
                 names.Add("H" + i);
             }
             names.AddRange(new string[] { "HSum", "HYear" });
-            AddNames(names, "P", types, "PSum", "PYear");
-            AddNames(names, "R", types, "RSum", "RYear", "RRate");
-            AddNames(names, "T", types, "TSum", "TYear", "TRate");
-            AddNames(names, "E", types, "ESum", "ETotal");
-            AddNames(names, "I", types, "ISum", "IRate");
+            AddNames(names, "P", typeCount, "PSum", "PYear");
+            AddNames(names, "R", typeCount, "RSum", "RYear", "RRate");
+            AddNames(names, "T", typeCount, "TSum", "TYear", "TRate");
+            AddNames(names, "E", typeCount, "ESum", "ETotal");
+            AddNames(names, "I", typeCount, "ISum", "IRate");
             foreach (string name in names)
             {
                 dt.Columns.Add(name, name.EndsWith("Rate") ? typeof(decimal) : typeof(int));
@@ -231,9 +231,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             return dt;
         }
 
-        private static void AddNames(List<string> names, string prefix, int types, params string[] more)
+        private static void AddNames(List<string> names, string prefix, int typeCount, params string[] more)
         {
-            for (int i = 0; i < types; i++)
+            for (int i = 0; i < typeCount; i++)
             {
                 names.Add(prefix + i);
             }
