@@ -181,8 +181,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// <summary>流程实例的开始节点（未开始，尚未分派）；已有开始节点时为它</summary>
         public ActivityInstance CreateStartActivityInstance()
         {
-            ActivityInstance start = StartActivityInstance;
-            return start ?? ActivityInstance.CreateInstance(this, Guid.Empty);
+            return StartActivityInstance ?? ActivityInstance.CreateInstance(this, Guid.Empty);
         }
 
         /// <summary>流程实例的全部活动实例（含开始节点），按建立的先后</summary>

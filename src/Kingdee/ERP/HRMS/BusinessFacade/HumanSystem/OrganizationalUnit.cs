@@ -50,7 +50,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             DataRow row = dt.Rows[0];
             int category = DbUtils.GetIntValue(row["CategoryID"]);
-            OrganizationalUnit unit = category == 1 ? new BusinessGroup() : category == 2 ? (OrganizationalUnit)new Company() : new Department();
+            OrganizationalUnit unit = category == (int)OrganizationalUnitCategory.BusinessGroup ? new BusinessGroup() : category == (int)OrganizationalUnitCategory.Company ? (OrganizationalUnit)new Company() : new Department();
             unit.ID = DbUtils.GetGuidValue(row["ID"]);
             unit.FrameworkID = DbUtils.GetGuidValue(row["FrameworkID"]);
             unit.ParentID = DbUtils.GetGuidValue(row["ParentID"]);

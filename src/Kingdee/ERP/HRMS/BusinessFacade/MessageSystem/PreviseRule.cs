@@ -432,7 +432,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
         /// </summary>
         internal void Save(string unitIds, string recipientIds, string ownerUnitCodes, string certificateIds)
         {
-            Guid empty = Guid.Empty;
             DbUtils.RunCommand("INSERT INTO HR_MS_PreviseRule (ID, ProjectID, Name, Comment, IsSendParty, AheadOfNum, AheadPreviseUnit, StatisticFrequency,"
                 + " FreqPreviseUnit, RangeNum, RangePreviseUnit, StartDateTime, AttachmentID, PartySbject, PartyBody, SchemaID, SenderID, IsWorkFlow,"
                 + " RetirePreviseAge, AgeRelation, IsShowEngOrNickName) VALUES (@id, @project, @name, @comment, @party, @ahead, @aheadUnit, @freq, @freqUnit,"
@@ -450,7 +449,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 DbUtils.MakeNVarCharInParam("subject", PartySbject, 400), DbUtils.MakeNVarCharInParam("body", PartyBody, 0),
                 DbUtils.MakeGuidInParam("schema", SchemaID), DbUtils.MakeGuidInParam("sender", SenderID), DbUtils.MakeIntInParam("workflow", IsWorkFlow ? 1 : 0),
                 DbUtils.MakeIntInParam("age", RetirePreviseAge), DbUtils.MakeIntInParam("relation", AgeRelation),
-                DbUtils.MakeIntInParam("eng", IsShowEngOrNickName ? 1 : 0), DbUtils.MakeGuidInParam("empty", empty));
+                DbUtils.MakeIntInParam("eng", IsShowEngOrNickName ? 1 : 0), DbUtils.MakeGuidInParam("empty", Guid.Empty));
             SaveList("HR_MS_PreviseRuleUnit", "UnitID", unitIds, '~');
             SaveList("HR_MS_PreviseRuleRecipient", "EmployeeID", recipientIds, '~');
             DbUtils.RunCommand("DELETE FROM HR_MS_PreviseRuleOwnerUnit WHERE RuleID = @id", DbUtils.MakeGuidInParam("id", ID));

@@ -171,7 +171,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                     aheadPreviseUnit, freqPreviseUnit, range, rangePreviseUnit);
                 rule.Save(unitIds, recipientIds, string.Empty, null);
                 ItemNumber = itemNumber ?? string.Empty;
-                Guid empty = Guid.Empty;
                 DbUtils.RunCommand("INSERT INTO HR_MS_PreviseRuleCustom (ID, RuleID, ItemNumber, DataType, RelationType, TableID, FieldID, RelationFieldID, linkType,"
                     + " FieldValue, ProjectXml, Mode) VALUES (@id, @rule, @number, @type, @relation, NULLIF(@table, @empty), NULLIF(@field, @empty), NULLIF(@relField, @empty),"
                     + " @link, @value, @project, @mode) ON CONFLICT (ID) DO UPDATE SET ItemNumber = @number, DataType = @type, RelationType = @relation,"
@@ -182,7 +181,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                     DbUtils.MakeGuidInParam("field", FieldID), DbUtils.MakeGuidInParam("relField", RelationFieldID),
                     DbUtils.MakeVarCharInParam("link", linkType ?? string.Empty, 10), DbUtils.MakeNVarCharInParam("value", FieldValue ?? string.Empty, 100),
                     DbUtils.MakeNVarCharInParam("project", ProjectXml ?? string.Empty, 0), DbUtils.MakeVarCharInParam("mode", mode ?? string.Empty, 20),
-                    DbUtils.MakeGuidInParam("empty", empty));
+                    DbUtils.MakeGuidInParam("empty", Guid.Empty));
             });
         }
 

@@ -40,8 +40,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 
         private XmlNode Node(string name)
         {
-            XmlNode node = content.SelectSingleNode("//Schema/" + name);
-            return node ?? content.CreateElement(name);
+            return content.SelectSingleNode("//Schema/" + name) ?? content.CreateElement(name);
         }
 
         private void Parse()
