@@ -252,7 +252,7 @@ namespace HrWeb.Tests
                 data.Append("</row>");
             }
             const string rel = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
-            string path = Path.Combine(Path.GetTempPath(), "hr18-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            string path = Path.Combine(Path.GetTempPath(), "hr-import-" + Guid.NewGuid().ToString("N") + ".xlsx");
             using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
             {
                 Dictionary<string, string> parts = new Dictionary<string, string>
@@ -341,7 +341,7 @@ namespace HrWeb.Tests
         /// <summary>Posts the upload form (multipart, the file name in UTF-8 as a browser sends it).</summary>
         private static HttpResponseMessage Upload(Site site, string path, string page, string fileName, byte[] content)
         {
-            const string boundary = "----hr18boundary";
+            const string boundary = "----HrWebTestsBoundary";
             MemoryStream body = new MemoryStream();
             Action<string> write = text => { byte[] b = Encoding.UTF8.GetBytes(text); body.Write(b, 0, b.Length); };
             Dictionary<string, string> fields = new Dictionary<string, string>();

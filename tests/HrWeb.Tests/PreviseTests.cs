@@ -51,7 +51,6 @@ namespace HrWeb.Tests
             return position;
         }
 
-        /// <summary>The user sees the alert rules (and picks people) of the units under the code.</summary>
         internal static Guid NewEmployee(string name, Guid position, DateTime? birthday = null, int sex = 1)
         {
             Guid id = Guid.NewGuid();

@@ -165,7 +165,7 @@ namespace HrWeb.Tests
         }
 
         /// <summary>
-        /// A company (category 2) with a department (3) under it in the given framework (the base framework
+        /// A company (category 2) with a department (4) under it in the given framework (the base framework
         /// when none is given), and a position in the department; returns the position ID.
         /// </summary>
         public static Guid CreateOrg(string companyName, string positionName, object framework = null)
