@@ -66,9 +66,9 @@ namespace HrWebUIV92 {
             if (dt != null) {
                 // Builds a DataTable.Select filter that compares RightID as a string to the GUID
                 // in its lowercase, hyphenated form.
-                string rightFake = "RightID = '" + new Guid("2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38") + "'";
+                string rightFilter = "RightID = '" + new Guid("2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38") + "'";
 
-                dr = dt.Select(rightFake);
+                dr = dt.Select(rightFilter);
                 if (dr.Length > 0) {
                     return true;
                 }

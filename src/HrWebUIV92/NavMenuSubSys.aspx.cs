@@ -110,9 +110,9 @@ namespace HrWebUIV92 {
         private string BuildMenuForEmployee(Employee emp, string menuNameField, User currentUser, out bool hasRight) {
             StringBuilder strbuilder = new StringBuilder();
             DataTable dt = emp.GetNoReportPermissions();
-            bool noLoginMyMessage = true;
+            bool loginToMyMessagePage = true;
             // The initial true is always overwritten by the profile setting.
-            noLoginMyMessage = BaseInfo.IsSystemProfileSetTrue("IsLoginToMyMessagePage");
+            loginToMyMessagePage = BaseInfo.IsSystemProfileSetTrue("IsLoginToMyMessagePage");
             DataRow[] rows = dt.Select("treelevel = 1");
 
             //根据员工找到对应的角色组 
@@ -155,21 +155,21 @@ namespace HrWebUIV92 {
                         } else if (groupType == RightGroupClass.CEO) {
                             desc = HRResource.GetResource("CEO平台", "009020033700");
                         }
-                        if (noLoginMyMessage == false) {
+                        if (loginToMyMessagePage == false) {
                             defLocation = "ModuleChart.aspx?ModuleID=2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38"
                                 + "&type=WDGZT";
                             defURLId = "2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38";
                         }
                     } else if (groupType == RightGroupClass.SalaryManager) {
                         desc = HRResource.GetResource("经理人平台", "009020033660");
-                        if (noLoginMyMessage == false) {
+                        if (loginToMyMessagePage == false) {
                             defLocation = "ModuleChart.aspx?ModuleID=2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38"
                                 + "&type=JLRPT";
                             defURLId = "2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38";
                         }
                     } else if (groupType == RightGroupClass.CEO) {
                         desc = HRResource.GetResource("CEO平台", "009020033700");
-                        if (noLoginMyMessage == false) {
+                        if (loginToMyMessagePage == false) {
                             defLocation = "ModuleChart.aspx?ModuleID=2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38"
                                + "&type=CEO";
                             defURLId = "2ef0a5ac-d358-4902-a3b3-8b5d0d6c7e38";

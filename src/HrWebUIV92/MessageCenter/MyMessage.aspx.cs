@@ -275,21 +275,21 @@ namespace HrWebUIV92.MessageCenter
                 this.InitGrid();
                 this.dgItemList.RegisteRequireGenerateAttribute("fileName", "FFileName");
                 this.hdFlag.Value = "";
-                string empName = "";
-                string str2 = "";
-                DateTime minValue = DateTime.MinValue;
-                int beginRequestRuntime = SystemManager.K3Log.LogStart(this);
+                string senderName = "";
+                string subject = "";
+                DateTime recDate = DateTime.MinValue;
+                int logId = SystemManager.K3Log.LogStart(this);
                 string strID = base.Request["msgID"];
                 this.MessageID = strID;
                 if (strID.Length == 0x24)
                 {
-                    Guid empID = new Guid(strID);
-                    Message message = new Message(empID);
-                    empName = message.Name;
-                    str2 = message.Subject;
-                    minValue = message.RecDate;
+                    Guid msgId = new Guid(strID);
+                    Message message = new Message(msgId);
+                    senderName = message.Name;
+                    subject = message.Subject;
+                    recDate = message.RecDate;
                     this.AttachmentID = message.AttachmentID;
-                    this.messageBody.Text = message.Body.Replace("@@@ID", empID.ToString());
+                    this.messageBody.Text = message.Body.Replace("@@@ID", msgId.ToString());
                     this.messageBody.Text = this.messageBody.Text.Replace("class='solidborder reportTable'", "class='solidborder reportTable' id = 'ContractTable' ");
                     if (this.messageBody.Text.IndexOf("class='solidborder reportTable'") != -1)
                     {
@@ -316,7 +316,7 @@ namespace HrWebUIV92.MessageCenter
                     {
                         this.IsRetire = true;
                     }
-                    Message.UpdateReadStatus(empID);
+                    Message.UpdateReadStatus(msgId);
                     foreach (Service service in ServiceFactory.Instance.GetHumanServices())
                     {
                         if (service.IsUseWorkflow == 1)
@@ -372,38 +372,38 @@ namespace HrWebUIV92.MessageCenter
                 }
                 else
                 {
-                    string str7 = base.Request.PhysicalApplicationPath + @"bin\Kingdee.K3.CRM.OPP.PlugIn.dll";
-                    string str4 = "Kingdee.K3.CRM.OPP.PlugIn.MessagesPlugIn";
-                    object target = this.CreateInstance(str7, str4, null);
+                    string assemblyDll = base.Request.PhysicalApplicationPath + @"bin\Kingdee.K3.CRM.OPP.PlugIn.dll";
+                    string clsName = "Kingdee.K3.CRM.OPP.PlugIn.MessagesPlugIn";
+                    object target = this.CreateInstance(assemblyDll, clsName, null);
                     string methodName = "GetK3MessageBody";
                     object[] args = new object[] { int.Parse(base.Request["msgID"]) };
                     DataTable table = (DataTable)this.InvokeMethod(target, methodName, args);
                     if ((table != null) && (table.Rows.Count > 0))
                     {
-                        empName = DbUtils.GetStringValue(table.Rows[0]["senderName"], "");
-                        str2 = DbUtils.GetStringValue(table.Rows[0]["Subject"], "");
-                        minValue = DbUtils.GetDateTimeValue(table.Rows[0]["RecDate"], DateTime.MinValue);
+                        senderName = DbUtils.GetStringValue(table.Rows[0]["senderName"], "");
+                        subject = DbUtils.GetStringValue(table.Rows[0]["Subject"], "");
+                        recDate = DbUtils.GetDateTimeValue(table.Rows[0]["RecDate"], DateTime.MinValue);
                         this.messageBody.Text = DbUtils.GetStringValue(table.Rows[0]["MesContent"], "");
                         methodName = "UpdateMessageStatus";
                         object[] objArray2 = new object[] { args[0], 1 };
                         this.InvokeMethod(target, methodName, objArray2);
                     }
                 }
-                this.lbDate.Text = minValue.ToString();
+                this.lbDate.Text = recDate.ToString();
                 if (this.LoginSystem != default(LoginSystemEnum))
                 {
                     this.lbSender.Text = HttpUtility.HtmlEncode(base.Request["senderName"]);
                 }
-                else if (empName != string.Empty)
+                else if (senderName != string.Empty)
                 {
-                    this.lbSender.Text = HttpUtility.HtmlEncode(empName);
+                    this.lbSender.Text = HttpUtility.HtmlEncode(senderName);
                 }
                 else
                 {
                     this.lbSender.Text = HRResource.GetResource("人力资源系统", "009020033522");
                 }
-                this.lbSubject.Text = HttpUtility.HtmlEncode(str2);
-                SystemManager.K3Log.LogEnd(beginRequestRuntime, 0);
+                this.lbSubject.Text = HttpUtility.HtmlEncode(subject);
+                SystemManager.K3Log.LogEnd(logId, 0);
             }
             this.dgItemList.DataBind();
         }

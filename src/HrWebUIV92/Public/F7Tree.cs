@@ -1718,11 +1718,11 @@ namespace HrWebUIV92.Public
             //目标管理中，单位目标的树形类别参数，多加了一个参数，用于传递，当前条件，即为岗位还是组织
             String[] pv = this.pramCustomRootItemData.Split(',');
             String[] p = this.pramInParam.Split(',');
-            String examType = p[0];
-            String performerId = p[1];
+            String performerId = p[0];
+            String examType = p[1];
 
             DataTable dataTable;
-            GetUnitNodeData(performerId, examType, out dataTable);
+            GetUnitNodeData(examType, performerId, out dataTable);
 
             //筛选出第一级树结点
             DataRow[] rows = dataTable.Select("IsUpUnit=1");
