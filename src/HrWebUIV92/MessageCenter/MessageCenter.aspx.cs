@@ -108,9 +108,9 @@ namespace HrWebUIV92.MessageCenter
                 string s1 = Request["msg"];
                 string process = Request["proc"];
                 string s2 = Request["proxyTask"];
-                this.undealtask = Message.GetTaskNums(userId, 0).ToString();
-                this.undealProxyTask = !(s2 != null) || this.IsPostBack ? Message.GetProxyTaskNums(WebUtils.CurrentEmployee.ID, 0).ToString() : s2;
-                this.unreadmsg = !(s1 != null) || this.IsPostBack ? Message.GetMessageNums(userId, 0, LoginSystemEnum.BO_K3).ToString() : s1;
+                this.undealtask = Message.GetTaskNums(userId, (int)AckType.Default).ToString();
+                this.undealProxyTask = !(s2 != null) || this.IsPostBack ? Message.GetProxyTaskNums(WebUtils.CurrentEmployee.ID, (int)AckType.Default).ToString() : s2;
+                this.unreadmsg = !(s1 != null) || this.IsPostBack ? Message.GetMessageNums(userId, (int)AckType.Default, LoginSystemEnum.BO_K3).ToString() : s1;
                 if (process != null && !this.IsPostBack)
                 {
                     this.runningprocess = process;

@@ -63,9 +63,9 @@ namespace HrWebUIV92.MessageCenter
             System.Guid UserID = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(uName).ID;
             
 			totaltask=Message.GetTaskNums(UserID,9).ToString();
-			undealtask=Message.GetTaskNums(UserID,0).ToString();
+			undealtask=Message.GetTaskNums(UserID,(int)AckType.Default).ToString();
 			totalmsg=Message.GetMessageNums(UserID,9,LoginSystemEnum.HRSystem).ToString();
-			unreadmsg=Message.GetMessageNums(UserID,0,LoginSystemEnum.HRSystem).ToString();
+			unreadmsg=Message.GetMessageNums(UserID,(int)AckType.Default,LoginSystemEnum.HRSystem).ToString();
         }
         
         protected System.Data.DataTable GetDatasource()

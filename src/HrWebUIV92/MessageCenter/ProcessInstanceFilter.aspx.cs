@@ -130,15 +130,15 @@ namespace HrWebUIV92.MessageCenter
 				{
 					case "同意":
 						AddObject(tableNames,InstanceName);
-						whereCaluses.Add(InstanceName+".State = "+5);
+						whereCaluses.Add(InstanceName+".State = "+(int)Kingdee.ERP.HRMS.Base.Workflow.ProcessInstanceState.Completed);
 						break;
 					case "不同意":
 						AddObject(tableNames,InstanceName);
-						whereCaluses.Add(InstanceName+".State = "+4);
+						whereCaluses.Add(InstanceName+".State = "+(int)Kingdee.ERP.HRMS.Base.Workflow.ProcessInstanceState.Terminated);
 						break;
 					case "审批中":
 						AddObject(tableNames,InstanceName);
-						whereCaluses.Add(InstanceName+".State = "+1);
+						whereCaluses.Add(InstanceName+".State = "+(int)Kingdee.ERP.HRMS.Base.Workflow.ProcessInstanceState.Inprogress);
 						break;
 				}
 			}

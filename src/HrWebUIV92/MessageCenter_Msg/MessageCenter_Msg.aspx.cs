@@ -126,9 +126,9 @@ namespace HrWebUIV92.MessageCenter_Msg
 
             if (LoginSystem == LoginSystemEnum.HR)
             {
-                this.undealtask = Request["task"] != null && !IsPostBack ? Request["task"] : Message.GetTaskNums(new Guid(UserID), 0).ToString();
-                this.undealProxyTask = Request["proxyTask"] != null && !IsPostBack ? Request["proxyTask"] : Message.GetProxyTaskNums(WebUtils.CurrentEmployee.ID, 0).ToString();
-                this.unreadmsg = Message.GetMessageNums(new Guid(UserID), 0, LoginSystemEnum.HR).ToString();
+                this.undealtask = Request["task"] != null && !IsPostBack ? Request["task"] : Message.GetTaskNums(new Guid(UserID), (int)AckType.Default).ToString();
+                this.undealProxyTask = Request["proxyTask"] != null && !IsPostBack ? Request["proxyTask"] : Message.GetProxyTaskNums(WebUtils.CurrentEmployee.ID, (int)AckType.Default).ToString();
+                this.unreadmsg = Message.GetMessageNums(new Guid(UserID), (int)AckType.Default, LoginSystemEnum.HR).ToString();
 
 
                 if (Request["proc"] != null && !IsPostBack)

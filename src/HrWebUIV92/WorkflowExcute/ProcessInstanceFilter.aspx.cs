@@ -101,17 +101,17 @@ namespace HrWebUIV92.WorkflowExcute
 				if (this.ddlResult.SelectedItem.Value == "同意")
 				{
 					this.AddObject(tables, processinsLpType);
-					whereClauses.Add(processinsLpType + ".State = " + 5);
+					whereClauses.Add(processinsLpType + ".State = " + (int)Kingdee.ERP.HRMS.Base.Workflow.ProcessInstanceState.Completed);
 				}
 				if (this.ddlResult.SelectedItem.Value == "不同意")
 				{
 					this.AddObject(tables, processinsLpType);
-					whereClauses.Add(processinsLpType + ".State = " + 4);
+					whereClauses.Add(processinsLpType + ".State = " + (int)Kingdee.ERP.HRMS.Base.Workflow.ProcessInstanceState.Terminated);
 				}
 				if (this.ddlResult.SelectedItem.Value == "审批中")
 				{
 					this.AddObject(tables, processinsLpType);
-					whereClauses.Add(processinsLpType + ".State = " + 1);
+					whereClauses.Add(processinsLpType + ".State = " + (int)Kingdee.ERP.HRMS.Base.Workflow.ProcessInstanceState.Inprogress);
 				}
 			}
 			switch (this.ddlObjectType.SelectedIndex)
