@@ -1322,7 +1322,7 @@ namespace HrWebUIV92.Report
 			{
 				sb.Append("document.dict.rowdata[" + i.ToString() + "] = '");
 				sb.Append((i+1).ToString()+"|");
-				sb.Append(GetRowData(i).Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C"));
+				sb.Append(GetRowData(i));
 				sb.Append("';");
 				sb.Append("\n");
 				sb.Append("document.dict.rowid[" + i.ToString() + "] = " + i.ToString() + ";");
@@ -1513,7 +1513,7 @@ namespace HrWebUIV92.Report
 					rowdata=rowdata+"|";
 				}
 			}
-			return rowdata;
+			return rowdata.Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C");
 		}
 
 

@@ -397,7 +397,7 @@ namespace HrWebUIV92.Report
             {
                 dr = this.m_dtJobCg.Rows[i];
                 sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                sb.Append("        " + EscapeJsString(dr["Name"].ToString()) + "|");
+                sb.Append("        " + HttpUtility.JavaScriptStringEncode(dr["Name"].ToString()) + "|");
                 int idx = 1;
                 for (int j = 0; j < this.m_dtOrgEmpCount.Rows.Count; j++)
                 {
@@ -458,7 +458,7 @@ namespace HrWebUIV92.Report
             {
                 dr = this.m_dtJobClass.Rows[i];
                 sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                sb.Append("        " + EscapeJsString(dr["Name"].ToString()) + "|");
+                sb.Append("        " + HttpUtility.JavaScriptStringEncode(dr["Name"].ToString()) + "|");
                 int idx = 1;
                 for (int j = 0; j < this.m_dtOrgEmpCount.Rows.Count; j++)
                 {
@@ -517,7 +517,7 @@ namespace HrWebUIV92.Report
             {
                 dr = this.m_dtGrade.Rows[i];
                 sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                sb.Append("        " + EscapeJsString(dr["Name"].ToString()) + "|");
+                sb.Append("        " + HttpUtility.JavaScriptStringEncode(dr["Name"].ToString()) + "|");
                 int idx = 1;
                 for (int j = 0; j < this.m_dtOrgEmpCount.Rows.Count; j++)
                 {
@@ -578,7 +578,7 @@ namespace HrWebUIV92.Report
             {
                 dr = this.m_dtJobCg.Rows[i];
                 sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                sb.Append("        " + EscapeJsString(dr["Name"].ToString()) + "|");
+                sb.Append("        " + HttpUtility.JavaScriptStringEncode(dr["Name"].ToString()) + "|");
                 int idx = 1;
                 for (int j = 0; j < this.m_dtOrgEmpCount.Rows.Count; j++)
                 {
@@ -618,7 +618,7 @@ namespace HrWebUIV92.Report
                     for (int k = 0; k < drs1.Length; k++)
                     {
                         sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                        sb.Append("            " + EscapeJsString(drs1[k]["JobName"].ToString()) + "|");  //增加五个空格
+                        sb.Append("            " + HttpUtility.JavaScriptStringEncode(drs1[k]["JobName"].ToString()) + "|");  //增加五个空格
                         
                         string criteria = "";
                         for (int n = 0; n < this.m_dtOrgEmpCount.Rows.Count; n++)
@@ -1440,7 +1440,7 @@ namespace HrWebUIV92.Report
             {
                 dr = this.m_dtTitleCg.Rows[i];
                 sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                sb.Append("        " + EscapeJsString(dr["Name"].ToString()) + "|");
+                sb.Append("        " + HttpUtility.JavaScriptStringEncode(dr["Name"].ToString()) + "|");
                 int idx = 1;
                 for (int j = 0; j < this.m_dtOrgEmpCount.Rows.Count; j++)
                 {
@@ -1505,7 +1505,7 @@ namespace HrWebUIV92.Report
             {
                 dr = this.m_dtTitleCg.Rows[i];
                 sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                sb.Append("        " + EscapeJsString(dr["Name"].ToString()) + "|");
+                sb.Append("        " + HttpUtility.JavaScriptStringEncode(dr["Name"].ToString()) + "|");
                 int idx = 1;
                 for (int j = 0; j < this.m_dtOrgEmpCount.Rows.Count; j++)
                 {
@@ -1545,7 +1545,7 @@ namespace HrWebUIV92.Report
                     for (int k = 0; k < drs1.Length; k++)
                     {
                         sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                        sb.Append("            " + EscapeJsString(drs1[k]["SpecName"].ToString()) + "|");  //增加五个空格
+                        sb.Append("            " + HttpUtility.JavaScriptStringEncode(drs1[k]["SpecName"].ToString()) + "|");  //增加五个空格
                         
                         string criteria = "";
                         for (int n = 0; n < this.m_dtOrgEmpCount.Rows.Count; n++)
@@ -1616,7 +1616,7 @@ namespace HrWebUIV92.Report
 
                 dr = dt.Rows[i];
                 sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                sb.Append("        " + EscapeJsString(dr["Name"].ToString()) + "|");
+                sb.Append("        " + HttpUtility.JavaScriptStringEncode(dr["Name"].ToString()) + "|");
                 int idx = 1;
                 for (int j = 0; j < this.m_dtOrgEmpCount.Rows.Count; j++)
                 {
@@ -1682,7 +1682,7 @@ namespace HrWebUIV92.Report
             {
                 dr = dt.Rows[i];
                 sb.Append("document.dict.rowdata[" + (this.m_currRow + 1).ToString() + "] = '");
-                sb.Append("        " + EscapeJsString(dr["Name"].ToString()) + "|");
+                sb.Append("        " + HttpUtility.JavaScriptStringEncode(dr["Name"].ToString()) + "|");
                 int idx = 1;
                 for (int j = 0; j < this.m_dtOrgEmpCount.Rows.Count; j++)
                 {
@@ -1863,11 +1863,6 @@ namespace HrWebUIV92.Report
 
                 this.m_widthSet = this.m_widthSet.Replace(".Col(1).Width = 160", ".Col(1).Width = " + this._firstColWidth);
             }
-        }
-
-        private static string EscapeJsString(string value)
-        {
-            return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3c").Replace(">", "\\x3e");
         }
 
         private string GetBlankString(int init, int ctglevel)

@@ -227,7 +227,7 @@ namespace HrWebUIV92.Report
                 string reportName = CategorySchemes.GetSchemeReportName(schemaid);
 
                 string url = SchemeUrl.GetFilterUrl(reportName);
-                string features = "left=0,top=0,height=" + JsEncode(availHeight.Value) + ",width=" + JsEncode(availWidth.Value) + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
+                string features = "left=0,top=0,height=" + HttpUtility.JavaScriptStringEncode(availHeight.Value) + ",width=" + HttpUtility.JavaScriptStringEncode(availWidth.Value) + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
                 if (url == null || url == "")
                 {
                     this.ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("此报表暂时不支持详细条件查询！", "009020034890") + "');";
@@ -317,7 +317,7 @@ namespace HrWebUIV92.Report
             {
                 Guid schemaid = new Guid(this.hdSchemaId.Value);
                 string url = this.GetUrl(id);
-                string features = "left=0,top=0,height=" + JsEncode(availHeight.Value) + ",width=" + JsEncode(availWidth.Value) + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
+                string features = "left=0,top=0,height=" + HttpUtility.JavaScriptStringEncode(availHeight.Value) + ",width=" + HttpUtility.JavaScriptStringEncode(availWidth.Value) + ",center=yes,help=no,resizable=yes,status=no,scroll=yes";
 
                 if (url == null || url == "")
                 {
@@ -338,7 +338,7 @@ namespace HrWebUIV92.Report
             }
             catch
             {
-                string url = "../Report/StatAnalysisRptDetail.aspx?RptID=" + JsEncode(this.hdSchemaId.Value);
+                string url = "../Report/StatAnalysisRptDetail.aspx?RptID=" + HttpUtility.JavaScriptStringEncode(this.hdSchemaId.Value);
 
                 string features = "width=800,height=600,status=no,toolbar=no,menubar=yes,location=no, scrollbars=yes, resizable=yes";
 
@@ -347,20 +347,6 @@ namespace HrWebUIV92.Report
 
             }
             return;
-        }
-
-        private static string JsEncode(string s)
-        {
-            if (s == null) return string.Empty;
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (char c in s)
-            {
-                if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
-                    sb.Append("\\u").Append(((int)c).ToString("x4"));
-                else
-                    sb.Append(c);
-            }
-            return sb.ToString();
         }
 
         private void TrimForPortal()
