@@ -3,7 +3,6 @@ namespace HRWebUI.MessageCenter
     using System;
     using System.Data;
     using System.Text;
-    using System.Text.RegularExpressions;
     using System.Web;
     using System.Web.UI;
     using System.Web.UI.WebControls;
@@ -156,12 +155,11 @@ namespace HRWebUI.MessageCenter
             if (this.hdFilter.Value != "")
             {
                 string[] filterItems = this.hdFilter.Value.Split('$');
-                sqlExt = filterItems[0] == "" ? sqlExt :
-                    sqlExt + " AND " + filterItems[0];
+                sqlExt = !DbUtils.IsPlainCondition(filterItems[0]) ? sqlExt :
+                    sqlExt + " AND (" + filterItems[0] + ")";
                 if (!this.chkFilter.Checked)
                 {
-                    sqlOrder = filterItems[1] == "" || !Regex.IsMatch(filterItems[1],
-                        @"^\s*[\w\.\[\]]+(\s+(ASC|DESC))?(\s*,\s*[\w\.\[\]]+(\s+(ASC|DESC))?)*\s*$", RegexOptions.IgnoreCase) ?
+                    sqlOrder = !DbUtils.IsPlainOrder(filterItems[1]) ?
                         sqlOrder : " ORDER BY " + filterItems[1];
                 }
             }

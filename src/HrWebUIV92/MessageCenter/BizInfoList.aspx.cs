@@ -117,10 +117,10 @@ namespace HrWebUIV92.MessageCenter
             if (this.hdFilter.Value.Length > 0)
             {
                 string[] strs = this.hdFilter.Value.Split('$');
-                tempfilter = strs[0] == "" ? tempfilter : tempfilter + " AND " + strs[0];
+                tempfilter = !DbUtils.IsPlainCondition(strs[0]) ? tempfilter : tempfilter + " AND (" + strs[0] + ")";
                 if (!chkFilter.Checked)
                 {
-                    OrderStr = strs[1] == "" ? OrderStr : " ORDER BY " + strs[1];
+                    OrderStr = !DbUtils.IsPlainOrder(strs[1]) ? OrderStr : " ORDER BY " + strs[1];
                 }
             }
 

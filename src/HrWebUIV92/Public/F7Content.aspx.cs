@@ -21,6 +21,7 @@ using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Data;
 
 
 namespace HrWebUIV92.Public
@@ -201,7 +202,7 @@ namespace HrWebUIV92.Public
             {
                 this.m_conditionSqlStr = "";
                 this.m_conditionFields = "";
-                if (this.Session["f7sqlwhere"] != null)
+                if (this.Session["f7sqlwhere"] != null && DbUtils.IsPlainCondition(this.Session["f7sqlwhere"].ToString()))
                 {
                     this.m_conditionSqlStr = this.Session["f7sqlwhere"].ToString();
                 }
@@ -719,7 +720,10 @@ namespace HrWebUIV92.Public
                             switch (p)
                             {
                                 case "@@atsflow@@"://考勤统计--调岗处理：离职不能选择
-                                    conditionSql = conditionSql + "  And  " + inParams.Split('|')[1];
+                                    if (DbUtils.IsPlainCondition(inParams.Split('|')[1]))
+                                    {
+                                        conditionSql = conditionSql + "  And  (" + inParams.Split('|')[1] + ")";
+                                    }
                                     break;
                             }
                         }
@@ -737,35 +741,35 @@ namespace HrWebUIV92.Public
                 case "emptype":
                     if (inParams != String.Empty)
                     {
-                        conditionSql = inParams.ToLower().Trim();
+                        conditionSql = PlainCondition(inParams.ToLower());
                     }
                     break;
                 case "customprevisetype":
                     conditionSql = inParams.ToLower().Trim();
                     break;
                 case "appraisalhistorysolution":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "activitysolution":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "historyperiodsolution":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "notedirectlyperiod":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "HM_EM_WorkType":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "classtype":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "traintype":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "teacherlevel":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "workcontract":
                     if (inParams != null && inParams.Length != 0)
@@ -782,10 +786,10 @@ namespace HrWebUIV92.Public
                         break;
                     }
                 case "icclassactionlist":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 case "v_icclasslayout":
-                    conditionSql = inParams.Trim();
+                    conditionSql = PlainCondition(inParams);
                     break;
                 default:
                     break;
@@ -800,6 +804,12 @@ namespace HrWebUIV92.Public
             }
             return conditionSql;
         }
+        /// <summary>请求送来的条件（InParam）：只由列与常量的比较组成时照用，否则不加条件</summary>
+        private static string PlainCondition(string condition)
+        {
+            return DbUtils.IsPlainCondition(condition) ? condition.Trim() : string.Empty;
+        }
+
         /// <summary>
         /// 针对部分F7类型进行自身业务逻辑过滤
         /// 某目标类型，根据流程或者角色取个性化数据
@@ -818,7 +828,7 @@ namespace HrWebUIV92.Public
                     result = GetBusinessRuleFilter_EmployeeObjective();
                     break;
                 case "appraisalsolution":
-                    result = Request["InParam"] != null ? Request["InParam"] : "";
+                    result = Request["InParam"] != null ? PlainCondition(Request["InParam"]) : "";
                     break;
                 case "trainactivityclass":
                     result = GetTrianActivityClassFilter_trainactivityclass();

@@ -640,5 +640,27 @@ namespace Kingdee.ERP.HRMS.Data
         {
             return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
         }
+
+        #region 页面送来的条件与排序
+        private const string PlainTerm = @"(?:CAST\s*\(\s*[\w\.\[\]]+\s+AS\s+\w+\s*\)|[\w\.\[\]]+)\s*"
+            + @"(?:(?:=|<>|!=|<=|>=|<|>|(?:NOT\s+)?LIKE)\s*(?:N?'(?:[^']|'')*'|-?\d+(?:\.\d+)?)|\s+IS\s+(?:NOT\s+)?NULL)";
+        private static readonly Regex PlainConditionRegex = new Regex(@"^\s*" + PlainTerm + @"(?:\s+(?:AND|OR)\s+" + PlainTerm + @")*\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex PlainOrderRegex = new Regex(@"^\s*[\w\.\[\]]+(\s+(ASC|DESC))?(\s*,\s*[\w\.\[\]]+(\s+(ASC|DESC))?)*\s*$", RegexOptions.IgnoreCase);
+
+        /// <summary>
+        /// 浏览器送来的条件只由“列 比较 常量”（列可为CAST(列 AS 类型)；比较为=、&lt;&gt;、&lt;、LIKE等，常量为'字符串'或数字）或“列 IS [NOT] NULL”
+        /// 以AND、OR连接而成，没有别的括号：用它的地方给它加上括号
+        /// </summary>
+        public static bool IsPlainCondition(string condition)
+        {
+            return condition != null && PlainConditionRegex.IsMatch(condition);
+        }
+
+        /// <summary>浏览器送来的排序只由列名（可带ASC、DESC）以逗号连接而成</summary>
+        public static bool IsPlainOrder(string order)
+        {
+            return order != null && PlainOrderRegex.IsMatch(order);
+        }
+        #endregion
     }
 }

@@ -215,7 +215,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             where.Append(")");
         }
 
-        /// <summary>附加参数：按ParamMode为条件SQL、类别ID或层次编码</summary>
+        /// <summary>附加参数：按ParamMode为条件SQL、类别ID（不是ID时不加条件）或层次编码</summary>
         private void AddParam(StringBuilder where, List<IDbDataParameter> parameters, string paramSql)
         {
             if (string.IsNullOrEmpty(paramSql) || paramSql.Trim().Length == 0)
@@ -232,9 +232,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                     {
                         where.Append(" AND ").Append(ParamField).Append(" = @").Append(name);
                         parameters.Add(DbUtils.MakeGuidInParam(name, classId));
-                        return;
                     }
-                    break;
+                    return;
                 case F7ParamMode.Number:
                     where.Append(" AND (").Append(ParamField).Append(" = @").Append(name).Append(" OR ").Append(ParamField)
                         .Append(" LIKE @").Append(name).Append("s)");
