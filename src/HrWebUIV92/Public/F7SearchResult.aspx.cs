@@ -122,12 +122,12 @@ namespace HrWebUIV92.Public
                 this.m_Params = node_Advance.SelectSingleNode("conditionInParam").InnerText;
 
                 this.m_conditionSqlStr = doc.SelectSingleNode("//Schema/Where").InnerText;
-                this.hdSelectedIDs.Value = this.m_conditionSqlStr;
+                this.ViewState["ConditionSql"] = this.m_conditionSqlStr;
                 this.hdSchemeID.Value = "";
             }
-            else if (this.hdSelectedIDs.Value != null && this.hdSelectedIDs.Value != string.Empty)
+            else if (this.ViewState["ConditionSql"] != null)
             {
-                this.m_conditionSqlStr = this.hdSelectedIDs.Value;
+                this.m_conditionSqlStr = (string)this.ViewState["ConditionSql"];
             }
             else
             {
