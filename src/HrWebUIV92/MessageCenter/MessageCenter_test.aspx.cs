@@ -72,7 +72,7 @@ namespace HrWebUIV92.MessageCenter
         {
             if (hdsql.Value.Length > 0)
             {
-                return Message.GetTask(hdsql.Value);
+                return Message.GetTask(Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("testuser").ID, int.Parse(ReadStatus.SelectedItem.Value));
             }
 			string UName="testuser";
 			User localUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(UName);
