@@ -47,11 +47,12 @@ namespace HrWebUIV92.Report
                     {
                         //集成-调用控制台web服务
                         string accountid = Request["accountid"];
-                        string sCenterUrl = Request["centerUrl"];
                         object[] webserviceParams = new object[1];
                         webserviceParams[0] = accountid;
                         try
-                        {                           
+                        {
+                            // 控制中心的地址取自系统参数（控制中心设置），与集团用户查询页相同
+                            string sCenterUrl = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GetSystemParamValue("HRControlCenter", "WebSiteAddress").Rows[0]["FValue"].ToString();
                             data = (string)WebServiceUtil.InvokeWebservice(sCenterUrl + "/WebServices/ControlCenterService.asmx", "HrWebService",
                                    "ControlCenterService", "GetIntegrationUserInfo", webserviceParams);                            
                             data = "true!@!" + data;
