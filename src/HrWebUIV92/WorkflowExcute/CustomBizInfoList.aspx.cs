@@ -84,21 +84,20 @@ namespace HrWebUIV92.WorkflowExcute
         {
             // 在此处放置用户代码以初始化页面
             this.PrepareResources(typeof(CustomBizInfoList));
-            // On the first request, set the headers, check the permission, fill the drop-down and
-            // restore any ServiceID from the query string. On a postback, only rebind the grid so
-            // it reloads through GetDataSource.
+            // Every request checks the permission first. Response.Redirect with one argument ends
+            // the request, so users without it never reach the grid or the drop-down.
+            if (!WebUtils.ValidatePermission(new Guid("02149009-7546-4DC5-873B-CFA9E2AADF5B")))
+            {
+                string url = "../ErrHandle/ErrorInfoNoBanner.aspx?ErrorText=";
+                url += Server.UrlEncode(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009020033809"));//对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）
+                Response.Redirect(url);
+            }
+            // On the first request, set the headers, fill the drop-down and restore any ServiceID
+            // from the query string. On a postback, only rebind the grid so it reloads through
+            // GetDataSource.
             if (!IsPostBack)
             {
                 InitialGrid();
-
-                // Response.Redirect with one argument ends the request, so users without this
-                // permission never reach the drop-down setup below.
-                if (!WebUtils.ValidatePermission(new Guid("02149009-7546-4DC5-873B-CFA9E2AADF5B")))
-                {
-                    string url = "../ErrHandle/ErrorInfoNoBanner.aspx?ErrorText=";
-                    url += Server.UrlEncode(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009020033809"));//对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）
-                    Response.Redirect(url);
-                }
                 ServiceCollection parentServices = ServiceFactory.Instance.GetCustomServiceList();
                 ddlServcieList.DataTextField = "Name";
                 ddlServcieList.DataValueField = "ID";
