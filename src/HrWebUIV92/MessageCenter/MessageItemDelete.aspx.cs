@@ -96,7 +96,10 @@ namespace HrWebUIV92.MessageCenter
                     Message msg = new Message(new Guid(str));
                     if (msg != null)
                     {
-                        msg.Drop();
+                        if (msg.RecieverID == WebUtils.CurrentUser.ID)
+                        {
+                            msg.Drop();
+                        }
                     }
                     else
                     {

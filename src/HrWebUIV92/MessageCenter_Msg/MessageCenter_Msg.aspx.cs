@@ -311,7 +311,10 @@ namespace HrWebUIV92.MessageCenter_Msg
         private void LinkButton1_Click(object sender, System.EventArgs e)
         {
             Guid msgid = new Guid(itemid.Value);
-            Message.MessageDropByID(msgid);
+            if (new Message(msgid).RecieverID == WebUtils.CurrentUser.ID)
+            {
+                Message.MessageDropByID(msgid);
+            }
         }
 
         private void lbSearch_Click(object sender, System.EventArgs e)
