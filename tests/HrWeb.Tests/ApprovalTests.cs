@@ -189,7 +189,7 @@ namespace HrWeb.Tests
         {
             string hr = Site.CreateUser("pw"), first = Site.CreateUser("pw"), second = Site.CreateUser("pw");
             RecruitProcess(2);
-            Guid applicant = Applicant("应聘人" + first);
+            Guid applicant = Applicant("应聘人" + first + "&Co");
             using (Site site = LoggedIn(hr))
             {
                 string started = site.GetText("/WorkflowExecute/RecruitProcessStart.aspx?ApplicantId=" + applicant + "&InterviewPersonIds="
@@ -197,7 +197,8 @@ namespace HrWeb.Tests
                 Assert.Contains("rtnValue = true; window.close();", started);
             }
             Assert.Equal(6, Site.Sql("SELECT ConfirmStatus FROM RC_Interview WHERE ApplicantID = @p0", applicant));
-            Assert.Equal("请填写应聘人" + first + "的面试结果！", Site.Sql("SELECT Subject FROM MS_Message WHERE RecieverID = @p0", UserOf(first)));
+            Assert.Equal("请填写应聘人" + first + "&amp;Co的面试结果！", Site.Sql("SELECT Subject FROM MS_Message WHERE RecieverID = @p0", UserOf(first)));
+            Assert.Contains("应聘人" + first + "&amp;Co的面试结果", (string)Site.Sql("SELECT Body FROM MS_Message WHERE RecieverID = @p0", UserOf(first)));
             Assert.Equal(0L, Site.Sql("SELECT count(*) FROM MS_Message WHERE RecieverID = @p0", UserOf(second)));
 
             string link = TaskLink(first);
@@ -213,6 +214,7 @@ namespace HrWeb.Tests
             Assert.Equal(2, Site.Sql("SELECT s.ResultValue FROM RC_InterviewScore s JOIN RC_Interview i ON i.ID = s.InterviewID WHERE i.ApplicantID = @p0", applicant));
 
             link = TaskLink(second);
+            Assert.Contains("应聘人" + first + "&amp;Co的面试结果", (string)Site.Sql("SELECT Body FROM MS_Message WHERE RecieverID = @p0", UserOf(second)));
             Assert.DoesNotContain("IsFirstStep", link);
             using (Site site = LoggedIn(second))
             {

@@ -206,7 +206,7 @@ namespace HrWebUIV92.WorkflowExecute
 
             messageBody += "<h2 align=\"center\">"
                 + HRResource.GetResource("请填写", "009020033996")
-                + apt.Name
+                + HttpUtility.HtmlEncode(apt.Name)
                 + HRResource.GetResource("的面试结果", "009020033998")
                 + "</h2>";
             messageBody += newLineFormatString

@@ -85,7 +85,7 @@ namespace HrWebUIV92.WorkflowExecute
             {
                 //给"面试人"发送任务进行活动以准备接收
                 Applicant applicant = new Applicant(applicantId);
-                string msgSubject = HRResource.GetResource("请填写", "009020033996") + applicant.Name + HRResource.GetResource("的面试结果！", "009020033997");
+                string msgSubject = HRResource.GetResource("请填写", "009020033996") + HttpUtility.HtmlEncode(applicant.Name) + HRResource.GetResource("的面试结果！", "009020033997");
                 string msgBody = MakeMessageBody(aInst);
                 if (aInst.State == ActivityInstanceState.Initialized)
                 {
@@ -118,11 +118,11 @@ namespace HrWebUIV92.WorkflowExecute
             strHref = strHref + "&ActivityInstanceId=" + activityInst.Id.ToString();
             strHref = strHref + "&IsFirstStep=" + "true";
             strHref = strHref + "&ApplicantId=" + applicantId.ToString();
-            strHref = strHref + "&CompanyCode=" + CompanyCode;
+            strHref = strHref + "&CompanyCode=" + HttpUtility.UrlEncode(CompanyCode);
             strHref += "&MessageId=@@@ID";
 
             string str = "<br>";
-            str += "<h2 align='center'>" + HRResource.GetResource("请填写", "009020033996") + applicant.Name + HRResource.GetResource("的面试结果", "009020033998") + "</h2>";
+            str += "<h2 align='center'>" + HRResource.GetResource("请填写", "009020033996") + HttpUtility.HtmlEncode(applicant.Name) + HRResource.GetResource("的面试结果", "009020033998") + "</h2>";
             str += "<br>";
             str += HRResource.GetResource("单击", "009020033769");
             str += "<a href=\"" + strHref + "\" target=_self> <span class='LinkFont'>";
