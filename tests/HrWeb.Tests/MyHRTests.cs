@@ -254,12 +254,17 @@ namespace HrWeb.Tests
                 + " (@p0, @p2, '本周', current_date - 1, current_date + 5, '完成校园招聘方案', '', '', -1),"
                 + " (@p1, @p2, '上周', current_date - 8, current_date - 2, '面试十人', '面试了八人', '抓紧进度', 85)",
                 Guid.NewGuid(), Guid.NewGuid(), team.Junior1);
+            Guid partTime = Guid.NewGuid();
+            Site.Sql("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (@p0, @p1, @p2)", partTime, team.Dept, "培训专员" + team.Tag);
+            Site.Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (@p0, @p1, 0)", team.Junior1, partTime);
             using (Site site = new Site())
             {
                 site.Login(team.Account, "pw");
                 string list = site.GetText("/MyHR/MyHREmpDetailList.aspx?EmployeeID=" + team.Manager);
                 Assert.Contains("f_OpenDetail(0,'" + team.Manager + "')\">经理" + team.Tag, list);
                 Assert.Contains("张一" + team.Tag, list);
+                // the part-time post of a subordinate follows the primary one
+                Assert.Contains("兼<a style=\"COLOR: Navy;cursor:hand; TEXT-DECORATION: underline\" onclick=\"javascript:f_OpenDetail(2,'" + partTime + "')\">培训专员" + team.Tag, list);
                 Assert.Contains("f_OpenPlan('" + team.Junior2 + "')", list);
 
                 string detail = site.GetText("/MyHR/MyHREmpDetail.aspx?emid=" + team.Junior1);

@@ -81,9 +81,9 @@ namespace HRWebUI.MyHR
                         row["Em_ID"],
                         row["PosID"], 
                         row["UnitID"],
-                        GetAttachFiles(row["EM_ID"].ToString(), row["EmpName"].ToString(), juniordtaPartTimePos, "EM_ID", "EmpName"),
-                        GetAttachFiles(row["UnitID"].ToString(), row["UnitName"].ToString(), juniordtaPartTimePos, "UnitID", "UnitName"),
-                        GetAttachFiles(row["PosID"].ToString(), row["PosName"].ToString(), juniordtaPartTimePos ,"PosID", "PosName"),
+                        GetAttachFiles(row["EM_ID"].ToString(), row["EM_ID"].ToString(), row["EmpName"].ToString(), juniordtaPartTimePos, "EM_ID", "EmpName"),
+                        GetAttachFiles(row["EM_ID"].ToString(), row["UnitID"].ToString(), row["UnitName"].ToString(), juniordtaPartTimePos, "UnitID", "UnitName"),
+                        GetAttachFiles(row["EM_ID"].ToString(), row["PosID"].ToString(), row["PosName"].ToString(), juniordtaPartTimePos ,"PosID", "PosName"),
                         "\n<a style=\"COLOR: Navy;cursor:hand; TEXT-DECORATION: underline\"  onclick=\"javascript:f_OpenPlan('" + row["EM_ID"].ToString() + "')\">"
                         + HRResource.GetResource("上期计划完成情况和本期计划","009020036012") + "</a>", 
                         "\n<a style=\"COLOR: Navy;cursor:hand; TEXT-DECORATION: underline\"  onclick=\"javascript:f_OpenOpp('" + row["EM_ID"].ToString() + "')\">"
@@ -95,7 +95,7 @@ namespace HRWebUI.MyHR
                 return new DataTable();
         }
 
-        private string GetAttachFiles(string id, string Name, DataTable dt ,  string idFld, string nameFld)
+        private string GetAttachFiles(string emId, string id, string Name, DataTable dt ,  string idFld, string nameFld)
         {
             // 单位职位职员的打开方式不一样
 
@@ -109,7 +109,7 @@ namespace HRWebUI.MyHR
             {
                 flag = 1;
             }
-            DataRow[] emidArr = dt.Select("EM_ID='" + id + "'");
+            DataRow[] emidArr = dt.Select("EM_ID='" + emId + "'");
             attFile += "<a style=\"COLOR: Navy;cursor:hand; TEXT-DECORATION: underline\" onclick=\"javascript:f_OpenDetail(" +
               flag.ToString() + ",\'" + id + "\')\">" + HttpUtility.HtmlEncode(Name) + "</a>&nbsp;";
             if (flag != 0)
