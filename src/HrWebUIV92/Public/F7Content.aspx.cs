@@ -804,6 +804,7 @@ namespace HrWebUIV92.Public
             }
             return conditionSql;
         }
+
         /// <summary>请求送来的条件（InParam）：只由列与常量的比较组成时照用，否则不加条件</summary>
         private static string PlainCondition(string condition)
         {
