@@ -226,6 +226,8 @@ namespace HrWebUIV92.WorkflowExcute
 				Response.Redirect(url);
 			}
 			string sqlString = this.GetSql();
+			// 列表页只用本会话中最后给出的查询（ProcessInstanceFactory.GetProcessInstanceList）
+			this.Session["ProcessInstanceFilter"] = sqlString;
 			this.WindowClose(sqlString);
 		}
 		private void WindowClose(string sqlString)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Web;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
@@ -91,7 +92,8 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// 业务的已提交的流程实例，新的在前，每行为流程实例（ID、DefinitionID、InitiatorEmID、State、CreationTime、Status审批结果文字、
         /// EmployeeName发起人）连同其业务表bizTable的一行（按业务表的ProcessInstanceID，其列保持原名，如PositionName）；
         /// bizTable为null时不连，PositionName为发起人的主要职位。
-        /// filter不为空时为筛选页（WorkflowExcute/ProcessInstanceFilter.aspx）给出的查询，只取其结果中的流程实例（其Id列）
+        /// filter不为空时为筛选页（WorkflowExcute/ProcessInstanceFilter.aspx）给出的查询，只取其结果中的流程实例（其Id列）；
+        /// 不是筛选页在本会话中最后给出的（会话的ProcessInstanceFilter）时不用它
         /// </summary>
         public DataTable GetProcessInstanceList(Guid serviceId, string bizTable, string filter)
         {
@@ -119,7 +121,9 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                 + bizColumns
                 + " FROM Wf_ProcessInstances p JOIN T_WF_defprocess d ON d.FProcessID = p.DefinitionID LEFT JOIN HM_Employees e ON e.EM_ID = p.InitiatorEmID"
                 + bizJoin + " WHERE d.FServiceID = @service AND p.State <> 0";
-            if (!string.IsNullOrEmpty(filter) && filter.Trim().Length > 0)
+            HttpContext context = HttpContext.Current;
+            if (!string.IsNullOrEmpty(filter) && filter.Trim().Length > 0
+                && context != null && context.Session != null && filter == context.Session["ProcessInstanceFilter"] as string)
             {
                 sql += " AND p.ID IN (SELECT f.Id FROM (" + filter + ") f)";
             }
