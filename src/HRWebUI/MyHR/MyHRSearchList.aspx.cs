@@ -965,7 +965,7 @@ using Kingdee.ERP.HRMS.Data;
 					string[] arrStrOrg = new string[3];
 					arrStrOrg[0] = "";
 					arrStrOrg[1] = "";
-					arrStrOrg[2] = DbUtils.IsPlainCondition(m_code) ? m_code : "";
+					arrStrOrg[2] = DbUtils.PlainCondition(m_code);
 					string[] strPParamOrg = Request.QueryString["id"].Split('!');
 					for (int k = 0; k < strPParamOrg.Length; k++)
 					{
@@ -1000,7 +1000,7 @@ using Kingdee.ERP.HRMS.Data;
 					string[] arrStr = new string[3];
 					arrStr[0] = "";
 					arrStr[1] = "";
-					arrStr[2] = DbUtils.IsPlainCondition(m_code) ? m_code : "";
+					arrStr[2] = DbUtils.PlainCondition(m_code);
 					string[] strPParam = Request.QueryString["id"].Split('!');
 					for (int k = 0; k < strPParam.Length; k++)
 					{
@@ -1035,7 +1035,7 @@ using Kingdee.ERP.HRMS.Data;
 					string[] arrStrE = new string[3];
 					arrStrE[0] = "";
 					arrStrE[1] = "";
-					arrStrE[2] = DbUtils.IsPlainCondition(m_code) ? m_code : "";
+					arrStrE[2] = DbUtils.PlainCondition(m_code);
 					string[] strPParamE = Request.QueryString["id"].Split('!');
 					for (int k = 0; k < strPParamE.Length; k++)
 					{

@@ -741,35 +741,35 @@ namespace HrWebUIV92.Public
                 case "emptype":
                     if (inParams != String.Empty)
                     {
-                        conditionSql = PlainCondition(inParams.ToLower());
+                        conditionSql = DbUtils.PlainCondition(inParams.ToLower());
                     }
                     break;
                 case "customprevisetype":
                     conditionSql = inParams.ToLower().Trim();
                     break;
                 case "appraisalhistorysolution":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "activitysolution":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "historyperiodsolution":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "notedirectlyperiod":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "HM_EM_WorkType":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "classtype":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "traintype":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "teacherlevel":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "workcontract":
                     if (inParams != null && inParams.Length != 0)
@@ -786,10 +786,10 @@ namespace HrWebUIV92.Public
                         break;
                     }
                 case "icclassactionlist":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 case "v_icclasslayout":
-                    conditionSql = PlainCondition(inParams);
+                    conditionSql = DbUtils.PlainCondition(inParams);
                     break;
                 default:
                     break;
@@ -803,12 +803,6 @@ namespace HrWebUIV92.Public
                 conditionSql = conditionSql + " " + conditionExWhere;
             }
             return conditionSql;
-        }
-
-        /// <summary>请求送来的条件（InParam）：只由列与常量的比较组成时照用，否则不加条件</summary>
-        private static string PlainCondition(string condition)
-        {
-            return DbUtils.IsPlainCondition(condition) ? condition.Trim() : string.Empty;
         }
 
         /// <summary>
@@ -829,7 +823,7 @@ namespace HrWebUIV92.Public
                     result = GetBusinessRuleFilter_EmployeeObjective();
                     break;
                 case "appraisalsolution":
-                    result = Request["InParam"] != null ? PlainCondition(Request["InParam"]) : "";
+                    result = Request["InParam"] != null ? DbUtils.PlainCondition(Request["InParam"]) : "";
                     break;
                 case "trainactivityclass":
                     result = GetTrianActivityClassFilter_trainactivityclass();

@@ -227,7 +227,7 @@ namespace HrWebUIV92.WorkflowExcute
 			}
 			string sqlString = this.GetSql();
 			// 列表页只用本会话中最后给出的查询（ProcessInstanceFactory.GetProcessInstanceList）
-			this.Session["ProcessInstanceFilter"] = sqlString;
+			this.Session[Kingdee.ERP.HRMS.Base.Workflow.ProcessInstanceFactory.FilterSessionKey] = sqlString;
 			this.WindowClose(sqlString);
 		}
 		private void WindowClose(string sqlString)

@@ -656,6 +656,12 @@ namespace Kingdee.ERP.HRMS.Data
             return condition != null && PlainConditionRegex.IsMatch(condition);
         }
 
+        /// <summary>浏览器送来的条件：合IsPlainCondition时照用（去掉首尾空白），否则为空串（不加条件）</summary>
+        public static string PlainCondition(string condition)
+        {
+            return IsPlainCondition(condition) ? condition.Trim() : string.Empty;
+        }
+
         /// <summary>浏览器送来的排序只由列名（可带ASC、DESC）以逗号连接而成</summary>
         public static bool IsPlainOrder(string order)
         {

@@ -88,12 +88,15 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             });
         }
 
+        /// <summary>会话中筛选页（WorkflowExcute/ProcessInstanceFilter.aspx）最后给出的查询的键</summary>
+        public const string FilterSessionKey = "ProcessInstanceFilter";
+
         /// <summary>
         /// 业务的已提交的流程实例，新的在前，每行为流程实例（ID、DefinitionID、InitiatorEmID、State、CreationTime、Status审批结果文字、
         /// EmployeeName发起人）连同其业务表bizTable的一行（按业务表的ProcessInstanceID，其列保持原名，如PositionName）；
         /// bizTable为null时不连，PositionName为发起人的主要职位。
         /// filter不为空时为筛选页（WorkflowExcute/ProcessInstanceFilter.aspx）给出的查询，只取其结果中的流程实例（其Id列）；
-        /// 不是筛选页在本会话中最后给出的（会话的ProcessInstanceFilter）时不用它
+        /// 不是筛选页在本会话中最后给出的（会话的FilterSessionKey）时不用它
         /// </summary>
         public DataTable GetProcessInstanceList(Guid serviceId, string bizTable, string filter)
         {
@@ -123,7 +126,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                 + bizJoin + " WHERE d.FServiceID = @service AND p.State <> 0";
             HttpContext context = HttpContext.Current;
             if (!string.IsNullOrEmpty(filter) && filter.Trim().Length > 0
-                && context != null && context.Session != null && filter == context.Session["ProcessInstanceFilter"] as string)
+                && context != null && context.Session != null && filter == context.Session[FilterSessionKey] as string)
             {
                 sql += " AND p.ID IN (SELECT f.Id FROM (" + filter + ") f)";
             }
