@@ -1311,7 +1311,7 @@ namespace HRWebUI.Report
             {
                 sb.Append("document.dict.rowdata[" + i.ToString() + "] = '");
                 sb.Append((i + 1).ToString() + "|");
-                sb.Append(GetRowData(i).Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C").Replace(">", "\\x3E"));
+                sb.Append(HttpUtility.JavaScriptStringEncode(GetRowData(i)));
                 sb.Append("';");
                 sb.Append("\n");
                 sb.Append("document.dict.rowid[" + i.ToString() + "] = " + i.ToString() + ";");

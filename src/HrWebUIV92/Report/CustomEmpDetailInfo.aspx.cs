@@ -1709,7 +1709,7 @@ namespace HrWebUIV92.Report
 						strData = strData.Replace("\r", "");
 					}
 
-					strData = strData.Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C");
+					strData = HttpUtility.JavaScriptStringEncode(strData);
 
 					result = strData;
                     break;

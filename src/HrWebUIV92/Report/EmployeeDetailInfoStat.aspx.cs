@@ -1426,7 +1426,7 @@ namespace HrWebUIV92.Report
 					rowdata=rowdata+"|";
 				}
 			}
-			return rowdata.Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C");
+			return System.Web.HttpUtility.JavaScriptStringEncode(rowdata);
 		}
 
 		/// <summary>
@@ -1513,7 +1513,7 @@ namespace HrWebUIV92.Report
 					rowdata=rowdata+"|";
 				}
 			}
-			return rowdata.Replace("\\", "\\\\").Replace("'", "\\'").Replace("<", "\\x3C");
+			return System.Web.HttpUtility.JavaScriptStringEncode(rowdata);
 		}
 
 
